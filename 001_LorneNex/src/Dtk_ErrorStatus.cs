@@ -1,0 +1,17 @@
+namespace LorneNex
+{
+    public static class Dtk_ErrorStatus
+    {
+        /// <summary>
+        /// This is an extension method, so native status codes can be checked inline at the call.
+        /// </summary>
+        public static void Check(this DtkErrorStatus error)
+        {
+            // Only Success passes, and every other status throws with the code included.
+            if(error != DtkErrorStatus.Success)
+            {
+                throw new Dtk_Exception(error);
+            }
+        }
+    }
+}

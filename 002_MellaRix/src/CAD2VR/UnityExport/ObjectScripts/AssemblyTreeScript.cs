@@ -1,0 +1,22 @@
+using MellaRix;
+using MellaRix.Configuration;
+using MellaRix.Data.Import;
+using MellaRix.Extension;
+using MellaRix.Multiplayer;
+using MellaRix.Tools;
+using PhotonNETWrapper;
+using Siccity.GLTFUtility;
+using UnityEngine;
+
+/**
+ * Script for the Root container for the exported assembly trees.
+ */
+namespace CAD2VR.UnityExport.ObjectScripts
+{
+    /**
+     * Script for the Root container for the exported assembly trees.
+     */
+    public class AssemblyTreeScript : ComponentScript, IAssemblyTreeScript
+    {
+    }
+}

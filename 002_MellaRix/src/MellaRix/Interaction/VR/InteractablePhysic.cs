@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MellaRix.Interaction.VR
+{
+    /// <summary>
+    /// Empty marker component.
+    /// </summary>
+    public class InteractablePhysic : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace MellaRix.LayerManagement
+{
+    /// <summary>
+    /// Marker component with no behaviour.
+    /// </summary>
+    public class DebugLayer : MonoBehaviour
+    {
+
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace MellaRix.Moduls.MTM
+{
+    /// <summary>
+    /// Per-side posture sample: a range code, the side name and the start time.
+    /// </summary>
+    [Serializable]
+    public class MTMC62
+    {
+        /// <summary>
+        ///     Posture (0to20, 21to60, 61to359).
+        ///     <br />
+        ///     - 0to20:
+        ///     <br />
+        ///     - 21to60:
+        ///     <br />
+        ///     - 61to359:
+        /// </summary>
+        public string posture;
+
+        /// <summary>
+        ///     Side (left, right).
+        /// </summary>
+        public string side;
+
+        public float timestampStart;
+
+        /// <summary>
+        /// An int is never null, so this attribute never omits referenceId. It is always written
+        /// and defaults to 0.
+        /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public int referenceId;
+
+        public MTMC62(C62Posture postureValue, Side sideValue, float timestampStartValue)
+        {
+            SetPosture(postureValue);
+            SetSide(sideValue);
+            timestampStart = timestampStartValue;
+        }
+
+        public MTMC62(float postureValue, Side sideValue, float timestampStartValue)
+        {
+            SetPosture(postureValue);
+            SetSide(sideValue);
+            timestampStart = timestampStartValue;
+        }
+
+        /// <summary>
+        /// Side is stored as the enum member name, so renaming a Side member changes the exported
+        /// text.
+        /// </summary>
+        public void SetSide(Side type)
+        {
+            side = type.ToString();
+        }
+
+        /// <summary>
+        /// Unknown enum values give an empty code.
+        /// </summary>
+        public void SetPosture(C62Posture value)
+        {
+            switch (value)
+            {
+                case C62Posture.ZeroToTwenty:
+                    posture = "0to20";
+                    break;
+
+                case C62Posture.TwentyOneToSixty:
+                    posture = "21to60";
+                    break;
+
+                case C62Posture.SixtyOneToThreeFiftyNine:
+                    posture = "61to359";
+                    break;
+                default:
+                    posture = "";
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Closed ranges checked in order. 20.5 and 60.5 fall between them and give "", as do
+        /// negative values and values above 359.
+        /// </summary>
+        public void SetPosture(float value)
+        {
+            if (value >= 0f && value <= 20f)
+            {
+                SetPosture(C62Posture.ZeroToTwenty);
+            }
+            else if (value >= 21f && value <= 60f)
+            {
+                SetPosture(C62Posture.TwentyOneToSixty);
+            }
+            else if (value >= 61f && value <= 359f)
+            {
+                SetPosture(C62Posture.SixtyOneToThreeFiftyNine);
+            }
+            else
+            {
+                posture = "";
+            }
+        }
+    }
+}

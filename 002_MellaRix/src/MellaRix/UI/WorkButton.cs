@@ -1,0 +1,30 @@
+using MellaRix.UI;
+using MellaRix.Core;
+using MellaRix.Moduls;
+using MellaRix.Configuration;
+using MellaRix.Diagnostic;
+using TMPro;
+using MellaRix.Localization;
+
+namespace MellaRix.UI
+{
+    /// <summary>
+    /// Toggle whose press sends a work request after the base press handling has run.
+    /// </summary>
+    public class WorkButton : BarButton, IStyleToggle
+    {
+        public TMP_Text ToolTip;
+
+        public override void UpdateLocalization()
+        {
+            base.UpdateLocalization();
+            ToolTip.text = Singleton<LocalizationManager>.Instance.Messages.T_WORK.Msg;
+        }
+
+        protected override void Press()
+        {
+            base.Press();
+            Singleton<MenuComands>.Instance.WorkRequest();
+        }
+    }
+}

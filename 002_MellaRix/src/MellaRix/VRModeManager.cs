@@ -1,0 +1,16 @@
+using MellaRix.GeneralUI;
+using MellaRix.Networking;
+using MellaRix.Settings;
+using MellaRix.Validation;
+using UnityEngine;
+
+namespace MellaRix
+{
+    /// <summary>
+    /// Holds no members; all it offers comes from Singleton&lt;VRModeManager&gt;.
+    /// </summary>
+    public class VRModeManager : Singleton<VRModeManager>
+    {
+
+    }
+}

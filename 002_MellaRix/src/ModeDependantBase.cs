@@ -1,0 +1,20 @@
+using MellaRix;
+using MellaRix.XRMode;
+using UnityEngine;
+
+public abstract class ModeDependantBase : MonoBehaviour
+{
+
+    public XRManager.Mode Mode;
+
+    protected abstract void OnModeChange();
+
+    protected virtual void Awake()
+    {
+        // Both switch events call the same handler, so subclasses check the current mode
+        // themselves.
+        Singleton<XRManager>.Instance.OnSwitchToXRMode += OnModeChange;
+        // Nothing unsubscribes here, so the singleton keeps destroyed instances referenced.
+        Singleton<XRManager>.Instance.OnSwitchToDesktopMode += OnModeChange;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SurfaceSnapping : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,10 @@
+using MellaRix;
+using MellaRix.Teleport;
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so it only marks objects by its presence.
+/// </summary>
+public class Teleportable : MonoBehaviour
+{
+}
