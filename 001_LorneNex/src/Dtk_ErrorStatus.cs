@@ -7,8 +7,8 @@ namespace LorneNex
         /// </summary>
         public static void Check(this DtkErrorStatus error)
         {
-            // Only Success passes, and every other status throws with the code included.
-            if(error != DtkErrorStatus.Success)
+            // Only dtkNoError passes, and every other status throws with the code included.
+            if(error != DtkErrorStatus.dtkNoError)
             {
                 throw new Dtk_Exception(error);
             }

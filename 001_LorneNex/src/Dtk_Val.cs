@@ -200,6 +200,12 @@ namespace LorneNex
             return new Dtk_Dir(Dtk_Val_GetDir(this.Pointer));
         }
 
+        public void GetUuid()
+        {
+            CheckClass();
+            Dtk_Val_GetUuid(this.Pointer);
+        }
+
         public IDtk_Tab<IDtk_Int32> GetIntArray()
         {
             CheckClass();

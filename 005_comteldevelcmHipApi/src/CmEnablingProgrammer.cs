@@ -1,0 +1,37 @@
+// Stand-in for SWIG's generated CmEnablingProgrammer.cs of the HIP wrapper (not regenerated here): construction and disposal, the only members its callers use.
+using System;
+using System.Runtime.InteropServices;
+
+namespace com.teldevel.cm.HipApi {
+
+/// <summary>
+/// Enabling programmer of a ProgrammingEngine, borrowed from the engine.
+/// </summary>
+public class CmEnablingProgrammer : InterfaceObject {
+  private HandleRef swigCPtr;
+
+  internal CmEnablingProgrammer(IntPtr cPtr, bool cMemoryOwn) : base(TeldevelCmHipApiPINVOKE.CmEnablingProgrammer_SWIGUpcast(cPtr), cMemoryOwn) {
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  ~CmEnablingProgrammer() {
+    Dispose();
+  }
+
+  public override void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          TeldevelCmHipApiPINVOKE.delete_CmEnablingProgrammer(swigCPtr);
+        }
+        swigCPtr = new HandleRef(null, IntPtr.Zero);
+      }
+      GC.SuppressFinalize(this);
+      base.Dispose();
+    }
+  }
+
+}
+
+}

@@ -1,0 +1,11 @@
+// Stand-in for SWIG's generated LicenseAccessModeId.cs of the HIP wrapper (not regenerated here): members named by the callers only.
+namespace com.teldevel.cm.HipApi {
+
+/// <summary>
+/// License access mode that ProgrammingEngine.Initialize uses for the target and the security side.
+/// </summary>
+public enum LicenseAccessModeId {
+  eProgrammingMode
+}
+
+}
