@@ -9,6 +9,16 @@ namespace LorneNex
     /// </summary>
     public class Dtk_Info : DtkBaseClass, IDtk_Info
     {
+        /// <summary>
+        /// Values of GetBlankedStatus that hide an entity (the callers also test them as the
+        /// literals 1 and 2).
+        /// </summary>
+        public enum EBlanked
+        {
+            FULLY_BLANKED = 1,
+            FULLY_BLANKED_PROTECTED = 2
+        }
+
         #region DLL
         [DllImport("DtkApiWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern IntPtr Dtk_Info_INIT();

@@ -5,6 +5,12 @@ namespace LorneNex
 	/// the native object.
 	/// </summary>
 	public interface IDtk_2dEntity : IPInvokeWrapper, System.IDisposable {
+		/// <summary>
+		/// Codes of GetDtkType that the import tests for; 0 means none.
+		/// </summary>
+		enum DtkType {
+			DTK_FDT_SYMBOL = 1
+		}
 		bool ShouldDestroy { get; set; }
 		int GetDtkType();
 		/// <summary>

@@ -6,6 +6,13 @@ namespace LorneNex
 	/// </summary>
 	public interface IDtk_Node : IPInvokeWrapper, System.IDisposable {
 		/// <summary>
+		/// Codes of GetNodeType that the import tests for; the import's own constants use 1, 2, 4
+		/// and 5 for body, mesh, FDT and text nodes.
+		/// </summary>
+		enum DtkObjectID {
+			DTK_LAYERINFOSSET = 3
+		}
+		/// <summary>
 		/// Index runs from 0 to GetNumChildren minus one.
 		/// </summary>
 		IDtk_Node GetChild(int index);

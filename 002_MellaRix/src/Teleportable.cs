@@ -1,5 +1,4 @@
 using MellaRix;
-using MellaRix.Teleport;
 using UnityEngine;
 
 /// <summary>

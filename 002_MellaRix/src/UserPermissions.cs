@@ -887,7 +887,7 @@ public static class UserPermissions
             {
                 return true;
             }
-            if (Singleton<HandMenuManager>.Instance.IsCurrentMenu(HandMenu.HandMenuTypes.Main) == false)
+            if (Singleton<HandMenuManager>.Instance.IsCurrentMenu(MellaRix.UI.HandMenu.HandMenuTypes.Main) == false)
             {
                 return true;
             }

@@ -3,17 +3,12 @@ using CAD2VR.DataModel;
 using CAD2VR.UnityExport;
 using MellaRix.ColliderGeneration;
 using MellaRix.Configuration;
-using MellaRix.Configuration.Features;
 using MellaRix.Data.Import;
 using MellaRix.Environment;
 using MellaRix.Ergonomics;
-using MellaRix.Export;
-using MellaRix.IO;
 using MellaRix.Localization;
-using MellaRix.Model;
 using MellaRix.Networking;
 using MellaRix.Networking.NetworkFile;
-using MellaRix.Networking.NetworkSession;
 using MellaRix.ProcessDocumentation;
 using MellaRix.Selection;
 using MellaRix.Tools;
@@ -27,7 +22,6 @@ using System.IO.Compression;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using Logger = CAD2VR.Logging.Logger;
 
 namespace MellaRix
 {

@@ -45,6 +45,7 @@ namespace MellaRix
     public interface IAssemblyTreeScript
     {
         Bounds Bounds { get; }
+        List<MeshRenderer> MeshRenderers { get; }
         void RecalculateBounds();
     }
 

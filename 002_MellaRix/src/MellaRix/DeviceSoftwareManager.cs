@@ -1,4 +1,3 @@
-using MellaRix.Settings;
 using MellaRix.XRMode;
 using UnityEngine;
 using UnityEngine.XR.Management;
@@ -57,7 +56,7 @@ namespace MellaRix
 
         private void EnableRightManager()
         {
-            if (Singleton<MellaRix.XRMode.XRManager>.Instance.CurrentMode == XRMode.XRMode.XR)
+            if (Singleton<MellaRix.XRMode.XRManager>.Instance.CurrentMode == XRMode.XRManager.Mode.XR)
             {
                 // Read from the loader XR Management actually started, not from settings.
                 _currentDevice = XRLoaderExtensions.GetPlatform(XRGeneralSettings.Instance.AssignedSettings.activeLoader);

@@ -1,4 +1,3 @@
-using MellaRix.IO;
 using MellaRix.UI;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,7 +87,7 @@ namespace MellaRix
             using (ZipArchive zip = ZipFile.OpenRead(zipPath))
             {
                 DirectoryInfo output = Directory.CreateDirectory(Path.Combine(IOUtility.CADDirectory, outputFolderName));
-                zip.ExtractToDirectory(output.FullName, true);
+                UI.ZipArchiveExtensions.ExtractToDirectory(zip, output.FullName, true);
                 File.Delete(zipPath);
             }
         }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace MellaRix
 {
@@ -18,7 +19,7 @@ namespace MellaRix
         {
             // Follows the Windows per-user LocalLow layout where the Unity player writes
             // Player.log.
-            LogFileFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile),
+            LogFileFolder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile),
                 "AppData", "LocalLow", Application.companyName, Application.productName);
             LogFilePath = Path.Combine(LogFileFolder, "Player.log");
         }

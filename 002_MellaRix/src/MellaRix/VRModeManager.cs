@@ -1,7 +1,4 @@
-using MellaRix.GeneralUI;
 using MellaRix.Networking;
-using MellaRix.Settings;
-using MellaRix.Validation;
 using UnityEngine;
 
 namespace MellaRix

@@ -1,28 +1,12 @@
-using MellaRix.DataExport;
-using MellaRix.IO.Export;
 using System;
 using System.Collections.Generic;
-using MellaRix.Components.Commands;
 using MellaRix.Configuration;
-using MellaRix.Data.Streaming;
 using MellaRix.Interactions;
 using MellaRix.Localization;
-using MellaRix.Messages;
-using MellaRix.Route;
-using MellaRix.Session;
-using MellaRix.Session.Measure;
 using MellaRix.UI;
-using MellaRix.UI.Menu;
-using MellaRix.UI.MessageBoxView;
-using MellaRix.UI.Overlay;
-using MellaRix.UI.Pointer;
-using MellaRix.UI.SocialMenu;
-using MellaRix.UI.Tutorial;
-using MellaRix.Userinfo.Streaming;
 using Siccity.GLTFUtility.Converters;
 using UnityEngine;
 using UnityEngine.UI;
-using Glossary = MellaRix.UI.Menu.Glossary;
 
 namespace MellaRix
 {

@@ -1,10 +1,7 @@
-using CAD2VR.Logging;
-using MellaRix.IO;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Logger = CAD2VR.Logging.Logger;
 
 namespace MellaRix
 {

@@ -1,4 +1,3 @@
-using CAD2VR.CADImport.Mesh;
 using MellaRix;
 using CAD2VR.DataModel;
 using CAD2VR.Utils;
@@ -7,16 +6,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using MellaRix.Configuration.FormatConfig;
+using static MellaRix.Configuration.FormatConfig;
 using CAD2VR.FBXImport;
 using CAD2VR.DataModel.Data.AssemblyTree;
 using CAD2VR.FBXError;
 using CAD2VR.DataModel.Data.Modifications;
-using CAD2VR.Physics;
 using CAD2VR.CADImport;
 using CAD2VR.CADImport.Conversion;
-using static CAD2VR.CADImport.Metadata.MetadataManager;
-using CAD2VR.CADImport.Metadata;
 
 namespace CAD2VR.FBXImport
 {

@@ -8,7 +8,6 @@ using CAD2VR.UnityExport.Utils;
 using MellaRix;
 using MellaRix.Configuration;
 using MellaRix.Data.Import;
-using MellaRix.Extension;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,7 +31,7 @@ namespace CAD2VR.UnityExport
         /// factory shares _transformCache, so ids registered by one factory are seen by the others.
         /// </summary>
         private ComponentFactory _componentFactory;
-        private SceneFactory _sceneFactory;
+        private Factories.SceneFactory _sceneFactory;
         private AssemblyTreeFactory _assemblyTreeFactory;
         private bool _isPolyline;
         private MeshFactory _meshFactory;
@@ -128,7 +127,7 @@ namespace CAD2VR.UnityExport
 
             _componentFactory = new ComponentFactory(_transformCache, constructionTreeFactory); // Initialisieren der ComponentFactory
 
-            _sceneFactory = new SceneFactory(_transformCache); // Initialisieren der SceneFactory
+            _sceneFactory = new Factories.SceneFactory(_transformCache); // Initialisieren der SceneFactory
 
             _assemblyTreeFactory = new AssemblyTreeFactory(_transformCache); // Initialisieren der AssemblyTreeFactory
         }

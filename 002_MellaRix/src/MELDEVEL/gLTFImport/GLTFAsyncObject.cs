@@ -3,7 +3,7 @@ using Siccity.GLTFUtility;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace MELDEVEL.gLTFImport
+namespace CAD2VR.gLTFImport
 {
     /// <summary>
     /// Root of the glTF description for deferred import. It uses the async mesh, texture and

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 using Newtonsoft.Json;
 
-namespace MELDEVEL.gLTFImport
+namespace CAD2VR.gLTFImport
 {
     /// <summary>
     /// Base for the import paths. Import dispatches on the type to one of four virtual methods, and
@@ -15,7 +15,7 @@ namespace MELDEVEL.gLTFImport
     {
         protected MonoBehaviour _owner;
         protected GLTFType _type;
-        protected ImportSettings _importSettings;
+        protected Siccity.GLTFUtility.ImportSettings _importSettings;
         protected string _filePath;
         protected byte[] _bytes;
         protected string _json;

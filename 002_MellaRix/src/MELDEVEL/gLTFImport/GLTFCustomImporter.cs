@@ -1,4 +1,4 @@
-using MELDEVEL.Utils;
+using CAD2VR.Utils;
 using Siccity.GLTFUtility;
 using System;
 using System.IO;
@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Events;
 
-namespace MELDEVEL.gLTFImport
+namespace CAD2VR.gLTFImport
 {
     /// <summary>
     /// Picks the format from the file extension, then direct or deferred import depending on
@@ -17,7 +17,7 @@ namespace MELDEVEL.gLTFImport
     {
         private string _filepath;
         private MonoBehaviour _owner;
-        private ImportSettings _importSettings;
+        private Siccity.GLTFUtility.ImportSettings _importSettings;
 
         public UnityEvent ImportFinish = new UnityEvent();
 
@@ -81,7 +81,7 @@ namespace MELDEVEL.gLTFImport
 
         public GLTFCustomImporter()
         {
-            _importSettings = new ImportSettings();
+            _importSettings = new Siccity.GLTFUtility.ImportSettings();
             _importSettings.shaderOverrides.GetDefaultSpecular();
         }
 

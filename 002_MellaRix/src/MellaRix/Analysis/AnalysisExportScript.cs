@@ -472,7 +472,7 @@ namespace MellaRix.Analysis
                 if (line[i].Contains("\""))
                     line[i] = line[i].Replace("\"", "\"\"");
 
-                if (line[i].Contains(delimiter) || line[i].Contains(Environment.NewLine))
+                if (line[i].Contains(delimiter) || line[i].Contains(System.Environment.NewLine))
                     line[i] = string.Format("\"{0}\"", line[i]);
             }
 

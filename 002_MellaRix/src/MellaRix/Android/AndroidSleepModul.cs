@@ -1,6 +1,5 @@
 using MellaRix.Networking;
 using MellaRix.Networking.NetworkFile;
-using MellaRix.Networking.NetworkSetting;
 using MellaRix.Tools.Graspable;
 using MellaRix.Tools.SelectionTool;
 using MellaRix.UI;

@@ -28,7 +28,7 @@ namespace MellaRix.CADExport
         public override void StartExport(FileFormat format, string path)
         {
             // Listeners get the started event before the flag is set.
-            OnExportStarted();
+            OnExportStarted.Invoke();
             _isInProgress = true;
             StartCoroutine(ExportFile(format, path));
         }
@@ -89,7 +89,7 @@ namespace MellaRix.CADExport
 
         public override void UpdateProgress(float percent, string statusTopline)
         {
-            OnExportProgress(percent, statusTopline, "");
+            OnExportProgress.Invoke(percent, statusTopline, "");
         }
 
         private void ExportSucceed(object path)
@@ -104,7 +104,7 @@ namespace MellaRix.CADExport
                 return;
             }
             
-            OnExportSucceed(path as String);
+            OnExportSucceed.Invoke(path as String);
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace MellaRix.CADExport
             CCLogger.LogError("Import failed.");
             CCLogger.LogError(ex);
             
-            OnExportFailed(ex);
+            OnExportFailed.Invoke(ex);
         }
     }
 }

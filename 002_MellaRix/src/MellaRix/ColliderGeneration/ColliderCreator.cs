@@ -62,11 +62,11 @@ namespace MellaRix.ColliderGeneration
             catch (DllNotFoundException)
             {
                 // Only Editor
-                MainMenu[] posMenus = Singleton<MainMenuManager>.Instance.GetPossibleMenus();
+                var posMenus = Singleton<MainMenuManager>.Instance.GetPossibleMenus();
                 foreach (MainMenu mainMenu in posMenus)
                 {
                     mainMenu.Screen.OpenPage(Singleton<Localization.LocalizationManager>.Instance.Messages.H_DEFAULT_ERROR,
-                    Singleton<Localization.LocalizationManager>.Instance.Messages.VHACD_NOT_FOUND, PageStyle.Warning);
+                    Singleton<Localization.LocalizationManager>.Instance.Messages.VHACD_NOT_FOUND, PageStyle.Warning, false);
                 }
             }
             _prioritizer = GetComponent<ObjectPrioritizer>();

@@ -6,7 +6,6 @@ using Leap.Unity.Interaction.PhysicsExtensions;
 using MellaRix.Configuration;
 using Leap.Unity;
 using static Leap.Unity.Interaction.Internal.GraspedMovementEvent;
-using static MellaRix.Anchors.CADBehaviour;
 
 namespace MellaRix.Collision
 {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using CAD2VR.Utilities;
 using CAD2VR.OBJImport;
 using UnityEngine;
 

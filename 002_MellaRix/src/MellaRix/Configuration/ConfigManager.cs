@@ -1,4 +1,3 @@
-using CAD2VR.Utilities;
 using System;
 using UnityEngine;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using CAD2VR.OBJImport;
 using CAD2VR.CADImport;
-using CAD2VR.TreeView;
-using CAD2VR.Utilities;
 using UnityEngine;
 
 namespace MellaRix.Configuration {

@@ -48,7 +48,7 @@ namespace MellaRix.Data
                 using (ZipArchive archive = ZipFile.OpenRead(zipPath))
                 {
                     // Overwrites existing files in the target folder.
-                    archive.ExtractToDirectory(folderPath, true);
+                    UI.ZipArchiveExtensions.ExtractToDirectory(archive, folderPath, true);
                 }
 
                 return folderPath;

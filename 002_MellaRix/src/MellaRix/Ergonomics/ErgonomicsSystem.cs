@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using MellaRix.Dashboard;
 using MellaRix.Interactions;
-using MellaRix.Interactions.Hands;
 using MellaRix.Utilities;
 using UnityEngine;
 using UnityEngine.XR.Interaction.Toolkit;
@@ -76,7 +74,7 @@ namespace MellaRix.Ergonomics
         /// Expects a CCStateMachine on the same GameObject. Additional states are registered before
         /// the task states.
         /// </summary>
-        protected virtual void InitializeStateMachine(IEnumerable<ErgonomicsTask> tasks, IEnumerable<CCStateMachine.State> additionalStates = null)
+        protected virtual void InitializeStateMachine(IEnumerable<ErgonomicsTask> tasks, params CCStateMachine.State[] additionalStates)
         {
             _statemachine = GetComponent<CCStateMachine>();
 

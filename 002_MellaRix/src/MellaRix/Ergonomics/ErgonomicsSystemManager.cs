@@ -8,7 +8,7 @@ using MellaRix.User;
 using MellaRix.UI;
 using ProtoBuf;
 using UnityEngine;
-using MellaRix.Utilities.CCStateMachine;
+using static MellaRix.Utilities.CCStateMachine;
 using MellaRix.XRMode;
 using MellaRix.Tools;
 
@@ -233,7 +233,7 @@ namespace MellaRix.Ergonomics
         private void ConfigurationFinished()
         {
             Singleton<MainMenuManager>.Instance.MainMenuVR.Screen.ClosePages();
-            Singleton<HandMenuManager>.Instance.OnOpenMenu.Invoke(HandMenu.HandMenuTypes.Ergo);
+            Singleton<HandMenuManager>.Instance.OnOpenMenu.Invoke(UI.HandMenu.HandMenuTypes.Ergo);
             _configuredPosition = _configurationTask.HeadPosition;
             _configuredRotation = _configurationTask.HeadRotation;
             _configuredHeight = _configurationTask.HeadPosition.y;

@@ -51,7 +51,7 @@ namespace MellaRix.Ergonomics
                         _handColorizable = new HandColorizable[2];
                         foreach (var hand in punLeapProvider.GetComponentsInChildren<SkeletalHand>(true))
                         {
-                            if (hand.Handedness == Chirality.Left)
+                            if (hand.Handedness == Leap.Unity.Chirality.Left)
                             {
                                 _handColorizable[0] = hand.GetComponent<HandColorizable>();
                             }

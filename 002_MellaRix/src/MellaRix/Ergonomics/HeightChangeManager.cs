@@ -65,7 +65,7 @@ namespace MellaRix.Ergonomics
 
         private void HumanModelChange(HumanModelType type, bool isToggle)
         {
-            if (type == HumanModelType.Reset)
+            if (type == HumanModelType.None)
             {
                 ResetHeight();
                 return;

@@ -1,3 +1,4 @@
+using MellaRix.Ergonomics.Warning;
 using MellaRix.Rendering;
 using Leap.Unity;
 using Leap.Unity.Interaction;

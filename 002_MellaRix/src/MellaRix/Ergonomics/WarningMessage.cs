@@ -1,3 +1,4 @@
+using MellaRix.Ergonomics.Warning;
 using Photon.Pun;
 using UnityEngine;
 

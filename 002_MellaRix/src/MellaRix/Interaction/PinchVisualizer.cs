@@ -22,7 +22,7 @@ namespace MellaRix.Interaction
 
         protected void Start()
         {
-            _chirality = GetComponent<SkeletalHand>().Handedness;
+            _chirality = (Chirality)GetComponent<SkeletalHand>().Handedness;
             _inputType = (_chirality == Chirality.Left) ? VRInputType.LeftPinch : VRInputType.RightPinch;
             _handColorizable = GetComponent<HandColorizable>();
             lerpColor = pinchColor;

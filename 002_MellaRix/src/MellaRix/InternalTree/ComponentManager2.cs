@@ -3,7 +3,6 @@ using CAD2VR.DataModel.Data;
 using CAD2VR.DataModel.Data.AssemblyTree;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
-using CAD2VR.Utilities;
 using MellaRix.Selection;
 using System;
 using System.Collections.Generic;

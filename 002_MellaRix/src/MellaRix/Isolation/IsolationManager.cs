@@ -5,7 +5,6 @@ using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Networking;
 using MellaRix.UI;
 using MellaRix.Selection;
-using MellaRix.SceneRegistration;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;

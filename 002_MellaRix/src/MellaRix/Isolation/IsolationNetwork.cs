@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Networking;
-using MellaRix.SceneRegistration;
 using Photon.Pun;
 using UnityEngine;
 

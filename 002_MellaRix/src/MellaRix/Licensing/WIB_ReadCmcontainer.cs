@@ -215,9 +215,9 @@ namespace MellaRix.Licensing
             var firmcode = _cmAcc.FirmCode;
 
             // Initializing th ProgrammingEngine: Here codemter. USB device boxes
-            int ret = Pri.Initialize(PortTypeId.PortCodeMeterUsb, default(NetworkAccessModeId),
-                                     LicenseAccessModeId.ProgrammingMode, NetworkAccessModeId.NetworkSearching,
-                                     LicenseAccessModeId.ProgrammingMode);
+            int ret = Pri.Initialize(PortTypeId.ePortCodeMeterUsb, default(NetworkAccessModeId),
+                                     LicenseAccessModeId.eProgrammingMode, NetworkAccessModeId.eNetworkSearching,
+                                     LicenseAccessModeId.eProgrammingMode);
 
             // Check ProgrammingEngine, if error is on sight, errorcode from teldevel tool kit
             if (ret != 0)
@@ -249,7 +249,7 @@ namespace MellaRix.Licensing
 
 
                     // Expiration is read only when the option is present.
-                    if (productItem.ProductItemOptions().Find(ProductItemOption.TypeId.ExpirationTime) != null)
+                    if (productItem.ProductItemOptions().Find(ProductItemOption.TypeId.eExpirationTime) != null)
                         produktItemContainer.LicenseExpirationTime(
                             productItem.ExpirationTime().Time().Year(),
                             productItem.ExpirationTime().Time().Month(),
@@ -259,7 +259,7 @@ namespace MellaRix.Licensing
                             productItem.ExpirationTime().Time().Second());
 
 
-                    int moduleCount = productItem.ProductItemOptions().Count(ProductItemOption.TypeId.ModuleItem);
+                    int moduleCount = productItem.ProductItemOptions().Count(ProductItemOption.TypeId.eModuleItem);
 
                     if (moduleCount > 0)
                     {

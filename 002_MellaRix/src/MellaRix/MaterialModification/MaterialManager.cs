@@ -1,3 +1,4 @@
+using Leap.Unity;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Visibility;
 using System.Collections.Generic;

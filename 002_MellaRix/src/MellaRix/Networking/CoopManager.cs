@@ -58,7 +58,7 @@ namespace MellaRix.Networking
 
         private void JoinSuccessful()
         {
-            if (Networking.UserPermissions.IsMaster)
+            if (UserPermissions.IsMaster)
             {
                 return;
             }
@@ -170,7 +170,7 @@ namespace MellaRix.Networking
         private IEnumerator CoopChange(string sessionID, bool isHost)
         {
             //연결있으면 연결해제
-            if (Networking.UserPermissions.IsInOnlineRoom)
+            if (UserPermissions.IsInOnlineRoom)
             {
                 Singleton<CoopUIManager>.Instance.GoOffline();
 
@@ -190,7 +190,7 @@ namespace MellaRix.Networking
             }
 
             Singleton<NetworkManager>.Instance.Connect();
-            while (!Networking.UserPermissions.IsConnected)
+            while (!UserPermissions.IsConnected)
             {
                 yield return null;
             }
@@ -211,14 +211,14 @@ namespace MellaRix.Networking
                 JoinCoop(sessionID);
             }
 
-            if (!Networking.UserPermissions.IsOnline)
+            if (!UserPermissions.IsOnline)
             {
                 Singleton<NetworkManager>.Instance.Online = true;
             }
 
             // The menu suppression is lifted only once an online room is actually entered; a
             // failed join never reaches this line.
-            while (!Networking.UserPermissions.IsInOnlineRoom)
+            while (!UserPermissions.IsInOnlineRoom)
             {
                 yield return null;
             }
@@ -254,7 +254,7 @@ namespace MellaRix.Networking
         public void EnableNetworkConnecting()
         {
             // In the lobby or offline room the connection is dropped instead of kept.
-            if (Networking.UserPermissions.IsInOfflineRoom || Networking.UserPermissions.IsInLobby)
+            if (UserPermissions.IsInOfflineRoom || UserPermissions.IsInLobby)
             {
                 // 로비혹은 오프라인상태
                 Singleton<NetworkManager>.Instance.Disconnect();

@@ -149,7 +149,7 @@ namespace MellaRix.Networking
 
         private void SynchronizationErgonomicsSystem(int actorNr)
         {
-            Singleton<ErgonomicsSystem>.Instance.Synchronize(actorNr);
+            (Singleton<ErgonomicsSystem>.Instance as ISynchronizable)?.Synchronize(actorNr);
         }
 
         private void SynchronizationAdmin(int actorNr)

@@ -1,6 +1,4 @@
 using System;
-using MellaRix.CoreServices;
-using MellaRix.Tools.Grasp;
 using MellaRix.Tools.PinchMovement;
 using MellaRix.User;
 using Leap.Unity;
@@ -41,7 +39,7 @@ namespace MellaRix.Networking
 
         public bool IsPinching { get => _pinchIsActive; protected set {} }
 
-        public Chirality HandModelHandedness { get => Chirality; protected set {} }
+        public Chirality HandModelHandedness { get => (Chirality)Chirality; protected set {} }
 
         protected void Start()
         {

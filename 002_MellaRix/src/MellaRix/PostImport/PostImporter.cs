@@ -2,23 +2,15 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
-using CAD2VR.DataModel.Conversion;
 using CAD2VR.DataModel.Data;
 using CAD2VR.DataModel.Data.Modifications;
-using CAD2VR.Import;
-using CAD2VR.Storage;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
-using CAD2VR.UnityExport.SceneInfo;
-using CAD2VR.Util;
 using MellaRix.Networking.NetworkFile;
 using MellaRix.Tools;
 using MellaRix.Tools.Graspable;
 using MellaRix.Transformations;
-using MellaRix.Tweenings;
 using MellaRix.Data.Import;
-using MellaRix.Features.SimpleAlign;
-using MellaRix.Networking.Share;
 using MellaRix.Configuration;
 
 namespace MellaRix.PostImport

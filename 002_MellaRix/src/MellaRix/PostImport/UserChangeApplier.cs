@@ -2,12 +2,11 @@ using CAD2VR.UnityExport.ObjectScripts;
 using System.Collections.Generic;
 using MellaRix.Transformations;
 using MellaRix.Tools;
+using MellaRix.Commands;
 using CAD2VR.UnityExport;
 using MellaRix.Networking;
-using MellaRix.Networking.Share;
 using UnityEngine;
 using MellaRix.Tools.Graspable;
-using MellaRix.UserInterfaces;
 
 namespace MellaRix.PostImport
 {
@@ -57,7 +56,7 @@ namespace MellaRix.PostImport
 
             bool b;
             // The out flag from ConvertColor is ignored; the colour is applied either way.
-            Color c = component.GetColorAnnotation().ConvertColor(out b);
+            Color c = UnityConverter.ConvertColor(component.GetColorAnnotation(), out b);
 
             new ColorAnnotationCommand(new List<int>() { component.AssemblyID }, c, true).Execute();
         }

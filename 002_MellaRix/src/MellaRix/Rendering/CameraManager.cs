@@ -31,7 +31,7 @@ namespace MellaRix.Rendering
         {
             get
             {
-                if (XRManager.Instance.CurrentMode == XRManager.Mode.VR)
+                if (XRManager.Instance.CurrentMode == XRManager.Mode.XR)
                 {
                     if (Singleton<MainCamera<VRCamera>>.Instance == null ||
                     Singleton<MainCamera<VRCamera>>.Instance.Camera == null)

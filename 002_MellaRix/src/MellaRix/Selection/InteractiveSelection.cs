@@ -201,7 +201,7 @@ namespace MellaRix.Selection
             if ( _handModels == null ) return;
             for (int i = 0; i < _handModels.Length; i++)
             {
-                Chirality chirality = _handModels[i].Handedness;
+                Chirality chirality = (Chirality)_handModels[i].Handedness;
                 if ( Singleton<UserManager>.Instance.GetIndexFinger(chirality) == null ) continue;
                 Vector3 indexTipPosition = Singleton<UserManager>.Instance.GetIndexFinger(chirality).TipPosition.ToVector3();
                 SetFingerTipVelocities(indexTipPosition, _handModels[i].IsTracked, chirality);

@@ -1,4 +1,3 @@
-using MellaRix.Controller;
 using MellaRix.Selection;
 using MellaRix.Tools.DesktopMovement;
 using MellaRix.Tools.Materials;

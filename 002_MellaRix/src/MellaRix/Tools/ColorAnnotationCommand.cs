@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
-using MellaRix.Utilities.MaterialSelector;
 using ProtoBuf;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using CAD2VR.DataModel.Data;
 using CAD2VR.DataModel.Data.AssemblyTree;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
-using CAD2VR.UnityExport.UI;
 using MellaRix.ColliderGeneration;
 using MellaRix.LayerManagement;
 using MellaRix.Tools.Graspable;
@@ -505,7 +504,7 @@ namespace MellaRix.Tools
         /// <param name="assemblyID"></param>
         protected void DeleteGameObject(int assemblyID)
         {
-            if (UnityObjectManager.Instance.TryGetByID(assemblyID, out var target))
+            if (UnityObjectManager.Instance.TryGetByID(assemblyID, out Transform target))
             {
                 DestroyImmediate(target.gameObject);
             }

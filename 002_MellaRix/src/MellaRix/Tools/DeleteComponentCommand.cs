@@ -1,6 +1,5 @@
 using CAD2VR;
 using CAD2VR.DataModel;
-using MellaRix.DirtyFlag;
 using MellaRix.Tools.Isolated;
 using MellaRix.UI;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using CAD2VR.UnityExport.ObjectScripts;
 using UnityEngine;
 using CAD2VR.DataModel;
 using CAD2VR.DataModel.Data.AssemblyTree;
-using CAD2VR.DataModel.Data.Layers;
 using CAD2VR.DataModel.Data.Modifications;
 using MellaRix.Tools.Graspable;
 using Siccity.GLTFUtility;

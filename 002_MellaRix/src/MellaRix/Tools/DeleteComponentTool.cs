@@ -1,4 +1,3 @@
-using CCUtilities;
 using MellaRix.Selection;
 
 namespace MellaRix.Tools

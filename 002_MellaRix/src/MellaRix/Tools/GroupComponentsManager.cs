@@ -1,4 +1,3 @@
-using CCUtilities;
 using MellaRix.Data.Import;
 using MellaRix.Selection;
 

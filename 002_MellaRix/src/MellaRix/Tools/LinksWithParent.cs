@@ -1,7 +1,6 @@
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Outline;
 using MellaRix.Visibility;
-using CCUtilities;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -137,7 +137,7 @@ namespace MellaRix.Tools
 
                 // The snap axis is taken from the result's forward direction at release.
                 _measurePoint.SnapAxis = _snappingSystem.ResultPoint.forward;
-                _measurePoint.FollowBehaviour.SetTarget(_closestObject, followRotation: true);
+                _measurePoint.FollowBehaviour.SetTarget(_closestObject, worldPositionStays: true);
                 SnappedComponent = _closestObject.GetComponentInParent<ComponentScript>();
             }
             else

@@ -1,7 +1,6 @@
 using CAD2VR;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
-using CCUtilities;
 using MellaRix.Tools.Graspable;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CAD2VR.DataModel.Data.Modifications;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
+using MellaRix.Commands;
 using MellaRix.Ergonomics;
 using MellaRix.Transformations;
 using ProtoBuf;

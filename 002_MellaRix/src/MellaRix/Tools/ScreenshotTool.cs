@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using CAD2VR.DataModel;
 using CAD2VR.DataModel.Data;
-using CAD2VR.Model;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.CountDown;
 using MellaRix.Ergonomics;

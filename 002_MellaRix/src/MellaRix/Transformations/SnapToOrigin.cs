@@ -160,7 +160,7 @@ namespace MellaRix.Transformations
             // With rotation snapping the current orientation is rounded to the nearest 90 degree
             // step relative to the origin orientation, so a part turned by a quarter stays turned;
             // without it the origin rotation is used exactly.
-            var rotationDifference =  _rotationSnapping ? currentRotationRelative.GetSnapRotation(90) : Quaternion.identity;
+            var rotationDifference =  _rotationSnapping ? currentRotationRelative.SnapRotation(90) : Quaternion.identity;
             
             currentRotationWorld = origRotWorld * rotationDifference;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
+using MellaRix.Commands;
 using MellaRix.Tools;
 using UnityEngine;
 

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using MellaRix.Localization;
-using MellaRix.UI.Modeler.Import;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
-using MellaRix.FileFormat;
+using static MellaRix.FileFormat;
 
 namespace MellaRix.UI
 {

@@ -165,7 +165,7 @@ namespace MellaRix.UI
 
                 // The tools sub menu is left out when the owning main menu is of type Left, so
                 // ToolsSubMenu returns null there.
-                if (menu.LeftSubMenuType == LeftSubMenuType.ToolsSubMenu && myMainMenu.Type == MainMenuType.Left)
+                if (menu.LeftSubMenuType == LeftSubMenuType.ToolsSubMenu && myMainMenu.Type == MenuTypes.Left)
                     continue;
 
                 // A second sub menu of the same type is logged and ignored; the first one found in

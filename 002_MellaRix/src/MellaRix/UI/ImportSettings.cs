@@ -1,4 +1,3 @@
-using MellaRix.Database;
 using MellaRix.Licensing;
 using MellaRix.Localization;
 using System;

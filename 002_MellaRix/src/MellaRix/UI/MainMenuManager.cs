@@ -225,7 +225,7 @@ namespace MellaRix.UI
         //checks if the menu has to be repositioned
         private void FixedUpdate()
         {
-            if (XRManager.Instance.CurrentMode == XRManager.Mode.VR)
+            if (XRManager.Instance.CurrentMode == XRManager.Mode.XR)
             {
                 if (!gameObject.activeSelf) return;
 
@@ -289,7 +289,7 @@ namespace MellaRix.UI
         //controls how the main menu will be opened
         public void UpdateMainMenu()
         {
-            if (XRManager.Instance.CurrentMode == XRManager.Mode.VR)
+            if (XRManager.Instance.CurrentMode == XRManager.Mode.XR)
             {
                 if (HandMenuManager.Instance.IsSubMenusInitialize)
                 {

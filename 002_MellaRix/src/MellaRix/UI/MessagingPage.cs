@@ -153,7 +153,7 @@ namespace MellaRix.UI
             _functionTriggered = true;
 
             MainMenuManager.Instance.OnSyncMessages();
-            MyMainMenu.OnScreenPageChanged(MainMenuType.Screen, ScreenPages.None);
+            MyMainMenu.OnScreenPageChanged(MainMenuType.Screen, ScreenPages.None, false);
 
             if (_confirmFunctionality != null)
             {
@@ -174,7 +174,7 @@ namespace MellaRix.UI
             _functionTriggered = true;
 
             MainMenuManager.Instance.OnSyncMessages();
-            MyMainMenu.OnScreenPageChanged(MainMenuType.Screen, ScreenPages.None);
+            MyMainMenu.OnScreenPageChanged(MainMenuType.Screen, ScreenPages.None, false);
             if (_declineFunctionality != null)
             {
                 _declineFunctionality();
@@ -231,7 +231,7 @@ namespace MellaRix.UI
             else
             {
                 Debug.Log("SyncPageClose = " + ToString());
-                MyMainMenu.OnScreenPageChanged(MainMenuType.Screen,ScreenPages.None);
+                MyMainMenu.OnScreenPageChanged(MainMenuType.Screen,ScreenPages.None, false);
             }
         }
     }

@@ -163,16 +163,16 @@ namespace MellaRix.UI
             if (MyMainMenu.Type == MenuTypes.VR)
             {
                 global::SimpleFileBrowser.FileBrowser.AddQuickLink("3D Models", IOUtility.CADDirectory);
-                global::SimpleFileBrowser.FileBrowser.AddQuickLink("MyComputer", Environment.GetFolderPath(Environment.SpecialFolder.MyComputer));
-                global::SimpleFileBrowser.FileBrowser.AddQuickLink("Desktop", Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
-                global::SimpleFileBrowser.FileBrowser.AddQuickLink("MyDocuments", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+                global::SimpleFileBrowser.FileBrowser.AddQuickLink("MyComputer", System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyComputer));
+                global::SimpleFileBrowser.FileBrowser.AddQuickLink("Desktop", System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop));
+                global::SimpleFileBrowser.FileBrowser.AddQuickLink("MyDocuments", System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments));
             }
             else
             {
                 FileBrowserCC.AddQuickLink("3D Models", IOUtility.CADDirectory);
-                FileBrowserCC.AddQuickLink("MyComputer", Environment.GetFolderPath(Environment.SpecialFolder.MyComputer));
-                FileBrowserCC.AddQuickLink("Desktop", Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
-                FileBrowserCC.AddQuickLink("MyDocuments", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+                FileBrowserCC.AddQuickLink("MyComputer", System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyComputer));
+                FileBrowserCC.AddQuickLink("Desktop", System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop));
+                FileBrowserCC.AddQuickLink("MyDocuments", System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments));
             }
         }
 

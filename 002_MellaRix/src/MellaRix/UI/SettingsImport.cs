@@ -1,6 +1,6 @@
 using MellaRix.Configuration;
 using MellaRix.Localization;
-using FileFormat;
+using static MellaRix.FileFormat;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

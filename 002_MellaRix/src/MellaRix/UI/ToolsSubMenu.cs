@@ -17,7 +17,7 @@ namespace MellaRix.UI
 
         private void Start()
         {
-            if (MyMainMenu.Type == MainMenuType.Left)
+            if (MyMainMenu.Type == MenuTypes.Left)
             {
                 _teleportPoints.gameObject.SetActive(false);
                 _graspableSelection.gameObject.SetActive(false);
@@ -42,7 +42,7 @@ namespace MellaRix.UI
             _sceneToolBar.onClick.AddListener(() => { MyMainMenu.Screen.OpenPage(ScreenPages.ToolsPanel); SwitchSelection(_sceneToolBar); });
 
             // No default button is set for the Left type, so _activeButton stays null there.
-            if (MyMainMenu.Type != MainMenuType.Left)
+            if (MyMainMenu.Type != MenuTypes.Left)
             {
                 _activeButton = _teleportPoints;
                 _activeSelection = Instantiate(_selectionPrefab, _activeButton.transform.position, _activeButton.transform.rotation, _activeButton.transform);

@@ -1,8 +1,6 @@
 using MellaRix.UI;
-using MellaRix.Core;
 using MellaRix.Moduls;
 using MellaRix.Configuration;
-using MellaRix.Diagnostic;
 using TMPro;
 using MellaRix.Localization;
 

@@ -30,12 +30,12 @@ namespace MellaRix.Utilities
             /// Null actions passed here replace the empty defaults; only OnStay is null-checked
             /// later.
             /// </summary>
-            public State(string name, Action onEnter, Action onStay, Action onLeave)
+            public State(string name, Action onStart, Action onUpdate, Action onExit)
             {
                 Name = name;
-                OnEnter = onEnter;
-                OnStay = onStay;
-                OnLeave = onLeave;
+                OnEnter = onStart;
+                OnStay = onUpdate;
+                OnLeave = onExit;
             }
         }
         

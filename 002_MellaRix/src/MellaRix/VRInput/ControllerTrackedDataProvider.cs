@@ -5,6 +5,7 @@ using Leap.Unity;
 using Leap.Unity.Encoding;
 using UnityEngine;
 using Hand = Leap.Hand;
+using Fingers = MellaRix.Interactions.FingersType;
 
 namespace MellaRix.VRInput {
 	/// <summary>

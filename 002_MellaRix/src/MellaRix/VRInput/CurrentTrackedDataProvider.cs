@@ -1,4 +1,4 @@
-using MellaRix.EventSystems.DistributingInputModule;
+using static MellaRix.EventSystems.DistributingInputModule;
 using MellaRix.XRMode;
 using Leap;
 using Leap.Unity;

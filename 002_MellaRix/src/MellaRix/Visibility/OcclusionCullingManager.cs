@@ -5,6 +5,7 @@ using CAD2VR.UnityExport;
 using MellaRix.Data.Import;
 using MellaRix.Rendering;
 using MellaRix.Tools;
+using MellaRix.Commands;
 using MellaRix.Tools.SceneMovement;
 using MellaRix.XRMode;
 using MellaRix.Configuration;

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using Microsoft.Win32;
 using MellaRix.Configuration;
-using MellaRix.EyeTracking;
-using MellaRix.GeneralUI.Settings;
 using Object = UnityEngine.Object;
 
 
@@ -50,7 +48,7 @@ namespace MellaRix.XRMode
         {
             // A manually chosen, known device skips detection and is announced to listeners right
             // away.
-            if (AutoCheck == false && PCType != VRDevicesType.Unknown)
+            if (AutoCheck == false && PCType != VRDevicesType.None)
             {
                 VRDevicesChanged.Invoke(PCType);
                 return;

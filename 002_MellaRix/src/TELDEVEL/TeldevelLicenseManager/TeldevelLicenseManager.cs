@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 using MellaRix;
 using MellaRix.Module;
-using MellaRix.FileFormat;
+using static MellaRix.FileFormat;
 using MellaRix.Localization;
 using MellaRix.Licensing;
 
@@ -24,7 +24,7 @@ namespace TELDEVEL.TeldevelLicenseManager
         public double ProductCode;
 
         [Tooltip("Launches the Debug panel to display the contents of the license file.")]
-        public bool DebugLicense = true;
+        public bool DebugLicense = false;
 
         /// <summary>
         /// Reads _lf directly, so this stays null until _licenseFile has been read once, for

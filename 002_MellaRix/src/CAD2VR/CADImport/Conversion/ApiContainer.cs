@@ -51,7 +51,7 @@ namespace CAD2VR.CADImport.Conversion
             }
             catch (Dtk_Exception e)
             {
-                if (e.ErrorCode == (int) Dtk_Exception.Error.InvalidlicenseKey &&
+                if (e.ErrorCode == (int) DtkErrorStatus.dtkErrorLicence &&
                     HasCustomDatakitLicense())
                     _api = Dtk_API.StartApi(_serialCode, tempPath, _serialTestCode);
                 else

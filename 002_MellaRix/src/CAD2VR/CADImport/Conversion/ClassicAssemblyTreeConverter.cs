@@ -98,7 +98,7 @@ namespace CAD2VR.CADImport.Conversion
                     {
                         // A ValNotFound error from the lookup also counts as activated. Other
                         // errors propagate.
-                        if (e.ErrorCode == (int) Dtk_Exception.Error.ValNotFound)
+                        if (e.ErrorCode == (int) DtkErrorStatus.dtkErrorAttributeNotFound)
                             return false;
                         throw;
                     }

@@ -67,8 +67,8 @@ namespace CAD2VR.CADImport.Conversion
                 _meshColor = temp.GetAsArray();
             }
 
-            int nbVertex = mesh.nb_vertices;
-            int nbFaces = mesh.nb_mesh_face;
+            int nbVertex = mesh.get_nb_vertices();
+            int nbFaces = mesh.get_nb_mesh_face();
 
             _vMeshes = new List<VirtualMesh>(64);
             _colorVertexListMap = new Dictionary<string, VirtualMesh>(64);
@@ -122,7 +122,7 @@ namespace CAD2VR.CADImport.Conversion
             meshFace.explode();
             _currentColorCode = "";
 
-            int numberOfTriangles = meshFace.nb_triangles;
+            int numberOfTriangles = meshFace.get_nb_triangles();
 
             VirtualTexture virtualTexture = null;
             bool faceHasTexture;
@@ -312,7 +312,7 @@ namespace CAD2VR.CADImport.Conversion
         private int[] FetchMeshfaceColor(IDtk_mesh_face meshFace)
         {
             int[] color;
-            using (var temp = meshFace.face_color)
+            using (var temp = meshFace.get_face_color())
             {
                 color = temp.GetAsArray();
             }

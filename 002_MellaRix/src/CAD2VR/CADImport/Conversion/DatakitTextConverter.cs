@@ -38,7 +38,7 @@ namespace CAD2VR.CADImport.Conversion
             }
 
             // Only FDT symbols carry texts; other 2D entity types produce no output.
-            if (sub2D.GetDtkType() != IDtk_Entity2D.DtkType.DTK_FDT_SYMBOL)
+            if (sub2D.GetDtkType() != (int) IDtk_2dEntity.DtkType.DTK_FDT_SYMBOL)
             {
                 sub2D.Dispose();
                 return new VirtualText[0];

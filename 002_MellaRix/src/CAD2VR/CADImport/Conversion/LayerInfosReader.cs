@@ -29,7 +29,7 @@ namespace CAD2VR.CADImport.Conversion
             while (todo.Count > 0)
             {
                 IDtk_Node node = todo.Pop();
-                if (node.GetNodeType() == IDtk_Node.DtkObjectID.DTK_LAYERINFOSSET)
+                if (node.GetNodeType() == (int) IDtk_Node.DtkObjectID.DTK_LAYERINFOSSET)
                 {
                     layerInfos = node.GetDtk_LayerInfosSet();
                     break;

@@ -60,7 +60,7 @@ namespace CAD2VR.CADImport.Conversion
         {
             foreach (var vComp in InputVComponents)
             {
-                if (vComp.dtkComponent.ComponentType() == LorneNex.IDtk_Component.ComponentType.DTK_PARTCOMPONENT)
+                if (vComp.dtkComponent.ComponentType() == (int) LorneNex.Dtk_EnumComponentType.DTK_PARTCOMPONENT)
                 {
                     _componentCrawler.Enqueue(vComp);
                 }

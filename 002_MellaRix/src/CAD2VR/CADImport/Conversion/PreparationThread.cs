@@ -120,7 +120,7 @@ namespace CAD2VR.CADImport.Conversion
 
         private float[] GetDefaultRotation()
         {
-            UpAxis upAxis = ConfigManager.Instance.Import.Format(Singleton<ModelImportBase>.Instance.CurrentFormat.ID).UpAxis;
+            FormatConfig.Axis upAxis = ConfigManager.Instance.Import.Format(Singleton<ModelImportBase>.Instance.CurrentFormat.ID).UpAxis;
 
             return DefaultRotationConverter.GetDefaultRotation(upAxis);
         }

@@ -30,9 +30,9 @@ namespace CAD2VR.CADImport.Threaded
 
         private void GenerateMesh(IDtk_Mesh mesh, float scaleFactor)
         {
-            int numVertices = mesh.nb_vertices;
+            int numVertices = mesh.get_nb_vertices();
             this.newVertices = new Vector3[numVertices];
-            for (int i = 0; i < mesh.nb_vertices; i++)
+            for (int i = 0; i < mesh.get_nb_vertices(); i++)
             {
                 this.newVertices[i] = new Vector3(
                     (float)mesh.get_vertex_coordinate(i, 0) * scaleFactor,
@@ -42,15 +42,15 @@ namespace CAD2VR.CADImport.Threaded
 
             // Sized from the total facet count, which must equal the sum of facets over all mesh
             // faces, or indexing leaves zeros or overruns.
-            this.newTriangles = new int[mesh.nb_facets * 3];
+            this.newTriangles = new int[mesh.get_nb_facets() * 3];
 
-            int numMeshFaces = mesh.nb_mesh_face;
+            int numMeshFaces = mesh.get_nb_mesh_face();
             int globalIndexCounter = 0;
 
             for (int x = 0; x < numMeshFaces; x++)
             {
                 var meshFace = mesh.get_mesh_face(x);
-                for (int i = 0; i < meshFace.nb_facets; i++)
+                for (int i = 0; i < meshFace.get_nb_facets(); i++)
                 {
                     // get the 3 face vertices of the triangle
                     for (int j = 0; j < 3; j++)

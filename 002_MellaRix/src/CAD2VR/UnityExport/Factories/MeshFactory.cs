@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MellaRix;
-using MellaRix.Communication;
 using MellaRix.ColliderGeneration;
 using CAD2VR.UnityExport.ObjectScripts;
 using CAD2VR.UnityExport.Utils;

@@ -1,10 +1,7 @@
 using MellaRix;
 using MellaRix.Configuration;
 using MellaRix.Data.Import;
-using MellaRix.Extension;
-using MellaRix.Multiplayer;
 using MellaRix.Tools;
-using PhotonNETWrapper;
 using Siccity.GLTFUtility;
 using UnityEngine;
 

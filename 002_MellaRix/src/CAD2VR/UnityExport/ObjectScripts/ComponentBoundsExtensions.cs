@@ -1,5 +1,4 @@
 using UnityEngine;
-using CAD2VR.Scripts.Visual;
 using Vector3 = UnityEngine.Vector3;
 using System.Collections.Generic;
 

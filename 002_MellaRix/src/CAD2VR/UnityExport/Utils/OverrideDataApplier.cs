@@ -1,11 +1,9 @@
 using CAD2VR.DataModel.Data;
 using CAD2VR.DataModel.Data.AssemblyTree;
-using CAD2VR.DataModel.Data.Override;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix;
 using MellaRix.Configuration;
 using MellaRix.Data.Import;
-using MellaRix.Extension;
 using UnityEngine;
 
 namespace CAD2VR.UnityExport.Utils

@@ -1,5 +1,4 @@
 using CAD2VR.DataModel;
-using MellaRix.ExternalGeometry;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

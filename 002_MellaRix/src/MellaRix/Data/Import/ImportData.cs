@@ -1,5 +1,4 @@
 using CAD2VR.DataModel;
-using CAD2VR.ModelExport;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
 using System.Collections.Generic;

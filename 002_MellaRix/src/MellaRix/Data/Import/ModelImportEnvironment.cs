@@ -39,7 +39,7 @@ namespace MellaRix.Data.Import
         {
             base.Awake();
             
-            _currentPath = Environment.GetEnvironmentVariable("PATH", EnvironmentVariableTarget.Process);
+            _currentPath = System.Environment.GetEnvironmentVariable("PATH", EnvironmentVariableTarget.Process);
             _dllPath = DLLPath();
             // The plugin folder is added only once, and only if PATH could be read.
             if (_currentPath != null && !_currentPath.Contains(_dllPath))
@@ -105,7 +105,7 @@ namespace MellaRix.Data.Import
         private void EnvironmentVariable()
         {
             // Changes PATH for this process only, so native plugins can be found.
-            Environment.SetEnvironmentVariable("PATH", _currentPath + Path.PathSeparator + _dllPath
+            System.Environment.SetEnvironmentVariable("PATH", _currentPath + Path.PathSeparator + _dllPath
                 , EnvironmentVariableTarget.Process);
         }
     }

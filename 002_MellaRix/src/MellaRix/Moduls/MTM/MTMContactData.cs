@@ -1,5 +1,4 @@
 using UnityEngine;
-using MellaRix.Tools.Eye;
 using CAD2VR.UnityExport.ObjectScripts;
 
 namespace MellaRix.Moduls.MTM

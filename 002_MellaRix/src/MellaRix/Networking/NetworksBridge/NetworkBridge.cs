@@ -129,7 +129,7 @@ namespace MellaRix.Networking.NetworksBridge
                 {
                     if (UserPermissions.EnterOfflineRoom()) CoopManager.Instance.EnterOfflineRoom();
                 });
-                CoopManager.Instance.CoopRoomChange(CoopSession.SessionID);
+                CoopManager.Instance.CoopRoomChange(CoopSession.SessionID, false);
                 return;
             }
         }

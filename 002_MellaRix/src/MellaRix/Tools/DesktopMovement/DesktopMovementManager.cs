@@ -388,7 +388,7 @@ namespace MellaRix.Tools.DesktopMovement
         private void UpdateModificationState(int assemblyID, Vector3 position, Quaternion rotation)
         {
             // Unknown IDs on the receiving side are skipped.
-            if (!UnityObjectManager.Instance.TryGetByID(assemblyID, out var otherComponent))
+            if (!UnityObjectManager.Instance.TryGetByID(assemblyID, out Transform otherComponent))
             {
                 return;
             }

@@ -1,3 +1,4 @@
+using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Networking;
 using Photon.Pun;

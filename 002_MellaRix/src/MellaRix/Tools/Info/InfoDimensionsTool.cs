@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CAD2VR.UnityExport.ObjectScripts;
-using MellaRix.DataStructures;
 using MellaRix.XRMode;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CAD2VR.DataModel;
 using CAD2VR.DataModel.Data.AssemblyTree;
-using CAD2VR.DataModel.Data.Drawings;
 using CAD2VR.DataModel.Data.Modifications;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;

@@ -58,8 +58,8 @@ namespace MellaRix.Tools.PinchMovement
 
         private void EventRegistration(PinchDetectorNetwork pinchNet)
         {
-            pinchNet.OnPinchStart.AddListener(OnPinchStart);
-            pinchNet.OnPinchEnd.AddListener(OnPinchEnd);
+            pinchNet.OnPinchStart.AddListener(c => OnPinchStart((Chirality)c));
+            pinchNet.OnPinchEnd.AddListener(c => OnPinchEnd((Chirality)c));
         }
 
         /// <summary>

@@ -434,9 +434,9 @@ namespace MellaRix.Tools.PinchMovement
                 onExit: () => { }));
 
             _stateMachine.RegisterState(new CCStateMachine.State("Move",
-                onStart: () => { OnMoveBegin(singlePinch.Chirality); },
-                onUpdate: () => { OnMoveStay(singlePinch.Chirality); },
-                onExit: () => { OnMoveEnd(singlePinch.Chirality); }));
+                onStart: () => { OnMoveBegin(singlePinch.HandModelHandedness); },
+                onUpdate: () => { OnMoveStay(singlePinch.HandModelHandedness); },
+                onExit: () => { OnMoveEnd(singlePinch.HandModelHandedness); }));
 
             _stateMachine.RegisterState(new CCStateMachine.State("Rotate",
                 onStart: () => { OnRotateBegin(); },

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Linq;
-using CAD2VR.Project;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Networking;
 using MellaRix.Selection;

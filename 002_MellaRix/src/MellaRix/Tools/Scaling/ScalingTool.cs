@@ -3,7 +3,6 @@ using MellaRix.Networking;
 using MellaRix.Utilities;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.LayerManagement;
-using MellaRix.Extensions;
 using MellaRix.Rendering;
 using MellaRix.Selection;
 using MellaRix.Gizmos;

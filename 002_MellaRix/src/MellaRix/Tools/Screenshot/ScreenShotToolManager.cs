@@ -1,4 +1,3 @@
-using Base.CAD2VR.SceneScripts;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Data.Import;
 using MellaRix.Ergonomics;

@@ -1,7 +1,6 @@
 using MellaRix.Ergonomics;
 using TMPro;
 using UnityEngine;
-using static Base.CAD2VR.ObjectScripts.AssemblyDocuScript.AssemblyFeature;
 
 namespace MellaRix.Tools.Screenshot
 {

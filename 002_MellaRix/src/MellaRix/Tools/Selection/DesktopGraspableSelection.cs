@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Base.CAD2VR.ObjectScripts;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Tools.Graspable;
 using MellaRix.UI;

@@ -1,7 +1,6 @@
 using System;
 using MellaRix.DesktopMode;
 using MellaRix.Rendering;
-using MellaRix.Tools.Measurement;
 using TMPro;
 using UnityEngine;
 

@@ -13,6 +13,7 @@ using MellaRix.Tools.Duplicate;
 using MellaRix.Tools.Reset;
 using MellaRix.Tools.Isolated;
 using MellaRix.Tools.Screenshot;
+using MellaRix.Measurement;
 
 namespace MellaRix.UI.HandMenu
 {

@@ -3,6 +3,7 @@ using MellaRix.User;
 using MellaRix.XRMode;
 using UnityEngine;
 using UnityEngine.XR;
+using Fingers = MellaRix.Interactions.FingersType;
 
 namespace MellaRix.VRInput.HandData
 {

@@ -27,7 +27,7 @@ namespace MellaRix.VRInput.HandData
         {
             // Input is polled only in VR mode. Until a device is assigned, the lookup is retried
             // every frame.
-            if (Singleton<XRManager>.Instance.CurrentMode == XRManager.Mode.VR)
+            if (Singleton<XRManager>.Instance.CurrentMode == XRManager.Mode.XR)
             {
                 if (_controllerHand.IsNewInputdevice)
                 {
@@ -114,7 +114,7 @@ namespace MellaRix.VRInput.HandData
         /// </summary>
         private XRRig GetXRRig()
         {
-            if (Singleton<XRManager>.Instance.CurrentMode == XRManager.Mode.VR)
+            if (Singleton<XRManager>.Instance.CurrentMode == XRManager.Mode.XR)
             {
                 if (Singleton<MainCamera<VRCamera>>.Instance == null || Singleton<MainCamera<VRCamera>>.Instance.Camera == null)
                 {

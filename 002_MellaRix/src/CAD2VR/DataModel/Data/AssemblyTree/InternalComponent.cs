@@ -14,6 +14,11 @@ namespace CAD2VR.DataModel.Data.AssemblyTree
     [ProtoContract]
     public class InternalComponent : IEditableData, IData
     {
+        /// <summary>
+        /// Kinds of <see cref="ComponentType"/>; Prototype (1) is the part that holds the bodies.
+        /// </summary>
+        public enum AssemblyComponentType { Assembly = 0, Prototype = 1, Structure = 2, Part = 3 }
+
         [ProtoMember(1)]
         public int AssemblyID { get; set; }
 

@@ -2,11 +2,15 @@ using CAD2VR.DataModel.Data.Collider;
 using MellaRix;
 using ProtoBuf;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Xml.Serialization;
 
 namespace CAD2VR.DataModel.Data.Rendered
 {    
     /// <summary>
     /// Represents a 3D geometry.
+    /// Binary contract for one rendered mesh; tag numbers, not declaration order, fix the wire
+    /// layout, so existing tags must keep their numbers.
     /// </summary>
     [ProtoContract()]
     public class InternalMesh : IData
@@ -14,8 +18,11 @@ namespace CAD2VR.DataModel.Data.Rendered
 
         /// <summary>
         /// The vertices of the meshheld by this list are unique.They are not being shared by different faces.
+        /// OverwriteList makes deserialization replace the constructor's empty array instead of
+        /// appending to it.
         /// </summary>
-        [ProtoMember(1, OverwriteList = true)]
+        [ProtoMember(2, OverwriteList = true)]
+        [XmlIgnore]
         public InternalVector3[] Vertices { get; set; }
 
         /// <summary>
@@ -25,49 +32,64 @@ namespace CAD2VR.DataModel.Data.Rendered
         /// Hence, one index can be contained multiple times in the triangle array.
         /// </summary>
         [ProtoMember(3, OverwriteList = true)]
+        [XmlIgnore]
         public int[] Triangles { get; set; }
 
         /// <summary>
         /// The normal and UV arrays are expected to line up with Vertices by index. The version
         /// converter only fills them when their lengths match the vertex count.
         /// </summary>
-        [ProtoMember(4, OverwriteList = true)]
+        [ProtoMember(7, OverwriteList = true)]
+        [XmlIgnore]
         public InternalVector3[] Normals { get; set; }
 
-        [ProtoMember(5, OverwriteList = true)]
+        [ProtoMember(8, OverwriteList = true)]
         public InternalVector2[] UVs { get; set; }
 
-        [ProtoMember(6)]
+        /// <summary>
+        /// DefaultValue(true) lets protobuf-net skip writing true, so the constructor must also set
+        /// true or a missing field would read back as false.
+        /// </summary>
+        [ProtoMember(5)]
+        [DefaultValue(true)]
         public bool IsSolid { get; set; }
 
-        [ProtoMember(7)]
+        [ProtoMember(4, OverwriteList = true)]
         public InternalColor Color { get; set; }
 
-        [ProtoMember(8)]
+        [ProtoMember(9)]
         public InternalTexture Texture { get; set; }
 
         /// <summary>
         /// List of colliders that represent the meshes physical bounderies.
         /// </summary>
-        [ProtoMember(9)]
+        [ProtoMember(6, OverwriteList = true)]
         public List<InternalMeshCollider> Colliders { get; set; }
 
         /// <summary>
-        /// Field numbers 2 and 11 are not used; keep all the numbers as they are for saved files.
+        /// Field numbers 10 and 11 are not used; keep all the numbers as they are for saved files
+        /// (1 to 9 as in the v2 layout, which VersionConverter2To3 reads).
         /// </summary>
-        [ProtoMember(10)]
+        [ProtoMember(1)]
         public int AssemblyID { get; set; }
 
         [ProtoMember(12)]
         public InternalDataState DataState { get; set; }
 
         /// <summary>
-        /// Only Colliders is set here. The geometry arrays, Color and Texture stay null until they
-        /// are assigned or deserialized.
+        /// Parameterless constructor used by the serializers; it leaves arrays empty rather than
+        /// null and Texture null.
         /// </summary>
         public InternalMesh()
         {
-            this.Colliders = new List<InternalMeshCollider>();
+            Vertices = new InternalVector3[0];
+            Triangles = new int[0];
+            Color = new InternalColor();
+            IsSolid = true;
+            Colliders = new List<InternalMeshCollider>();
+            Normals = new InternalVector3[0];
+            UVs = new InternalVector2[0];
+            Texture = null;
         }
 
         /// <summary>
@@ -82,6 +104,23 @@ namespace CAD2VR.DataModel.Data.Rendered
             this.IsSolid = isSolid;
             this.Color = color;
             this.Texture = texture;
+        }
+
+        /// <summary>
+        /// Stores the given references as they are, with no null checks or copies.
+        /// </summary>
+        public InternalMesh(int assemblyId, InternalVector3[] vertices, int[] tris, InternalVector3[] normals, InternalVector2[] uvs, InternalColor color, InternalTexture texture,
+            bool isSolid, List<InternalMeshCollider> colliders)
+        {
+            AssemblyID = assemblyId;
+            Vertices = vertices;
+            Triangles = tris;
+            Color = color;
+            IsSolid = isSolid;
+            Colliders = colliders;
+            Normals = normals;
+            UVs = uvs;
+            Texture = texture;
         }
     }
 }

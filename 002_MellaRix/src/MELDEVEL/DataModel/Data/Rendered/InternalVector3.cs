@@ -1,7 +1,7 @@
 using System;
 using ProtoBuf;
 
-namespace MELDEVEL.DataModel.Data.Rendered
+namespace CAD2VR.DataModel.Data.Rendered
 {
     /// <summary>
     /// A class to serialize and deserialize Vector3 because Unity's own Vector3 is not appropriate for this purpose.

@@ -1,7 +1,7 @@
 using System;
 using ProtoBuf;
 
-namespace MELDEVEL.DataModel.Data.Rendered
+namespace CAD2VR.DataModel.Data.Rendered
 {
     [ProtoContract]
     public struct InternalVector4 : IEquatable<InternalVector4>

@@ -106,7 +106,7 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler
         private void ProcessFdtType(VirtualNode item)
         {
             // Annotation text is read only for formats that have import configuration.
-            if (Configuration.ConfigManager.Instance.Import.Format(Singleton<ModelImportBase>.Instance.CurrentFormat.ID) == null)
+            if (ConfigManager.Instance.Import.Format(Singleton<ModelImportBase>.Instance.CurrentFormat.ID) == null)
                 return;
             State = "Processing Fdt";
             IDtk_Fdt nodeFdt = item.DtkNode.GetDtk_Fdt();
@@ -164,7 +164,7 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler
 
             State = "Retrieving mesh information";
             // Meshes without facets count as not found, so a body can still be tried.
-            if (!mesh.IsNull() && mesh.nb_facets > 0)
+            if (!mesh.IsNull() && mesh.get_nb_facets() > 0)
             {
                 success = true;
                 using (IDtk_RGB color = mesh.GetMeshColor())
@@ -175,7 +175,7 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler
 
                 VirtualMesh[] meshes = null;
 
-                State = "Converting Mesh - " + mesh.nb_vertices.ToString();
+                State = "Converting Mesh - " + mesh.get_nb_vertices().ToString();
                 ImportTimer.Instance.Watch("ConvertDatakitMesh", () =>
                 {
                     //convert the datakit object into the unity object
@@ -216,7 +216,7 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler
                 catch (Dtk_Exception dex)
                 {
                     val.Dispose();
-                    if (dex.ErrorCode == ErrorCodes.dtkErrorAttributeNotFound)
+                    if (dex.ErrorCode == (int) DtkErrorStatus.dtkErrorAttributeNotFound)
                         return false;
                     throw;
                 }

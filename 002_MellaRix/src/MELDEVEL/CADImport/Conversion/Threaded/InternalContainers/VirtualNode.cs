@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using MELDEVEL.CADImport.Threaded;
-using MELDEVEL.CADImport.Util;
+using CAD2VR.CADImport.Threaded;
+using CAD2VR.CADImport.Util;
 using LorneNex;
 
-namespace MELDEVEL.CADImport.Conversion.Threaded.InternalContainers
+namespace CAD2VR.CADImport.Conversion.Threaded.InternalContainers
 {
     public class VirtualNode : IDisposable
     {
