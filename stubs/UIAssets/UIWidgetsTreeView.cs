@@ -118,12 +118,19 @@ namespace UIWidgets
             return index >= 0 && index < _nodesList.Count && _selectedNodes.Contains(_nodesList[index]);
         }
 
-        /// <summary>Selects the displayed node at index.</summary>
-        public virtual void Select(int index, bool raiseEvents = true)
+        /// <summary>Selects the displayed node at index; unless multiple, the other selected nodes are deselected first.</summary>
+        public virtual void Select(int index, bool multiple = true)
         {
             if (index >= 0 && index < _nodesList.Count)
             {
-                SelectNode(_nodesList[index], raiseEvents);
+                if (!multiple)
+                {
+                    foreach (TreeNode<TItem> other in _selectedNodes.ToArray())
+                    {
+                        if (other != _nodesList[index]) DeselectNode(other);
+                    }
+                }
+                SelectNode(_nodesList[index]);
             }
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CAD2VR.CADImport;
 using CAD2VR.DataExport.XVR;
 using CAD2VR.DataModel;
@@ -23,6 +24,9 @@ namespace MellaRix.Tests.Tools
 
         protected ComponentScript Root, A, B;
 
+        /// <summary>Wires more scene content after the scene is built and before its first frame.</summary>
+        protected System.Action BeforeStart = () => { };
+
         protected void LoadModel()
         {
             UnityEngine.StandIn.Player.LoadScene(MellaRix.Player.Scenes.Main);
@@ -31,6 +35,9 @@ namespace MellaRix.Tests.Tools
             Child<MellaRix.Tools.DeleteComponentManager, MellaRix.Tools.DeleteComponentTool>();
             Child<MellaRix.Tools.Duplicate.DuplicateManager, MellaRix.Tools.Duplicate.DuplicateTool>();
             Child<MellaRix.Tools.GroupComponentsManager, MellaRix.Tools.GroupComponentsTool>();
+            // The desktop assembly tree's view, which the scene wires into AssemblyTreeDesktop.treeView.
+            MellaRix.UI.AssemblyTreeDesktop.Instance.treeView = new UnityEngine.GameObject("TreeView").AddComponent<MellaRix.UI.CCAssemblyTreeView>();
+            BeforeStart();
             Frames(5);
             Directory.CreateDirectory(_dir);
             string path = Path.Combine(_dir, "model.xvr");
@@ -42,7 +49,9 @@ namespace MellaRix.Tests.Tools
             int b = factory.AddComponent("B", new[] { 1f, 0f, 0f }, new[] { 0f, 0f, 0f, 1f }, new[] { 1f, 1f, 1f }, new[] { 0, 0, 255, 255 }, 0, true, root);
             foreach (int c in new[] { a, b })
             {
-                int lod = factory.AddLODGroup(factory.AddNode("Part", new[] { c }));
+                // As the OBJ importer builds a body: a part (prototype) below the component carries the mesh node.
+                int part = factory.AddComponent("Body", ComponentType.Part, true, c);
+                int lod = factory.AddLODGroup(factory.AddNode("Part", new[] { part }));
                 factory.AddMesh(new[] { new[] { 0f, 0f, 0f }, new[] { 0.5f, 0f, 0f }, new[] { 0f, 0.5f, 0f } }, new[] { 0, 1, 2 },
                     null, null, new[] { 128, 128, 128, 255 }, -1, true, lod);
             }
@@ -56,7 +65,11 @@ namespace MellaRix.Tests.Tools
             ModelImportBase.Instance.OnImportSucceed = (System.Action<ISceneScript>)(_ => imported = true) + ModelImportBase.Instance.OnImportSucceed;
             FileManager.Instance.StartLoadProcess(new List<string> { path });
             Until(() => imported);
-            Frames(2);
+            // AssemblyTreeActivation builds the tree on import; its Awake needs the tree panel (scene content, not
+            // written), so the test starts the build as its import handler does.
+            var treeUi = MellaRix.UI.AssemblyTreeDesktop.Instance;
+            treeUi.StartCoroutine(treeUi.CreateAssemblyTree(UnityObjectManager.Instance.SceneRoot.Assemblies.ToArray()));
+            Until(() => treeUi.IsReady);
 
             var objects = UnityObjectManager.Instance;
             Root = objects.GetComponentByID(root);
