@@ -37,6 +37,11 @@ namespace MellaRix.Tests.Tools
             Child<MellaRix.Tools.GroupComponentsManager, MellaRix.Tools.GroupComponentsTool>();
             // The desktop assembly tree's view, which the scene wires into AssemblyTreeDesktop.treeView.
             MellaRix.UI.AssemblyTreeDesktop.Instance.treeView = new UnityEngine.GameObject("TreeView").AddComponent<MellaRix.UI.CCAssemblyTreeView>();
+            // The tree panel's mover with its opening button, which the scene wires into AssemblyTreeActivation (its
+            // Awake finds none, as no panel content is written).
+            var mover = new UnityEngine.GameObject("ATreeMovement").AddComponent<DesktopATreeMovement>();
+            mover.OpeningButton = new UnityEngine.GameObject("OpeningButton").AddComponent<UnityEngine.UI.Button>();
+            MellaRix.UI.AssemblyTree.AssemblyTreeActivation.Instance.ATreeMovement = mover;
             BeforeStart();
             Frames(5);
             Directory.CreateDirectory(_dir);

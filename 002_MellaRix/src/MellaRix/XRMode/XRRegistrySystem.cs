@@ -183,11 +183,12 @@ namespace MellaRix.XRMode
 
     private RegistryKey WindowsRegistry(string path)
     {
-      // Looks in HKCU first, then HKCR, where the URL-protocol command keys live.
-      RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
+      // Looks in HKCU first, then HKCR, where the URL-protocol command keys live; a platform without
+      // the registry has neither hive, and the key is not found.
+      RegistryKey key = Registry.CurrentUser?.OpenSubKey(path);
 
       if (key == null)
-        key = Registry.ClassesRoot.OpenSubKey(path);
+        key = Registry.ClassesRoot?.OpenSubKey(path);
 
       return key;
     }
