@@ -184,7 +184,8 @@ namespace UnityEngine
     /// <summary>A polyline: points, widths and colours held.</summary>
     public class LineRenderer : Renderer
     {
-        private Vector3[] _positions = new Vector3[0];
+        // A new line has two points, as in Unity.
+        private Vector3[] _positions = { Vector3.zero, Vector3.forward };
         private LineRenderer _positionsOwner;
         private AnimationCurve _widthCurve = AnimationCurve.Constant(0f, 1f, 1f);
         private Gradient _colorGradient = new Gradient();

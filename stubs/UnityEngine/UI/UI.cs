@@ -25,7 +25,8 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    /// <summary>Base of UI graphics: colour, material and raycast flag.</summary>
+    /// <summary>Base of UI graphics: colour, material and raycast flag; its object gets a RectTransform, as in Unity.</summary>
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;

@@ -3,7 +3,12 @@ using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Commands;
 using MellaRix.Selection;
 using MellaRix.Tools;
+using MellaRix.DesktopMode;
+using MellaRix.Tools.DesktopMovement;
 using MellaRix.Tools.Scaling;
+using MellaRix.Transformations;
+using System.Linq;
+using System.Reflection;
 using MellaRix.UI;
 using MellaRix.Utilities;
 using UnityEngine;
@@ -24,6 +29,105 @@ namespace MellaRix.Tests.Tools
             UnityEngine.StandIn.Player.RegisterPrefab("ScaleHandle", () => new GameObject("ScaleHandle", typeof(ScaleHandle)));
             // The box gizmo's prefab that GizmoManager loads.
             UnityEngine.StandIn.Player.RegisterPrefab("Prefabs/BoundingBox", () => new GameObject("BoundingBox", typeof(MellaRix.Gizmos.BoundingBox)));
+        }
+
+        /// <summary>
+        /// The desktop gizmo's parts that the scene holds below DesktopMovementManager (scene content, not written):
+        /// its transform mechanic asset, the displays, and one handle object per mode with an X, Y and Z handle.
+        /// </summary>
+        private static void WireDesktopGizmo()
+        {
+            UnityEngine.StandIn.Player.RegisterPrefab("Display", () =>
+            {
+                // The prefab of the move/rotate readout: its texts and base plates.
+                var display = new GameObject("Display").AddComponent<MovementDisplay>();
+                display.RotationText = Part<TMPro.TextMeshPro>(display, "RotationText");
+                display.MovementText = Part<TMPro.TextMeshPro>(display, "MovementText");
+                display.BaseRotation = Part<MeshRenderer>(display, "BaseRotation");
+                display.BaseMovementX = Part<MeshRenderer>(display, "BaseMovementX");
+                display.BaseMovementY = Part<MeshRenderer>(display, "BaseMovementY");
+                display.BaseMovementZ = Part<MeshRenderer>(display, "BaseMovementZ");
+                return display.gameObject;
+            });
+            var manager = DesktopMovementManager.Instance;
+            typeof(DesktopMovementManager).GetField("_transformMechanic", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(manager, ScriptableObject.CreateInstance<StandardTransformation>());
+            foreach (var part in new[] { typeof(AngleDisplay), typeof(MovementDisplayGizmo), typeof(SnappedAxisGizmoLine) })
+            {
+                new GameObject(part.Name, part).transform.SetParent(manager.transform, false);
+            }
+            foreach (var mode in new[] { ModifyType.Position, ModifyType.Rotation })
+            {
+                var handleObject = new GameObject(mode + "Handle");
+                handleObject.SetActive(false);
+                handleObject.transform.SetParent(manager.transform, false);
+                var guides = new GameObject("AxisGuides", typeof(DesktopAxisGuide));
+                guides.transform.SetParent(handleObject.transform, false);
+                foreach (var axis in new[] { HandleType.HandleX, HandleType.HandleY, HandleType.HandleZ })
+                {
+                    var handle = new GameObject(axis.ToString(), typeof(ModificationHandle));
+                    handle.transform.SetParent(guides.transform, false);
+                    var modification = handle.GetComponent<ModificationHandle>();
+                    modification.Type = axis;
+                    modification.Collider = handle.AddComponent<MeshCollider>();
+                    modification.Base = handle.AddComponent<MeshRenderer>();
+                    modification.Hover = new GameObject("Hover", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+                    modification.Hover.transform.SetParent(handle.transform, false);
+                }
+                handleObject.AddComponent<MovementObject>().Type = mode;
+            }
+        }
+
+        private static T Part<T>(Component parent, string name) where T : Component
+        {
+            var part = new GameObject(name).AddComponent<T>();
+            part.transform.SetParent(parent.transform, false);
+            return part;
+        }
+
+        [Fact]
+        public void TheDesktopGizmoDragsTheSelectionIntoAMovementCommand()
+        {
+            BeforeStart = WireDesktopGizmo;
+            LoadModel();
+            AssemblyTreeDesktop.Instance.Select(A);
+            var manager = DesktopMovementManager.Instance;
+            Vector3 start = A.transform.localPosition;
+
+            manager.EnablePositionMode(true);
+            MovementObject handle = manager.MovementObject;
+            Assert.Equal(ModifyType.Position, handle.Type);
+            Assert.True(handle.gameObject.activeSelf);
+            Assert.Equal(manager.SelectionBounds.center, handle.transform.position);
+
+            // A click on the handle's X axis begins the drag, which moves the handle (here by 0.5 m) until the
+            // mouse button is let go.
+            var xAxis = handle.GetComponentsInChildren<ModificationHandle>(true).First(h => h.Type == HandleType.HandleX);
+            DesktopInputManager.Instance.OnObjectSelect(new List<RaycastHit> { new RaycastHit { collider = xAxis.Collider } });
+            Assert.True(manager.ProcessRunning);
+            handle.transform.position += new Vector3(0.5f, 0f, 0f);
+            manager.DesktopMovementBehaviour.FinishModificationProcess();
+
+            var command = Assert.IsType<MovementCommand>(Commands.UndoStack.Peek());
+            Assert.Equal(new List<int> { A.AssemblyID }, command.MovedObjects);
+            Vector3 moved = A.transform.localPosition;
+            Assert.Equal(start.x + 0.5f, moved.x, 4);
+            var sent = Assert.IsType<MovementCommand>(Command.Deserialize(command.Serialize()));
+            Assert.Equal(command.MovedObjects, sent.MovedObjects);
+            Assert.Equal(command.NewTransforms[0].position, sent.NewTransforms[0].position);
+            Assert.Equal(command.OriginalTransforms[0].position, sent.OriginalTransforms[0].position);
+
+            Commands.Undo();
+            Assert.Equal(start, A.transform.localPosition);
+            Commands.Redo();
+            Assert.Equal(moved, A.transform.localPosition);
+
+            // The rotation mode swaps the handle.
+            manager.EnableRotationMode(true);
+            Assert.Equal(ModifyType.Rotation, manager.MovementObject.Type);
+            Assert.False(handle.gameObject.activeSelf);
+            manager.EnableRotationMode(false);
+            Assert.Null(manager.MovementObject);
         }
 
         [Fact]
