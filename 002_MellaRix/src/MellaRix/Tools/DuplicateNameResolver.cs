@@ -116,8 +116,9 @@ namespace MellaRix.Tools
 
         private int FindHighestCopyCounter(List<InternalComponent> components, string originalName)
         {
-            // The base name is escaped so regex characters in names are matched literally.
-            string pattern = Regex.Escape(originalName) + _pattern;
+            // The base name is escaped so regex characters in names are matched literally, and
+            // anchored so that a sibling whose name only ends in it does not count.
+            string pattern = "^" + Regex.Escape(originalName) + _pattern;
 
             int result = -1;
             for (int i = 0; i < components.Count; i++)
