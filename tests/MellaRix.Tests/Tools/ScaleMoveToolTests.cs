@@ -160,5 +160,24 @@ namespace MellaRix.Tests.Tools
             Commands.Redo();
             Assert.Equal(scaled, A.transform.localScale);
         }
+    
+        [Fact]
+        public void WithNothingSelectedNeitherScalingNorTheGizmoStarts()
+        {
+            RegisterScalingPrefabs();
+            BeforeStart = WireDesktopGizmo;
+            LoadModel();
+
+            ScalingManager.Instance.ScalingToolActive();
+            Assert.False(ScalingManager.Instance.GetScalingTool().IsActive);
+            DesktopMovementManager.Instance.EnablePositionMode(true);
+            Assert.Null(DesktopMovementManager.Instance.MovementObject);
+
+            // A part that is deleted (hidden) but still selected cannot be scaled either.
+            AssemblyTreeDesktop.Instance.Select(A);
+            A.gameObject.SetActive(false);
+            Assert.False(ScalingManager.Instance.CanScale());
+            Assert.Empty(Commands.UndoStack);
+        }
     }
 }
