@@ -49,9 +49,9 @@ namespace MellaRix.Tests.Tools
 
             var factory = new SceneFactory();
             int tree = factory.AddAssemblyTree("model.step", new[] { 0f, 0f, 0f, 1f }, ScaleUnit.Meter);
-            int root = factory.AddComponent("Root", 0, true, tree);
-            int a = factory.AddComponent("A", new[] { -1f, 0f, 0f }, new[] { 0f, 0f, 0f, 1f }, new[] { 1f, 1f, 1f }, new[] { 255, 0, 0, 255 }, 0, true, root);
-            int b = factory.AddComponent("B", new[] { 1f, 0f, 0f }, new[] { 0f, 0f, 0f, 1f }, new[] { 1f, 1f, 1f }, new[] { 0, 0, 255, 255 }, 0, true, root);
+            int root = factory.AddComponent("Root", ComponentType.Assembly, true, tree);
+            int a = factory.AddComponent("A", new[] { -1f, 0f, 0f }, new[] { 0f, 0f, 0f, 1f }, new[] { 1f, 1f, 1f }, new[] { 255, 0, 0, 255 }, ComponentType.Assembly, true, root);
+            int b = factory.AddComponent("B", new[] { 1f, 0f, 0f }, new[] { 0f, 0f, 0f, 1f }, new[] { 1f, 1f, 1f }, new[] { 0, 0, 255, 255 }, ComponentType.Assembly, true, root);
             foreach (int c in new[] { a, b })
             {
                 // As the OBJ importer builds a body: a part (prototype) below the component carries the mesh node.
