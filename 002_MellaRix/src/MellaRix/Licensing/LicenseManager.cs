@@ -146,9 +146,9 @@ namespace MellaRix.Licensing
 
             var valid = result.VerificationSuccessful;
             // Results are stored before any event fires, so listeners that query this manager see
-            // the new state.
+            // the new state. A file that did not verify grants nothing.
             _isFreeVersion = result.IsFreeVersion;
-            _licenseFile = result.LicenseFile;
+            _licenseFile = valid ? result.LicenseFile : null;
             var msg = result.Error;
             if (valid)
             {

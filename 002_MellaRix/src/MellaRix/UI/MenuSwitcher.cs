@@ -231,10 +231,11 @@ namespace MellaRix.UI
         }
 
         /// <summary>
-        /// Joining succeeded; every menu says so briefly.
+        /// Joining a session succeeded; every menu says so briefly (entering the offline room is no session).
         /// </summary>
         public void SessionJoinedMenu()
         {
+            if (!UserPermissions.IsInOnlineRoom) return;
             ForEachMenu(menu => menu.Screen.OpenPage(null, Texts.COOP_SUCCEEDED_JOIN, PageStyle.Information, true));
         }
 
