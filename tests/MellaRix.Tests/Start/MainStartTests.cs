@@ -15,7 +15,7 @@ namespace MellaRix.Tests.Start
     /// <summary>
     /// The start of the program for the tests of the start: each test is a new start, so the config is read again
     /// (its static cache and listeners begin empty, as in a new process); the main scene is built as the player
-    /// builds it, with the main menus that the scene's inspector wires.
+    /// builds it, with the main menus and lights that the scene's inspector wires.
     /// </summary>
     public abstract class StartHost : AppHost
     {
@@ -48,6 +48,10 @@ namespace MellaRix.Tests.Start
             {
                 foreach (Type type in Scenes.MainScene()) new GameObject(type.Name).AddComponent(type);
                 WireMainMenus(UnityEngine.Object.FindObjectOfType<MainMenuManager>());
+                // The scene's two lights, which the lighting switches with the settings.
+                var lighting = UnityEngine.Object.FindObjectOfType<MellaRix.Lighting.Lighting>();
+                lighting.ShadowDirectionalLight = new GameObject("ShadowDirectionalLight");
+                lighting.DirectionalLight = new GameObject("DirectionalLight");
             });
         }
 
