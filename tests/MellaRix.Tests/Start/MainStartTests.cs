@@ -26,17 +26,20 @@ namespace MellaRix.Tests.Start
             Assert.True(MainMenuManager.Instance.MainMenuPC.Screen.GetPage(ScreenPages.WelcomeGreeting).IsActive);
         }
 
-        [Fact]
-        public void MainStartReadsTheConfigBesideTheProgram()
+        /// <summary>The config beside the program gives the language; one it does not know gives English.</summary>
+        [Theory]
+        [InlineData("DEU", Languages.DEU, "Starten")]
+        [InlineData("FRA", Languages.ENG, "Start")]
+        public void MainStartReadsTheConfigBesideTheProgram(string language, Languages expected, string startButton)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(ConfigFile));
-            File.WriteAllText(ConfigFile, "{ \"General\": { \"Units\": { \"Language\": \"DEU\" } } }");
+            File.WriteAllText(ConfigFile, "{ \"General\": { \"Units\": { \"Language\": \"" + language + "\" } } }");
 
             Load(Scenes.Main);
 
-            Assert.Equal("DEU", ConfigManager.Instance.General.Units.Language);
-            Assert.Equal(Languages.DEU, LocalizationManager.Instance.Language);
-            Assert.Equal("Starten", LocalizationManager.Instance.Messages.B_START.Msg);
+            Assert.Equal(language, ConfigManager.Instance.General.Units.Language);
+            Assert.Equal(expected, LocalizationManager.Instance.Language);
+            Assert.Equal(startButton, LocalizationManager.Instance.Messages.B_START.Msg);
         }
 
         /// <summary>Entering the offline room (as a load from the command line or the welcome page's new session does).</summary>
