@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using MellaRix.Configuration;
 using MellaRix.Localization;
@@ -10,20 +11,32 @@ namespace MellaRix.Tests.Start
 {
     public class MainStartTests : StartHost
     {
-        [Fact]
-        public void MainStartsWithTheDefaultsAndChoosesTheWelcomePage()
+        /// <summary>Without Config/config.json: the defaults, with the system's language filled in.</summary>
+        [Theory]
+        [InlineData("en-US", "ENG", "Start")]
+        [InlineData("de-DE", "DEU", "Starten")]
+        public void MainStartsWithTheDefaultsAndChoosesTheWelcomePage(string systemCulture, string language, string startButton)
         {
-            Load(Scenes.Main);
+            CultureInfo culture = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentUICulture = new CultureInfo(systemCulture);
+            try
+            {
+                Load(Scenes.Main);
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = culture;
+            }
 
-            // No Config/config.json: the defaults, with the system's language (English here) filled in.
             Assert.False(File.Exists(ConfigFile));
-            Assert.Equal("ENG", ConfigManager.Instance.General.Units.Language);
-            Assert.Equal(Languages.ENG, LocalizationManager.Instance.Language);
-            Assert.Equal("Start", LocalizationManager.Instance.Messages.B_START.Msg);
+            Assert.Equal(language, ConfigManager.Instance.General.Units.Language);
+            Assert.Equal(language, LocalizationManager.Instance.Language.ToString());
+            Assert.Equal(startButton, LocalizationManager.Instance.Messages.B_START.Msg);
             // Nothing on the command line to load: the welcome page is chosen and no room is entered.
             Assert.False(CommandLineManager.Instance.CheckForCommandLineImport());
             Assert.Equal(ScreenPages.WelcomeGreeting, MainMenuManager.Instance.MainMenuPC.Screen.CurrentPage);
             Assert.True(MainMenuManager.Instance.MainMenuPC.Screen.GetPage(ScreenPages.WelcomeGreeting).IsActive);
+            Assert.False(UserPermissions.InRoom);
         }
 
         /// <summary>The config beside the program gives the language; one it does not know gives English.</summary>

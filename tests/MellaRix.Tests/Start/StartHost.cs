@@ -27,19 +27,21 @@ namespace MellaRix.Tests.Start
         public override void Dispose()
         {
             base.Dispose();
-            ForgetConfig();
+            ForgetStatics();
         }
 
-        private static void ForgetConfig()
+        /// <summary>What a new process begins without: the config read, its listeners, PUN's offline room.</summary>
+        private static void ForgetStatics()
         {
             typeof(ConfigManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             ConfigManager.OnSettingsChanged = () => { };
+            Photon.Pun.PhotonNetwork.OfflineMode = false;
         }
 
         /// <summary>A new start of the program (the app's folders are kept).</summary>
         protected static void NewProgramStart()
         {
-            ForgetConfig();
+            ForgetStatics();
             UnityEngine.StandIn.Player.Reset(forgetRegistrations: true);
             Scenes.Register();
             UnityEngine.StandIn.Player.RegisterScene(Scenes.Main, () =>

@@ -194,10 +194,17 @@ namespace MellaRix.Networking.PeerNetwork
             {
                 // Start waiting for another datagram (udp broadcast). 
                 // Because this callback is always executed in a separate thread 
-                // it wont block anything.
-                if (_udpClient != null)
+                // it wont block anything. OnDestroy may close the client meanwhile: then receiving ends.
+                UdpClient client = _udpClient;
+                if (client != null)
                 {
-                    _udpClient.BeginReceive(new AsyncCallback(OnReceivedDatagram), null);
+                    try
+                    {
+                        client.BeginReceive(new AsyncCallback(OnReceivedDatagram), null);
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
                 }
             }
         }
