@@ -63,5 +63,18 @@ namespace MellaRix.Tests.Start
             Assert.True(File.Exists(Path.Combine(analysis, Path.GetFileName(analysis) + ".html")));
             Assert.True(UnityEngine.StandIn.Player.QuitRequested);
         }
+
+        /// <summary>Only a user who has a model in the environment clears it; without one nothing is announced.</summary>
+        [Fact]
+        public void ClearEnvironmentWithoutAModelDoesNothing()
+        {
+            Load(Scenes.Main);
+            int cleared = 0;
+            ApplicationManager.Instance.OnEnvironmentCleared += () => cleared++;
+
+            ApplicationManager.Instance.ClearEnvironment();
+
+            Assert.Equal(0, cleared);
+        }
     }
 }
