@@ -68,7 +68,8 @@ namespace CAD2VR.OBJImport
                         string line5 = reader.ReadLine();
                         string line6 = reader.ReadLine();
 
-                        var lines = new List<string>() { line0, line1, line2, line3, line4, line5, line6 };
+                        // A file shorter than seven lines reads null past its end: those are no header lines.
+                        var lines = new List<string>() { line0, line1, line2, line3, line4, line5, line6 }.FindAll(line => line != null);
 
                         if (line0.Contains("# Wavefront OBJ exported by PYTHA"))
                         {

@@ -160,9 +160,9 @@ namespace MellaRix.Networking
             if (request.Proxy != null)
             {
                 proxyUrl = request.Proxy.GetProxy(request.RequestUri);
-                // A proxy that returns the target URL itself means no proxy applies, so it is
-                // treated as none.
-                if (proxyUrl.AbsoluteUri.Contains(targetUrl))
+                // A proxy that returns the target URL itself (Mono) or null (.NET) means no proxy
+                // applies, so it is treated as none.
+                if (proxyUrl == null || proxyUrl.AbsoluteUri.Contains(targetUrl))
                 {
                     proxyUrl = null;
                 }

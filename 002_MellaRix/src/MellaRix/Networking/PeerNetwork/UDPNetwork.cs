@@ -97,9 +97,11 @@ namespace MellaRix.Networking.PeerNetwork
 
         private void OnDestroy()
         {
-            _udpClient.Close();
-            _udpClient.Dispose();
+            // Cleared before closing: the pending receive callback then finds no client instead of re-arming the closed one.
+            UdpClient client = _udpClient;
             _udpClient = null;
+            client.Close();
+            client.Dispose();
         }
         #endregion
 

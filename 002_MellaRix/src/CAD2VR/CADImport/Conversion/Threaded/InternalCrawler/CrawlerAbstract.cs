@@ -146,7 +146,9 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler {
                 isRunning = false;
                 _waitHandle.Set();
                 if (_thread != null) _thread.Join();
-                _waitHandle.Close();
+                // Closed once the workers are done, under the counter's lock inside which the last one signals it.
+                SpinWait.SpinUntil(() => Volatile.Read(ref activeThreads) == 0);
+                lock (_threadLocker) { _waitHandle.Close(); }
             }
         }
 
