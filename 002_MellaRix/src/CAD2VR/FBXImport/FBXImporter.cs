@@ -29,7 +29,8 @@ namespace CAD2VR.FBXImport
 
         public void Abort()
         {
-            _importThread.Abort();
+            // .NET has no Thread.Abort (it throws there): the reader is interrupted as RoutineThread does.
+            _importThread.Interrupt();
         }
         
         /// <summary>

@@ -64,7 +64,8 @@ namespace CAD2VR.VRMLImport
 
         public void Abort()
         {
-            _importThread.Abort();
+            // .NET has no Thread.Abort (it throws there): the reader is interrupted as RoutineThread does.
+            _importThread.Interrupt();
         }
     }
 }

@@ -82,6 +82,8 @@ namespace CAD2VR.CADImport.Conversion
             // Closed before the crawlers stop; a late ComponentFinished reaching Set would then
             // hit a closed handle.
             _waitHandle.Close();
+            // An Abort after the end (a failed import aborts the importer) then finds no handle to signal.
+            _waitHandle = null;
 
             StopCrawlers();
             _facade.PartConversionFinished();

@@ -108,6 +108,8 @@ namespace MellaRix.Data.Import
 			foreach (string filePath in _filePaths)
 			{
 				yield return ImportSingleFile(filePath);
+				// A failed file has aborted the run: nothing of it is registered or built.
+				if (_isAborting) yield break;
 			}
 			AddSceneFilepath();
 			yield return StartCoroutine(CreateSceneComponents());
