@@ -201,8 +201,7 @@ namespace MellaRix.Tests.Import
                 double d => d.ToString(System.Globalization.CultureInfo.InvariantCulture),
                 _ => p.ToString(),
             })));
-            bool arrays = node.Properties.Any(p => p is Array && !(p is string));
-            if (node.Children.Length > 0 || (node.Properties.Length == 0))
+            if (node.Children.Length > 0 || node.Properties.Length == 0)
             {
                 text.Append(" {\n");
                 foreach (Node child in node.Children) WriteAscii(text, child);

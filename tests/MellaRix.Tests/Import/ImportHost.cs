@@ -101,7 +101,7 @@ namespace MellaRix.Tests.Import
             return error;
         }
 
-        /// <summary>The scene root's GameObjects below the assembly trees, as "name" paths.</summary>
+        /// <summary>The root GameObject of the imported scene.</summary>
         protected static Transform SceneRoot => UnityObjectManager.Instance.SceneRoot.transform;
 
         protected static Mesh[] Meshes(Transform root) =>
