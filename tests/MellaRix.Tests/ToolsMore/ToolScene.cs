@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using CAD2VR.CADImport;
+using CAD2VR.DataExport.XVR;
+using CAD2VR.DataModel;
+using CAD2VR.UnityExport;
+using CAD2VR.UnityExport.ObjectScripts;
+using MellaRix.Data.Import;
+using MellaRix.Measurement;
+using MellaRix.Networking;
+using MellaRix.Tools;
+using MellaRix.Tools.ColorAnnotation;
+using MellaRix.Tools.Duplicate;
+using MellaRix.Tools.Screenshot;
+using MellaRix.Tools.Info;
+using MellaRix.Tools.Isolated;
+using MellaRix.Tools.Reset;
+using MellaRix.Tools.VisibleTool;
+using UnityEngine;
+using Xunit;
+
+namespace MellaRix.Tests.ToolsMore
+{
+    /// <summary>
+    /// The main scene with a small model imported through the app's own import: an <c>.xvr</c> that
+    /// <see cref="ModelExporter"/> writes from a scene built with <see cref="SceneFactory"/> (two boxes "A" and "B"
+    /// under "Root"), opened by <see cref="ModelImportManager"/> under the free Viewer licence, which reads .xvr.
+    /// </summary>
+    public abstract class ToolScene : AppHost
+    {
+        protected readonly string Dir = Path.Combine(Path.GetTempPath(), "mellarix-toolsmore-" + Guid.NewGuid().ToString("N"));
+        protected ComponentScript A, B, Root;
+
+        /// <summary>
+        /// The main scene as the player builds it, plus what the scene's objects hold in the editor: each tool
+        /// manager's tool component on a child object (the managers find it with GetComponentInChildren).
+        /// </summary>
+        protected virtual void BuildMainScene()
+        {
+            foreach (Type type in MellaRix.Player.Scenes.MainScene())
+            {
+                if (UnityEngine.Object.FindObjectOfType(type) == null) new GameObject(type.Name).AddComponent(type);
+            }
+            Child<ColorAnnotationToolManager, ColorAnnotationTool>();
+            Child<VisibleToolManager, VisibleTool>();
+            Child<IsolatedManager, IsolatedTool>();
+            Child<ResetToolManager, ResetTool>();
+            Child<ComponentInfoManager, InfoDimensionsTool>();
+            Child<DeleteComponentManager, DeleteComponentTool>();
+            Child<DuplicateManager, DuplicateTool>();
+            Child<GroupComponentsManager, GroupComponentsTool>();
+            // The XR rig that holds the VR camera (XR Origin > Camera Floor Offset > camera).
+            var rig = new GameObject("XR Rig").AddComponent<UnityEngine.XR.Interaction.Toolkit.XRRig>();
+            rig.cameraFloorOffsetObject = new GameObject("Camera Floor Offset");
+            rig.cameraFloorOffsetObject.transform.SetParent(rig.transform);
+            UnityEngine.Object.FindObjectOfType<VRCamera>().transform.SetParent(rig.cameraFloorOffsetObject.transform);
+            var screenshot = Child<ScreenShotToolManager, ScreenshotTool>();
+            screenshot.CountDownToolPrefab = Prefab<MellaRix.CountDown.CountDownTool>("CountDownTool", go => new GameObject("Text", typeof(TMPro.TextMeshPro)).transform.SetParent(go.transform));
+            screenshot.ScreenShotCamera = Prefab<ScreenshotCamera>("ScreenshotCamera");
+        }
+
+        protected static TTool Child<TManager, TTool>() where TManager : Component where TTool : Component
+        {
+            var child = new GameObject(typeof(TTool).Name);
+            child.transform.SetParent(UnityEngine.Object.FindObjectOfType<TManager>().transform);
+            return child.AddComponent<TTool>();
+        }
+
+        /// <summary>The measurement prefab's parts: two points, the line, its renderer and the distance display.</summary>
+        private static void MeasurementToolContent(GameObject go)
+        {
+            GameObject Part(string name, Transform parent, params Type[] types)
+            {
+                var part = new GameObject(name, types);
+                part.transform.SetParent(parent);
+                return part;
+            }
+            var start = Part("Start", go.transform, typeof(MeasurePoint), typeof(Leap.Unity.Interaction.InteractionBehaviour));
+            var end = Part("End", go.transform, typeof(MeasurePoint), typeof(Leap.Unity.Interaction.InteractionBehaviour));
+            var line = Part("Line", go.transform, typeof(Leap.Unity.Interaction.InteractionBehaviour));
+            var tool = go.AddComponent<MeasurementTool>();
+            tool.MeasurementStart = start.GetComponent<MeasurePoint>();
+            tool.MeasurementEnd = end.GetComponent<MeasurePoint>();
+            tool.MeasurementLine = line;
+            tool.LineRenderer = go.AddComponent<LineRenderer>();
+            var display = Part("Display", go.transform);
+            var text1 = Part("Distance1", display.transform, typeof(MeshRenderer), typeof(TMPro.TextMeshPro));
+            var text2 = Part("Distance2", display.transform, typeof(MeshRenderer), typeof(TMPro.TextMeshPro));
+            var measurementDisplay = display.AddComponent<MeasurementDisplay>();
+            measurementDisplay.DistanceDisplay1 = text1.GetComponent<TMPro.TextMeshPro>();
+            measurementDisplay.DistanceDisplay2 = text2.GetComponent<TMPro.TextMeshPro>();
+        }
+
+        /// <summary>A prefab (an object outside the scene, as the editor's asset) holding one component.</summary>
+        protected static GameObject Prefab<T>(string name, Action<GameObject> content = null) where T : Component
+        {
+            UnityEngine.StandIn.Player.RegisterPrefab(name, () =>
+            {
+                var go = new GameObject(name);
+                content?.Invoke(go);
+                if (go.GetComponent<T>() == null) go.AddComponent<T>();
+                return go;
+            });
+            return Resources.Load<GameObject>(name);
+        }
+
+        protected void LoadModel()
+        {
+            UnityEngine.StandIn.Player.RegisterScene(MellaRix.Player.Scenes.Main, BuildMainScene);
+            Load(MellaRix.Player.Scenes.Main);
+            Directory.CreateDirectory(Dir);
+            string xvr = Path.Combine(Dir, "boxes.xvr");
+            WriteXvr(xvr);
+            bool done = false;
+            Exception failed = null;
+            ModelImportBase.Instance.OnImportSucceed += _ => done = true;
+            ModelImportBase.Instance.OnImportFailed += e => { failed = e; done = true; };
+            ModelImportBase.Instance.StartModelImport(new List<string> { xvr });
+            Until(() => done);
+            Assert.Null(failed);
+            Frames(2);
+            A = Component("A");
+            B = Component("B");
+            Root = Component("Root");
+        }
+
+        protected static ComponentScript Component(string name)
+        {
+            foreach (var cs in UnityEngine.Object.FindObjectsOfType<ComponentScript>(true))
+            {
+                if (cs.name == name) return cs;
+            }
+            var names = new List<string>();
+            foreach (var cs in UnityEngine.Object.FindObjectsOfType<ComponentScript>(true)) names.Add(cs.name + "/" + cs.GetType().Name);
+            throw new Xunit.Sdk.XunitException("no component " + name + ": " + string.Join(", ", names));
+        }
+
+        private void WriteXvr(string path)
+        {
+            var factory = new SceneFactory();
+            int tree = factory.AddAssemblyTree(path, new[] { 0f, 0f, 0f, 1f }, ScaleUnit.Meter);
+            int root = factory.AddComponent("Root", 2, true, tree);
+            AddBox(factory, "A", root, new[] { 0f, 0f, 0f });
+            AddBox(factory, "B", root, new[] { 3f, 0f, 0f });
+            var exporter = new ModelExporter();
+            bool done = false;
+            Exception failed = null;
+            exporter.ExportSuccessful = (_, __) => done = true;
+            exporter.ExportFailed = (_, e) => { failed = e; done = true; };
+            exporter.Initialize(ModelImportBase.Instance, factory, path);
+            exporter.StartExport();
+            Until(() => done);
+            Assert.Null(failed);
+        }
+
+        /// <summary>A 1 m x 2 m x 1 m box component at <paramref name="position"/>.</summary>
+        private static void AddBox(SceneFactory factory, string name, int parent, float[] position)
+        {
+            // As the CAD import lays out a body: an assembly component holding one prototype with the part.
+            int comp = factory.AddComponent(name, position, new[] { 0f, 0f, 0f, 1f }, new[] { 1f, 1f, 1f }, new[] { -1, -1, -1, 255 }, 0, true, parent);
+            int body = factory.AddComponent(name, 1, true, comp);
+            int node = factory.AddNode(name, new[] { body });
+            int lod = factory.AddLODGroup(node);
+            var v = new List<float[]>();
+            for (int i = 0; i < 8; i++) v.Add(new[] { (i & 1) * 1f, ((i >> 1) & 1) * 2f, ((i >> 2) & 1) * 1f });
+            int[] tris = { 0, 2, 1, 1, 2, 3, 4, 5, 6, 5, 7, 6, 0, 1, 4, 1, 5, 4, 2, 6, 3, 3, 6, 7, 0, 4, 2, 2, 4, 6, 1, 3, 5, 3, 7, 5 };
+            factory.AddMesh(v.ToArray(), tris, null, null, new[] { 200, 200, 200, 255 }, -1, true, lod);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (Directory.Exists(Dir)) Directory.Delete(Dir, true);
+        }
+    }
+}
