@@ -68,7 +68,7 @@ namespace MellaRix.Tests.ToolsMore
         }
 
         /// <summary>The measurement prefab's parts: two points, the line, its renderer and the distance display.</summary>
-        private static void MeasurementToolContent(GameObject go)
+        protected static void MeasurementToolContent(GameObject go)
         {
             GameObject Part(string name, Transform parent, params Type[] types)
             {
@@ -87,9 +87,15 @@ namespace MellaRix.Tests.ToolsMore
             var display = Part("Display", go.transform);
             var text1 = Part("Distance1", display.transform, typeof(MeshRenderer), typeof(TMPro.TextMeshPro));
             var text2 = Part("Distance2", display.transform, typeof(MeshRenderer), typeof(TMPro.TextMeshPro));
+            // Its fields are set before it wakes, as a prefab's are.
+            display.SetActive(false);
             var measurementDisplay = display.AddComponent<MeasurementDisplay>();
             measurementDisplay.DistanceDisplay1 = text1.GetComponent<TMPro.TextMeshPro>();
             measurementDisplay.DistanceDisplay2 = text2.GetComponent<TMPro.TextMeshPro>();
+            measurementDisplay.DistanceDisplay1.text = measurementDisplay.DistanceDisplay2.text = "";
+            measurementDisplay.DisplayPlane = Part("DisplayPlane", display.transform).transform;
+            measurementDisplay.DirectionPlane = Part("DirectionPlane", display.transform).transform;
+            display.SetActive(true);
         }
 
         /// <summary>A prefab (an object outside the scene, as the editor's asset) holding one component.</summary>
