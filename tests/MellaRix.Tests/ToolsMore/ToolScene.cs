@@ -13,6 +13,9 @@ using MellaRix.Tools;
 using MellaRix.Tools.ColorAnnotation;
 using MellaRix.Tools.Duplicate;
 using MellaRix.Tools.Screenshot;
+using MellaRix.Tools.Teleport;
+using MellaRix.Tools.TeleportPoints;
+using System.Reflection;
 using MellaRix.Tools.Info;
 using MellaRix.Tools.Isolated;
 using MellaRix.Tools.Reset;
@@ -55,6 +58,25 @@ namespace MellaRix.Tests.ToolsMore
             rig.cameraFloorOffsetObject = new GameObject("Camera Floor Offset");
             rig.cameraFloorOffsetObject.transform.SetParent(rig.transform);
             UnityEngine.Object.FindObjectOfType<VRCamera>().transform.SetParent(rig.cameraFloorOffsetObject.transform);
+            // The teleport point's marker and floor plane, as the project's prefabs hold them.
+            Prefab<TeleportPlane>("TeleportPlane", go =>
+            {
+                var plane = go.AddComponent<TeleportPlane>();
+                plane.Plane = new GameObject("Plane");
+                plane.Plane.transform.SetParent(go.transform);
+                plane.PlaneMeshRenderer = plane.Plane.AddComponent<MeshRenderer>();
+                plane.PlaneMeshRenderer.sharedMaterial = new Material(Shader.Find("Standard"));
+            });
+            Prefab<TeleportPointEnvironmentObject>("TeleportLocationsDirectionGauge", go =>
+            {
+                var label = new GameObject("Name", typeof(TMPro.TextMeshPro));
+                label.transform.SetParent(go.transform);
+                go.SetActive(false);
+                var marker = go.AddComponent<TeleportPointEnvironmentObject>();
+                typeof(TeleportPointEnvironmentObject).GetField("_pointName", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(marker, label.GetComponent<TMPro.TextMeshPro>());
+                go.SetActive(true);
+            });
             var screenshot = Child<ScreenShotToolManager, ScreenshotTool>();
             screenshot.CountDownToolPrefab = Prefab<MellaRix.CountDown.CountDownTool>("CountDownTool", go => new GameObject("Text", typeof(TMPro.TextMeshPro)).transform.SetParent(go.transform));
             screenshot.ScreenShotCamera = Prefab<ScreenshotCamera>("ScreenshotCamera");

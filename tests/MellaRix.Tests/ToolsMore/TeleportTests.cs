@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CAD2VR.DataModel;
+using CAD2VR.DataModel.Data.AssemblyTree;
+using MellaRix.Rendering;
+using MellaRix.Tools.Teleport;
+using UnityEngine;
+using Xunit;
+
+namespace MellaRix.Tests.ToolsMore
+{
+    public class TeleportTests : ToolScene
+    {
+        private static InternalAssemblyTree AssemblyData()
+            => DataManager.Instance.GetFactory().GetById<InternalAssemblyTree>(((CAD2VR.UnityExport.ObjectScripts.AssemblyTreeScript)UnityObjectManager().SceneRoot.Assemblies[0]).AssemblyID);
+
+        private static CAD2VR.UnityExport.UnityObjectManager UnityObjectManager() => CAD2VR.UnityExport.UnityObjectManager.Instance;
+
+        private static Transform Camera => MainCamera<VRCamera>.Instance.transform;
+
+        [Fact]
+        public void PointsAreAddedSteppedThroughAndDeletedInTheAssemblyData()
+        {
+            LoadModel();
+            TeleportPointsSwitchер switcher = TeleportToolManager.Instance.TeleportPointsSwitchер;
+
+            Camera.position = new Vector3(1f, 1.7f, 2f);
+            switcher.Add();
+            Camera.position = new Vector3(5f, 1.7f, -1f);
+            switcher.Add();
+            List<PointTeleport> points = TeleportToolManager.Instance.TeleportPoints;
+            Assert.Equal(2, points.Count);
+            Assert.Equal(points.Select(p => p.PointID).OrderBy(g => g), AssemblyData().TeleportPoints.Select(p => p.PointID).OrderBy(g => g));
+            PointTeleport first = points[0], second = points[1];
+            Assert.Equal(new Vector3(1f, 0f, 2f), first.Position);
+
+            // Next goes to the first point, then on to the second; each step moves the user there.
+            switcher.Next();
+            Assert.Same(first, TeleportToolManager.Instance.CurrentTeleportPoint);
+            Assert.Equal(1f, Camera.position.x, 2);
+            Assert.Equal(2f, Camera.position.z, 2);
+            switcher.Next();
+            Assert.Same(second, TeleportToolManager.Instance.CurrentTeleportPoint);
+            Assert.Equal(5f, Camera.position.x, 2);
+            switcher.Next();
+            Assert.Same(first, TeleportToolManager.Instance.CurrentTeleportPoint);
+            switcher.Prev();
+            Assert.Same(second, TeleportToolManager.Instance.CurrentTeleportPoint);
+
+            switcher.Delete();
+            Assert.Equal(new[] { first }, TeleportToolManager.Instance.TeleportPoints);
+            Assert.Equal(new[] { first.PointID }, AssemblyData().TeleportPoints.Select(p => p.PointID));
+        }
+
+        [Fact]
+        public void FreeTeleportMovesTheUser()
+        {
+            LoadModel();
+            TeleportToolManager.Instance.OnPhysicalTeleport.Invoke(new Vector3(4f, 0f, 3f), Quaternion.identity);
+            Assert.Equal(4f, Camera.position.x, 2);
+            Assert.Equal(3f, Camera.position.z, 2);
+        }
+    }
+}
