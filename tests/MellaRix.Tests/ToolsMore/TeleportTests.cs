@@ -54,6 +54,30 @@ namespace MellaRix.Tests.ToolsMore
         }
 
         [Fact]
+        public void PointsAreSavedWithTheSceneAndComeBackWithIt()
+        {
+            LoadModel();
+            Camera.position = new Vector3(2f, 1.7f, 1f);
+            TeleportToolManager.Instance.TeleportPointsSwitchер.Add();
+            PointTeleport point = TeleportToolManager.Instance.TeleportPoints.Single();
+
+            // Saved as the save menu does (the scene's data model to .xvr), then opened again.
+            string saved = Path.Combine(Dir, "saved.xvr");
+            bool done = false;
+            ICADExportManager.Instance.OnExportSucceed.AddListener(_ => done = true);
+            ICADExportManager.Instance.OnExportFailed.AddListener(_ => done = true);
+            ICADExportManager.Instance.StartExport(FileFormat.XVR, saved);
+            Until(() => done && !ICADExportManager.Instance.IsInProgress);
+            Import(saved);
+
+            PointTeleport loaded = TeleportToolManager.Instance.TeleportPoints.Single();
+            Assert.Equal(point.PointID, loaded.PointID);
+            Assert.Equal(point.Name, loaded.Name);
+            Assert.Equal(point.Position, loaded.Position);
+            Assert.Equal(point.PointID, AssemblyData().TeleportPoints.Single().PointID);
+        }
+
+        [Fact]
         public void FreeTeleportMovesTheUser()
         {
             LoadModel();

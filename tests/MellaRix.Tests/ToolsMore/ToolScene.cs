@@ -77,6 +77,7 @@ namespace MellaRix.Tests.ToolsMore
                     .SetValue(marker, label.GetComponent<TMPro.TextMeshPro>());
                 go.SetActive(true);
             });
+            UnityEngine.Object.FindObjectOfType<MellaRix.UI.AssemblyTreeDesktop>().treeView = Child<MellaRix.UI.AssemblyTreeDesktop, MellaRix.UI.CCAssemblyTreeView>();
             var screenshot = Child<ScreenShotToolManager, ScreenshotTool>();
             screenshot.CountDownToolPrefab = Prefab<MellaRix.CountDown.CountDownTool>("CountDownTool", go => new GameObject("Text", typeof(TMPro.TextMeshPro)).transform.SetParent(go.transform));
             screenshot.ScreenShotCamera = Prefab<ScreenshotCamera>("ScreenshotCamera");
@@ -140,11 +141,17 @@ namespace MellaRix.Tests.ToolsMore
             Directory.CreateDirectory(Dir);
             string xvr = Path.Combine(Dir, "boxes.xvr");
             WriteXvr(xvr);
+            Import(xvr);
+        }
+
+        /// <summary>Opens a model file through the app's import and waits for its end.</summary>
+        protected void Import(string file)
+        {
             bool done = false;
             Exception failed = null;
             ModelImportBase.Instance.OnImportSucceed += _ => done = true;
             ModelImportBase.Instance.OnImportFailed += e => { failed = e; done = true; };
-            ModelImportBase.Instance.StartModelImport(new List<string> { xvr });
+            ModelImportBase.Instance.StartModelImport(new List<string> { file });
             Until(() => done);
             Assert.Null(failed);
             Frames(2);
