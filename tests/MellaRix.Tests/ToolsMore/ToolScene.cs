@@ -78,6 +78,17 @@ namespace MellaRix.Tests.ToolsMore
                 go.SetActive(true);
             });
             UnityEngine.Object.FindObjectOfType<MellaRix.UI.AssemblyTreeDesktop>().treeView = Child<MellaRix.UI.AssemblyTreeDesktop, MellaRix.UI.CCAssemblyTreeView>();
+            // The dimensions tool's box, extents labels and name label.
+            Prefab<MellaRix.Gizmos.BoundingBox>("Prefabs/BoundingBox");
+            Prefab<CreateLineMeshBounds>("CreateLineMeshBounds");
+            Prefab<MellaRix.Tools.Scaling.BoundsExtentsDisplay>("BoundsExtentsDisplay", go =>
+            {
+                var display = go.AddComponent<MellaRix.Tools.Scaling.BoundsExtentsDisplay>();
+                display.XText = Label(go, "X");
+                display.YText = Label(go, "Y");
+                display.ZText = Label(go, "Z");
+            });
+            Prefab<InfoNameDisplay>("InfoNameDisplay", go => go.AddComponent<InfoNameDisplay>().NameText = Label(go, "Name"));
             var screenshot = Child<ScreenShotToolManager, ScreenshotTool>();
             screenshot.CountDownToolPrefab = Prefab<MellaRix.CountDown.CountDownTool>("CountDownTool", go => new GameObject("Text", typeof(TMPro.TextMeshPro)).transform.SetParent(go.transform));
             screenshot.ScreenShotCamera = Prefab<ScreenshotCamera>("ScreenshotCamera");
@@ -119,6 +130,13 @@ namespace MellaRix.Tests.ToolsMore
             measurementDisplay.DisplayPlane = Part("DisplayPlane", display.transform).transform;
             measurementDisplay.DirectionPlane = Part("DirectionPlane", display.transform).transform;
             display.SetActive(true);
+        }
+
+        private static TMPro.TextMeshPro Label(GameObject parent, string name)
+        {
+            var label = new GameObject(name, typeof(MeshRenderer), typeof(TMPro.TextMeshPro));
+            label.transform.SetParent(parent.transform);
+            return label.GetComponent<TMPro.TextMeshPro>();
         }
 
         /// <summary>A prefab (an object outside the scene, as the editor's asset) holding one component.</summary>
