@@ -73,8 +73,7 @@ namespace MellaRix.Tests.ToolsMore
                 label.transform.SetParent(go.transform);
                 go.SetActive(false);
                 var marker = go.AddComponent<TeleportPointEnvironmentObject>();
-                typeof(TeleportPointEnvironmentObject).GetField("_pointName", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .SetValue(marker, label.GetComponent<TMPro.TextMeshPro>());
+                SetSerialized(marker, "_pointName", label.GetComponent<TMPro.TextMeshPro>());
                 go.SetActive(true);
             });
             UnityEngine.Object.FindObjectOfType<MellaRix.UI.AssemblyTreeDesktop>().treeView = Child<MellaRix.UI.AssemblyTreeDesktop, MellaRix.UI.CCAssemblyTreeView>();
@@ -89,6 +88,35 @@ namespace MellaRix.Tests.ToolsMore
                 display.ZText = Label(go, "Z");
             });
             Prefab<InfoNameDisplay>("InfoNameDisplay", go => go.AddComponent<InfoNameDisplay>().NameText = Label(go, "Name"));
+            // The hand menu's button container, and its button prefabs ("<type>HandMenuButton", each a button of its type).
+            var menuContainer = Child<MellaRix.UI.HandMenuManager, MellaRix.UI.HandMenu.HandMenuPermission>();
+            var navigation = UnityEngine.Object.FindObjectOfType<MellaRix.UI.HandMenu.HandMenuNavigation>();
+            navigation.Visible = menuContainer.transform;
+            navigation.Hidden = new GameObject("Hidden").transform;
+            navigation.Hidden.SetParent(navigation.transform);
+            // The hand anchors (palm and pinch points) that the hand menu attaches to.
+            foreach (string hand in new[] { "_left", "_right" })
+            {
+                var anchorHand = Child<MellaRix.VRInput.AnchorManager, MellaRix.VRInput.AnchorHand>();
+                foreach (string point in new[] { "_palm", "_pinch" })
+                {
+                    var anchor = new GameObject(point, typeof(MellaRix.VRInput.AnchorPoint));
+                    anchor.transform.SetParent(anchorHand.transform);
+                    SetSerialized(anchorHand, point, anchor.GetComponent<MellaRix.VRInput.AnchorPoint>());
+                }
+                SetSerialized(UnityEngine.Object.FindObjectOfType<MellaRix.VRInput.AnchorManager>(), hand, anchorHand);
+            }
+            UnityEngine.StandIn.Player.ResourceFallback = (path, type) =>
+            {
+                const string suffix = "HandMenuButton";
+                if (!path.EndsWith(suffix) || !Enum.TryParse(path.Substring(0, path.Length - suffix.Length), out MellaRix.UI.HandMenu.HandMenuButtonTypes buttonType)) return null;
+                var go = new GameObject(path);
+                go.SetActive(false);
+                var button = go.AddComponent<MellaRix.UI.HandMenu.ButtonHandMenu>();
+                SetSerialized<MellaRix.UI.HandMenu.HandMenuButtonBase>(button, "_menuButtonType", buttonType);
+                go.SetActive(true);
+                return go;
+            };
             var screenshot = Child<ScreenShotToolManager, ScreenshotTool>();
             screenshot.CountDownToolPrefab = Prefab<MellaRix.CountDown.CountDownTool>("CountDownTool", go => new GameObject("Text", typeof(TMPro.TextMeshPro)).transform.SetParent(go.transform));
             screenshot.ScreenShotCamera = Prefab<ScreenshotCamera>("ScreenshotCamera");
@@ -132,6 +160,10 @@ namespace MellaRix.Tests.ToolsMore
             display.SetActive(true);
         }
 
+        /// <summary>Sets a private [SerializeField] as the inspector does.</summary>
+        protected static void SetSerialized<T>(T target, string field, object value)
+            => typeof(T).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+
         private static TMPro.TextMeshPro Label(GameObject parent, string name)
         {
             var label = new GameObject(name, typeof(MeshRenderer), typeof(TMPro.TextMeshPro));
@@ -152,10 +184,16 @@ namespace MellaRix.Tests.ToolsMore
             return Resources.Load<GameObject>(name);
         }
 
-        protected void LoadModel()
+        /// <summary>The main scene, as above, without a model.</summary>
+        protected void LoadMain()
         {
             UnityEngine.StandIn.Player.RegisterScene(MellaRix.Player.Scenes.Main, BuildMainScene);
             Load(MellaRix.Player.Scenes.Main);
+        }
+
+        protected void LoadModel()
+        {
+            LoadMain();
             Directory.CreateDirectory(Dir);
             string xvr = Path.Combine(Dir, "boxes.xvr");
             WriteXvr(xvr);
