@@ -44,6 +44,7 @@ namespace MellaRix.Tests.ToolsMore
             }
             finally
             {
+                ConfigManager.Instance.General.Units.Lengths = "m";
                 CultureInfo.CurrentCulture = culture;
             }
         }
