@@ -233,7 +233,7 @@ namespace MellaRix.Tests.ToolsMore
             int tree = factory.AddAssemblyTree(path, new[] { 0f, 0f, 0f, 1f }, ScaleUnit.Meter);
             int root = factory.AddComponent("Root", 2, true, tree);
             AddBox(factory, "A", root, new[] { 0f, 0f, 0f });
-            AddBox(factory, "B", root, new[] { 3f, 0f, 0f });
+            AddBox(factory, "B", root, new[] { 3000f, 0f, 0f }); // mm, as CAD data holds positions
             var exporter = new ModelExporter();
             bool done = false;
             Exception failed = null;
@@ -245,7 +245,7 @@ namespace MellaRix.Tests.ToolsMore
             Assert.Null(failed);
         }
 
-        /// <summary>A 1 m x 2 m x 1 m box component at <paramref name="position"/>.</summary>
+        /// <summary>A 1 x 2 x 1 box component at <paramref name="position"/>.</summary>
         private static void AddBox(SceneFactory factory, string name, int parent, float[] position)
         {
             // As the CAD import lays out a body: an assembly component holding one prototype with the part.
