@@ -13,6 +13,8 @@ namespace MellaRix.Tests.ToolsMore
     /// <summary>Colour, show/hide, isolate and reset on the selection, each undone through the command manager.</summary>
     public class SelectionCommandTests : ToolScene
     {
+        private static readonly Color Yellow = new Color(1f, 1f, 0f);
+
         private static Color ColorOf(ComponentScript c) => c.GetComponentInChildren<MeshRenderer>(true).sharedMaterials[0].color;
 
         [Fact]
@@ -43,6 +45,33 @@ namespace MellaRix.Tests.ToolsMore
             Assert.Equal(Color.red, ColorOf(A));
         }
     
+        [Fact]
+        public void AColourResetUnderAColouredParentTakesTheParentsColour()
+        {
+            LoadModel();
+            Color original = ColorOf(A);
+            // Root and its child A selected together: only the top one is annotated, the child is painted with it.
+            SelectionManager.Instance.SelectObject(Root);
+            SelectionManager.Instance.SelectObject(A);
+            ColorAnnotationToolManager.Instance.SetColorYellow();
+            Assert.True(Root.HasColorAnnotation());
+            Assert.False(A.HasColorAnnotation());
+            Assert.Equal(Yellow, ColorOf(B));
+
+            SelectionManager.Instance.ClearSelection();
+            SelectionManager.Instance.SelectObject(A);
+            ColorAnnotationToolManager.Instance.SetColorBlue();
+            ColorAnnotationToolManager.Instance.ResetColor();
+            Assert.Equal(Yellow, ColorOf(A));
+            Assert.False(A.HasColorAnnotation());
+
+            SelectionManager.Instance.ClearSelection();
+            SelectionManager.Instance.SelectObject(Root);
+            ColorAnnotationToolManager.Instance.ResetColor();
+            Assert.Equal(original, ColorOf(A));
+            Assert.Equal(original, ColorOf(B));
+        }
+
         [Fact]
         public void HideShowAndResetChangeTheSelectionAndUndo()
         {
