@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using CAD2VR.CADImport;
 using CAD2VR.DataExport.XVR;
 using CAD2VR.DataModel;
@@ -8,14 +9,12 @@ using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Data.Import;
 using MellaRix.Measurement;
-using MellaRix.Networking;
 using MellaRix.Tools;
 using MellaRix.Tools.ColorAnnotation;
 using MellaRix.Tools.Duplicate;
 using MellaRix.Tools.Screenshot;
 using MellaRix.Tools.Teleport;
 using MellaRix.Tools.TeleportPoints;
-using System.Reflection;
 using MellaRix.Tools.Info;
 using MellaRix.Tools.Isolated;
 using MellaRix.Tools.Reset;
@@ -36,8 +35,10 @@ namespace MellaRix.Tests.ToolsMore
         protected ComponentScript A, B, Root;
 
         /// <summary>
-        /// The main scene as the player builds it, plus what the scene's objects hold in the editor: each tool
-        /// manager's tool component on a child object (the managers find it with GetComponentInChildren).
+        /// The main scene as the player builds it, plus what the scene's objects and the project's prefabs hold in the
+        /// editor (set here before the objects wake, in this test area only): each tool manager's tool component on a
+        /// child object (the managers find it with GetComponentInChildren), the XR rig, the hand menu's container and
+        /// anchors, and the prefabs that the tools load from Resources.
         /// </summary>
         protected virtual void BuildMainScene()
         {
@@ -222,9 +223,7 @@ namespace MellaRix.Tests.ToolsMore
             {
                 if (cs.name == name) return cs;
             }
-            var names = new List<string>();
-            foreach (var cs in UnityEngine.Object.FindObjectsOfType<ComponentScript>(true)) names.Add(cs.name + "/" + cs.GetType().Name);
-            throw new Xunit.Sdk.XunitException("no component " + name + ": " + string.Join(", ", names));
+            throw new Xunit.Sdk.XunitException("no component " + name);
         }
 
         private void WriteXvr(string path)
