@@ -46,6 +46,7 @@ namespace Photon.Pun
                 b => new Quaternion(Float(b, 0), Float(b, 1), Float(b, 2), Float(b, 3)));
             PhotonPeer.RegisterType(typeof(Player), (byte)'P', o => BitConverter.GetBytes(((Player)o).ActorNumber),
                 b => CurrentRoom?.GetPlayer(BitConverter.ToInt32(b, 0)));
+            UnityEngine.StandIn.Player.AfterReset += Reset;
         }
 
         /// <summary>PUN's settings.</summary>
@@ -396,6 +397,20 @@ namespace Photon.Pun
         {
             for (int count = _pending.Count; count > 0 && _pending.Count > 0; count--)
                 _pending.Dequeue()();
+        }
+
+        /// <summary>A reset engine (a new run) starts with a new client and an empty server.</summary>
+        private static void Reset()
+        {
+            _rooms.Clear();
+            _callbackTargets.Clear();
+            _instantiated.Clear();
+            _pending.Clear();
+            _offlineMode = false;
+            _generation++;
+            CurrentRoom = null;
+            LocalPlayer.ActorNumber = -1;
+            NetworkingClient.SetState(ClientState.PeerCreated, PeerStateValue.Disconnected);
         }
 
         /// <summary>Queues an action for the next frame.</summary>

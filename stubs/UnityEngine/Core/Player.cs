@@ -93,6 +93,9 @@ namespace UnityEngine.StandIn
         public static void Shutdown() => EngineLoop.Shutdown();
 
         /// <summary>Destroys every object and clears the engine's state (scenes and resources stay registered unless asked).</summary>
+        /// <summary>Raised by Reset once the engine is clean, for other stand-ins that hold per-process state (Photon's server).</summary>
+        public static event Action AfterReset;
+
         public static void Reset(bool forgetRegistrations = false)
         {
             EngineLoop.Reset();
@@ -100,6 +103,7 @@ namespace UnityEngine.StandIn
             Resources.ClearCache();
             PlayerPrefs.Forget();
             _frameClock.Reset();
+            AfterReset?.Invoke();
             if (!forgetRegistrations) return;
             _scenes.Clear();
             lock (_resources) _resources.Clear();

@@ -28,6 +28,8 @@ namespace MellaRix.Tests
                 if (Directory.Exists(path)) Directory.Delete(path, true);
             }
             MellaRix.Player.Scenes.Register();
+            // The main scene's UDPNetwork announces this peer; tests keep the announce on this machine.
+            MellaRix.Configuration.ConfigManager.Instance.Connections.AnnounceAddress = "127.0.0.1";
         }
 
         /// <summary>Loads a scene as the host does and runs its first frames (Awake, Start, …).</summary>

@@ -344,6 +344,8 @@ namespace MellaRix.Configuration {
         /// </summary>
         public List<string> SuppressConnections = new List<string>();
         public List<string> AutoConnectConnections = new List<string>();
+        /// <summary>The address the LAN announces (UDPNetwork.Send) go to; the broadcast address unless set.</summary>
+        public string AnnounceAddress = "255.255.255.255";
     }
 
 }

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using MellaRix.Networking;
+using MellaRix.UI;
+using Photon.Pun;
+using Photon.Realtime;
+using Xunit;
+
+namespace MellaRix.Tests.Coop
+{
+    public class SessionTests : CoopHost
+    {
+        [Fact]
+        public void HostingMakesTheRoomOfTheCodeWithTheUserAsItsHost()
+        {
+            StartOffline();
+            string code = NetworkManager.Instance.GenerateRoomCode();
+
+            Host(code);
+
+            Assert.Equal(code, NetworkManager.Instance.RoomCode);
+            Assert.False(PhotonNetwork.CurrentRoom.IsOffline);
+            Assert.True(UserPermissions.IsOnlineMaster);
+            Assert.Equal((byte)2, PhotonNetwork.CurrentRoom.MaxPlayers);
+        }
+
+        [Fact]
+        public void JoiningACodeThatNoRoomHasFailsWithItsMessageAndTheOfflineButtonReturnsToTheOfflineRoom()
+        {
+            StartOffline();
+            var failures = new List<(short, string)>();
+            // Heard first: later listeners (the menus) stop at the hand menu's unwired parts.
+            NetworkManager.Instance.OnJoinFailed = ((short code, string message) => failures.Add((code, message))) + NetworkManager.Instance.OnJoinFailed;
+            CoopUIManager.IsJoiner = true;
+            CoopUIManager.SessionID = "QWERT";
+
+            CoopUIManager.Instance.GoInSession();
+            Until(() => failures.Count > 0);
+            Until(() => NetworkManager.Instance.IsDisconnected);
+
+            Assert.Equal(new[] { ((short)ErrorCode.GameDoesNotExist, "Game does not exist") }, failures);
+            Assert.False(UserPermissions.InRoom);
+            Assert.False(UserPermissions.IsOnline);
+            CoopUIManager.Instance.GoOffline();
+            Frames(2);
+            Assert.True(UserPermissions.IsInOfflineRoom);
+        }
+    }
+}
