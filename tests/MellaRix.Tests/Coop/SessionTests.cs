@@ -44,5 +44,19 @@ namespace MellaRix.Tests.Coop
             Frames(2);
             Assert.True(UserPermissions.IsInOfflineRoom);
         }
+    
+        [Fact]
+        public void DisconnectingWhileHostingLeavesTheRoomAndTheUserIsOffline()
+        {
+            StartOffline();
+            Host("ABCDE");
+
+            NetworkManager.Instance.Disconnect();
+            Until(() => NetworkManager.Instance.IsDisconnected);
+
+            Assert.False(UserPermissions.InRoom);
+            Assert.False(UserPermissions.IsOnline);
+            Assert.Equal("", NetworkManager.Instance.RoomCode);
+        }
     }
 }
