@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using MellaRix.Configuration;
+using MellaRix.Networking.PeerNetwork;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace MellaRix.Tests.Coop
+{
+    /// <summary>
+    /// LAN peers through UDPNetwork. Its port is a constant of the code (3833, no setting): the tests use it. The
+    /// announce target is the config's Connections.AnnounceAddress, 127.0.0.1 in tests (AppHost).
+    /// </summary>
+    public class LanPeerTests : CoopHost
+    {
+        [Fact]
+        public void TheAnnounceGoesToTheConfiguredAddressWithThisPeer()
+        {
+            using var listener = new UdpClient();
+            listener.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            listener.Client.Bind(new IPEndPoint(IPAddress.Loopback, UDPNetwork.Instance.Port));
+            listener.Client.ReceiveTimeout = 5000;
+
+            UDPNetwork.Instance.LifeSignaling();
+
+            IPEndPoint from = null;
+            var announce = JsonConvert.DeserializeObject<Message>(Encoding.UTF8.GetString(listener.Receive(ref from)));
+            Assert.Equal(PeerManager.Instance.LocalPeer.SourceID, announce.SourceID);
+            Assert.True(announce.IsBroadCastMessage);
+            Assert.Equal(Message.MessageType.Signaling, announce.Type);
+        }
+
+        [Fact]
+        public void AReceivedAnnounceAddsThePeerWithTheAutoConnectOrSuppressChoiceOfTheConfig()
+        {
+            ConfigManager.Instance.Connections.AutoConnectConnections.AddRange(new[] { "AA-01", "CC-03" });
+            ConfigManager.Instance.Connections.SuppressConnections.AddRange(new[] { "BB-02", "CC-03" });
+            try
+            {
+                var joined = new Dictionary<string, PeerUIStatus>();
+                PeerManager.Instance.OnPeerJoined = ((Peer p) => joined[p.PeerMacAddress] = p.UIStatus) + PeerManager.Instance.OnPeerJoined;
+                using var sender = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+                // The app's socket is bound to this machine's own address (LocalIPAddress): the datagrams go there and
+                // stay on this machine.
+                var target = (IPEndPoint)AppSocket().Client.LocalEndPoint;
+                foreach (string mac in new[] { "AA-01", "BB-02", "CC-03", "DD-04" })
+                {
+                    byte[] bytes = new Message(Message.MessageType.Signaling, Guid.NewGuid(), Guid.Empty, "Peer " + mac, 0, "PC", mac,
+                        false, false, PeerStatus.None).ToBytes();
+                    sender.Send(bytes, bytes.Length, target);
+                }
+
+                Until(() => joined.Count == 4, 600);
+
+                Assert.Equal(PeerUIStatus.AutoConnect, joined["AA-01"]);
+                Assert.Equal(PeerUIStatus.Suppress, joined["BB-02"]);
+                Assert.Equal(PeerUIStatus.Suppress, joined["CC-03"]); // suppress wins over auto-connect
+                Assert.Equal(PeerUIStatus.None, joined["DD-04"]);
+            }
+            finally
+            {
+                ConfigManager.Instance.Connections.AutoConnectConnections.Clear();
+                ConfigManager.Instance.Connections.SuppressConnections.Clear();
+            }
+        }
+
+        private static UdpClient AppSocket()
+        {
+            return (UdpClient)typeof(UDPNetwork).GetField("_udpClient", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(UDPNetwork.Instance);
+        }
+    }
+}
