@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using MellaRix.Configuration;
+using MellaRix.Networking;
+using MellaRix.Networking.NetworksBridge;
 using MellaRix.Networking.PeerNetwork;
 using Newtonsoft.Json;
 using Xunit;
@@ -65,6 +68,40 @@ namespace MellaRix.Tests.Coop
             {
                 ConfigManager.Instance.Connections.AutoConnectConnections.Clear();
                 ConfigManager.Instance.Connections.SuppressConnections.Clear();
+            }
+        }
+
+        [Fact]
+        public void AnInvitationFromAnAutoConnectPeerJoinsItsSession()
+        {
+            StartOffline();
+            Host("ABCDE"); // the other host's room on the in-process server
+            NetworkManager.Instance.Disconnect();
+            Until(() => NetworkManager.Instance.IsDisconnected);
+            StartOffline();
+            ConfigManager.Instance.Connections.AutoConnectConnections.Add("AA-01");
+            try
+            {
+                Guid hostId = Guid.NewGuid();
+                using var sender = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+                byte[] bytes = new Message(Message.MessageType.Signaling, hostId, Guid.Empty, "Host", 0, "PC", "AA-01", true, false,
+                    PeerStatus.None).ToBytes();
+                sender.Send(bytes, bytes.Length, (IPEndPoint)AppSocket().Client.LocalEndPoint);
+                Until(() => PeerManager.Instance.GetPeer(hostId) != null, 600);
+
+                // The host's invitation as ManagerRPCs receives it (protobuf bytes naming the sending peer).
+                var invitation = new CoopSession { SessionID = "ABCDE", HostName = "Host", PeerMacAddress = "AA-01" };
+                typeof(RPC).GetField("_peerID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(invitation, hostId);
+                using var stream = new MemoryStream();
+                ProtoBuf.Serializer.Serialize<RPC>(stream, invitation);
+                NetworkBridge.Instance.COOPInvitation((CoopSession)RPC.Deserialize(stream.ToArray()));
+
+                Until(() => UserPermissions.IsInOnlineRoom);
+                Assert.Equal("ABCDE", NetworkManager.Instance.RoomCode);
+            }
+            finally
+            {
+                ConfigManager.Instance.Connections.AutoConnectConnections.Clear();
             }
         }
 
