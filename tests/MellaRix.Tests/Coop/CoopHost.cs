@@ -15,7 +15,6 @@ namespace MellaRix.Tests.Coop
         {
             // The company-server setting (Coop.Network.Server) names the in-process Photon server of the stand-in;
             // empty means Photon's cloud, which goes through the proxy detection first.
-            if (System.Environment.GetEnvironmentVariable("J14LOG") != null) { var log = new System.IO.StreamWriter(System.Environment.GetEnvironmentVariable("J14LOG")) { AutoFlush = true }; System.Console.SetOut(log); System.Console.SetError(log); }
             ConfigManager.Instance.Coop.Network.Server = companyServer ? "127.0.0.1" : "";
             // As the NetworkManager's inspector holds it: the user prefab that PhotonNetwork.Instantiate spawns in a
             // room (its PhotonView only; the avatar parts of the real prefab are models not written here).

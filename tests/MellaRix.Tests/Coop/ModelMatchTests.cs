@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using MellaRix.Networking.NetworkFile;
+using MellaRix.Networking.NetworksBridge;
+using Xunit;
+
+namespace MellaRix.Tests.Coop
+{
+    public class ModelMatchTests : CoopHost
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "j14-model-" + Guid.NewGuid().ToString("N"));
+
+        [Fact]
+        public void ACopyOfTheHostsFileMatchesItsHashAndAChangedFileDoesNot()
+        {
+            Directory.CreateDirectory(_dir);
+            string hostFile = Path.Combine(_dir, "part.xvr"), copy = Path.Combine(_dir, "copy.xvr"), changed = Path.Combine(_dir, "changed.xvr");
+            File.WriteAllText(hostFile, "solid part\nendsolid part\n");
+            File.Copy(hostFile, copy);
+            File.WriteAllText(changed, "solid part2\nendsolid part2\n");
+            string hostHash = null, copyHash = null, changedHash = null;
+
+            // (FileManager.OnCreateFile is left out: it resolves the path through IOUtility.UNCPath, whose mpr.dll
+            // call throws on the hash thread here and ends the process.)
+            FileManager.Instance.GetHash(hostFile, h => hostHash = h);
+            FileManager.Instance.GetHash(copy, h => copyHash = h);
+            FileManager.Instance.GetHash(changed, h => changedHash = h);
+            Until(() => hostHash != null && copyHash != null && changedHash != null, 600);
+
+            Assert.Matches("^[0-9a-f]{32}$", hostHash);
+            Assert.Equal(hostHash, copyHash);
+            Assert.NotEqual(hostHash, changedHash);
+        }
+
+        [Fact]
+        public void AMissingFileRequestedWithNoHostPeerReachedFailsAtOnce()
+        {
+            bool? received = null;
+
+            NetworkBridge.Instance.RequestFile(new FileData("/models/part.xvr", "0123456789abcdef0123456789abcdef"), ok => received = ok);
+
+            Assert.False(received);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (Directory.Exists(_dir)) Directory.Delete(_dir, true);
+        }
+    }
+}
