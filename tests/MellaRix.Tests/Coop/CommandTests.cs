@@ -1,7 +1,15 @@
 using System.Collections.Generic;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
+using Leap.Unity;
+using MellaRix.Graspable;
+using MellaRix.Networking;
+using MellaRix.Networking.Voice;
 using MellaRix.Tools;
+using MellaRix.Tools.PinchMovement;
+using MellaRix.UI;
+using Photon.Pun;
+using Photon.Realtime;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +41,49 @@ namespace MellaRix.Tests.Coop
             Frames(2);
             Assert.True(part.activeSelf);
             Assert.Single(ICommandManager.Instance.RedoStack);
+        }
+
+        [Fact]
+        public void TheLateJoinSyncHandsOnTheHistoryWithItsUndoneCommands()
+        {
+            GameObject kept = Part(7), undone = Part(8);
+            StartOffline();
+            Host("ABCDE");
+            ICommandManager.Instance.ExecuteCommand(new ShowHideCommand(new List<int> { 7 }, false));
+            ICommandManager.Instance.ExecuteCommand(new ShowHideCommand(new List<int> { 8 }, false));
+            ICommandManager.Instance.Undo();
+            Frames(2);
+            // The joiner as NetworkUserManager knows it; this process holds one client, so the joiner's player is
+            // this client and the history comes back to this CommandManager, which applies it as a joiner does.
+            int joiner = PhotonNetwork.LocalPlayer.ActorNumber;
+            NetworkUserManager.Instance.RegisterNetworkUser(joiner, new Joiner(PhotonNetwork.LocalPlayer));
+            undone.SetActive(false); // state that only the history's undo sets right
+
+            ICommandManager.Instance.Synchronize(joiner);
+
+            Assert.False(kept.activeSelf);
+            Assert.True(undone.activeSelf);
+            var redo = Assert.IsType<ShowHideCommand>(Assert.Single(ICommandManager.Instance.RedoStack));
+            Assert.Equal(new[] { 8 }, redo.Targets);
+        }
+
+        /// <summary>The joining user's entry (its avatar parts are not part of the history sync).</summary>
+        private sealed class Joiner : IUser
+        {
+            public Joiner(Photon.Realtime.Player player) => Player = player;
+            public int ActorNumber => Player.ActorNumber;
+            public string Name => "Joiner";
+            public Color Color => Color.white;
+            public bool IsLocal => true;
+            public bool IsMasterClient => false;
+            public Photon.Realtime.Player Player { get; }
+            public VoiceHandler VoiceCharacter => null;
+            public CameraRig CameraRig => null;
+            public UserStatus UserStatus => null;
+            public MovementState MovementState => null;
+            public HandModelManager HandModelManager => null;
+            public GraspableMovement GraspableMovement => null;
+            public void Synchronize(int actorNumber) { }
         }
     }
 }
