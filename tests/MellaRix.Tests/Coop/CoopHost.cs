@@ -44,6 +44,16 @@ namespace MellaRix.Tests.Coop
             Until(() => UserPermissions.IsInOnlineRoom);
         }
 
+        /// <summary>Steps frames until a condition that another thread (a socket, a hash) makes true holds, giving it time.</summary>
+        protected static void UntilThreads(System.Func<bool> condition)
+        {
+            Until(() =>
+            {
+                System.Threading.Thread.Sleep(1);
+                return condition();
+            }, 5000);
+        }
+
         public override void Dispose()
         {
             ConfigManager.Instance.Coop.Network.Server = "";

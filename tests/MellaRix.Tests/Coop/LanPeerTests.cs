@@ -57,7 +57,7 @@ namespace MellaRix.Tests.Coop
                     sender.Send(bytes, bytes.Length, target);
                 }
 
-                Until(() => joined.Count == 4, 600);
+                UntilThreads(() => joined.Count == 4);
 
                 Assert.Equal(PeerUIStatus.AutoConnect, joined["AA-01"]);
                 Assert.Equal(PeerUIStatus.Suppress, joined["BB-02"]);
@@ -87,7 +87,7 @@ namespace MellaRix.Tests.Coop
                 byte[] bytes = new Message(Message.MessageType.Signaling, hostId, Guid.Empty, "Host", 0, "PC", "AA-01", true, false,
                     PeerStatus.None).ToBytes();
                 sender.Send(bytes, bytes.Length, (IPEndPoint)AppSocket().Client.LocalEndPoint);
-                Until(() => PeerManager.Instance.GetPeer(hostId) != null, 600);
+                UntilThreads(() => PeerManager.Instance.GetPeer(hostId) != null);
 
                 // The host's invitation as ManagerRPCs receives it (protobuf bytes naming the sending peer).
                 var invitation = new CoopSession { SessionID = "ABCDE", HostName = "Host", PeerMacAddress = "AA-01" };

@@ -25,7 +25,7 @@ namespace MellaRix.Tests.Coop
             FileManager.Instance.GetHash(hostFile, h => hostHash = h);
             FileManager.Instance.GetHash(copy, h => copyHash = h);
             FileManager.Instance.GetHash(changed, h => changedHash = h);
-            Until(() => hostHash != null && copyHash != null && changedHash != null, 600);
+            UntilThreads(() => hostHash != null && copyHash != null && changedHash != null);
 
             Assert.Matches("^[0-9a-f]{32}$", hostHash);
             Assert.Equal(hostHash, copyHash);

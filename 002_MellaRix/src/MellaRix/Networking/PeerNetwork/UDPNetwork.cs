@@ -97,9 +97,11 @@ namespace MellaRix.Networking.PeerNetwork
 
         private void OnDestroy()
         {
-            _udpClient.Close();
-            _udpClient.Dispose();
+            // Cleared before closing: the receive callback that Close completes must not re-arm on the closed client.
+            UdpClient client = _udpClient;
             _udpClient = null;
+            client.Close();
+            client.Dispose();
         }
         #endregion
 
