@@ -156,7 +156,7 @@ namespace MellaRix.Networking.PeerNetwork
 
             try
             {
-                IPEndPoint target = new IPEndPoint(System.Net.IPAddress.Broadcast, PORT);
+                IPEndPoint target = new IPEndPoint(System.Net.IPAddress.Parse(Configuration.ConfigManager.Instance.Connections.AnnounceAddress), PORT);
                 _udpClient.Send(sendBytes, sendBytes.Length, target);
             }         
             catch (Exception ex)
