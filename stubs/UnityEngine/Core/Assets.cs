@@ -160,10 +160,13 @@ namespace UnityEngine
             lock (_cache) _cache.Clear();
         }
 
-        /// <summary>Missing art is a blank placeholder: a plain material or a named shader (prefabs stay missing).</summary>
+        /// <summary>
+        /// Missing art is a blank placeholder: a plain material (also for an untyped load of an asset named as a
+        /// material, e.g. "Materials/SolidMaterialOpaque") or a named shader (prefabs stay missing).
+        /// </summary>
         private static Object BlankArt(string bare, Type type)
         {
-            if (type == typeof(Material)) return new Material(Shader.Find("Standard")) { name = Path.GetFileName(bare) };
+            if (type == typeof(Material) || (type == typeof(Object) && bare.Contains("Material"))) return new Material(Shader.Find("Standard")) { name = Path.GetFileName(bare) };
             return type == typeof(Shader) ? Shader.Find(Path.GetFileName(bare)) : null;
         }
 

@@ -388,9 +388,8 @@ namespace CAD2VR.DataExport.OBJ
 
             _path = CreateDirectory(dir, name);
 
-            // Paths are built with a backslash, so they only make sense on Windows file systems.
-            _pathOBJ = _path + "\\" + name + ".obj";
-            _pathMTL = _path + "\\" + name + ".mtl";
+            _pathOBJ = _path + Path.DirectorySeparatorChar + name + ".obj";
+            _pathMTL = _path + Path.DirectorySeparatorChar + name + ".mtl";
         }
 
         /// <summary>
@@ -404,7 +403,7 @@ namespace CAD2VR.DataExport.OBJ
         {
             // Tries "name", then "name_1", "name_2" and so on; each taken name costs one recursion
             // level.
-            string newPath = nameDirectory + "\\" + nameFolder + (counter != 0 ? "_" + counter : "");
+            string newPath = nameDirectory + Path.DirectorySeparatorChar + nameFolder + (counter != 0 ? "_" + counter : "");
 
             if (Directory.Exists(newPath))
             {

@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using CAD2VR.UnityExport.ObjectScripts;
+using MellaRix.Data.Save;
+using MellaRix.Localization;
+using MellaRix.Networking.NetworkFile;
+using MellaRix.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace MellaRix.Tests.SaveExport
+{
+    public class SaveTests : SceneHost
+    {
+        [Fact]
+        public void ImportSavesTheSceneBesideTheModelAndTheViewerOpensItAgain()
+        {
+            GrantObj();
+            string[] imported = Describe(Import(WriteCube()));
+            string saved = Path.Combine(Dir, "cube.xvr");
+            Wait(() => File.Exists(saved) && new FileInfo(saved).Length > 0 && !UserMenuSuppress.IsMenuSuppress);
+
+            Start();
+            SceneScript reopened = Import(saved);
+
+            Assert.Equal(new[] { "cube_Mesh 16/36 RGBA(1.000, 0.000, 0.000, 1.000)" }, imported);
+            Assert.Equal(imported, Describe(reopened));
+        }
+
+        [Fact]
+        public void SavePageSavesAndCopiesTheOpenScene()
+        {
+            GrantObj();
+            string[] imported = Describe(Import(WriteCube()));
+            Wait(() => !UserMenuSuppress.IsMenuSuppress);
+            File.Delete(Path.Combine(Dir, "cube.xvr"));
+            DataSave page = SavePage(out MainMenu menu);
+
+            page.SaveButton.onClick.Invoke();
+            Wait(() => menu.Bar.SwitchAllowed);
+            string saved = Path.Combine(Dir, "cube.xvr");
+            Assert.Equal(LocalizationManager.Instance.Messages.SAVE_SUCCEEDED_LOCAL.Msg + "\r\n\r\n" + saved, page.Message.text);
+            Assert.Equal(saved, FileManager.Instance.GetFileData.Path);
+
+            page.CopyButton.onClick.Invoke();
+            Wait(() => menu.Bar.SwitchAllowed);
+            string copy = Path.Combine(Dir, "cube - Copy.xvr");
+            Assert.EndsWith(copy, page.Message.text);
+            Assert.Equal(saved, FileManager.Instance.GetFileData.Path);
+
+            Start();
+            Assert.Equal(imported, Describe(Import(copy)));
+        }
+
+        [Fact]
+        public void SaveIntoAMissingFolderFailsAndReleasesTheMenus()
+        {
+            Exception noFolder = null;
+            int failures = 0;
+            ModelSaveManager.Instance.OnSaveFailed += _ => failures++;
+            GrantObj();
+            Import(WriteCube());
+            Wait(() => !UserMenuSuppress.IsMenuSuppress);
+            string target = Path.Combine(Dir, "missing", "cube.xvr");
+            FileManager.Instance.Save(target, null, e => noFolder = e);
+            Wait(() => noFolder != null);
+
+            Assert.IsAssignableFrom<IOException>(noFolder);
+            Assert.False(File.Exists(target));
+            Assert.Equal(1, failures);
+            Assert.False(UserMenuSuppress.IsMenuSuppress);
+        }
+
+        /// <summary>
+        /// The save page as the menu prefab holds it: a main menu with its bar, left part and screen (with its
+        /// background), the page on the screen with its texts and buttons; the menu initialises its parts.
+        /// </summary>
+        private static DataSave SavePage(out MainMenu menu)
+        {
+            var root = new GameObject("Menu");
+            root.SetActive(false);
+            menu = root.AddComponent<MainMenu>();
+            Part<MenuBar>(root, MainMenuType.Bar);
+            Part<MenuLeft>(root, MainMenuType.Left);
+            MenuScreen screen = Part<MenuScreen>(root, MainMenuType.Screen);
+            var background = new GameObject("Background");
+            background.AddComponent<RectTransform>();
+            background.AddComponent<ScreenBackground>().transform.SetParent(screen.transform);
+            var pageObject = new GameObject("DataSave");
+            pageObject.AddComponent<RectTransform>();
+            pageObject.transform.SetParent(screen.transform);
+            DataSave page = pageObject.AddComponent<DataSave>();
+            page.Headline = Text(pageObject);
+            var block = new GameObject("Block");
+            block.AddComponent<RectTransform>();
+            block.transform.SetParent(pageObject.transform);
+            page.Message = Text(block);
+            page.SaveButton = new GameObject("Save").AddComponent<Button>();
+            page.CopyButton = new GameObject("Copy").AddComponent<Button>();
+            page.SaveButtonText = Text(pageObject);
+            page.CopyButtonText = Text(pageObject);
+            menu.Initialize();
+            screen.OpenPage(ScreenPages.DataSave);
+            Frames(2);
+            return page;
+        }
+
+        private static T Part<T>(GameObject root, MainMenuType type) where T : MenuComponent
+        {
+            var part = new GameObject(type.ToString());
+            part.transform.SetParent(root.transform);
+            T component = part.AddComponent<T>();
+            component.MainMenuType = type;
+            return component;
+        }
+
+        private static TMP_Text Text(GameObject parent)
+        {
+            var text = new GameObject("Text");
+            text.transform.SetParent(parent.transform);
+            return text.AddComponent<TextMeshProUGUI>();
+        }
+    }
+}
