@@ -38,7 +38,9 @@ namespace MellaRix.Tests.SaveExport
         {
             UnityEngine.StandIn.Player.Reset(forgetRegistrations: true);
             MellaRix.Player.Scenes.Register();
+            // A new run of the program: menus not suppressed and the config read anew (both are static).
             MellaRix.UI.UserMenuSuppress.ClearSuppressedMenus();
+            typeof(MellaRix.Configuration.ConfigManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Load(MellaRix.Player.Scenes.Main);
         }
 
@@ -48,6 +50,11 @@ namespace MellaRix.Tests.SaveExport
         /// </summary>
         protected static void GrantObj()
         {
+            Grant(FileFormat.FormatID.XVR, FileFormat.FormatID.OBJ);
+        }
+
+        protected static void Grant(params FileFormat.FormatID[] formats)
+        {
             var manager = (LicenseManager)Singleton<ILicenseManager>.Instance;
             var file = new LicenseFile
             {
@@ -56,7 +63,7 @@ namespace MellaRix.Tests.SaveExport
                 {
                     LicenseType = LicenseType.Pro,
                     ExpirationDate = DateTime.MaxValue,
-                    SupportedFileFormats = new[] { FileFormat.FormatID.XVR, FileFormat.FormatID.OBJ },
+                    SupportedFileFormats = formats,
                     ActiveModules = new Module.ModuleID[0],
                 },
             };

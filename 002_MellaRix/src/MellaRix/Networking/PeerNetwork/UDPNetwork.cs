@@ -97,9 +97,11 @@ namespace MellaRix.Networking.PeerNetwork
 
         private void OnDestroy()
         {
-            _udpClient.Close();
-            _udpClient.Dispose();
+            // Cleared before closing: closing completes the pending receive, whose callback must not receive again.
+            UdpClient udpClient = _udpClient;
             _udpClient = null;
+            udpClient.Close();
+            udpClient.Dispose();
         }
         #endregion
 
