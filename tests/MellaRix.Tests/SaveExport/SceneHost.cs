@@ -34,14 +34,17 @@ namespace MellaRix.Tests.SaveExport
         }
 
         /// <summary>The main scene started (again) on a clean engine, as the player starts it, free Viewer licence.</summary>
-        protected static void Start()
+        /// <param name="place">Puts what the scene holds beyond the managers on its objects, before their first frame.</param>
+        protected static void Start(Action place = null)
         {
             UnityEngine.StandIn.Player.Reset(forgetRegistrations: true);
             MellaRix.Player.Scenes.Register();
             // A new run of the program: menus not suppressed and the config read anew (both are static).
             MellaRix.UI.UserMenuSuppress.ClearSuppressedMenus();
             typeof(MellaRix.Configuration.ConfigManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Load(MellaRix.Player.Scenes.Main);
+            UnityEngine.StandIn.Player.LoadScene(MellaRix.Player.Scenes.Main);
+            place?.Invoke();
+            Frames(3);
         }
 
         /// <summary>
