@@ -5,7 +5,6 @@ using CAD2VR.DataModel;
 using CAD2VR.DataModel.Data.Rendered;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.ColliderGeneration;
-using MellaRix.Data.Import;
 using MellaRix.Networking.NetworkFile;
 using UnityEngine;
 using Xunit;
@@ -31,11 +30,7 @@ namespace MellaRix.Tests.SaveExport
                 _creator.colliderDetectorPrefab = detector;
                 _creator.GetComponent<ObjectPrioritizer>().priorityPeriod = 0.05f;
             });
-            // Listeners of tools whose prefab parts are not placed throw: the creator's listener goes first.
-            ModelImportBase importer = ModelImportBase.Instance;
-            Delegate[] listeners = importer.OnImportSucceed.GetInvocationList();
-            Delegate creator = listeners.Single(d => d.Target == _creator || d.Target?.GetType().DeclaringType == typeof(ColliderCreator));
-            importer.OnImportSucceed = (Action<ISceneScript>)Delegate.Combine(new[] { creator }.Concat(listeners.Where(d => d != creator)).ToArray());
+            ListensFirst(typeof(ColliderCreator));
         }
 
         [Fact]

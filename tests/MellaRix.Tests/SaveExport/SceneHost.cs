@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Data.Import;
@@ -72,6 +73,18 @@ namespace MellaRix.Tests.SaveExport
             };
             typeof(LicenseManager).GetField("_licenseFile", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, file);
             typeof(LicenseManager).GetField("_isFreeVersion", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, false);
+        }
+
+        /// <summary>
+        /// Listeners of tools whose prefab parts are not placed throw when an import succeeds and stop the
+        /// listeners after them: the listener of the given tool is moved to the front.
+        /// </summary>
+        protected static void ListensFirst(Type tool)
+        {
+            ModelImportBase importer = ModelImportBase.Instance;
+            Delegate[] listeners = importer.OnImportSucceed.GetInvocationList();
+            Delegate first = listeners.Single(d => d.Target?.GetType() == tool || d.Target?.GetType().DeclaringType == tool);
+            importer.OnImportSucceed = (Action<ISceneScript>)Delegate.Combine(new[] { first }.Concat(listeners.Where(d => d != first)).ToArray());
         }
 
         /// <summary>Loads the files as the file menu does and steps frames until the import ends.</summary>
