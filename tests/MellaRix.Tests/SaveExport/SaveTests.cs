@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Data.Save;
 using MellaRix.Localization;
@@ -30,6 +31,23 @@ namespace MellaRix.Tests.SaveExport
         }
 
         [Fact]
+        public void ImportOfTwoFilesSavesOneDatedSceneThatOpensWithBoth()
+        {
+            GrantObj();
+            string[] imported = Describe(Import(WriteCube("a.obj"), WriteCube("b.obj")));
+            string[] saved = Directory.GetFiles(IOUtility.CADDirectory, "MultiFileImport_*.xvr");
+            Assert.Single(saved);
+            Wait(() => new FileInfo(saved[0]).Length > 0 && !UserMenuSuppress.IsMenuSuppress);
+
+            Start();
+            SceneScript reopened = Import(saved[0]);
+
+            Assert.Equal(2, imported.Length);
+            Assert.Equal(imported, Describe(reopened));
+            Assert.Equal(new[] { "a.obj", "b.obj" }, reopened.GetComponentsInChildren<ComponentScript>().Select(c => c.name).Where(n => n.EndsWith(".obj")).OrderBy(n => n));
+        }
+
+        [Fact]
         public void SavePageSavesAndCopiesTheOpenScene()
         {
             GrantObj();
@@ -49,6 +67,9 @@ namespace MellaRix.Tests.SaveExport
             string copy = Path.Combine(Dir, "cube - Copy.xvr");
             Assert.EndsWith(copy, page.Message.text);
             Assert.Equal(saved, FileManager.Instance.GetFileData.Path);
+            page.CopyButton.onClick.Invoke();
+            Wait(() => menu.Bar.SwitchAllowed);
+            Assert.EndsWith(Path.Combine(Dir, "cube - Copy (2).xvr"), page.Message.text);
 
             Start();
             Assert.Equal(imported, Describe(Import(copy)));

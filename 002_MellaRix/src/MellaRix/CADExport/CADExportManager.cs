@@ -30,6 +30,7 @@ namespace MellaRix.CADExport
             // Listeners get the started event before the flag is set.
             OnExportStarted.Invoke();
             _isInProgress = true;
+            _isAborting = false;
             StartCoroutine(ExportFile(format, path));
         }
 
