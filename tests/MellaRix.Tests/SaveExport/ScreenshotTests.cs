@@ -55,6 +55,31 @@ namespace MellaRix.Tests.SaveExport
             return tool;
         }
 
+        /// <summary>The user pulls the trigger (no controller here): UserManager runs the action the tool left with it.</summary>
+        private static void PullTrigger()
+        {
+            var pending = (Action)typeof(UserManager).GetField("_triggerAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UserManager.Instance);
+            pending();
+        }
+
+        [Fact]
+        public void ShotsAreTakenWhenTheToolIsSwitchedOffDuringTheCountdownButNotBeforeTheTrigger()
+        {
+            ScreenshotTool tool = PlaceTool();
+            ListensFirst(typeof(ScreenShotToolManager));
+            GrantObj();
+            Import(WriteCube());
+            ScreenShotToolManager.Instance.Active = true;
+            ScreenShotToolManager.Instance.Active = false;
+            Assert.Null(typeof(UserManager).GetField("_triggerAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UserManager.Instance));
+
+            ScreenShotToolManager.Instance.Active = true;
+            PullTrigger();
+            ScreenShotToolManager.Instance.Active = false;
+            Assert.True(tool.CountDownTool.CountDownActive);
+            Wait(() => Directory.Exists(ShotDir) && Directory.GetFiles(ShotDir, "*.png").Length == 4);
+        }
+
         [Fact]
         public void TriggerTakesFourBlankScreenshotsOfTheScreenSize()
         {
@@ -65,9 +90,7 @@ namespace MellaRix.Tests.SaveExport
             ScreenShotToolManager.Instance.Active = true;
             Assert.True(tool.IsActive);
 
-            // The user pulls the trigger (no controller here): UserManager runs the action the tool left with it.
-            var pending = (Action)typeof(UserManager).GetField("_triggerAction", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UserManager.Instance);
-            pending();
+            PullTrigger();
             Wait(() => !tool.IsActive);
 
             string[] shots = Directory.GetFiles(ShotDir, "*.png").OrderBy(p => p).ToArray();
