@@ -31,6 +31,27 @@ namespace MellaRix.Tests.SaveExport
         }
 
         [Fact]
+        public void CadImportSavesTheSceneBesideTheModel()
+        {
+            string stl = Path.Combine(Dir, "tetra.stl");
+            File.WriteAllText(stl, "solid tetra\n" +
+                " facet normal 0 0 -1\n  outer loop\n   vertex 0 0 0\n   vertex 0 1 0\n   vertex 1 0 0\n  endloop\n endfacet\n" +
+                " facet normal 0 -1 0\n  outer loop\n   vertex 0 0 0\n   vertex 1 0 0\n   vertex 0 0 1\n  endloop\n endfacet\n" +
+                " facet normal -1 0 0\n  outer loop\n   vertex 0 0 0\n   vertex 0 0 1\n   vertex 0 1 0\n  endloop\n endfacet\n" +
+                " facet normal 0.577 0.577 0.577\n  outer loop\n   vertex 1 0 0\n   vertex 0 1 0\n   vertex 0 0 1\n  endloop\n endfacet\n" +
+                "endsolid tetra\n");
+            Grant(FileFormat.FormatID.XVR, FileFormat.FormatID.Stl);
+            string[] imported = Describe(Import(stl));
+            string saved = Path.Combine(Dir, "tetra.xvr");
+            Wait(() => File.Exists(saved) && new FileInfo(saved).Length > 0 && !UserMenuSuppress.IsMenuSuppress);
+
+            Start();
+            Assert.Single(imported);
+            Assert.Contains(" 12/12 ", imported[0]);
+            Assert.Equal(imported, Describe(Import(saved)));
+        }
+
+        [Fact]
         public void ImportOfTwoFilesSavesOneDatedSceneThatOpensWithBoth()
         {
             GrantObj();
