@@ -20,6 +20,7 @@ namespace MellaRix.Tests.SaveExport
         {
             GrantObj();
             string[] imported = Describe(Import(WriteCube()));
+            Assert.True(UserMenuSuppress.IsMenuSuppress);
             string saved = Path.Combine(Dir, "cube.xvr");
             Wait(() => File.Exists(saved) && new FileInfo(saved).Length > 0 && !UserMenuSuppress.IsMenuSuppress);
 
@@ -28,6 +29,8 @@ namespace MellaRix.Tests.SaveExport
 
             Assert.Equal(new[] { "cube_Mesh 16/36 RGBA(1.000, 0.000, 0.000, 1.000)" }, imported);
             Assert.Equal(imported, Describe(reopened));
+            // A scene file opened alone is not saved again (a save would have started before the import's end).
+            Assert.False(UserMenuSuppress.IsMenuSuppress);
         }
 
         [Fact]
