@@ -18,7 +18,7 @@ namespace MellaRix.Tests.SaveExport
     /// </summary>
     public abstract class SceneHost : AppHost
     {
-        /// <summary>A unit cube in two colours: 8 vertices, 12 triangles.</summary>
+        /// <summary>A unit cube in two colours (8 corners, 6 quads).</summary>
         protected const string CubeObj =
             "mtllib cube.mtl\no Cube\n" +
             "v 0 0 0\nv 1 0 0\nv 1 1 0\nv 0 1 0\nv 0 0 1\nv 1 0 1\nv 1 1 1\nv 0 1 1\n" +
@@ -48,15 +48,16 @@ namespace MellaRix.Tests.SaveExport
             Frames(3);
         }
 
-        /// <summary>
-        /// Tests of OBJ begin behind the licence check: the licence state is set here as the LicenseManager sets
-        /// it from a verified licence file (a test-only step; no licence file is written).
-        /// </summary>
         protected static void GrantObj()
         {
             Grant(FileFormat.FormatID.XVR, FileFormat.FormatID.OBJ);
         }
 
+        /// <summary>
+        /// Tests of the formats that the free Viewer does not grant begin behind the licence check: the licence
+        /// state is set here as the LicenseManager sets it from a verified licence file (a test-only step; no
+        /// licence file is written).
+        /// </summary>
         protected static void Grant(params FileFormat.FormatID[] formats)
         {
             var manager = (LicenseManager)Singleton<ILicenseManager>.Instance;
