@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.CADExport;
-using MellaRix.Configuration;
 using MellaRix.Localization;
 using MellaRix.Selection;
 using MellaRix.UI;
@@ -124,18 +123,12 @@ namespace MellaRix.Tests.SaveExport
         private static int Lines(string text, string prefix) => text.Split('\n').Count(l => l.StartsWith(prefix));
 
         /// <summary>
-        /// The export page as the menu prefab holds it: a main menu with bar, left part and screen (with its
-        /// background); on the screen the page with its texts, button, selection toggle and the format panel.
+        /// The export page on the menu's screen as the prefab holds it: its texts, button, selection toggle and the
+        /// format panel with its dropdown.
         /// </summary>
-        internal static DataExport ExportPage(out MainMenu menu, out TMP_Dropdown formats)
+        private static DataExport ExportPage(out MainMenu menu, out TMP_Dropdown formats)
         {
-            var root = new GameObject("Menu");
-            root.SetActive(false);
-            menu = root.AddComponent<MainMenu>();
-            Part<MenuBar>(root, MainMenuType.Bar);
-            Part<MenuLeft>(root, MainMenuType.Left);
-            MenuScreen screen = Part<MenuScreen>(root, MainMenuType.Screen);
-            Child<ScreenBackground>(screen.gameObject);
+            menu = Menu(out MenuScreen screen);
             DataExport page = Child<DataExport>(screen.gameObject);
             page.Headline = Child<TextMeshProUGUI>(page.gameObject);
             page.Message = Child<TextMeshProUGUI>(page.gameObject);
@@ -150,25 +143,8 @@ namespace MellaRix.Tests.SaveExport
             panel.CADFileLabel = Child<TextMeshProUGUI>(panel.gameObject);
             panel.CADFileTooltip = Child<TextMeshProUGUI>(panel.gameObject);
             panel.CADFileList = formats = Child<TMP_Dropdown>(panel.gameObject);
-            menu.Initialize();
-            screen.OpenPage(ScreenPages.DataExport);
-            Frames(2);
+            MenuPage(menu, screen, ScreenPages.DataExport);
             return page;
-        }
-
-        private static T Part<T>(GameObject root, MainMenuType type) where T : MenuComponent
-        {
-            T component = Child<T>(root);
-            component.MainMenuType = type;
-            return component;
-        }
-
-        private static T Child<T>(GameObject parent) where T : Component
-        {
-            var child = new GameObject(typeof(T).Name);
-            child.AddComponent<RectTransform>();
-            child.transform.SetParent(parent.transform);
-            return child.AddComponent<T>();
         }
     }
 }

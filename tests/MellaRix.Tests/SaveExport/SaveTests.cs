@@ -118,54 +118,22 @@ namespace MellaRix.Tests.SaveExport
             Assert.False(UserMenuSuppress.IsMenuSuppress);
         }
 
-        /// <summary>
-        /// The save page as the menu prefab holds it: a main menu with its bar, left part and screen (with its
-        /// background), the page on the screen with its texts and buttons; the menu initialises its parts.
-        /// </summary>
+        /// <summary>The save page on the menu's screen as the prefab holds it, with its texts and buttons.</summary>
         private static DataSave SavePage(out MainMenu menu)
         {
-            var root = new GameObject("Menu");
-            root.SetActive(false);
-            menu = root.AddComponent<MainMenu>();
-            Part<MenuBar>(root, MainMenuType.Bar);
-            Part<MenuLeft>(root, MainMenuType.Left);
-            MenuScreen screen = Part<MenuScreen>(root, MainMenuType.Screen);
-            var background = new GameObject("Background");
-            background.AddComponent<RectTransform>();
-            background.AddComponent<ScreenBackground>().transform.SetParent(screen.transform);
-            var pageObject = new GameObject("DataSave");
-            pageObject.AddComponent<RectTransform>();
-            pageObject.transform.SetParent(screen.transform);
-            DataSave page = pageObject.AddComponent<DataSave>();
-            page.Headline = Text(pageObject);
-            var block = new GameObject("Block");
-            block.AddComponent<RectTransform>();
-            block.transform.SetParent(pageObject.transform);
-            page.Message = Text(block);
-            page.SaveButton = new GameObject("Save").AddComponent<Button>();
-            page.CopyButton = new GameObject("Copy").AddComponent<Button>();
-            page.SaveButtonText = Text(pageObject);
-            page.CopyButtonText = Text(pageObject);
-            menu.Initialize();
-            screen.OpenPage(ScreenPages.DataSave);
-            Frames(2);
+            menu = Menu(out MenuScreen screen);
+            DataSave page = Child<DataSave>(screen.gameObject);
+            page.Headline = Child<TextMeshProUGUI>(page.gameObject);
+            // The message sits in a block that the page moves and sizes.
+            var block = new GameObject("Block", typeof(RectTransform));
+            block.transform.SetParent(page.transform);
+            page.Message = Child<TextMeshProUGUI>(block);
+            page.SaveButton = Child<Button>(page.gameObject);
+            page.CopyButton = Child<Button>(page.gameObject);
+            page.SaveButtonText = Child<TextMeshProUGUI>(page.gameObject);
+            page.CopyButtonText = Child<TextMeshProUGUI>(page.gameObject);
+            MenuPage(menu, screen, ScreenPages.DataSave);
             return page;
-        }
-
-        private static T Part<T>(GameObject root, MainMenuType type) where T : MenuComponent
-        {
-            var part = new GameObject(type.ToString());
-            part.transform.SetParent(root.transform);
-            T component = part.AddComponent<T>();
-            component.MainMenuType = type;
-            return component;
-        }
-
-        private static TMP_Text Text(GameObject parent)
-        {
-            var text = new GameObject("Text");
-            text.transform.SetParent(parent.transform);
-            return text.AddComponent<TextMeshProUGUI>();
         }
     }
 }

@@ -7,6 +7,7 @@ using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Data.Import;
 using MellaRix.Licensing;
 using MellaRix.Networking.NetworkFile;
+using MellaRix.UI;
 using UnityEngine;
 using Xunit;
 
@@ -128,6 +129,39 @@ namespace MellaRix.Tests.SaveExport
                 list.Add($"{f.name} {f.sharedMesh.vertexCount}/{f.sharedMesh.triangles.Length} {c}");
             }
             return list.ToArray();
+        }
+
+        /// <summary>
+        /// A main menu as its prefab holds it, inactive until <see cref="MenuPage"/> initialises it: the bar, the
+        /// left part and the screen with its background.
+        /// </summary>
+        protected static MainMenu Menu(out MenuScreen screen)
+        {
+            var root = new GameObject("Menu");
+            root.SetActive(false);
+            MainMenu menu = root.AddComponent<MainMenu>();
+            Child<MenuBar>(root).MainMenuType = MainMenuType.Bar;
+            Child<MenuLeft>(root).MainMenuType = MainMenuType.Left;
+            screen = Child<MenuScreen>(root);
+            screen.MainMenuType = MainMenuType.Screen;
+            Child<ScreenBackground>(screen.gameObject);
+            return menu;
+        }
+
+        /// <summary>The menu initialises its parts and pages (as at the scene's start) and the page is opened.</summary>
+        protected static void MenuPage(MainMenu menu, MenuScreen screen, ScreenPages page)
+        {
+            menu.Initialize();
+            screen.OpenPage(page);
+            Frames(2);
+        }
+
+        protected static T Child<T>(GameObject parent) where T : Component
+        {
+            var child = new GameObject(typeof(T).Name);
+            child.AddComponent<RectTransform>();
+            child.transform.SetParent(parent.transform);
+            return child.AddComponent<T>();
         }
 
         protected string WriteCube(string name = "cube.obj")
