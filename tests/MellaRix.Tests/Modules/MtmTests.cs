@@ -1,0 +1,60 @@
+using System.IO;
+using CAD2VR.UnityExport.ObjectScripts;
+using MellaRix.Module;
+using MellaRix.Moduls.MTM;
+using MellaRix.Tools.Grab;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace MellaRix.Tests.Modules
+{
+    public class MtmTests : ModulesHost
+    {
+        private static string MtmDir => Path.Combine(AppRoot, "MTM");
+
+        /// <summary>
+        /// Loads the main scene with the MTM manager wired as its prefab holds it: the report tool as a child, the
+        /// human, grab and graspable trackers on the manager's object.
+        /// </summary>
+        private static MTMManager StartMtm(params ModuleID[] modules)
+        {
+            if (Directory.Exists(MtmDir)) Directory.Delete(MtmDir, true);
+            LoadMain();
+            MTMManager manager = MTMManager.Instance;
+            new GameObject("MTMTool").AddComponent<MTMTool>().transform.SetParent(manager.transform);
+            manager.МТМHumanTracking = manager.gameObject.AddComponent<МТМHumanTracking>();
+            manager.МТМHumanTracking.HumanTrackingPause = 0.001f;
+            manager.МТМGrabTracking = manager.gameObject.AddComponent<MTMGrabTrackingHands>();
+            manager.МТМGraspableTracking = manager.gameObject.AddComponent<MTMGraspableTrackingHands>();
+            Frames(3);
+            License(modules);
+            return manager;
+        }
+
+        [Fact]
+        public void TrackedWalkAndGrabBecomeRecordsOfTheSavedReport()
+        {
+            MTMManager manager = StartMtm(ModuleID.MTM);
+            manager.StartModul();
+            Assert.True(manager.МТМHumanTracking.IsHumanTrackingEnable);
+
+            Transform head = VRCamera.Instance.Camera.transform;
+            head.position += new Vector3(0f, 0f, 2f);
+            Frames(3);
+            var part = new GameObject("Bracket").AddComponent<ComponentScript>();
+            GrabToolManager.Instance.OnGrabComponent(part, false);
+            manager.ReportSave();
+
+            string report = Assert.Single(Directory.GetFiles(MtmDir, "MTM_Report-_*.json"));
+            JObject json = JObject.Parse(File.ReadAllText(report));
+            Assert.Equal(2, (int)json["version"]);
+            JToken walk = Assert.Single(json["c1"]["c11"]);
+            Assert.Equal(2f, (float)walk["distance"], 3);
+            Assert.Equal(2, (int)walk["steps"]);
+            Assert.Equal("Bracket", (string)Assert.Single(json["obj"])["objectName"]);
+            Assert.Equal("right", (string)Assert.Single(json["c2"]["c21"])["side"]);
+            Assert.False(manager.МТМHumanTracking.IsHumanTrackingEnable);
+        }
+    }
+}
