@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using MellaRix.Configuration;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Module;
 using MellaRix.Moduls.MTM;
@@ -55,6 +57,30 @@ namespace MellaRix.Tests.Modules
             Assert.Equal("Bracket", (string)Assert.Single(json["obj"])["objectName"]);
             Assert.Equal("right", (string)Assert.Single(json["c2"]["c21"])["side"]);
             Assert.False(manager.МТМHumanTracking.IsHumanTrackingEnable);
+        }
+
+        /// <summary>
+        /// With mailing on in the MTM settings, the saved report goes to the configured SMTP server (here a listener on
+        /// 127.0.0.1). The code connects with STARTTLS required, so the exchange ends at the TLS upgrade.
+        /// </summary>
+        [Fact]
+        public void SavedReportIsMailedToTheConfiguredServer()
+        {
+            using var smtp = new SmtpListener();
+            MTMManager manager = StartMtm(ModuleID.MTM);
+            MTMConfig settings = ConfigManager.Instance.MTM;
+            settings.ByЕmail = true;
+            settings.ToЕmail = "planner@example.test";
+            settings.SmtpServer = "127.0.0.1";
+            settings.SmtpPort = smtp.Port;
+
+            manager.StartModul();
+            manager.ReportSave();
+
+            Assert.True(smtp.Session.Wait(TimeSpan.FromSeconds(10)));
+            Assert.StartsWith("EHLO ", smtp.Commands[0]);
+            Assert.Equal("STARTTLS", smtp.Commands[1]);
+            Assert.Single(Directory.GetFiles(MtmDir, "MTM_Report-_*.json"));
         }
     }
 }

@@ -28,6 +28,9 @@ namespace MellaRix.Configuration
     {
         public bool ByЕmail;
         public string ToЕmail = "";
+        /// <summary>SMTP server and port that mail the report.</summary>
+        public string SmtpServer = "smtp.gmail.com";
+        public int SmtpPort = 587;
     }
 
     [Serializable]

@@ -20,8 +20,8 @@ namespace MellaRix.Email
             // Sending stays off unless ByЕmail is set in the configuration.
             if (!ConfigManager.Instance.MTM.ByЕmail) return;
 
-            string smtpServer = "smtp.gmail.com";
-            int port = 587;
+            string smtpServer = ConfigManager.Instance.MTM.SmtpServer;
+            int port = ConfigManager.Instance.MTM.SmtpPort;
             string fromEmail = "sender@mail.example";
             string password = "<SMTP_PASSWORD>";
             string toEmail = ConfigManager.Instance.MTM.ToЕmail;

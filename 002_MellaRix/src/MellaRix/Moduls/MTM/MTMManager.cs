@@ -1,4 +1,5 @@
 using MellaRix.Configuration;
+using MellaRix.Email;
 using MellaRix.Licensing;
 using MellaRix.Selection;
 using MellaRix.UI;
@@ -320,6 +321,7 @@ namespace MellaRix.Moduls.MTM
                 string path = Path.Combine(IOUtility.MTMDirectory, "MTM_Report-" + date + ".json");
 
                 File.WriteAllText(path, jsonFile);
+                Singleton<EmailSenderManager>.Instance.OnSendEmail(path);
                 IOUtility.OpenDirectory(path);
             }
             catch (Exception ex)
