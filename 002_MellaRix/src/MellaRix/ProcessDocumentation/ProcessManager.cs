@@ -39,6 +39,8 @@ namespace MellaRix.ProcessDocumentation
             // StopAnalysis.
             _gifRecorder = Instantiate(GifRecorderPrefab, transform).GetComponent<GIFRecorder>();
             _gifRecorder.IsRecording = false;
+            // The analysis runs for the session; ApplicationManager.ExitMellaRix stops it.
+            StartAnalysis();
         }
 
         public void StartAnalysis()
@@ -213,6 +215,7 @@ namespace MellaRix.ProcessDocumentation
             try
             {
                 HtmlAnalysisExporter.Export(hmlFilePath, _analysisBuilder);
+                TiconAnalysisExporter.Export(_analysisBuilder);
             }
             catch(Exception e)
             {

@@ -1,0 +1,62 @@
+using System.IO;
+using System.Linq;
+using MellaRix.GIF;
+using MellaRix.ProcessDocumentation;
+using UnityEngine;
+using Xunit;
+
+namespace MellaRix.Tests.Modules
+{
+    public class ProcessDocumentationTests : ModulesHost
+    {
+        private static string ReportsDir => Path.Combine(AppRoot, "Reports");
+
+        /// <summary>
+        /// Loads the main scene with the process manager's recorder prefab wired as the inspector holds it (a
+        /// GIFRecorder with its Camera), and a handling object of the scene registered with the manager.
+        /// </summary>
+        private static LeapHandlingObject StartSession()
+        {
+            if (Directory.Exists(ReportsDir)) Directory.Delete(ReportsDir, true);
+            LoadMain();
+            var prefab = new GameObject("GifRecorder", typeof(Camera), typeof(GIFRecorder));
+            ProcessManager.Instance.GifRecorderPrefab = prefab;
+            var part = new GameObject("Housing").AddComponent<LeapHandlingObject>();
+            Frames(3);
+            return part;
+        }
+
+        [Fact]
+        public void HandledObjectGivesHtmlReportWithGifClipsAndXml()
+        {
+            LeapHandlingObject part = StartSession();
+            var handled = new HandlingObject { Id = 7, Name = "Housing" };
+            Frames(30);
+            part.Reached(handled, SideType.Left, 0.45f, 0.3f);
+            part.Grabbed(handled, SideType.Left);
+            Frames(10);
+            part.Moved(handled, SideType.Left, 0.2f, 0.1f);
+            part.Released(handled, SideType.Left, 0.2f);
+            Frames(120);
+
+            ProcessManager.Instance.StopAnalysis();
+            Until(() => !ProcessManager.Instance.IsExporting);
+
+            string analysis = Assert.Single(Directory.GetDirectories(ReportsDir, "analysis_*"));
+            string html = File.ReadAllText(Path.Combine(analysis, Path.GetFileName(analysis) + ".html"));
+            Assert.Contains("Left hand reached towards Housing.", html);
+            Assert.Contains("Housing grasped with left hand.", html);
+            string[] gifs = Directory.GetFiles(Path.Combine(analysis, "_static"), "*.gif");
+            Assert.Equal(2, gifs.Length);
+            foreach (string gif in gifs)
+            {
+                byte[] bytes = File.ReadAllBytes(gif);
+                Assert.Equal("GIF89a", System.Text.Encoding.ASCII.GetString(bytes, 0, 6));
+                Assert.Equal(0x3B, bytes.Last());
+            }
+            Assert.Contains(Path.GetFileName(gifs[0]), html);
+            string xml = Assert.Single(Directory.GetFiles(ReportsDir, "analysis_*.xml"));
+            Assert.Contains("Housing", File.ReadAllText(xml));
+        }
+    }
+}
