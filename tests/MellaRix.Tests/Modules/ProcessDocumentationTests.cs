@@ -58,5 +58,25 @@ namespace MellaRix.Tests.Modules
             string xml = Assert.Single(Directory.GetFiles(ReportsDir, "analysis_*.xml"));
             Assert.Contains("Housing", File.ReadAllText(xml));
         }
+
+        /// <summary>A PNGRecorder (with its Camera) writes the active camera's view as a PNG beside the data folder.</summary>
+        [Fact]
+        public void PngRecorderWritesTheViewAsPng()
+        {
+            foreach (string old in Directory.GetFiles(AppRoot, "eventRecording_*.png")) File.Delete(old);
+            StartSession();
+            var recorder = new GameObject("PngRecorder", typeof(Camera), typeof(PNGRecorder)).GetComponent<PNGRecorder>();
+            Frames(1);
+            string written = null;
+            recorder.ExportPNG(path => written = path);
+            Until(() => written != null, 10);
+
+            byte[] png = File.ReadAllBytes(written);
+            File.Delete(written);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4).ToArray());
+            var image = new Texture2D(2, 2);
+            Assert.True(image.LoadImage(png));
+            Assert.Equal((640, 360), (image.width, image.height));
+        }
     }
 }
