@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using MellaRix.Licensing;
 using MellaRix.Module;
+using UnityEngine;
 
 namespace MellaRix.Tests.Modules
 {
@@ -14,6 +16,24 @@ namespace MellaRix.Tests.Modules
     {
         /// <summary>Loads the main scene (Awake only); the caller wires what a prefab would hold, then steps.</summary>
         protected static void LoadMain() => UnityEngine.StandIn.Player.LoadScene(MellaRix.Player.Scenes.Main);
+
+        /// <summary>
+        /// The main scene as the player builds it, except that <paramref name="before"/> may put on a manager's object
+        /// the components its prefab holds beside it (before the manager's Awake looks for them).
+        /// </summary>
+        protected static void LoadMain(Action<Type, GameObject> before)
+        {
+            UnityEngine.StandIn.Player.RegisterScene("main-wired", () =>
+            {
+                foreach (Type type in MellaRix.Player.Scenes.MainScene())
+                {
+                    var go = new GameObject(type.Name);
+                    before(type, go);
+                    go.AddComponent(type);
+                }
+            });
+            UnityEngine.StandIn.Player.LoadScene("main-wired");
+        }
 
         protected static void License(params ModuleID[] modules)
         {

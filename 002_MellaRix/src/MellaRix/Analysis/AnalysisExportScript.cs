@@ -272,9 +272,7 @@ namespace MellaRix.Analysis
 
             //Set Original Value
             float[] positionOriginalValue = component.Transformation.Position.Values;
-            // The original position is not scaled, unlike the new one. The comparison below
-            // therefore sets the two values against each other at different scales.
-            originalPosition = new Vector3(positionOriginalValue[0], positionOriginalValue[1], positionOriginalValue[2]);
+            originalPosition = new Vector3(positionOriginalValue[0], positionOriginalValue[1], positionOriginalValue[2]) * 1000;
 
             float[] rotationOriginalValue = component.Transformation.Rotation.Values;
             originalRotation = new Quaternion(rotationOriginalValue[0], rotationOriginalValue[1], rotationOriginalValue[2], rotationOriginalValue[3]);
