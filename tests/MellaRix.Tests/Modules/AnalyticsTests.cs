@@ -21,7 +21,7 @@ namespace MellaRix.Tests.Modules
             PlayerPrefs.DeleteAll();
             foreach (var type in new[] { typeof(InstallAnalytics), typeof(HardwareSpecsAnalytics) })
                 type.GetField("_initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-            Application.logMessageReceived += (condition, stack, type) => _log.Add(condition);
+            Application.logMessageReceivedThreaded += (condition, stack, type) => { lock (_log) _log.Add(condition); };
             LoadMain();
             ConfigManager.Instance.General.Data.Analytics = analytics;
             Frames(3);
