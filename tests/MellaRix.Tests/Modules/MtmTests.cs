@@ -82,5 +82,31 @@ namespace MellaRix.Tests.Modules
             Assert.Equal("STARTTLS", smtp.Commands[1]);
             Assert.Single(Directory.GetFiles(MtmDir, "MTM_Report-_*.json"));
         }
+
+        /// <summary>Mailing off, no recipient, or a report file that is gone: no connection is made.</summary>
+        [Fact]
+        public void NoMailWithoutTheFlagTheRecipientOrTheFile()
+        {
+            using var smtp = new SmtpListener();
+            StartMtm();
+            MTMConfig settings = ConfigManager.Instance.MTM;
+            settings.SmtpServer = "127.0.0.1";
+            settings.SmtpPort = smtp.Port;
+            string report = Path.Combine(AppRoot, "j15_report.json");
+            File.WriteAllText(report, "{}");
+
+            settings.ByЕmail = false;
+            settings.ToЕmail = "planner@example.test";
+            Email.EmailSenderManager.Instance.OnSendEmail(report);
+            settings.ByЕmail = true;
+            settings.ToЕmail = "";
+            Email.EmailSenderManager.Instance.OnSendEmail(report);
+            settings.ToЕmail = "planner@example.test";
+            File.Delete(report);
+            Email.EmailSenderManager.Instance.OnSendEmail(report);
+
+            Assert.False(smtp.Session.Wait(200));
+            Assert.Empty(smtp.Commands);
+        }
     }
 }
