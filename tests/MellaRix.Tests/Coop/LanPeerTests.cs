@@ -47,8 +47,7 @@ namespace MellaRix.Tests.Coop
                 var joined = new Dictionary<string, PeerUIStatus>();
                 PeerManager.Instance.OnPeerJoined = ((Peer p) => joined[p.PeerMacAddress] = p.UIStatus) + PeerManager.Instance.OnPeerJoined;
                 using var sender = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
-                // The app's socket is bound to this machine's own address (LocalIPAddress): the datagrams go there and
-                // stay on this machine.
+                // The app's socket is bound to the address routed towards the probe address: 127.0.0.1 in tests.
                 var target = (IPEndPoint)AppSocket().Client.LocalEndPoint;
                 foreach (string mac in new[] { "AA-01", "BB-02", "CC-03", "DD-04" })
                 {

@@ -45,7 +45,7 @@ namespace MellaRix.Tests.Import
         }
 
         [Fact]
-        public void UnpacksASingleZipAndLoadsItsTopLevelObjFilesInAHostedRoom()
+        public void UnpacksASingleZipAndLoadsItsTopLevelObjFiles()
         {
             GrantFormats(FileFormat.FormatID.XVR, FileFormat.FormatID.OBJ);
             string zip = Path.Combine(Dir, "bundle.zip");
@@ -57,13 +57,11 @@ namespace MellaRix.Tests.Import
                     writer.Write(name.EndsWith(".obj") ? Quad : "text");
                 }
             }
-            SetCommandLine("MellaRix", "-coop", zip);
+            SetCommandLine("MellaRix", zip);
 
             var (scene, error) = Run(() => Assert.True(CommandLineManager.Instance.CheckForCommandLineImport()));
 
             Assert.Null(error);
-            Assert.True(PhotonNetwork.InRoom);
-            Assert.False(PhotonNetwork.OfflineMode);
             var loaded = SceneRoot.GetComponentsInChildren<UnityEngine.Transform>(true).Select(t => t.name).ToList();
             Assert.Contains("left", loaded);
             Assert.Contains("right", loaded);

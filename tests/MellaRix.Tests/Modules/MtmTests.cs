@@ -38,12 +38,18 @@ namespace MellaRix.Tests.Modules
         public void TrackedWalkAndGrabBecomeRecordsOfTheSavedReport()
         {
             MTMManager manager = StartMtm(ModuleID.MTM);
+            // The tracker looks every HumanTrackingPause seconds of real time (5 s as the scene holds it): a short pause.
+            manager.МТМHumanTracking.HumanTrackingPause = 0.01f;
             manager.StartModul();
             Assert.True(manager.МТМHumanTracking.IsHumanTrackingEnable);
 
             Transform head = VRCamera.Instance.Camera.transform;
             head.position += new Vector3(0f, 0f, 2f);
-            Frames(3);
+            for (int i = 0; i < 3; i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                Frames(1);
+            }
             var part = new GameObject("Bracket").AddComponent<ComponentScript>();
             GrabToolManager.Instance.OnGrabComponent(part, false);
             manager.ReportSave();

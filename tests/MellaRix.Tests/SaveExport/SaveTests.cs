@@ -58,10 +58,13 @@ namespace MellaRix.Tests.SaveExport
         public void ImportOfTwoFilesSavesOneDatedSceneThatOpensWithBoth()
         {
             GrantObj();
+            Directory.CreateDirectory(IOUtility.CADDirectory);
+            foreach (string old in Directory.GetFiles(IOUtility.CADDirectory, "MultiFileImport_*.xvr")) File.Delete(old);
             string[] imported = Describe(Import(WriteCube("a.obj"), WriteCube("b.obj")));
-            string[] saved = Directory.GetFiles(IOUtility.CADDirectory, "MultiFileImport_*.xvr");
+            string[] saved = null;
+            Wait(() => (saved = Directory.GetFiles(IOUtility.CADDirectory, "MultiFileImport_*.xvr")).Length > 0
+                        && new FileInfo(saved[0]).Length > 0 && !UserMenuSuppress.IsMenuSuppress);
             Assert.Single(saved);
-            Wait(() => new FileInfo(saved[0]).Length > 0 && !UserMenuSuppress.IsMenuSuppress);
 
             Start();
             SceneScript reopened = Import(saved[0]);

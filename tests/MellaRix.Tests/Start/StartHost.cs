@@ -35,6 +35,7 @@ namespace MellaRix.Tests.Start
         {
             typeof(ConfigManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             ConfigManager.OnSettingsChanged = () => { };
+            KeepAnnounceOnThisMachine();
             Photon.Pun.PhotonNetwork.OfflineMode = false;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using MellaRix.Configuration;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -28,8 +29,24 @@ namespace MellaRix.Tests
                 if (Directory.Exists(path)) Directory.Delete(path, true);
             }
             MellaRix.Player.Scenes.Register();
-            // The main scene's UDPNetwork announces this peer; tests keep the announce on this machine.
-            MellaRix.Configuration.ConfigManager.Instance.Connections.AnnounceAddress = "127.0.0.1";
+            KeepAnnounceOnThisMachine();
+            PointAnnounceHere();
+        }
+
+        /// <summary>
+        /// The main scene's UDPNetwork binds to the address routed towards the config's probe address and announces to
+        /// its announce address: tests keep both on this machine, also after the config is read again (a test that forgets the config calls this again).
+        /// </summary>
+        protected static void KeepAnnounceOnThisMachine()
+        {
+            ConfigManager.OnSettingsChanged -= PointAnnounceHere;
+            ConfigManager.OnSettingsChanged += PointAnnounceHere;
+        }
+
+        private static void PointAnnounceHere()
+        {
+            ConfigManager.Instance.Connections.AnnounceAddress = "127.0.0.1";
+            ConfigManager.Instance.Connections.RouteProbeAddress = "127.0.0.1";
         }
 
         /// <summary>Loads a scene as the host does and runs its first frames (Awake, Start, …).</summary>

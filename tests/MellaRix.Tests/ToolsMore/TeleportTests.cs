@@ -19,10 +19,17 @@ namespace MellaRix.Tests.ToolsMore
 
         private static Transform Camera => MainCamera<VRCamera>.Instance.transform;
 
+        /// <summary>The model opened in a headset session: the user is the VR rig (no headset here picks the desktop).</summary>
+        private void LoadModelInXR()
+        {
+            LoadModel();
+            MellaRix.XRMode.XRManager.Instance.CurrentMode = MellaRix.XRMode.XRManager.Mode.XR;
+        }
+
         [Fact]
         public void PointsAreAddedSteppedThroughAndDeletedInTheAssemblyData()
         {
-            LoadModel();
+            LoadModelInXR();
             TeleportPointsSwitchер switcher = TeleportToolManager.Instance.TeleportPointsSwitchер;
 
             Camera.position = new Vector3(1f, 1.7f, 2f);
@@ -56,7 +63,7 @@ namespace MellaRix.Tests.ToolsMore
         [Fact]
         public void PointsAreSavedWithTheSceneAndComeBackWithIt()
         {
-            LoadModel();
+            LoadModelInXR();
             Camera.position = new Vector3(2f, 1.7f, 1f);
             TeleportToolManager.Instance.TeleportPointsSwitchер.Add();
             PointTeleport point = TeleportToolManager.Instance.TeleportPoints.Single();
@@ -80,7 +87,7 @@ namespace MellaRix.Tests.ToolsMore
         [Fact]
         public void FreeTeleportMovesTheUser()
         {
-            LoadModel();
+            LoadModelInXR();
             TeleportToolManager.Instance.OnPhysicalTeleport.Invoke(new Vector3(4f, 0f, 3f), Quaternion.identity);
             Assert.Equal(4f, Camera.position.x, 2);
             Assert.Equal(3f, Camera.position.z, 2);

@@ -346,6 +346,8 @@ namespace MellaRix.Configuration {
         public List<string> AutoConnectConnections = new List<string>();
         /// <summary>The address the LAN announces (UDPNetwork.Send) go to; the broadcast address unless set.</summary>
         public string AnnounceAddress = "255.255.255.255";
+        /// <summary>The address LocalIPAddress routes towards to find this machine's address; a public one unless set.</summary>
+        public string RouteProbeAddress = "8.8.8.8";
     }
 
 }
