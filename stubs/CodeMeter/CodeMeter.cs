@@ -69,7 +69,6 @@ namespace CodeMeter
     {
         public CmAccess.Option Ctrl;
         public uint FirmCode;
-        public uint ProductCode;
         public string Servername;
     }
 
@@ -91,8 +90,6 @@ namespace CodeMeter
     /// <summary>A license entry listed by CmGetLicenseInfo.</summary>
     public class CmLicenseInfo
     {
-        public uint FirmCode;
-        public uint ProductCode;
     }
 
     /// <summary>CodeMeter time: date fields and seconds since 2000-01-01 00:00:00 UTC.</summary>

@@ -31,10 +31,7 @@ namespace Siccity.GLTFUtility
         [JsonProperty("normalized")] public bool normalized;
         [JsonProperty("count", Required = Required.Always)] public int count;
         [JsonProperty("type", Required = Required.Always)] public string type;
-        [JsonProperty("max")] public float[] max;
-        [JsonProperty("min")] public float[] min;
         [JsonProperty("sparse")] public Sparse sparse;
-        [JsonProperty("name")] public string name;
 
         /// <summary>Elements that replace some of the dense ones (or of zeros without a buffer view).</summary>
         public class Sparse
@@ -146,17 +143,6 @@ namespace Siccity.GLTFUtility
                 }
                 if (_bytes == null) return 0.0;
                 return ReadComponent(_bytes, _offset + i * _stride + c * size, componentType, normalized);
-            }
-
-            /// <summary>All components of all elements, element by element.</summary>
-            public float[] ReadFloat()
-            {
-                float[] values = new float[count * components];
-                for (int i = 0, k = 0; i < count; i++)
-                {
-                    for (int c = 0; c < components; c++) values[k++] = (float)Get(i, c);
-                }
-                return values;
             }
 
             /// <summary>The first component of each element as an integer (indices, joints).</summary>

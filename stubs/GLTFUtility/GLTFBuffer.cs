@@ -12,9 +12,7 @@ namespace Siccity.GLTFUtility
     /// <summary>A glTF buffer: a URI (file or data URI), or none for the binary chunk of a .glb.</summary>
     public class GLTFBuffer
     {
-        [JsonProperty("byteLength", Required = Required.Always)] public int byteLength;
         [JsonProperty("uri")] public string uri;
-        [JsonProperty("name")] public string name;
 
         /// <summary>The bytes of one buffer.</summary>
         public class ImportResult : IDisposable

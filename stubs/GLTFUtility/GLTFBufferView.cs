@@ -14,8 +14,6 @@ namespace Siccity.GLTFUtility
         [JsonProperty("byteOffset")] public int byteOffset;
         [JsonProperty("byteLength", Required = Required.Always)] public int byteLength;
         [JsonProperty("byteStride")] public int? byteStride;
-        [JsonProperty("target")] public int? target;
-        [JsonProperty("name")] public string name;
 
         /// <summary>A view into the bytes of its buffer (no copy).</summary>
         public class ImportResult

@@ -10,33 +10,10 @@ namespace Siccity.GLTFUtility
     /// <summary>A camera: perspective or orthographic projection.</summary>
     public class GLTFCamera
     {
-        [JsonProperty("name")] public string name;
-        [JsonProperty("type", Required = Required.Always)] public string type;
-        [JsonProperty("perspective")] public Perspective perspective;
-        [JsonProperty("orthographic")] public Orthographic orthographic;
-
-        public class Perspective
-        {
-            [JsonProperty("aspectRatio")] public float? aspectRatio;
-            [JsonProperty("yfov", Required = Required.Always)] public float yfov;
-            [JsonProperty("zfar")] public float? zfar;
-            [JsonProperty("znear", Required = Required.Always)] public float znear;
-        }
-
-        public class Orthographic
-        {
-            [JsonProperty("xmag")] public float xmag;
-            [JsonProperty("ymag")] public float ymag;
-            [JsonProperty("zfar")] public float zfar;
-            [JsonProperty("znear")] public float znear;
-        }
     }
 
     /// <summary>An animation: channels (target node and path) fed by samplers (input/output accessors).</summary>
     public class GLTFAnimation
     {
-        [JsonProperty("name")] public string name;
-        [JsonProperty("channels")] public List<JObject> channels;
-        [JsonProperty("samplers")] public List<JObject> samplers;
     }
 }

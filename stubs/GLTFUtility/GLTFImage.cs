@@ -14,7 +14,6 @@ namespace Siccity.GLTFUtility
     public class GLTFImage
     {
         [JsonProperty("uri")] public string uri;
-        [JsonProperty("mimeType")] public string mimeType;
         [JsonProperty("bufferView")] public int? bufferView;
         [JsonProperty("name")] public string name;
 
@@ -78,9 +77,7 @@ namespace Siccity.GLTFUtility
     /// <summary>A texture: an image (<c>source</c>) and a sampler.</summary>
     public class GLTFTexture
     {
-        [JsonProperty("sampler")] public int? sampler;
         [JsonProperty("source")] public int? source;
-        [JsonProperty("name")] public string name;
 
         /// <summary>A texture's image, decoded on first use (on the main thread).</summary>
         public class ImportResult

@@ -50,7 +50,6 @@ namespace Siccity.GLTFUtility
         public class TextureInfo
         {
             [JsonProperty("index", Required = Required.Always)] public int index;
-            [JsonProperty("texCoord")] public int texCoord;
             [JsonProperty("scale")] public float scale = 1f;
             [JsonProperty("strength")] public float strength = 1f;
         }

@@ -18,7 +18,6 @@ namespace Siccity.GLTFUtility
     {
         [JsonProperty("name")] public string name;
         [JsonProperty("primitives", Required = Required.Always)] public List<GLTFPrimitive> primitives;
-        [JsonProperty("weights")] public float[] weights;
 
         /// <summary>A Unity mesh and the material of each of its sub-meshes.</summary>
         public class ImportResult
@@ -207,7 +206,6 @@ namespace Siccity.GLTFUtility
         [JsonProperty("material")] public int? material;
         /// <summary>0 points, 1 lines, 2 line loop, 3 line strip, 4 triangles, 5 strip, 6 fan.</summary>
         [JsonProperty("mode")] public int mode = 4;
-        [JsonProperty("targets")] public List<Dictionary<string, int>> targets;
         [JsonProperty("extensions")] public JObject extensions;
     }
 }

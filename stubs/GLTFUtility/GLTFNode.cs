@@ -16,15 +16,12 @@ namespace Siccity.GLTFUtility
         [JsonProperty("name")] public string name;
         [JsonProperty("children")] public int[] children;
         [JsonProperty("mesh")] public int? mesh;
-        [JsonProperty("skin")] public int? skin;
-        [JsonProperty("camera")] public int? camera;
         /// <summary>Column-major 4x4 matrix; used when present instead of translation/rotation/scale.</summary>
         [JsonProperty("matrix")] public float[] matrix;
         [JsonProperty("translation")] public float[] translation;
         /// <summary>Unit quaternion x, y, z, w.</summary>
         [JsonProperty("rotation")] public float[] rotation;
         [JsonProperty("scale")] public float[] scale;
-        [JsonProperty("weights")] public float[] weights;
 
         /// <summary>Sets the local position, rotation and scale of <paramref name="transform"/>, in Unity's axes.</summary>
         public void ApplyTRS(Transform transform)

@@ -17,11 +17,9 @@ namespace Siccity.GLTFUtility
     public class GLTFObject
     {
         [JsonProperty("scene")] public int? scene;
-        [JsonProperty("asset", Required = Required.Always)] public GLTFAsset asset;
         [JsonProperty("scenes")] public List<GLTFScene> scenes;
         [JsonProperty("nodes")] public List<GLTFNode> nodes;
         [JsonProperty("meshes")] public List<GLTFMesh> meshes;
-        [JsonProperty("animations")] public List<GLTFAnimation> animations;
         [JsonProperty("buffers")] public List<GLTFBuffer> buffers;
         [JsonProperty("bufferViews")] public List<GLTFBufferView> bufferViews;
         [JsonProperty("accessors")] public List<GLTFAccessor> accessors;
@@ -30,23 +28,17 @@ namespace Siccity.GLTFUtility
         [JsonProperty("images")] public List<GLTFImage> images;
         [JsonProperty("materials")] public List<GLTFMaterial> materials;
         [JsonProperty("cameras")] public List<GLTFCamera> cameras;
-        [JsonProperty("extensionsUsed")] public List<string> extensionsUsed;
         [JsonProperty("extensionsRequired")] public List<string> extensionsRequired;
     }
 
     /// <summary>The "asset" block: version and generator.</summary>
     public class GLTFAsset
     {
-        [JsonProperty("version", Required = Required.Always)] public string version;
-        [JsonProperty("minVersion")] public string minVersion;
-        [JsonProperty("generator")] public string generator;
-        [JsonProperty("copyright")] public string copyright;
     }
 
     /// <summary>A scene: the indices of its root nodes.</summary>
     public class GLTFScene
     {
-        [JsonProperty("name")] public string name;
         [JsonProperty("nodes")] public List<int> nodes;
     }
 }

@@ -14,7 +14,6 @@ namespace Siccity.GLTFUtility
         [JsonProperty("inverseBindMatrices")] public int? inverseBindMatrices;
         [JsonProperty("joints", Required = Required.Always)] public int[] joints;
         [JsonProperty("skeleton")] public int? skeleton;
-        [JsonProperty("name")] public string name;
 
         /// <summary>Joints and their inverse bind matrices (column-major, in Unity's axes).</summary>
         public class ImportResult

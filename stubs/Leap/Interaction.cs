@@ -36,12 +36,6 @@ namespace Leap.Unity.Interaction
     public interface IInteractionBehaviour
     {
         GameObject gameObject { get; }
-
-        Transform transform { get; }
-
-        bool isGrasped { get; }
-
-        bool isPrimaryHovered { get; }
     }
 
     /// <summary>Holds the controllers and interaction objects of the scene.</summary>

@@ -238,15 +238,6 @@ namespace Leap.Unity
 
         public bool IsActive => _isActive;
 
-        public bool IsPinching
-        {
-            get
-            {
-                ensureUpToDate();
-                return _isActive;
-            }
-        }
-
         public bool DidChangeFromLastFrame
         {
             get
@@ -323,11 +314,6 @@ namespace Leap.Unity
         }
 
         public int Count => _set == null ? 0 : _set.Count;
-
-        public bool Contains(T item)
-        {
-            return _set != null && _set.Contains(item);
-        }
 
         public HashSet<T>.Enumerator GetEnumerator()
         {

@@ -88,17 +88,5 @@ namespace Photon.Pun
     /// <summary>Synchronises the local position and rotation of its GameObject.</summary>
     public class PhotonTransformViewClassic : MonoBehaviour, IPunObservable
     {
-        public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
-        {
-            if (stream.IsWriting)
-            {
-                stream.SendNext(transform.localPosition);
-                stream.SendNext(transform.localRotation);
-                return;
-            }
-
-            transform.localPosition = (Vector3)stream.ReceiveNext();
-            transform.localRotation = (Quaternion)stream.ReceiveNext();
-        }
     }
 }

@@ -49,9 +49,6 @@ namespace Photon.Pun
 
         /// <summary>The server time of sending, in seconds.</summary>
         public double SentServerTime => (uint)_timeInt / 1000.0;
-
-        /// <summary>The server time of sending, in milliseconds.</summary>
-        public int SentServerTimestamp => _timeInt;
     }
 
     /// <summary>The stream of an OnPhotonSerializeView call: written by the owner, read by the others.</summary>
@@ -59,12 +56,6 @@ namespace Photon.Pun
     {
         private readonly List<object> _data;
         private int _readIndex;
-
-        public PhotonStream(bool write, object[] incomingData)
-        {
-            IsWriting = write;
-            _data = incomingData == null ? new List<object>() : new List<object>(incomingData);
-        }
 
         /// <summary>Whether this client writes the stream.</summary>
         public bool IsWriting { get; }
@@ -103,7 +94,6 @@ namespace Photon.Pun
     /// <summary>A component whose state a PhotonView synchronises.</summary>
     public interface IPunObservable
     {
-        void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info);
     }
 
     /// <summary>Called on the components of an object made by PhotonNetwork.Instantiate.</summary>
@@ -154,12 +144,6 @@ namespace Photon.Pun
 
         /// <summary>The controller's actor number: the owner, or the master client for a room view.</summary>
         public int ControllerActorNr => IsRoomView ? PhotonNetwork.MasterClient?.ActorNumber ?? 0 : _ownerActorNr;
-
-        /// <summary>The owner, or null for a room view.</summary>
-        public Player Owner => IsRoomView ? null : PhotonNetwork.CurrentRoom?.GetPlayer(_ownerActorNr);
-
-        /// <summary>The player that controls the view.</summary>
-        public Player Controller => PhotonNetwork.CurrentRoom?.GetPlayer(ControllerActorNr);
 
         /// <summary>Whether this client controls the view.</summary>
         public bool IsMine => IsRoomView ? PhotonNetwork.IsMasterClient : _ownerActorNr == PhotonNetwork.LocalPlayer.ActorNumber;

@@ -47,40 +47,25 @@ namespace Photon.Realtime
         void OnConnected();
         void OnConnectedToMaster();
         void OnDisconnected(DisconnectCause cause);
-        void OnRegionListReceived(RegionHandler regionHandler);
-        void OnCustomAuthenticationResponse(Dictionary<string, object> data);
-        void OnCustomAuthenticationFailed(string debugMessage);
     }
 
     /// <summary>Callbacks of matchmaking (creating, joining and leaving rooms).</summary>
     public interface IMatchmakingCallbacks
     {
-        void OnFriendListUpdate(List<FriendInfo> friendList);
         void OnCreatedRoom();
-        void OnCreateRoomFailed(short returnCode, string message);
         void OnJoinedRoom();
         void OnJoinRoomFailed(short returnCode, string message);
-        void OnJoinRandomFailed(short returnCode, string message);
         void OnLeftRoom();
     }
 
     /// <summary>Callbacks of the lobby.</summary>
     public interface ILobbyCallbacks
     {
-        void OnJoinedLobby();
-        void OnLeftLobby();
-        void OnRoomListUpdate(List<RoomInfo> roomList);
-        void OnLobbyStatisticsUpdate(List<TypedLobbyInfo> lobbyStatistics);
     }
 
     /// <summary>Callbacks inside a room.</summary>
     public interface IInRoomCallbacks
     {
-        void OnPlayerEnteredRoom(Player newPlayer);
-        void OnPlayerLeftRoom(Player otherPlayer);
-        void OnRoomPropertiesUpdate(Hashtable propertiesThatChanged);
-        void OnPlayerPropertiesUpdate(Player targetPlayer, Hashtable changedProps);
-        void OnMasterClientSwitched(Player newMasterClient);
     }
 
     /// <summary>A friend's online state (never listed here).</summary>
@@ -139,9 +124,6 @@ namespace Photon.Realtime
         /// <summary>The players by actor number.</summary>
         public Dictionary<int, Player> Players { get; } = new Dictionary<int, Player>();
 
-        /// <summary>How many players are in the room.</summary>
-        public int PlayerCount => Players.Count;
-
         /// <summary>The room's capacity (0: no limit).</summary>
         public byte MaxPlayers { get; }
 
@@ -166,7 +148,6 @@ namespace Photon.Realtime
     public class AppSettings
     {
         public string AppIdRealtime;
-        public string AppIdVoice;
         public string AppVersion;
         public bool UseNameServer = true;
         public string FixedRegion;

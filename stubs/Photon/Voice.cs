@@ -12,11 +12,6 @@ namespace Photon.Voice
     /// <summary>An audio device.</summary>
     public struct DeviceInfo
     {
-        public DeviceInfo(int id, string name)
-        {
-            IDInt = id;
-            Name = name;
-        }
 
         /// <summary>The device's id.</summary>
         public int IDInt { get; }

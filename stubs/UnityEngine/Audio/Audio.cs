@@ -12,15 +12,10 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool isPlaying => false;
 
         public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { }
     }
 
@@ -28,7 +23,5 @@ namespace UnityEngine
     public static class Microphone
     {
         public static string[] devices => new string[0];
-        public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency) => null;
-        public static void End(string deviceName) { }
     }
 }

@@ -36,11 +36,6 @@ namespace Unity.Collections
             _data = (T[])(array ?? throw new ArgumentNullException(nameof(array))).Clone();
         }
 
-        public NativeArray(NativeArray<T> array, Allocator allocator)
-        {
-            _data = array.ToArray();
-        }
-
         public bool IsCreated => _data != null;
         public int Length => Data.Length;
 
@@ -53,7 +48,6 @@ namespace Unity.Collections
         private T[] Data => _data ?? throw new ObjectDisposedException("NativeArray", "The NativeArray has been deallocated.");
 
         public T[] ToArray() => (T[])Data.Clone();
-        public void CopyFrom(T[] array) => Array.Copy(array, Data, Length);
         public void CopyFrom(NativeArray<T> array) => Array.Copy(array.Data, Data, Length);
         public void CopyTo(T[] array) => Array.Copy(Data, array, Length);
 
@@ -95,8 +89,6 @@ namespace Unity.Jobs
             jobData.Execute();
             return default;
         }
-
-        public static void Run<T>(this T jobData) where T : struct, IJob => jobData.Execute();
     }
 }
 

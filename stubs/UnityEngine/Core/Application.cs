@@ -51,7 +51,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceivedThreaded;
 
         public static event Action quitting;
-        public static event Action<bool> focusChanged;
         public static event UnityEngine.Events.UnityAction onBeforeRender;
 
         /// <summary>Folder of the running program.</summary>
@@ -59,28 +58,16 @@ namespace UnityEngine
 
         public static string persistentDataPath => Folder("PersistentData");
         public static string temporaryCachePath => Folder("TemporaryCache");
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static string consoleLogPath => string.Empty;
 
         public static RuntimePlatform platform
             => RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? RuntimePlatform.WindowsPlayer
                 : RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static bool isConsolePlatform => false;
-        public static bool isBatchMode => true;
         public static bool isFocused { get; internal set; } = true;
-        public static bool runInBackground { get; set; } = true;
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get; set; } = "1.0";
         public static string productName { get; set; } = "MellaRix";
         public static string companyName { get; set; } = "DefaultCompany";
-        public static string identifier => "com." + companyName + "." + productName;
-        public static string unityVersion => "2021.3.0f1";
         public static string cloudProjectId => string.Empty;
-        public static string absoluteURL => string.Empty;
         /// <summary>Language of the current UI culture (English when it has no match).</summary>
         public static SystemLanguage systemLanguage
         {
@@ -156,12 +143,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e);
             }
-        }
-
-        internal static void SetFocus(bool focus)
-        {
-            isFocused = focus;
-            focusChanged?.Invoke(focus);
         }
     }
 }

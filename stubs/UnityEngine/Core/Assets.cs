@@ -26,37 +26,12 @@ namespace UnityEngine
             EngineLoop.CallMessage(so, "OnEnable");
             return so;
         }
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                foreach (Type t in SafeTypes(asm))
-                    if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
-            }
-            return null;
-        }
-
-        private static Type[] SafeTypes(System.Reflection.Assembly asm)
-        {
-            try
-            {
-                return asm.GetTypes();
-            }
-            catch (System.Reflection.ReflectionTypeLoadException e)
-            {
-                return Array.FindAll(e.Types, t => t != null);
-            }
-        }
     }
 
     /// <summary>A text or binary file loaded as an asset.</summary>
     public class TextAsset : Object
     {
         private readonly byte[] _bytes;
-
-        public TextAsset() : this(string.Empty) { }
-        public TextAsset(string text) => _bytes = Encoding.UTF8.GetBytes(text ?? string.Empty);
         internal TextAsset(byte[] bytes) => _bytes = bytes;
 
         /// <summary>The file as UTF-8 text (without a byte order mark).</summary>
@@ -68,9 +43,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(_bytes, skip, _bytes.Length - skip);
             }
         }
-
-        public byte[] bytes => _bytes;
-        public long dataSize => _bytes.Length;
         public override string ToString() => text;
     }
 
@@ -106,53 +78,6 @@ namespace UnityEngine
                 lock (_cache) _cache[key + "|" + systemTypeInstance.FullName] = asset;
             }
             return asset;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object => Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o);
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-
-        /// <summary>Every asset of the type in the folder (and its subfolders).</summary>
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            var result = new List<Object>();
-            string dir = Path.Combine(Root, Normalize(path));
-            if (!Directory.Exists(dir)) return result.ToArray();
-            var seen = new HashSet<string>();
-            foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-            {
-                string rel = Path.GetRelativePath(Root, file).Replace('\\', '/');
-                string name = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-                if (!seen.Add(name)) continue;
-                Object o = Load(name, systemTypeInstance);
-                if (o != null) result.Add(o);
-            }
-            return result.ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var request = new ResourceRequest { Asset = Load(path, type) };
-            request.Complete();
-            return request;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-            lock (_cache)
-            {
-                foreach (string k in new List<string>(_cache.Keys))
-                    if (ReferenceEquals(_cache[k], assetToUnload)) _cache.Remove(k);
-            }
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
         }
 
         internal static void ClearCache()

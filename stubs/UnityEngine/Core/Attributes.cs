@@ -9,7 +9,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.All, Inherited = true, AllowMultiple = true)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     /// <summary>Serialises a private field.</summary>
@@ -48,71 +47,17 @@ namespace UnityEngine
         }
     }
 
-    public sealed class MinAttribute : PropertyAttribute
-    {
-        public readonly float min;
-
-        public MinAttribute(float min) => this.min = min;
-    }
-
     public class SpaceAttribute : PropertyAttribute
     {
         public readonly float height;
-
-        public SpaceAttribute() => height = 8f;
         public SpaceAttribute(float height) => this.height = height;
-    }
-
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public readonly int minLines;
-        public readonly int maxLines;
-
-        public TextAreaAttribute() : this(3, 3) { }
-
-        public TextAreaAttribute(int minLines, int maxLines)
-        {
-            this.minLines = minLines;
-            this.maxLines = maxLines;
-        }
-    }
-
-    public sealed class MultilineAttribute : PropertyAttribute
-    {
-        public readonly int lines;
-
-        public MultilineAttribute() => lines = 3;
-        public MultilineAttribute(int lines) => this.lines = lines;
     }
 
     public sealed class ColorUsageAttribute : PropertyAttribute
     {
         public readonly bool showAlpha = true;
-        public readonly bool hdr;
 
         public ColorUsageAttribute(bool showAlpha) => this.showAlpha = showAlpha;
-
-        public ColorUsageAttribute(bool showAlpha, bool hdr)
-        {
-            this.showAlpha = showAlpha;
-            this.hdr = hdr;
-        }
-    }
-
-    public sealed class ContextMenuItemAttribute : PropertyAttribute
-    {
-        public readonly string name;
-        public readonly string function;
-
-        public ContextMenuItemAttribute(string name, string function)
-        {
-            this.name = name;
-            this.function = function;
-        }
-    }
-
-    public sealed class DelayedAttribute : PropertyAttribute
-    {
     }
 
     public sealed class HideInInspector : Attribute
@@ -154,73 +99,11 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteAlways : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class SelectionBase : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName) { }
-        public AddComponentMenu(string menuName, int order) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string menuName { get; set; }
         public string fileName { get; set; }
         public int order { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class HelpURLAttribute : Attribute
-    {
-        public HelpURLAttribute(string url) => URL = url;
-
-        public string URL { get; }
-    }
-
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed class ContextMenu : Attribute
-    {
-        public readonly string menuItem;
-
-        public ContextMenu(string itemName) => menuItem = itemName;
-        public ContextMenu(string itemName, bool isValidateFunction) : this(itemName) { }
-        public ContextMenu(string itemName, bool isValidateFunction, int priority) : this(itemName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DefaultExecutionOrder : Attribute
-    {
-        public DefaultExecutionOrder(int order) => this.order = order;
-
-        public int order { get; }
-    }
-
-    /// <summary>When a RuntimeInitializeOnLoadMethod runs (held only).</summary>
-    public enum RuntimeInitializeLoadType
-    {
-        AfterSceneLoad = 0,
-        BeforeSceneLoad = 1,
-        AfterAssembliesLoaded = 2,
-        BeforeSplashScreen = 3,
-        SubsystemRegistration = 4
-    }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
-    {
-        public RuntimeInitializeOnLoadMethodAttribute() { }
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) => this.loadType = loadType;
-
-        public RuntimeInitializeLoadType loadType { get; }
     }
 }
 
@@ -230,19 +113,11 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName) => this.oldName = oldName;
-
-        public string oldName { get; }
     }
 }
 
 namespace UnityEngine.Scripting
 {
-    /// <summary>Keeps code from being stripped (held only).</summary>
-    [AttributeUsage(AttributeTargets.All)]
-    public class PreserveAttribute : Attribute
-    {
-    }
 }
 
 namespace AOT
@@ -251,6 +126,5 @@ namespace AOT
     [AttributeUsage(AttributeTargets.Method)]
     public class MonoPInvokeCallbackAttribute : Attribute
     {
-        public MonoPInvokeCallbackAttribute(Type type) { }
     }
 }

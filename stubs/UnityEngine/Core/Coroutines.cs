@@ -100,8 +100,6 @@ namespace UnityEngine
     {
         private readonly Func<bool> _predicate;
 
-        public WaitWhile(Func<bool> predicate) => _predicate = predicate;
-
         public override bool keepWaiting => _predicate();
     }
 
@@ -112,22 +110,7 @@ namespace UnityEngine
         private bool _isDone;
 
         public bool isDone => _isDone;
-        public float progress => _isDone ? 1f : Progress;
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
-
-        internal float Progress { get; set; }
-
-        /// <summary>Raised when the operation ends (at once if it already has).</summary>
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (_isDone) value?.Invoke(this);
-                else _completed += value;
-            }
-            remove => _completed -= value;
-        }
 
         /// <summary>Ends the operation and raises completed.</summary>
         internal void Complete()
@@ -138,13 +121,5 @@ namespace UnityEngine
             _completed = null;
             c?.Invoke(this);
         }
-    }
-
-    /// <summary>Result of Resources.LoadAsync.</summary>
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object Asset;
-
-        public Object asset => Asset;
     }
 }

@@ -514,12 +514,6 @@ namespace UnityEngine.StandIn
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
             => _invokes.Add(new InvokeTimer { Owner = owner, Method = method, Time = Time.time + delay, Repeat = repeat });
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-            => _invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => _invokes.Exists(i => i.Owner == owner && (method == null || i.Method == method));
-
         private static void RunInvokes()
         {
             foreach (InvokeTimer i in _invokes.ToArray())

@@ -19,8 +19,6 @@ namespace UnityEngine
         internal int _sceneHandle;
         internal bool _isAsset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
 
         public GameObject(string name, params Type[] components)
@@ -43,7 +41,6 @@ namespace UnityEngine
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => !_destroyed && _activeSelf && (_transform._parent == null || _transform._parent._gameObject.activeInHierarchy);
         public bool isStatic { get; set; }
-        public Scene scene => SceneManager.SceneFromHandle(_sceneHandle);
 
         public string tag
         {
@@ -189,37 +186,16 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in _components)
-                if (c.GetType().Name == type || c.GetType().FullName == type) return c;
-            return null;
-        }
-
         public bool TryGetComponent<T>(out T component)
         {
             component = GetComponent<T>();
             return component != null && !(component is Object o && o == null);
         }
 
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = GetComponent(type);
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var result = new List<T>();
             GetComponents(result);
-            return result.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var result = new List<Component>();
-            foreach (Component c in _components)
-                if (type.IsInstanceOfType(c)) result.Add(c);
             return result.ToArray();
         }
 
@@ -232,7 +208,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -264,15 +239,6 @@ namespace UnityEngine
             CollectInChildren(this, includeInactive, results);
         }
 
-        public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            var all = new List<Component>();
-            CollectInChildren(this, includeInactive, all);
-            return all.FindAll(type.IsInstanceOfType).ToArray();
-        }
-
         private static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> results)
         {
             if (!includeInactive && !go.activeInHierarchy) return;
@@ -283,7 +249,6 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        public Component GetComponentInParent(Type type) => GetComponentInParent(type, false);
 
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
@@ -316,59 +281,9 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var all = new List<Component>();
-            GetComponentsInParent(includeInactive, all);
-            return all.FindAll(type.IsInstanceOfType).ToArray();
-        }
-
         /// <summary>Calls the named method on every MonoBehaviour of this object.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
             => EngineLoop.SendMessage(this, methodName, value, options, false);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => EngineLoop.SendMessage(this, methodName, parameter, options, true);
-
-        /// <summary>Finds an active root-or-child object by name, or by a path with '/'.</summary>
-        public static GameObject Find(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            bool rooted = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject go in EngineLoop.GameObjectsSnapshot())
-            {
-                if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
-                Transform t = go._transform;
-                bool ok = true;
-                for (int i = parts.Length - 2; i >= 0 && ok; i--)
-                {
-                    t = t._parent;
-                    ok = t != null && t.name == parts[i];
-                }
-                if (ok && (!rooted || t._parent == null)) return go;
-            }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.GameObjectsSnapshot())
-                if (go.activeInHierarchy && go._tag == tag) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var result = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.GameObjectsSnapshot())
-                if (go.activeInHierarchy && go._tag == tag) result.Add(go);
-            return result.ToArray();
-        }
 
         /// <summary>Creates a primitive (mesh, renderer and collider as in Unity).</summary>
         public static GameObject CreatePrimitive(PrimitiveType type) => PrimitiveFactory.Create(type);

@@ -68,8 +68,6 @@ namespace UnityEngine
 
         public static Matrix4x4 identity
             => new Matrix4x4(new Vector4(1f, 0f, 0f, 0f), new Vector4(0f, 1f, 0f, 0f), new Vector4(0f, 0f, 1f, 0f), new Vector4(0f, 0f, 0f, 1f));
-
-        public bool isIdentity => this == identity;
         public Matrix4x4 transpose
         {
             get
@@ -84,41 +82,7 @@ namespace UnityEngine
 
         public Matrix4x4 inverse => Inverse(this);
 
-        public float determinant
-        {
-            get
-            {
-                float[] inv = Cofactors(this, out float det);
-                return det;
-            }
-        }
-
-        /// <summary>Rotation part (assumes a TRS matrix).</summary>
-        public Quaternion rotation
-        {
-            get
-            {
-                Vector3 f = GetColumn(2), u = GetColumn(1), r = GetColumn(0);
-                if (f.sqrMagnitude < 1e-12f || u.sqrMagnitude < 1e-12f) return Quaternion.identity;
-                Vector3 rn = r.normalized, un = u.normalized, fn = f.normalized;
-                if (Vector3.Dot(Vector3.Cross(rn, un), fn) < 0f) rn = -rn;
-                return Quaternion.FromAxes(rn, un, fn);
-            }
-        }
-
-        public Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 s = new Vector3(((Vector3)GetColumn(0)).magnitude, ((Vector3)GetColumn(1)).magnitude, ((Vector3)GetColumn(2)).magnitude);
-                if (determinant < 0f) s.x = -s.x;
-                return s;
-            }
-        }
-
         public Vector4 GetColumn(int index) => new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
-        public Vector4 GetRow(int index) => new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-        public Vector3 GetPosition() => new Vector3(m03, m13, m23);
 
         public void SetColumn(int index, Vector4 column)
         {
@@ -127,18 +91,6 @@ namespace UnityEngine
             this[2, index] = column.z;
             this[3, index] = column.w;
         }
-
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x;
-            this[index, 1] = row.y;
-            this[index, 2] = row.z;
-            this[index, 3] = row.w;
-        }
-
-        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) => this = TRS(pos, q, s);
-
-        public bool ValidTRS() => Math.Abs(determinant) > 1e-12f;
 
         /// <summary>Transforms a point with the full projective matrix.</summary>
         public Vector3 MultiplyPoint(Vector3 p)
@@ -167,20 +119,6 @@ namespace UnityEngine
             m.m01 *= s.y; m.m11 *= s.y; m.m21 *= s.y;
             m.m02 *= s.z; m.m12 *= s.z; m.m22 *= s.z;
             m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
-            return m;
-        }
-
-        public static Matrix4x4 Translate(Vector3 v)
-        {
-            Matrix4x4 m = identity;
-            m.m03 = v.x; m.m13 = v.y; m.m23 = v.z;
-            return m;
-        }
-
-        public static Matrix4x4 Scale(Vector3 v)
-        {
-            Matrix4x4 m = identity;
-            m.m00 = v.x; m.m11 = v.y; m.m22 = v.z;
             return m;
         }
 
@@ -239,13 +177,6 @@ namespace UnityEngine
                     r[row, col] = a[row, 0] * b[0, col] + a[row, 1] * b[1, col] + a[row, 2] * b[2, col] + a[row, 3] * b[3, col];
             return r;
         }
-
-        public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-            => new Vector4(
-                m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-                m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-                m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-                m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 
         public static bool operator ==(Matrix4x4 a, Matrix4x4 b)
         {

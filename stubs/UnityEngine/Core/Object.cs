@@ -47,13 +47,6 @@ namespace UnityEngine
 
         /// <summary>Deep copy of a GameObject tree (or of the tree of a component), or a member-wise copy of another object.</summary>
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-            => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-            => Cloner.Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-            => Cloner.Clone(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
@@ -67,7 +60,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) => EngineLoop.ScheduleDestroy(obj, t);
         public static void Destroy(Object obj) => EngineLoop.ScheduleDestroy(obj, 0f);
         public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => EngineLoop.DestroyNow(obj);
 
         /// <summary>Keeps the root of the object's tree when another scene is loaded.</summary>
         public static void DontDestroyOnLoad(Object target)
@@ -97,9 +89,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static Object[] FindObjectsOfType(Type type) => EngineLoop.FindObjects(type, false, false).ToArray();
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive) => EngineLoop.FindObjects(type, includeInactive, false).ToArray();
-
         /// <summary>Member-wise copy used by Instantiate for objects that are not GameObjects or components.</summary>
         internal Object CloneMemberwise()
         {
@@ -123,26 +112,5 @@ namespace UnityEngine
         DontUnloadUnusedAsset = 32,
         DontSave = 52,
         HideAndDontSave = 61
-    }
-
-    /// <summary>Thrown when a destroyed object is used.</summary>
-    public class MissingReferenceException : SystemException
-    {
-        public MissingReferenceException() { }
-        public MissingReferenceException(string message) : base(message) { }
-    }
-
-    /// <summary>Thrown when a required component is missing.</summary>
-    public class MissingComponentException : SystemException
-    {
-        public MissingComponentException() { }
-        public MissingComponentException(string message) : base(message) { }
-    }
-
-    /// <summary>Thrown when an unassigned serialized reference is used.</summary>
-    public class UnassignedReferenceException : SystemException
-    {
-        public UnassignedReferenceException() { }
-        public UnassignedReferenceException(string message) : base(message) { }
     }
 }

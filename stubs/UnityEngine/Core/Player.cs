@@ -21,9 +21,6 @@ namespace UnityEngine.StandIn
         /// <summary>True once Application.Quit() was called.</summary>
         public static bool QuitRequested => EngineLoop.QuitRequested;
 
-        /// <summary>The code given to Application.Quit(int).</summary>
-        public static int ExitCode => EngineLoop.ExitCode;
-
         /// <summary>
         /// Registers the builder of a scene (it creates the scene's GameObjects); build indices follow the order of
         /// registration. As for a loaded scene, Awake/OnEnable of the built objects run after the builder returns.
@@ -109,11 +106,7 @@ namespace UnityEngine.StandIn
             lock (_resources) _resources.Clear();
             ResourceFallback = null;
         }
-
-        internal static int SceneCount => _scenes.Count;
         internal static Action BuilderOf(string name) => _scenes.Find(s => s.name == name).build;
-        internal static int BuildIndexOf(string name) => _scenes.FindIndex(s => s.name == name);
-        internal static string SceneNameAt(int index) => index >= 0 && index < _scenes.Count ? _scenes[index].name : "#" + index;
 
         internal static Object CreateResource(string path, Type type)
         {

@@ -63,24 +63,13 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
 
         public static bool HasKey(string key)
         {
             lock (_lock) return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (_lock)
-            {
-                Values.Remove(key);
-                Save();
-            }
         }
 
         public static void DeleteAll()
@@ -111,31 +100,6 @@ namespace UnityEngine
     /// <summary>JSON of the fields Unity serialises (public, or private with [SerializeField]).</summary>
     public static class JsonUtility
     {
-        private static readonly JsonSerializerSettings _settings = new JsonSerializerSettings
-        {
-            ContractResolver = new UnityFieldsResolver(),
-            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-            ObjectCreationHandling = ObjectCreationHandling.Replace
-        };
-
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint)
-            => obj == null ? string.Empty : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, _settings);
-
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            return JsonConvert.DeserializeObject(json, type, _settings);
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, _settings);
-        }
 
         private sealed class UnityFieldsResolver : DefaultContractResolver
         {

@@ -11,54 +11,12 @@ namespace UnityEngine
         private static System.Random _random = new System.Random();
         private static readonly object _lock = new object();
 
-        public static void InitState(int seed)
-        {
-            lock (_lock) _random = new System.Random(seed);
-        }
-
-        private static double Next()
-        {
-            lock (_lock) return _random.NextDouble();
-        }
-
-        /// <summary>Float in [0, 1].</summary>
-        public static float value => (float)Next();
-
-        /// <summary>Float in [min, max].</summary>
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)Next() * (maxInclusive - minInclusive);
-
         /// <summary>Int in [min, max) (min if the range is empty).</summary>
         public static int Range(int minInclusive, int maxExclusive)
         {
             if (maxExclusive <= minInclusive) return minInclusive;
             lock (_lock) return _random.Next(minInclusive, maxExclusive);
         }
-
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                while (v.sqrMagnitude > 1f || v.sqrMagnitude < 1e-6f);
-                return v.normalized;
-            }
-        }
-
-        public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0);
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
-
-        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
-
-        public static Color ColorHSV() => Color.HSVToRGB(value, value, value);
     }
 
     /// <summary>Bit mask of layers; converts to and from int.</summary>

@@ -21,14 +21,6 @@ namespace UnityEngine.SceneManagement
 
         internal Scene(int handle) => m_Handle = handle;
 
-        public int handle => m_Handle;
-        public string name => SceneManager.NameOf(m_Handle);
-        public string path => name.Length == 0 ? string.Empty : "Assets/Scenes/" + name + ".unity";
-        public int buildIndex => Player.BuildIndexOf(name);
-        public bool isLoaded => SceneManager.IsLoaded(m_Handle);
-        public bool IsValid() => m_Handle != 0;
-        public int rootCount => GetRootGameObjects().Length;
-
         public GameObject[] GetRootGameObjects()
         {
             var roots = new List<GameObject>();
@@ -36,9 +28,6 @@ namespace UnityEngine.SceneManagement
                 if (go.transform.parent == null && go._sceneHandle == m_Handle) roots.Add(go);
             return roots.ToArray();
         }
-
-        public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-        public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
         public bool Equals(Scene other) => m_Handle == other.m_Handle;
         public override bool Equals(object other) => other is Scene s && Equals(s);
         public override int GetHashCode() => m_Handle;
@@ -59,89 +48,15 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount
-        {
-            get
-            {
-                lock (_loaded) return _loaded.Count;
-            }
-        }
-
-        public static int sceneCountInBuildSettings => Player.SceneCount;
-
         /// <summary>Scene that new objects go to (the scene being built while a load runs).</summary>
         internal static int LoadingHandle => _loadingHandle != 0 ? _loadingHandle : _active;
 
-        internal static string NameOf(int handle)
-        {
-            if (handle == DontDestroyOnLoadHandle) return "DontDestroyOnLoad";
-            lock (_loaded) return _loaded.TryGetValue(handle, out string n) ? n : string.Empty;
-        }
-
-        internal static bool IsLoaded(int handle)
-        {
-            lock (_loaded) return handle == DontDestroyOnLoadHandle || _loaded.ContainsKey(handle);
-        }
-
-        internal static Scene SceneFromHandle(int handle) => new Scene(handle);
-
         public static Scene GetActiveScene() => new Scene(_active);
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!IsLoaded(scene.m_Handle) || scene.m_Handle == DontDestroyOnLoadHandle) return false;
-            Scene old = GetActiveScene();
-            _active = scene.m_Handle;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            lock (_loaded) return new Scene(new List<int>(_loaded.Keys)[index]);
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            lock (_loaded)
-            {
-                foreach (KeyValuePair<int, string> kv in _loaded)
-                    if (kv.Value == name) return new Scene(kv.Key);
-            }
-            return default;
-        }
-
-        public static Scene GetSceneByBuildIndex(int buildIndex) => GetSceneByName(Player.SceneNameAt(buildIndex));
 
         /// <summary>Loads the scene at the end of the current frame.</summary>
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) => _pending = (sceneName, mode, null);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(Player.SceneNameAt(sceneBuildIndex), LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(Player.SceneNameAt(sceneBuildIndex), mode);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            var op = new AsyncOperation();
-            _pending = (sceneName, mode, op);
-            return op;
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(Player.SceneNameAt(sceneBuildIndex));
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(Player.SceneNameAt(sceneBuildIndex), mode);
-
-        /// <summary>Destroys the objects of a loaded scene and forgets it.</summary>
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            var op = new AsyncOperation();
-            Unload(scene.m_Handle);
-            op.Complete();
-            return op;
-        }
 
         private static void Unload(int handle)
         {

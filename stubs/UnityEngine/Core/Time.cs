@@ -18,23 +18,15 @@ namespace UnityEngine
 
         /// <summary>Scaled seconds since the start (the fixed clock while in FixedUpdate).</summary>
         public static float time => _inFixed ? _fixedTime : _time;
-        public static double timeAsDouble => time;
         public static float deltaTime => _inFixed ? fixedDeltaTime : _deltaTime;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => _deltaTime;
         public static float fixedTime => _fixedTime;
-        public static float fixedUnscaledTime => _fixedTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => _frameCount;
         public static float realtimeSinceStartup => (float)_clock.Elapsed.TotalSeconds;
-        public static double realtimeSinceStartupAsDouble => _clock.Elapsed.TotalSeconds;
-        public static float timeSinceLevelLoad => _time - _levelLoadTime;
-        public static bool inFixedTimeStep => _inFixed;
-        public static int captureFramerate { get; set; }
 
         internal static void BeginFrame(float unscaledDelta)
         {

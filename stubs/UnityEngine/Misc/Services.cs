@@ -17,8 +17,6 @@ namespace UnityEngine.Analytics
     {
         public static bool enabled { get; set; } = true;
 
-        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
-
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             if (!enabled)
@@ -60,15 +58,11 @@ namespace Unity.Cloud.UserReporting
     /// <summary>A screenshot of a report.</summary>
     public struct UserReportScreenshot
     {
-        public int FrameNumber { get; set; }
-        public string DataBase64 { get; set; }
     }
 
     /// <summary>A logged event of a report.</summary>
     public struct UserReportEvent
     {
-        public string Message { get; set; }
-        public string StackTrace { get; set; }
     }
 
     /// <summary>A user report: summary, values and attachments.</summary>
@@ -129,10 +123,8 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) => throw NotAndroid();
         public void Call(string methodName, params object[] args) => throw NotAndroid();
-        public T Get<T>(string fieldName) => throw NotAndroid();
         public T GetStatic<T>(string fieldName) => throw NotAndroid();
         public T CallStatic<T>(string methodName, params object[] args) => throw NotAndroid();
-        public void CallStatic(string methodName, params object[] args) => throw NotAndroid();
         public void Dispose() { }
 
         internal static Exception NotAndroid() => new Exception("JNI: Java VM is not available (AndroidJavaObject is only supported on Android)");
@@ -150,8 +142,6 @@ namespace UnityEngine.Profiling
     /// <summary>Profiler samples (no profiler here).</summary>
     public static class Profiler
     {
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
     }
 }
 

@@ -11,7 +11,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler : IDisposable
     {
         public byte[] data { get; internal set; }
-        public string text => data == null ? null : System.Text.Encoding.UTF8.GetString(data);
         public bool isDone { get; internal set; }
         public void Dispose() { }
     }
@@ -22,8 +21,6 @@ namespace UnityEngine.Networking
         internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
 
         public UnityWebRequest webRequest { get; }
-        public bool isDone => true;
-        public float progress => 1f;
 
         object IEnumerator.Current => null;
         bool IEnumerator.MoveNext() => false;
@@ -47,8 +44,6 @@ namespace UnityEngine.Networking
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
         public long responseCode { get; private set; }
-        public bool isDone => result != Result.InProgress;
-        public int timeout { get; set; }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET");
 
@@ -76,8 +71,6 @@ namespace UnityEngine.Networking
             downloadHandler.isDone = true;
             return new UnityWebRequestAsyncOperation(this);
         }
-
-        public void Abort() { }
         public void Dispose() => downloadHandler?.Dispose();
     }
 }

@@ -48,9 +48,6 @@ namespace UnityEngine
             }
         }
 
-        public int length => _keys.Count;
-        public Keyframe this[int index] => _keys[index];
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float t = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
@@ -164,39 +161,6 @@ namespace UnityEngine
             this.alphaKeys = alphaKeys;
         }
 
-        public Color Evaluate(float time)
-        {
-            var c = Blend(_colorKeys, k => k.time, k => k.color, time, Color.white, (a, b, t) => Color.Lerp(a, b, t));
-            c.a = Blend(_alphaKeys, k => k.time, k => k.alpha, time, 1f, (a, b, t) => a + (b - a) * t);
-            return c;
-        }
-
-        private T Blend<TKey, T>(TKey[] keys, Func<TKey, float> timeOf, Func<TKey, T> valueOf, float time, T none, Func<T, T, float, T> lerp)
-        {
-            if (keys.Length == 0)
-            {
-                return none;
-            }
-            if (time <= timeOf(keys[0]))
-            {
-                return valueOf(keys[0]);
-            }
-            for (int i = 1; i < keys.Length; i++)
-            {
-                float t1 = timeOf(keys[i]);
-                if (time <= t1)
-                {
-                    if (mode == GradientMode.Fixed)
-                    {
-                        return valueOf(keys[i]);
-                    }
-                    float t0 = timeOf(keys[i - 1]);
-                    return lerp(valueOf(keys[i - 1]), valueOf(keys[i]), t1 > t0 ? (time - t0) / (t1 - t0) : 1f);
-                }
-            }
-            return valueOf(keys[keys.Length - 1]);
-        }
-
         private static T[] Sorted<T>(T[] keys, Func<T, float> timeOf)
         {
             var copy = keys == null ? new T[0] : (T[])keys.Clone();
@@ -221,7 +185,5 @@ namespace UnityEngine
             }
             _params[name] = value;
         }
-
-        public float GetFloat(string name) => _params.TryGetValue(name, out var v) ? v : 0f;
     }
 }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
 
     /// <summary>Result of a cast (never filled here: nothing is hit).</summary>
     public struct RaycastHit
@@ -16,17 +15,12 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     /// <summary>A contact (only from a physics step, which never runs here).</summary>
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     /// <summary>Base of colliders: trigger flag, material, world bounds and closest point.</summary>
@@ -34,7 +28,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         /// <summary>World-space bounds of the shape.</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
@@ -43,13 +36,6 @@ namespace UnityEngine
         public virtual Vector3 ClosestPoint(Vector3 position) => ClosestPointOnBounds(position);
 
         public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
-
-        /// <summary>No physics scene: the ray misses.</summary>
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default;
-            return false;
-        }
 
         internal static Bounds WorldBox(Transform t, Vector3 center, Vector3 size)
         {
@@ -158,8 +144,6 @@ namespace UnityEngine
         public bool detectCollisions { get; set; } = true;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
 
         /// <summary>Local centre of mass: as set, else the centre of the attached colliders' bounds.</summary>
@@ -194,7 +178,6 @@ namespace UnityEngine
     /// <summary>A joint between bodies (held; nothing simulates it).</summary>
     public class Joint : Component
     {
-        public Rigidbody connectedBody { get; set; }
     }
 
     /// <summary>Scene queries: no physics scene here, so nothing is ever hit.</summary>
@@ -206,22 +189,14 @@ namespace UnityEngine
         public const int AllLayers = -1;
 
         public static bool autoSimulation { get; set; } = true;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => false;
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Miss(out hitInfo);
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => false;
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Miss(out hitInfo);
 
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new RaycastHit[0];
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
-        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => 0;
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Miss(out hitInfo);
@@ -230,14 +205,6 @@ namespace UnityEngine
             => Miss(out hitInfo);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new Collider[0];
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) => new Collider[0];
-
-        public static bool ComputePenetration(Collider colliderA, Vector3 positionA, Quaternion rotationA, Collider colliderB, Vector3 positionB, Quaternion rotationB, out Vector3 direction, out float distance)
-        {
-            direction = Vector3.zero;
-            distance = 0f;
-            return false;
-        }
 
         /// <summary>The layer-pair collision table (held).</summary>
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
@@ -252,8 +219,6 @@ namespace UnityEngine
                 _ignored.Remove(key);
             }
         }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => _ignored.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
 
         private static bool Miss(out RaycastHit hit)
         {

@@ -132,24 +132,6 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 position) => transform.position + transform.rotation * ViewportToLocal(position, position.z);
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewport(position));
 
-        /// <summary>Viewport coordinates (0..1, z = distance along the view axis).</summary>
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            var local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfH = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
-            float halfW = halfH * aspect;
-            float x = halfW == 0f ? 0.5f : local.x / halfW * 0.5f + 0.5f;
-            float y = halfH == 0f ? 0.5f : local.y / halfH * 0.5f + 0.5f;
-            return new Vector3(x, y, local.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            var v = WorldToViewportPoint(position);
-            var r = pixelRect;
-            return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-        }
-
         private Vector3 ScreenToViewport(Vector3 pos)
         {
             var r = pixelRect;

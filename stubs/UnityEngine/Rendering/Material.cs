@@ -64,14 +64,10 @@ namespace UnityEngine
         }
 
         public static void SetGlobalColor(string name, Color value) => _globals[name] = value;
-        public static void SetGlobalColor(int nameID, Color value) => _globals[IdToName(nameID)] = value;
         public static void SetGlobalFloat(string name, float value) => _globals[name] = value;
-        public static void SetGlobalFloat(int nameID, float value) => _globals[IdToName(nameID)] = value;
         public static void SetGlobalInt(string name, int value) => _globals[name] = (float)value;
         public static void SetGlobalVector(string name, Vector4 value) => _globals[name] = value;
-        public static void SetGlobalVector(int nameID, Vector4 value) => _globals[IdToName(nameID)] = value;
         public static void SetGlobalTexture(string name, Texture value) => _globals[name] = value;
-        public static void SetGlobalTexture(int nameID, Texture value) => _globals[IdToName(nameID)] = value;
         public static void EnableKeyword(string keyword) => _globalKeywords.Add(keyword);
         public static void DisableKeyword(string keyword) => _globalKeywords.Remove(keyword);
     }
@@ -151,28 +147,17 @@ namespace UnityEngine
 
         /// <summary>True for a property set on this material or one that every shader here has (_Color, _MainTex).</summary>
         public bool HasProperty(string name) => Props.Values.ContainsKey(name) || name == "_Color" || name == "_MainTex";
-        public bool HasProperty(int nameID) => HasProperty(Shader.IdToName(nameID));
 
         public void SetColor(string name, Color value) => Props.Values[name] = value;
         public void SetColor(int nameID, Color value) => SetColor(Shader.IdToName(nameID), value);
         public Color GetColor(string name) => Props.Get(name, name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f));
-        public Color GetColor(int nameID) => GetColor(Shader.IdToName(nameID));
         public void SetFloat(string name, float value) => Props.Values[name] = value;
-        public void SetFloat(int nameID, float value) => SetFloat(Shader.IdToName(nameID), value);
         public float GetFloat(string name) => Props.Get(name, 0f);
-        public float GetFloat(int nameID) => GetFloat(Shader.IdToName(nameID));
         public void SetInt(string name, int value) => SetFloat(name, value);
-        public void SetInt(int nameID, int value) => SetFloat(nameID, value);
         public int GetInt(string name) => (int)GetFloat(name);
-        public int GetInt(int nameID) => (int)GetFloat(nameID);
         public void SetVector(string name, Vector4 value) => Props.Values[name] = value;
-        public void SetVector(int nameID, Vector4 value) => SetVector(Shader.IdToName(nameID), value);
-        public Vector4 GetVector(string name) => Props.Get(name, default(Vector4));
-        public Vector4 GetVector(int nameID) => GetVector(Shader.IdToName(nameID));
         public void SetTexture(string name, Texture value) => Props.Values[name] = value;
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdToName(nameID), value);
         public Texture GetTexture(string name) => Props.Get<Texture>(name, null);
-        public Texture GetTexture(int nameID) => GetTexture(Shader.IdToName(nameID));
         public void SetTextureScale(string name, Vector2 value) => Props.Values[name + "_ST.scale"] = value;
         public Vector2 GetTextureScale(string name) => Props.Get(name + "_ST.scale", Vector2.one);
         public void SetTextureOffset(string name, Vector2 value) => Props.Values[name + "_ST.offset"] = value;
@@ -180,7 +165,6 @@ namespace UnityEngine
 
         public void EnableKeyword(string keyword) => Keywords.Add(keyword);
         public void DisableKeyword(string keyword) => Keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => Keywords.Contains(keyword);
 
         private void Own()
         {
@@ -205,17 +189,7 @@ namespace UnityEngine
 
         public void Clear() => Properties.Values.Clear();
         public void SetColor(string name, Color value) => Properties.Values[name] = value;
-        public void SetColor(int nameID, Color value) => SetColor(Shader.IdToName(nameID), value);
         public Color GetColor(string name) => Properties.Get(name, new Color(0f, 0f, 0f, 0f));
-        public Color GetColor(int nameID) => GetColor(Shader.IdToName(nameID));
         public void SetFloat(string name, float value) => Properties.Values[name] = value;
-        public void SetFloat(int nameID, float value) => SetFloat(Shader.IdToName(nameID), value);
-        public float GetFloat(string name) => Properties.Get(name, 0f);
-        public void SetInt(string name, int value) => SetFloat(name, value);
-        public void SetVector(string name, Vector4 value) => Properties.Values[name] = value;
-        public void SetVector(int nameID, Vector4 value) => SetVector(Shader.IdToName(nameID), value);
-        public Vector4 GetVector(string name) => Properties.Get(name, default(Vector4));
-        public void SetTexture(string name, Texture value) => Properties.Values[name] = value;
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdToName(nameID), value);
     }
 }

@@ -48,12 +48,6 @@ namespace UnityEngine
         public Vector2[] uv2 { get => (Vector2[])_uv2.Clone(); set => _uv2 = Copy(value); }
         public Color[] colors { get => (Color[])_colors.Clone(); set => _colors = Copy(value); }
 
-        public Color32[] colors32
-        {
-            get => Array.ConvertAll(_colors, c => (Color32)c);
-            set => _colors = value == null ? new Color[0] : Array.ConvertAll(value, c => (Color)c);
-        }
-
         /// <summary>All triangle indices of all sub-meshes.</summary>
         public int[] triangles
         {
@@ -114,8 +108,6 @@ namespace UnityEngine
         public void SetNormals(Vector3[] inNormals) => normals = inNormals;
         public void SetTangents(List<Vector4> inTangents) => _tangents = inTangents?.ToArray() ?? new Vector4[0];
         public void SetColors(List<Color> inColors) => _colors = inColors?.ToArray() ?? new Color[0];
-        public void SetColors(Color[] inColors) => colors = inColors;
-        public void SetColors(List<Color32> inColors) => colors32 = inColors?.ToArray();
 
         public void SetUVs(int channel, List<Vector2> uvs) => SetUVs(channel, uvs?.ToArray());
 
@@ -133,7 +125,6 @@ namespace UnityEngine
 
         public void GetVertices(List<Vector3> target) { target.Clear(); target.AddRange(_vertices); }
         public void GetNormals(List<Vector3> target) { target.Clear(); target.AddRange(_normals); }
-        public void GetUVs(int channel, List<Vector2> target) { target.Clear(); target.AddRange(channel == 0 ? _uv : channel == 1 ? _uv2 : new Vector2[0]); }
 
         public void SetTriangles(int[] triangles, int submesh, bool calculateBounds = true, int baseVertex = 0)
             => SetIndices(triangles, MeshTopology.Triangles, submesh, calculateBounds, baseVertex);
@@ -163,11 +154,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetIndices(List<int> indices, MeshTopology topology, int submesh, bool calculateBounds = true, int baseVertex = 0)
-            => SetIndices(indices?.ToArray(), topology, submesh, calculateBounds, baseVertex);
-
         public int[] GetTriangles(int submesh) => _topologies[submesh] == MeshTopology.Triangles ? (int[])_indices[submesh].Clone() : new int[0];
-        public int[] GetIndices(int submesh) => (int[])_indices[submesh].Clone();
 
         /// <summary>Bounds of the vertices (all of them, as Unity does).</summary>
         public void RecalculateBounds()
@@ -304,11 +291,7 @@ namespace UnityEngine
                 indexFormat = indexFormat, bounds = bounds
             };
         }
-
-        /// <summary>GPU hints: nothing to do here.</summary>
-        public void MarkDynamic() { }
         public void UploadMeshData(bool markNoLongerReadable) { }
-        public void Optimize() { }
 
         private static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
     }

@@ -219,7 +219,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => Writable()[index] = position;
-        public Vector3 GetPosition(int index) => _positions[index];
 
         public void SetPositions(Vector3[] positions)
         {

@@ -75,13 +75,6 @@ namespace UnityEngine
             return true;
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            x = Math.Clamp(x, 0, Math.Max(width - 1, 0));
-            y = Math.Clamp(y, 0, Math.Max(height - 1, 0));
-            return _pixels.Length == 0 ? default : _pixels[y * width + x];
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < width && y < height)
@@ -91,23 +84,8 @@ namespace UnityEngine
         }
 
         public Color[] GetPixels() => (Color[])_pixels.Clone();
-        public Color[] GetPixels(int miplevel) => GetPixels();
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var block = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-            {
-                for (int i = 0; i < blockWidth; i++)
-                {
-                    block[j * blockWidth + i] = GetPixel(x + i, y + j);
-                }
-            }
-            return block;
-        }
 
         public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
-        public void SetPixels(Color[] colors, int miplevel) => SetPixels(colors);
 
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
@@ -141,19 +119,6 @@ namespace UnityEngine
                 {
                     SetPixel(destX + i, destY + j, active != null ? active.BlankPixel : Color.black);
                 }
-            }
-        }
-
-        /// <summary>Raw RGBA32/ARGB32/RGB24 bytes into the pixels.</summary>
-        public void LoadRawTextureData(byte[] data)
-        {
-            int bpp = format == TextureFormat.RGB24 ? 3 : 4;
-            for (int i = 0; i < _pixels.Length && (i + 1) * bpp <= data.Length; i++)
-            {
-                int o = i * bpp;
-                _pixels[i] = format == TextureFormat.ARGB32
-                    ? (Color)new Color32(data[o + 1], data[o + 2], data[o + 3], data[o])
-                    : (Color)new Color32(data[o], data[o + 1], data[o + 2], bpp == 4 ? data[o + 3] : (byte)255);
             }
         }
 
@@ -266,12 +231,6 @@ namespace UnityEngine
     /// <summary>A sprite: a texture region (held).</summary>
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, pivot = pivot };
     }
 
     /// <summary>PNG/JPG encode (StbImageWriteSharp) and decode (StbImageSharp) of Texture2D pixels.</summary>
@@ -282,15 +241,6 @@ namespace UnityEngine
             using (var ms = new MemoryStream())
             {
                 new StbImageWriteSharp.ImageWriter().WritePng(ToRgba(tex), tex.width, tex.height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
-                return ms.ToArray();
-            }
-        }
-
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality = 75)
-        {
-            using (var ms = new MemoryStream())
-            {
-                new StbImageWriteSharp.ImageWriter().WriteJpg(ToRgba(tex), tex.width, tex.height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
                 return ms.ToArray();
             }
         }

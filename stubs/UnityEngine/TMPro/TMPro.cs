@@ -62,8 +62,6 @@ namespace TMPro
                 return new Bounds(Vector3.zero, new Vector3(longest * 0.6f * EmSize, lines.Length * 1.2f * EmSize, 0f));
             }
         }
-
-        public void SetText(string sourceText) => text = sourceText;
         public void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false) { }
     }
 
@@ -107,8 +105,6 @@ namespace TMPro
 
         public string text { get => _text; set => Set(value, true); }
 
-        public void SetTextWithoutNotify(string input) => Set(input, false);
-
         public void ActivateInputField()
         {
             isFocused = true;
@@ -122,9 +118,6 @@ namespace TMPro
                 onEndEdit.Invoke(_text);
             }
         }
-
-        /// <summary>Selects the whole text (the caret goes to its end).</summary>
-        public void SelectAll() => caretPosition = _text.Length;
 
         public override void OnSelect(BaseEventData eventData)
         {
@@ -170,7 +163,6 @@ namespace TMPro
         [Serializable]
         public class OptionData
         {
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
 
             public string text { get; set; }
@@ -209,8 +201,6 @@ namespace TMPro
 
         public int value { get => _value; set => Set(value, true); }
 
-        public void SetValueWithoutNotify(int input) => Set(input, false);
-
         public void AddOptions(List<OptionData> options)
         {
             this.options.AddRange(options);
@@ -242,17 +232,7 @@ namespace TMPro
             }
         }
 
-        public void Show()
-        {
-            if (IsActive() && IsInteractable())
-            {
-                IsExpanded = true;
-            }
-        }
-
         public void Hide() => IsExpanded = false;
-
-        public virtual void OnPointerClick(PointerEventData eventData) => Show();
 
         private void Set(int input, bool sendCallback)
         {

@@ -17,8 +17,6 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
         public bool pixelPerfect { get; set; }
     }
 }
@@ -31,7 +29,6 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public virtual Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
@@ -52,7 +49,6 @@ namespace UnityEngine.UI
     /// <summary>A texture image with its uv rectangle.</summary>
     public class RawImage : MaskableGraphic
     {
-        public Texture texture { get; set; }
         public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     }
 
@@ -85,8 +81,6 @@ namespace UnityEngine.UI
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 
-        public virtual bool IsInteractable() => interactable;
-
         /// <summary>Makes this the event system's selected object.</summary>
         public virtual void Select()
         {
@@ -96,11 +90,6 @@ namespace UnityEngine.UI
                 es.SetSelectedGameObject(gameObject);
             }
         }
-
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
     }
@@ -112,14 +101,6 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable() && (eventData == null || eventData.button == PointerEventData.InputButton.Left))
-            {
-                onClick.Invoke();
-            }
-        }
     }
 
     /// <summary>A toggle: isOn raises onValueChanged on a change and keeps its group's rule.</summary>
@@ -133,32 +114,9 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 
-        public ToggleGroup group
-        {
-            get => _group;
-            set
-            {
-                _group?.UnregisterToggle(this);
-                _group = value;
-                _group?.RegisterToggle(this);
-                if (_group != null && _isOn)
-                {
-                    _group.NotifyToggleOn(this);
-                }
-            }
-        }
-
         public bool isOn { get => _isOn; set => Set(value, true); }
 
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                isOn = !isOn;
-            }
-        }
 
         private void Set(bool value, bool sendCallback)
         {
@@ -188,16 +146,6 @@ namespace UnityEngine.UI
         private List<Toggle> _toggles = new List<Toggle>();
 
         public bool allowSwitchOff { get; set; }
-
-        public void RegisterToggle(Toggle toggle)
-        {
-            if (!_toggles.Contains(toggle))
-            {
-                _toggles = new List<Toggle>(_toggles) { toggle };
-            }
-        }
-
-        public void UnregisterToggle(Toggle toggle) => _toggles = _toggles.FindAll(t => t != toggle);
 
         public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
         {
@@ -236,8 +184,6 @@ namespace UnityEngine.UI
         public float maxValue { get => _max; set { _max = value; Set(_value, true); } }
         public float value { get => _value; set => Set(value, true); }
 
-        public void SetValueWithoutNotify(float input) => Set(input, false);
-
         private void Set(float input, bool sendCallback)
         {
             float v = Mathf.Clamp(input, Mathf.Min(_min, _max), Mathf.Max(_min, _max));
@@ -262,10 +208,7 @@ namespace UnityEngine.UI
         private float _value;
 
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-        public float size { get; set; } = 0.2f;
         public float value { get => _value; set => Set(value, true); }
-
-        public void SetValueWithoutNotify(float input) => Set(input, false);
 
         private void Set(float input, bool sendCallback)
         {
@@ -285,8 +228,6 @@ namespace UnityEngine.UI
     /// <summary>A scroll view: content and scroll directions held.</summary>
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content { get; set; }
-        public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
     }
 
@@ -296,13 +237,9 @@ namespace UnityEngine.UI
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-
         private string _text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public Graphic placeholder { get; set; }
 
         /// <summary>The text; a change raises onValueChanged.</summary>

@@ -22,7 +22,6 @@ namespace Unity.WebRTC
     public struct RTCSessionDescription
     {
         public RTCSdpType type;
-        public string sdp;
     }
 
     /// <summary>Error of an operation.</summary>
@@ -131,7 +130,6 @@ namespace Unity.WebRTC
 
         /// <summary>No peer: the data is dropped.</summary>
         public void Send(byte[] data) { }
-        public void Send(string data) { }
 
         public void Close()
         {
@@ -150,8 +148,6 @@ namespace Unity.WebRTC
     public class RTCPeerConnection : IDisposable
     {
         private readonly System.Collections.Generic.List<RTCDataChannel> _channels = new System.Collections.Generic.List<RTCDataChannel>();
-
-        public RTCPeerConnection() { }
         public RTCPeerConnection(ref RTCConfiguration configuration) { }
 
         public DelegateOnIceCandidate OnIceCandidate { get; set; }

@@ -38,7 +38,6 @@ namespace UnityEngine.XR
         private ulong _id;
 
         public bool isValid => false;
-        public string name => "";
         public string manufacturer => "";
 
         public bool TryGetFeatureValue(InputFeatureUsage<bool> usage, out bool value) => Fail(out value);
@@ -62,7 +61,6 @@ namespace UnityEngine.XR
     public static class InputDevices
     {
         public static InputDevice GetDeviceAtXRNode(XRNode node) => default;
-        public static void GetDevices(List<InputDevice> inputDevices) => inputDevices.Clear();
         public static void GetDevicesWithCharacteristics(InputDeviceCharacteristics desiredCharacteristics, List<InputDevice> inputDevices) => inputDevices.Clear();
     }
 
@@ -79,7 +77,6 @@ namespace UnityEngine.XR
 
         public static bool enabled { get => false; set { } }
         public static bool isDeviceActive => false;
-        public static string loadedDeviceName => "";
         public static StereoRenderingMode stereoRenderingMode => StereoRenderingMode.MultiPass;
     }
 }
@@ -163,7 +160,6 @@ namespace UnityEngine.XR.Interaction.Toolkit
     /// <summary>A controller's pose and interaction states for one frame.</summary>
     public class XRControllerState
     {
-        public double time;
         public Vector3 position;
         public Quaternion rotation = Quaternion.identity;
         public InteractionState selectInteractionState;

@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace MellaRix.Tools.Screenshot
 {
+	using static Constants.RenderQueues;
 	
 	/// <summary>
 	/// Off-screen camera that renders the active camera configurations into a fixed 1920x1080
