@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using MellaRix.Configuration;
 using MellaRix.UI;
 using Photon.Pun;
 using Xunit;
@@ -19,10 +20,22 @@ namespace MellaRix.Tests.Import
     {
         private readonly string[] _realArgs = System.Environment.GetCommandLineArgs();
 
-        public CommandLineImportTests()
+        public CommandLineImportTests() : base(() =>
+        {
+            // The company-server setting (Coop.Network.Server) names the Photon stand-in's in-process server; the
+            // app reads it once, when ServerSettingsManager starts with the main scene, so it is set before the load.
+            ConfigManager.Instance.Coop.Network.Server = "127.0.0.1";
+            // The user prefab that PhotonNetwork.Instantiate spawns in an online room (its PhotonView only).
+            UnityEngine.StandIn.Player.RegisterPrefab("User", () =>
+            {
+                var user = new UnityEngine.GameObject("User");
+                user.AddComponent<PhotonView>();
+                return user;
+            });
+        })
         {
             // The user prefab that the main scene's NetworkManager holds (inspector-wired), instantiated on joining a room.
-            MellaRix.Networking.NetworkManager.Instance.UserPrefabs = new UnityEngine.GameObject("User");
+            MellaRix.Networking.NetworkManager.Instance.UserPrefabs = UnityEngine.Resources.Load<UnityEngine.GameObject>("User");
         }
 
         private static void SetCommandLine(params string[] args) =>
@@ -70,6 +83,31 @@ namespace MellaRix.Tests.Import
         }
 
         [Fact]
+        public void UnpacksASingleZipAndLoadsItsTopLevelObjFilesInAHostedRoom()
+        {
+            GrantFormats(FileFormat.FormatID.XVR, FileFormat.FormatID.OBJ);
+            string zip = Path.Combine(Dir, "bundle.zip");
+            using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                foreach (string name in new[] { "left.obj", "right.obj" })
+                {
+                    using var writer = new StreamWriter(archive.CreateEntry(name).Open());
+                    writer.Write(Quad);
+                }
+            }
+            SetCommandLine("MellaRix", "-coop", zip);
+
+            var (scene, error) = Run(() => Assert.True(CommandLineManager.Instance.CheckForCommandLineImport()));
+
+            Assert.Null(error);
+            Assert.True(PhotonNetwork.InRoom);
+            Assert.False(PhotonNetwork.OfflineMode);
+            var loaded = SceneRoot.GetComponentsInChildren<UnityEngine.Transform>(true).Select(t => t.name).ToList();
+            Assert.Contains("left", loaded);
+            Assert.Contains("right", loaded);
+        }
+
+        [Fact]
         public void IgnoresACommandLineWithoutModels()
         {
             SetCommandLine("MellaRix", Write("readme.txt", "x"));
@@ -80,6 +118,7 @@ namespace MellaRix.Tests.Import
         public override void Dispose()
         {
             SetCommandLine(_realArgs);
+            ConfigManager.Instance.Coop.Network.Server = "";
             string unpacked = Path.Combine(IOUtility.CADDirectory, "bundle");
             if (Directory.Exists(unpacked)) Directory.Delete(unpacked, true);
             base.Dispose();

@@ -20,9 +20,11 @@ namespace MellaRix.Tests.Import
     {
         protected readonly string Dir = Path.Combine(Path.GetTempPath(), "mellarix-import-" + Guid.NewGuid().ToString("N"));
 
-        protected ImportHost()
+        /// <param name="beforeLoad">Settings and prefabs that the app reads while the main scene starts.</param>
+        protected ImportHost(Action beforeLoad = null)
         {
             Directory.CreateDirectory(Dir);
+            beforeLoad?.Invoke();
             Load(MellaRix.Player.Scenes.Main, 5);
         }
 
