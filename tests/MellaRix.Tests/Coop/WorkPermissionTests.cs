@@ -1,5 +1,14 @@
+using System.Reflection;
+using Leap.Unity;
+using MellaRix.Graspable;
+using MellaRix.Licensing;
+using MellaRix.Networking;
+using MellaRix.Networking.Voice;
 using MellaRix.Tools;
+using MellaRix.Tools.PinchMovement;
+using MellaRix.UI;
 using Photon.Pun;
+using UnityEngine;
 using Xunit;
 
 namespace MellaRix.Tests.Coop
@@ -37,6 +46,64 @@ namespace MellaRix.Tests.Coop
             Assert.False(WorkPermissionManager.Instance.WaitingRequest);
             Assert.False(denied);
             Assert.True(UserPermissions.IsAdmin);
+        }
+    
+        /// <summary>
+        /// Begins behind the licence check: the licence manager's private licence state is set by reflection (in this
+        /// test only) as its check leaves it after a valid Pro licence, and its success event is raised as it does. The host had handed the work to joiner 2 (its
+        /// grant RPC, as every client applies it); the host's own request is then granted by the host at once.
+        /// </summary>
+        [Fact]
+        public void UnderAWorkLicenceTheHostGrantsItsOwnRequestAndTakesTheWorkBack()
+        {
+            StartOffline();
+            Host("ABCDE");
+            var licenseManager = (LicenseManager)Singleton<ILicenseManager>.Instance;
+            var state = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(LicenseManager).GetField("_isFreeVersion", state).SetValue(licenseManager, false);
+            typeof(LicenseManager).GetField("_licenseFile", state).SetValue(licenseManager, new LicenseFile
+            {
+                Version = 1,
+                License = new LicenseConfiguration_v1 { LicenseType = LicenseType.Pro, SupportedFileFormats = new[] { FileFormat.FormatID.XVR }, ActiveModules = new[] { Module.ModuleID.COOP_2 } },
+            });
+            licenseManager.OnSuccess.Invoke(); // as its check raises it
+            Assert.Equal(LicenseType.Pro, LicenseModuleManager.Instance.GetActiveLicense());
+            var manager = WorkPermissionManager.Instance;
+            int host = PhotonNetwork.LocalPlayer.ActorNumber;
+            // The users as NetworkUserManager knows them: the host (its own user, as its spawned user registers) and joiner 2.
+            NetworkUserManager.Instance.RegisterNetworkUser(host, new User(host, "Host", PhotonNetwork.LocalPlayer));
+            NetworkUserManager.Instance.RegisterNetworkUser(2, new User(2, "Bob", null));
+            manager.GetComponent<PhotonView>().RPC("GrantingWorkRequestToID", PhotonNetwork.LocalPlayer, 2, LicenseType.Pro);
+            Frames(1);
+            Assert.Equal(2, manager.AdminID);
+
+            manager.SendWorkRequest();
+            Frames(3);
+
+            Assert.Equal(host, manager.AdminID);
+            Assert.True(UserPermissions.IsAdmin);
+            // The grant's later steps (ResetPermission's hand-menu reset, then clearing the waiting request) stop at the
+            // hand menu, which is not wired in this scene (HandMenuManager.Start stops at HandMenuNavigation.Initialize).
+            Assert.Equal(LicenseType.Pro, manager.MasterLicense);
+        }
+
+        /// <summary>A user's entry in NetworkUserManager (its avatar parts are not used here).</summary>
+        private sealed class User : IUser
+        {
+            public User(int actorNumber, string name, Photon.Realtime.Player player) => (ActorNumber, Name, Player) = (actorNumber, name, player);
+            public int ActorNumber { get; }
+            public string Name { get; }
+            public Color Color => Color.white;
+            public bool IsLocal => false;
+            public bool IsMasterClient => false;
+            public Photon.Realtime.Player Player { get; }
+            public VoiceHandler VoiceCharacter => null;
+            public CameraRig CameraRig => null;
+            public UserStatus UserStatus => null;
+            public MovementState MovementState => null;
+            public HandModelManager HandModelManager => null;
+            public GraspableMovement GraspableMovement => null;
+            public void Synchronize(int actorNumber) { }
         }
     }
 }
