@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Leap.Unity;
 using MellaRix.Graspable;
@@ -50,7 +51,7 @@ namespace MellaRix.Tests.Coop
     
         /// <summary>
         /// Begins behind the licence check: the licence manager's private licence state is set by reflection (in this
-        /// test only) as its check leaves it after a valid Pro licence, and its success event is raised as it does. The host had handed the work to joiner 2 (its
+        /// test only): the licence module manager's container is set as it builds it from a valid Pro licence. The host had handed the work to joiner 2 (its
         /// grant RPC, as every client applies it); the host's own request is then granted by the host at once.
         /// </summary>
         [Fact]
@@ -58,15 +59,12 @@ namespace MellaRix.Tests.Coop
         {
             StartOffline();
             Host("ABCDE");
-            var licenseManager = (LicenseManager)Singleton<ILicenseManager>.Instance;
-            var state = BindingFlags.NonPublic | BindingFlags.Instance;
-            typeof(LicenseManager).GetField("_isFreeVersion", state).SetValue(licenseManager, false);
-            typeof(LicenseManager).GetField("_licenseFile", state).SetValue(licenseManager, new LicenseFile
+            typeof(LicenseModuleManager).GetField("_curentLicense", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LicenseModuleManager.Instance, new LicenseContainer
             {
-                Version = 1,
-                License = new LicenseConfiguration_v1 { LicenseType = LicenseType.Pro, SupportedFileFormats = new[] { FileFormat.FormatID.XVR }, ActiveModules = new[] { Module.ModuleID.COOP_2 } },
+                Licens = LicenseType.Pro,
+                Moduls = new List<Module.ModuleID> { Module.ModuleID.COOP_2 },
+                FileFormats = new List<FileFormat.FormatID> { FileFormat.FormatID.XVR },
             });
-            licenseManager.OnSuccess.Invoke(); // as its check raises it
             Assert.Equal(LicenseType.Pro, LicenseModuleManager.Instance.GetActiveLicense());
             var manager = WorkPermissionManager.Instance;
             int host = PhotonNetwork.LocalPlayer.ActorNumber;
