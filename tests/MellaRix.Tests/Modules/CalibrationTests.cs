@@ -23,14 +23,14 @@ namespace MellaRix.Tests.Modules
             return go.AddComponent<T>();
         }
 
+        private GameObject _marker;
+
         /// <summary>
         /// The main scene with what the scene holds: the headset camera under the XR rig's camera offset (floor offset
         /// 0.1 m, head 1.62 m above it), the ergonomics manager's state machine and its three tasks in its serialized
         /// fields, and the VR main menu (a screen with its background and a bar) in MainMenuManager.MainMenuVR,
         /// initialized as MainMenuManager's Awake does it.
         /// </summary>
-        private GameObject _marker;
-
         private ErgonomicsSystemManager StartScene()
         {
             LoadMain((type, go) => { if (type == typeof(ErgonomicsSystemManager)) go.AddComponent<CCStateMachine>(); });

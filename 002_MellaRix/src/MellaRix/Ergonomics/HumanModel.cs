@@ -1023,7 +1023,8 @@ namespace MellaRix.Ergonomics
     /// </summary>
     public static class HumanModelUtility
     {
-        static private readonly HumanModel[] _models = new HumanModel[]
+        // Read through the profiles' getters each time, so a destroyed profile is rebuilt, not kept.
+        static private HumanModel[] _models => new HumanModel[]
         {
             HumanModel.FIVE_PERCENTILE_FEMALE,
             HumanModel.FIFTY_PERCENTILE_FEMALE,
