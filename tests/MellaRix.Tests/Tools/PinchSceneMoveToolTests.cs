@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using System.Reflection;
+using CAD2VR.UnityExport;
+using Leap.Unity;
+using MellaRix.Commands;
+using MellaRix.Graspable;
+using MellaRix.Networking;
+using MellaRix.Networking.Voice;
+using MellaRix.Tools.PinchMovement;
+using MellaRix.Tools.SceneMovement;
+using MellaRix.Transformations;
+using MellaRix.UI;
+using Photon.Pun;
+using UnityEngine;
+using Xunit;
+
+namespace MellaRix.Tests.Tools
+{
+    /// <summary>
+    /// Pinch-move and move all. No hand is tracked here: the test delivers what the device's pinch delivers to each
+    /// hand's PinchDetectorNetwork (its pinch start/end, as the RPC that the owner's pinch sends, and the hand's
+    /// position as its transform).
+    /// </summary>
+    public class PinchSceneMoveToolTests : ToolSceneHost
+    {
+        private static ICommandManager Commands => ICommandManager.Instance;
+
+        private PinchDetectorNetwork _right;
+
+        /// <summary>
+        /// The local user's movement state, as the user's avatar prefab holds it (spawned in OnJoinedRoom; prefabs are
+        /// not written): MovementState with its CustomPinchDetector and ground snapping, and one PinchDetectorNetwork
+        /// per hand below it. The user is registered with NetworkUserManager as User.OnPhotonInstantiate does.
+        /// </summary>
+        private MovementState WireLocalUser()
+        {
+            var avatar = new GameObject("MovementState");
+            avatar.SetActive(false);
+            var detector = avatar.AddComponent<CustomPinchDetector>();
+            var snapping = avatar.AddComponent<MovementStateGroundSnapping>();
+            snapping.SnapView = new GameObject("SnapView").AddComponent<SnapToGroundView>();
+            snapping.SnapView.GroundPlaneTransform = new GameObject("GroundPlane").transform;
+            var state = avatar.AddComponent<MovementState>();
+            detector.LeftPinchDetector = Hand(avatar, Leap.Unity.Chirality.Left);
+            detector.RightPinchDetector = _right = Hand(avatar, Leap.Unity.Chirality.Right);
+            avatar.SetActive(true);
+            Frames(1);
+            // The hands' own Update follows the tracked hand (none here); the test moves the transform instead.
+            detector.LeftPinchDetector.enabled = false;
+            detector.RightPinchDetector.enabled = false;
+            NetworkUserManager.Instance.RegisterNetworkUser(PhotonNetwork.LocalPlayer.ActorNumber, new LocalUser(state));
+            return state;
+        }
+
+        private static PinchDetectorNetwork Hand(GameObject avatar, Leap.Unity.Chirality chirality)
+        {
+            var hand = new GameObject(chirality + "Pinch", typeof(PhotonView));
+            hand.transform.SetParent(avatar.transform, false);
+            var network = hand.AddComponent<PinchDetectorNetwork>();
+            network.Chirality = chirality;
+            network.OnPinchStart = new AvatarPinchEvent();
+            network.OnPinchEnd = new AvatarPinchEvent();
+            return network;
+        }
+
+        /// <summary>The pinch's start or end as the owner's pinch detector sends it (RPC to all, applied locally).</summary>
+        private void Pinch(bool start, Vector3 position)
+        {
+            typeof(PinchDetectorNetwork).GetMethod(start ? "PinchStartPinchingLocal" : "PinchEndPinchingLocal", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(_right, new object[] { Leap.Unity.Chirality.Right, position });
+        }
+
+        /// <summary>Holds the pinch while the hand moves to the given position, for a few frames.</summary>
+        private void Hold(Vector3 position)
+        {
+            _right.transform.position = position;
+            Frames(2);
+        }
+
+        [Fact]
+        public void APinchMovesTheSelectionIntoAMovementCommandThatUndoes()
+        {
+            // The pinch-move tool's prefab that PinchMovementManager spawns through NetworkManager (engine content):
+            // the tool with its PhotonView, its transform mechanic asset and its three gizmos.
+            UnityEngine.StandIn.Player.RegisterPrefab("PinchMovementTool", () =>
+            {
+                var prefab = new GameObject("PinchMovementTool");
+                prefab.SetActive(false);
+                prefab.AddComponent<PhotonView>();
+                var tool = prefab.AddComponent<PinchMovementTool>();
+                typeof(PinchMovementTool).GetField("_transformMechanic", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(tool, ScriptableObject.CreateInstance<StandardTransformation>());
+                var material = new Material((Shader)null);
+                var display = new GameObject("Display");
+                display.SetActive(false);
+                var texts = display.AddComponent<PinchMovementDisplay>();
+                texts.RotationText = Gizmo<TMPro.TextMeshPro>(display);
+                texts.MovementText = Gizmo<TMPro.TextMeshPro>(display);
+                tool.RotationGizmo = Gizmo<PinchAngleDisplay>(prefab);
+                tool.MovementDisplay = Gizmo<PinchMovementDisplayGizmo>(prefab);
+                tool.MovementDisplay.DisplayPrefab = display;
+                tool.MovementDisplay.AxisXMaterial = tool.MovementDisplay.AxisYMaterial = tool.MovementDisplay.AxisZMaterial = material;
+                tool.SnappedAxisGizmo = Gizmo<PinchSnappedAxisGizmoLine>(prefab);
+                tool.SnappedAxisGizmo.AxisXMaterial = tool.SnappedAxisGizmo.AxisYMaterial = tool.SnappedAxisGizmo.AxisZMaterial = material;
+                prefab.SetActive(true);
+                return prefab;
+            });
+            BeforeStart = () => PinchMovementManager.Instance.PinchMovementToolPrefab = new GameObject("PinchMovementTool");
+            LoadModel();
+            // The session that the tools' networked objects live in (the app's offline room, as CoopHost enters it).
+            // The user's avatar prefab is not written: its spawn fails (logged) and the test registers the user itself.
+            NetworkManager.Instance.UserPrefabs = new GameObject("User");
+            NetworkManager.Instance.EnterOfflineRoom();
+            Frames(1);
+            MovementState state = WireLocalUser();
+            AssemblyTreeDesktop.Instance.Select(A);
+            Vector3 start = A.transform.position;
+
+            PinchMovementManager.Instance.Active = true;
+            Frames(2);
+            Assert.True(PinchMovementManager.Instance.Active);
+            Assert.True(state.Enabled);
+            Assert.Equal(new[] { A }, state.TargetComponent);
+
+            // One hand pinches at the origin and moves 0.1 m along x; the move is doubled (speed factor 2).
+            Pinch(true, Vector3.zero);
+            Hold(new Vector3(0.1f, 0f, 0f));
+            Pinch(false, new Vector3(0.1f, 0f, 0f));
+            Frames(2);
+
+            var command = Assert.IsType<MovementCommand>(Commands.UndoStack.Peek());
+            Assert.Equal(new List<int> { A.AssemblyID }, command.MovedObjects);
+            Vector3 moved = A.transform.position;
+            Assert.Equal(start.x + 0.2f, moved.x, 3);
+            Assert.Equal(start.y, moved.y, 3);
+
+            Commands.Undo();
+            Frames(2);
+            Assert.Equal(start.x, A.transform.position.x, 4);
+            Commands.Redo();
+            Frames(2);
+            Assert.Equal(moved.x, A.transform.position.x, 4);
+        }
+
+        private static T Gizmo<T>(GameObject tool) where T : Component
+        {
+            var gizmo = new GameObject(typeof(T).Name);
+            gizmo.transform.SetParent(tool.transform, false);
+            return gizmo.AddComponent<T>();
+        }
+
+        /// <summary>The local user as NetworkUserManager knows it, holding the avatar's movement state.</summary>
+        private sealed class LocalUser : IUser
+        {
+            public LocalUser(MovementState state) => MovementState = state;
+            public int ActorNumber => PhotonNetwork.LocalPlayer.ActorNumber;
+            public string Name => "Local";
+            public Color Color => Color.white;
+            public bool IsLocal => true;
+            public bool IsMasterClient => true;
+            public Photon.Realtime.Player Player => PhotonNetwork.LocalPlayer;
+            public VoiceHandler VoiceCharacter => null;
+            public CameraRig CameraRig => null;
+            public UserStatus UserStatus => null;
+            public MovementState MovementState { get; }
+            public HandModelManager HandModelManager => null;
+            public GraspableMovement GraspableMovement => null;
+            public void Synchronize(int actorNumber) { }
+        }
+    }
+}
