@@ -32,8 +32,14 @@ namespace MellaRix.Tests.Tools
         /// not written): MovementState with its CustomPinchDetector and ground snapping, and one PinchDetectorNetwork
         /// per hand below it. The user is registered with NetworkUserManager as User.OnPhotonInstantiate does.
         /// </summary>
-        private MovementState WireLocalUser()
+        private MovementState EnterRoomAsLocalUser()
         {
+            // The session that the tools' networked objects live in (the app's offline room, as CoopHost enters it).
+            // The user's avatar prefab is not written: its spawn fails (logged) and the test registers the user itself.
+            NetworkManager.Instance.UserPrefabs = new GameObject("User");
+            NetworkManager.Instance.EnterOfflineRoom();
+            Frames(1);
+
             var avatar = new GameObject("MovementState");
             avatar.SetActive(false);
             var detector = avatar.AddComponent<CustomPinchDetector>();
@@ -107,12 +113,7 @@ namespace MellaRix.Tests.Tools
             });
             BeforeStart = () => PinchMovementManager.Instance.PinchMovementToolPrefab = new GameObject("PinchMovementTool");
             LoadModel();
-            // The session that the tools' networked objects live in (the app's offline room, as CoopHost enters it).
-            // The user's avatar prefab is not written: its spawn fails (logged) and the test registers the user itself.
-            NetworkManager.Instance.UserPrefabs = new GameObject("User");
-            NetworkManager.Instance.EnterOfflineRoom();
-            Frames(1);
-            MovementState state = WireLocalUser();
+            MovementState state = EnterRoomAsLocalUser();
             AssemblyTreeDesktop.Instance.Select(A);
             Vector3 start = A.transform.position;
 
@@ -140,6 +141,50 @@ namespace MellaRix.Tests.Tools
             Commands.Redo();
             Frames(2);
             Assert.Equal(moved.x, A.transform.position.x, 4);
+        }
+
+        [Fact]
+        public void MoveAllMovesTheWholeSceneAndStoresItsPlacement()
+        {
+            // The scene movement tool's prefab that SceneMovementManager spawns through NetworkManager (engine
+            // content), and the gizmo prefabs that GizmoManager loads: each holds its component on its root object.
+            UnityEngine.StandIn.Player.RegisterPrefab("SceneMovementTool", () => new GameObject("SceneMovementTool",
+                typeof(PhotonView), typeof(DisablePhotonViewUntilAfterImport), typeof(NetworkRTSGizmoController), typeof(SceneMovementTool)));
+            UnityEngine.StandIn.Player.RegisterPrefab("Prefabs/PreviewObject", () => new GameObject("PreviewObject", typeof(MellaRix.Gizmos.Preview)));
+            UnityEngine.StandIn.Player.RegisterPrefab("Prefabs/BoundingBox", () => new GameObject("BoundingBox", typeof(MellaRix.Gizmos.BoundingBox)));
+            UnityEngine.StandIn.Player.RegisterPrefab("Prefabs/RotationGizmo", () => new GameObject("RotationGizmo", typeof(MellaRix.Gizmos.RotationGizmo)));
+            BeforeStart = () => SceneMovementManager.Instance.ToolPrefabs = new GameObject("SceneMovementTool");
+            LoadModel();
+            MovementState state = EnterRoomAsLocalUser();
+            var tree = (CAD2VR.UnityExport.ObjectScripts.AssemblyTreeScript)UnityObjectManager.Instance.SceneRoot.Assemblies[0];
+            Vector3 start = tree.transform.position, a = A.transform.position, b = B.transform.position;
+            bool? moving = null;
+            SceneMovementManager.Instance.OnSceneMovement += x => moving = x;
+
+            SceneMovementManager.Instance.ActiveSceneMovementTool();
+            Frames(2);
+            Assert.True(SceneMovementManager.Instance.SceneMovementTool.IsActive);
+            Assert.True(moving);
+            Assert.Equal(new[] { tree }, state.TargetComponent);
+
+            // One hand pinches and moves 0.1 m along z; the whole scene follows, doubled (speed factor 2).
+            Pinch(true, Vector3.zero);
+            Hold(new Vector3(0f, 0f, 0.1f));
+            Pinch(false, new Vector3(0f, 0f, 0.1f));
+            Frames(2);
+
+            Assert.Equal(start.z + 0.2f, tree.transform.position.z, 3);
+            Assert.Equal(a.z + 0.2f, A.transform.position.z, 3);
+            Assert.Equal(b.z + 0.2f, B.transform.position.z, 3);
+            Assert.Equal(b.x - a.x, B.transform.position.x - A.transform.position.x, 4);
+            // The placement is stored in the assembly data (saved with the scene).
+            Assert.True(tree.UserChanges?.Transformation != null);
+
+            SceneMovementManager.Instance.DeactiveSceneMovementTool();
+            Frames(2);
+            Assert.False(SceneMovementManager.Instance.SceneMovementTool.IsActive);
+            Assert.False(moving);
+            Assert.False(state.Enabled);
         }
 
         private static T Gizmo<T>(GameObject tool) where T : Component
