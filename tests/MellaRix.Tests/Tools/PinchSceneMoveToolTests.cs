@@ -83,8 +83,7 @@ namespace MellaRix.Tests.Tools
             Frames(2);
         }
 
-        [Fact]
-        public void APinchMovesTheSelectionIntoAMovementCommandThatUndoes()
+        private void RegisterPinchTool()
         {
             // The pinch-move tool's prefab that PinchMovementManager spawns through NetworkManager (engine content):
             // the tool with its PhotonView, its transform mechanic asset and its three gizmos.
@@ -112,6 +111,12 @@ namespace MellaRix.Tests.Tools
                 return prefab;
             });
             BeforeStart = () => PinchMovementManager.Instance.PinchMovementToolPrefab = new GameObject("PinchMovementTool");
+        }
+
+        [Fact]
+        public void APinchMovesTheSelectionIntoAMovementCommandThatUndoes()
+        {
+            RegisterPinchTool();
             LoadModel();
             MovementState state = EnterRoomAsLocalUser();
             AssemblyTreeDesktop.Instance.Select(A);
@@ -141,6 +146,26 @@ namespace MellaRix.Tests.Tools
             Commands.Redo();
             Frames(2);
             Assert.Equal(moved.x, A.transform.position.x, 4);
+        }
+
+        [Fact]
+        public void WithNothingSelectedAPinchMovesNothing()
+        {
+            RegisterPinchTool();
+            LoadModel();
+            MovementState state = EnterRoomAsLocalUser();
+            Vector3 start = A.transform.position;
+
+            PinchMovementManager.Instance.Active = true;
+            Frames(2);
+            Assert.False(state.Enabled);
+            Pinch(true, Vector3.zero);
+            Hold(new Vector3(0.1f, 0f, 0f));
+            Pinch(false, new Vector3(0.1f, 0f, 0f));
+            Frames(2);
+
+            Assert.Equal(start, A.transform.position);
+            Assert.Empty(Commands.UndoStack);
         }
 
         [Fact]
