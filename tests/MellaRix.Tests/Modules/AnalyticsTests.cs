@@ -14,13 +14,14 @@ namespace MellaRix.Tests.Modules
 
         /// <summary>
         /// The first launch of this machine (no PlayerPrefs); the once-per-process flags of the install and hardware
-        /// events are cleared by reflection (test only), as a new process starts with them clear.
+        /// events and the first-launch answer are cleared by reflection (test only), as a new process starts with them clear.
         /// </summary>
         private void FirstLaunch(bool analytics)
         {
             PlayerPrefs.DeleteAll();
             foreach (var type in new[] { typeof(InstallAnalytics), typeof(HardwareSpecsAnalytics) })
                 type.GetField("_initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            typeof(PlayerPrefsManager).GetField("_isFirstLaunch", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             Application.logMessageReceivedThreaded += (condition, stack, type) => { lock (_log) _log.Add(condition); };
             LoadMain();
             ConfigManager.Instance.General.Data.Analytics = analytics;
