@@ -59,8 +59,10 @@ namespace MellaRix.Tests.Start
             ApplicationManager.Instance.ExitMellaRix();
 
             Assert.False(ProcessManager.Instance.GetComponentInChildren<GIFRecorder>().IsRecording);
-            string analysis = Assert.Single(Directory.GetDirectories(Reports));
-            Assert.True(File.Exists(Path.Combine(analysis, Path.GetFileName(analysis) + ".html")));
+            // ProcessManager.Start begins an analysis too: a second one started in another second has its own folder.
+            string[] analyses = Directory.GetDirectories(Reports);
+            Assert.NotEmpty(analyses);
+            Assert.All(analyses, analysis => Assert.True(File.Exists(Path.Combine(analysis, Path.GetFileName(analysis) + ".html"))));
             Assert.True(UnityEngine.StandIn.Player.QuitRequested);
         }
 

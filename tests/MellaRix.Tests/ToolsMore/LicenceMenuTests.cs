@@ -21,6 +21,40 @@ namespace MellaRix.Tests.ToolsMore
         private HandMenuButtonTypes[] Buttons(HandMenuTypes menu)
             => _menus.Menus[menu].GetComponentsInChildren<HandMenuButtonBase>(true).Select(b => b.MenuButtonType).ToArray();
 
+        /// <summary>
+        /// The desktop toolbar page as its prefab holds it (a headline and one toggle per tool), opened on the desktop
+        /// main menu's screen (the main menu manager's inspector field holds that menu). Returns the tools' buttons.
+        /// </summary>
+        private static UIWidgets.ButtonAdvanced[] OpenToolsBar(params ToolBarButton[] tools)
+        {
+            MainMenu menu = new UnityEngine.GameObject("MainMenu").AddComponent<MainMenu>();
+            MenuScreen screen = new UnityEngine.GameObject("Screen").AddComponent<MenuScreen>();
+            ToolsBar bar = new UnityEngine.GameObject("ToolsBar").AddComponent<ToolsBar>();
+            bar._headline = bar.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+            var buttons = tools.Select(tool =>
+            {
+                var go = new UnityEngine.GameObject(tool.ToString());
+                go.transform.SetParent(bar.transform, false);
+                ToolBarSwitch toggle = go.AddComponent<ToolBarSwitch>();
+                (toggle.Type, toggle.ButtonType) = (tool, ToolBarButtonType.Toggle);
+                return toggle.ButtonSelect;
+            }).ToArray();
+            MainMenuManager.Instance.MainMenuPC = menu;
+            Frames(1);
+            bar.Initialize(menu, screen);
+            screen.OnPageChanged(ScreenPages.ToolsBar);
+            return buttons;
+        }
+
+        [Fact]
+        public void TheDesktopToolbarLeavesTheWorkToolsOutUnderTheViewerLicence()
+        {
+            LoadMain();
+            UIWidgets.ButtonAdvanced[] buttons = OpenToolsBar(ToolBarButton.Delete, ToolBarButton.Scaling, ToolBarButton.Motion, ToolBarButton.OnVisible);
+
+            Assert.Equal(new[] { false, false, true, true }, buttons.Select(b => b.interactable));
+        }
+
         [Fact]
         public void TheFreeViewerGetsTeleportGeneralAndWorldOnly()
         {
