@@ -11,7 +11,8 @@ namespace MellaRix.Tests.Coop
     /// </summary>
     public abstract class CoopHost : AppHost
     {
-        protected CoopHost(bool companyServer = true)
+        /// <param name="wireScene">What the scene's inspector and prefabs hold, set before the scene's objects wake.</param>
+        protected CoopHost(bool companyServer = true, System.Action wireScene = null)
         {
             // The company-server setting (Coop.Network.Server) names the in-process Photon server of the stand-in;
             // empty means Photon's cloud, which goes through the proxy detection first.
@@ -24,6 +25,14 @@ namespace MellaRix.Tests.Coop
                 user.AddComponent<PhotonView>();
                 return user;
             });
+            if (wireScene != null)
+            {
+                UnityEngine.StandIn.Player.RegisterScene(MellaRix.Player.Scenes.Main, () =>
+                {
+                    foreach (System.Type type in MellaRix.Player.Scenes.MainScene()) new GameObject(type.Name).AddComponent(type);
+                    wireScene();
+                });
+            }
             Load(MellaRix.Player.Scenes.Main);
             NetworkManager.Instance.UserPrefabs = Resources.Load<GameObject>("User");
         }
