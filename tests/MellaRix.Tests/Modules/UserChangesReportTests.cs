@@ -54,7 +54,9 @@ namespace MellaRix.Tests.Modules
             string csv = Path.Combine(AppRoot, "Reports", "j15_gearbox_report.csv");
             if (File.Exists(csv)) File.Delete(csv);
             new GameObject("Report").AddComponent<AnalysisExportScript>().StartReport();
-            Until(() => File.Exists(csv) && File.ReadAllText(csv).Contains("Visible"), 200);
+            Until(() => File.Exists(csv) && File.ReadAllLines(csv).Length >= 7, 200);
+            // The report is written on a worker thread that reads the scene: it ends before the engine is reset.
+            System.Threading.Thread.Sleep(200);
             Frames(5);
 
             string[] lines = File.ReadAllLines(csv);
