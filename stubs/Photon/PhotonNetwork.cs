@@ -27,7 +27,12 @@ namespace Photon.Pun
         {
             public byte MaxPlayers;
             public int LastActorNumber;
+            /// <summary>The other clients in the room (see StandIn.Server).</summary>
+            public readonly List<Player> Others = new List<Player>();
         }
+
+        private static readonly Dictionary<Player, List<(string Method, object[] Args)>> _delivered =
+            new Dictionary<Player, List<(string Method, object[] Args)>>();
 
         private static readonly Dictionary<string, RoomEntry> _rooms = new Dictionary<string, RoomEntry>();
         private static readonly List<object> _callbackTargets = new List<object>();
@@ -357,6 +362,16 @@ namespace Photon.Pun
                 Debug.LogWarning("RPCs can only be sent in rooms. Call of \"" + methodName + "\" gets executed locally only, if at all.");
             var sender = LocalPlayer;
             int timestamp = ServerTimestamp;
+            if (CurrentRoom != null && !_offlineMode)
+            {
+                foreach (Player other in CurrentRoom.Players.Values)
+                {
+                    if (!other.IsLocal && (player != null ? player == other
+                            : target.HasValue && (target != RpcTarget.MasterClient || other.ActorNumber == CurrentRoom.MasterClientId)))
+                        Delivered(other).Add((methodName, args));
+                }
+            }
+
             if (player != null)
             {
                 if (player.IsLocal)
@@ -403,6 +418,7 @@ namespace Photon.Pun
         private static void Reset()
         {
             _rooms.Clear();
+            _delivered.Clear();
             _callbackTargets.Clear();
             _instantiated.Clear();
             _pending.Clear();
@@ -430,6 +446,76 @@ namespace Photon.Pun
             });
         }
 
+        /// <summary>Another client creates a room on the server (its master) that this client can join.</summary>
+        internal static Player RemoteCreateRoom(string roomName)
+        {
+            var entry = _rooms[roomName] = new RoomEntry();
+            var host = new Player(++entry.LastActorNumber, false);
+            entry.Others.Add(host);
+            return host;
+        }
+
+        /// <summary>Another client joins the room that this client is in (OnPlayerEnteredRoom on the next frame).</summary>
+        internal static Player RemoteJoin()
+        {
+            Room room = CurrentRoom;
+            RoomEntry entry = _rooms[room.Name];
+            var player = new Player(++entry.LastActorNumber, false);
+            entry.Others.Add(player);
+            Later(() =>
+            {
+                if (CurrentRoom != room)
+                    return;
+                room.Players[player.ActorNumber] = player;
+                Notify<IInRoomCallbacks>(c => c.OnPlayerEnteredRoom(player));
+            });
+            return player;
+        }
+
+        /// <summary>
+        /// Another client leaves its room (next frame): OnPlayerLeftRoom here, and OnMasterClientSwitched when it was
+        /// the master (the player in the room longest becomes master).
+        /// </summary>
+        internal static void RemoteLeave(Player player)
+        {
+            foreach (RoomEntry entry in _rooms.Values)
+                entry.Others.Remove(player);
+            Room room = CurrentRoom;
+            Later(() =>
+            {
+                if (CurrentRoom != room || !room.Players.Remove(player.ActorNumber))
+                    return;
+                Notify<IInRoomCallbacks>(c => c.OnPlayerLeftRoom(player));
+                if (room.MasterClientId != player.ActorNumber)
+                    return;
+                room.MasterClientId = int.MaxValue;
+                foreach (int actor in room.Players.Keys)
+                    room.MasterClientId = Math.Min(room.MasterClientId, actor);
+                Notify<IInRoomCallbacks>(c => c.OnMasterClientSwitched(MasterClient));
+            });
+        }
+
+        /// <summary>An RPC that another client sends to this client's copy of a view (next frame).</summary>
+        internal static void RemoteRpc(Player sender, PhotonView view, string methodName, object[] parameters)
+        {
+            object[] args = (object[])PhotonPeer.RoundTrip(parameters ?? new object[0]);
+            int timestamp = ServerTimestamp;
+            Room room = CurrentRoom;
+            Later(() =>
+            {
+                if (CurrentRoom == room && view != null)
+                    view.ExecuteRpc(methodName, args, sender, timestamp);
+            });
+        }
+
+        /// <summary>The RPCs of this client that reached another client.</summary>
+        internal static List<(string Method, object[] Args)> Delivered(Player player)
+        {
+            if (!_delivered.TryGetValue(player, out var list))
+                _delivered[player] = list = new List<(string Method, object[] Args)>();
+            return list;
+        }
+
         private static void ArriveOnMaster()
         {
             NetworkingClient.SetState(ClientState.ConnectedToMasterServer, PeerStateValue.Connected);
@@ -452,7 +538,7 @@ namespace Photon.Pun
             {
                 if (!_rooms.TryGetValue(name, out RoomEntry entry))
                     entry = _rooms[name] = new RoomEntry();
-                EnterRoom(new Room(name, entry.MaxPlayers, false), ++entry.LastActorNumber, created);
+                EnterRoom(new Room(name, entry.MaxPlayers, false), ++entry.LastActorNumber, created, entry.Others);
             });
         }
 
@@ -464,15 +550,18 @@ namespace Photon.Pun
                 return false;
             }
 
-            EnterRoom(new Room(roomName, maxPlayers, true), 1, created);
+            EnterRoom(new Room(roomName, maxPlayers, true), 1, created, new List<Player>());
             return true;
         }
 
-        private static void EnterRoom(Room room, int actorNumber, bool created)
+        /// <summary>Enters a room with the other clients in it; its master is the player who has been in it longest.</summary>
+        private static void EnterRoom(Room room, int actorNumber, bool created, List<Player> others)
         {
             LocalPlayer.ActorNumber = actorNumber;
             room.Players[actorNumber] = LocalPlayer;
-            room.MasterClientId = actorNumber;
+            foreach (Player other in others)
+                room.Players[other.ActorNumber] = other;
+            room.MasterClientId = Math.Min(actorNumber, others.Count > 0 ? others[0].ActorNumber : actorNumber);
             CurrentRoom = room;
             if (!room.IsOffline)
                 NetworkingClient.SetState(ClientState.Joined, PeerStateValue.Connected);

@@ -66,6 +66,9 @@ namespace Photon.Realtime
     /// <summary>Callbacks inside a room.</summary>
     public interface IInRoomCallbacks
     {
+        void OnPlayerEnteredRoom(Player newPlayer);
+        void OnPlayerLeftRoom(Player otherPlayer);
+        void OnMasterClientSwitched(Player newMasterClient);
     }
 
     /// <summary>A friend's online state (never listed here).</summary>

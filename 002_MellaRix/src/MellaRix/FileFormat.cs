@@ -122,10 +122,16 @@ namespace MellaRix
     public static class FileFormatUtility
     {
         /// <summary>
+        /// The formats the app reads, whatever the licence grants: the import refuses a file whose
+        /// format the active licence does not grant (see <see cref="IsSupported(FileFormat)"/>).
+        /// </summary>
+        public static List<FileFormat> SupportedFileFormats => FileFormat.All.ToList();
+
+        /// <summary>
         /// The formats of the active licence that have an instance; XVR only when no licence manager
         /// is in the scene.
         /// </summary>
-        public static List<FileFormat> SupportedFileFormats
+        private static List<FileFormat> LicensedFileFormats
         {
             get
             {
@@ -157,7 +163,7 @@ namespace MellaRix
             {
                 return candidates.FirstOrDefault();
             }
-            List<FileFormat> supported = SupportedFileFormats;
+            List<FileFormat> supported = LicensedFileFormats;
             return candidates.FirstOrDefault(supported.Contains) ?? candidates[0];
         }
 
@@ -174,7 +180,7 @@ namespace MellaRix
         /// </summary>
         public static bool IsSupported(FileFormat format)
         {
-            return format != null && SupportedFileFormats.Contains(format);
+            return format != null && LicensedFileFormats.Contains(format);
         }
     }
 }

@@ -4,6 +4,7 @@ using MellaRix.UI;
 using MellaRix.UI.HandMenu;
 using TMPro;
 using UnityEngine;
+using Photon.Pun.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -31,6 +32,31 @@ namespace MellaRix.Tests.Coop
 
             Assert.False(UserPermissions.IsOnline);
             Assert.False(UserPermissions.InRoom);
+            Assert.Equal(HandMenuTypes.Main, typeof(HandMenuManager).GetField("_currentMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HandMenuManager.Instance));
+        }
+
+        /// <summary>
+        /// A joiner whose host quits: the server makes the joiner master, which ends the session for it
+        /// (NetworkManager.OnMasterClientSwitched disconnects), and DisconnectCoop's joiner branch resets the hand menu,
+        /// clears the scene (ClearEnvironment, tested in Start/ClearAndExitTests) and returns the user to the offline room.
+        /// No model is loaded here: with one, the hand menu's reset stops the tools that the scene's prefabs hold.
+        /// </summary>
+        [Fact]
+        public void WhenTheHostQuitsTheJoinerIsBackInTheOfflineRoomWithTheHandMenuReset()
+        {
+            WireMainMenus();
+            StartOffline();
+            Photon.Realtime.Player host = Server.HostRoom("QUITS");
+            CoopUIManager.IsJoiner = true;
+            CoopUIManager.SessionID = "QUITS";
+            CoopUIManager.Instance.GoInSession();
+            Until(() => UserPermissions.IsInOnlineRoom);
+            HandMenuManager.Instance.OnOpenMenu(HandMenuTypes.Teleport);
+
+            Server.Leave(host);
+            Until(() => UserPermissions.IsInOfflineRoom);
+
+            Assert.True(Photon.Pun.PhotonNetwork.CurrentRoom.IsOffline);
             Assert.Equal(HandMenuTypes.Main, typeof(HandMenuManager).GetField("_currentMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HandMenuManager.Instance));
         }
 
@@ -72,6 +98,7 @@ namespace MellaRix.Tests.Coop
             MenuScreen screen = Child<MenuScreen>(pc.transform);
             screen.MainMenuType = MainMenuType.Screen;
             Child<ScreenBackground>(screen.transform);
+            ProgressPage.AddTo(screen);
             Child<MenuLeft>(pc.transform).MainMenuType = MainMenuType.Left;
             MessagingInformation info = Child<MessagingInformation>(screen.transform);
             info.PagesType = ScreenPages.MessagingInformation;

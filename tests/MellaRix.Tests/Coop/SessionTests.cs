@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MellaRix.Networking;
 using MellaRix.UI;
 using Photon.Pun;
+using Photon.Pun.StandIn;
 using Photon.Realtime;
 using Xunit;
 
@@ -21,6 +22,23 @@ namespace MellaRix.Tests.Coop
             Assert.False(PhotonNetwork.CurrentRoom.IsOffline);
             Assert.True(UserPermissions.IsOnlineMaster);
             Assert.Equal((byte)2, PhotonNetwork.CurrentRoom.MaxPlayers);
+        }
+
+        [Fact]
+        public void JoiningTheCodeOfAnotherUsersSessionMakesTheUserAJoinerOfItsHost()
+        {
+            StartOffline();
+            Photon.Realtime.Player host = Server.HostRoom("HOSTS");
+            CoopUIManager.IsJoiner = true;
+            CoopUIManager.SessionID = "HOSTS";
+
+            CoopUIManager.Instance.GoInSession();
+            Until(() => UserPermissions.IsInOnlineRoom);
+            Frames(2);
+
+            Assert.Equal("HOSTS", PhotonNetwork.CurrentRoom.Name);
+            Assert.False(UserPermissions.IsMaster);
+            Assert.Equal(host.ActorNumber, UserPermissions.MasterUserID);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using MellaRix.Tools;
 using MellaRix.Tools.PinchMovement;
 using MellaRix.UI;
 using Photon.Pun;
+using Photon.Pun.StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -25,12 +26,16 @@ namespace MellaRix.Tests.Coop
             int admin = manager.AdminID;
             Assert.Equal(PhotonNetwork.LocalPlayer.ActorNumber, admin); // the host holds the work permission
 
-            // The request as a joiner's SendWorkRequest sends it to the host (actor 2, "Bob").
-            manager.GetComponent<PhotonView>().RPC("WorkReques", PhotonNetwork.LocalPlayer, 2, "Bob");
+            // A second user joins (its user as NetworkUserManager registers it) and its SendWorkRequest reaches the host.
+            Photon.Realtime.Player bob = Server.Join();
+            Frames(1);
+            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new User(bob.ActorNumber, "Bob", bob));
+            Server.Rpc(bob, manager.GetComponent<PhotonView>(), "WorkReques", bob.ActorNumber, "Bob");
             Frames(1);
 
             Assert.False(manager.WaitingRequest);
             Assert.Equal(admin, manager.AdminID);
+            Assert.Equal("DenyWorkRequest", Assert.Single(Server.Received(bob)).Method);
         }
 
         [Fact]

@@ -23,20 +23,7 @@ namespace MellaRix.Tests.Import
         [Fact]
         public void OpensASceneThatModelExporterWrote()
         {
-            var factory = new SceneFactory();
-            int tree = factory.AddAssemblyTree("frame.xvr", new float[] { 0, 0, 0, 1 }, ScaleUnit.Meter);
-            int frame = factory.AddComponent("Frame", (int)InternalComponent.AssemblyComponentType.Structure, true, tree);
-            int plate = factory.AddComponent("Plate", (int)InternalComponent.AssemblyComponentType.Prototype, true, frame);
-            int lod = factory.AddLODGroup(factory.AddNode("Plate", new[] { plate }));
-            factory.AddMesh(Quad, QuadTriangles, null, null, new[] { 255, 0, 0, 255 }, -1, true, lod);
-            string path = Path.Combine(Dir, "frame.xvr");
-            var exporter = new ModelExporter();
-            bool written = false;
-            exporter.ExportSuccessful = (_, __) => written = true;
-            exporter.ExportFailed = (_, e) => throw e;
-            exporter.Initialize(ModelImportBase.Instance, factory, path);
-            exporter.StartExport();
-            WaitFor(() => written);
+            string path = XvrFile.Write(Path.Combine(Dir, "frame.xvr"));
 
             Open(path);
 

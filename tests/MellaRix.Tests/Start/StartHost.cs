@@ -90,7 +90,9 @@ namespace MellaRix.Tests.Start
             welcome.NewSessionButton = Child<Button>(welcome.transform);
             welcome.LastSession = Child<TextMeshProUGUI>(welcome.transform);
             welcome.LastSessionButton = Child<Button>(welcome.transform);
+            ProgressPage.AddTo(screen);
         }
+
 
         private static T Child<T>(Transform parent) where T : Component
         {

@@ -1,0 +1,29 @@
+// Stand-in for the other clients of a Photon session (Photon's cloud is not rebuilt; this process holds one client of
+// its own): the host's side, used by tests, lets another client hold a room, join or leave this client's room and send
+// RPCs to it, and tells which RPCs of this client reached that client. Each answer comes on a later frame, as PUN
+// delivers the server's events.
+using System.Collections.Generic;
+using Photon.Realtime;
+
+namespace Photon.Pun.StandIn
+{
+    /// <summary>The other clients on the in-process server.</summary>
+    public static class Server
+    {
+        /// <summary>Another client creates a room of this name and is its master; this client can then join it.</summary>
+        public static Player HostRoom(string roomName) => PhotonNetwork.RemoteCreateRoom(roomName);
+
+        /// <summary>Another client joins the room that this client is in (OnPlayerEnteredRoom).</summary>
+        public static Player Join() => PhotonNetwork.RemoteJoin();
+
+        /// <summary>That client leaves its room (OnPlayerLeftRoom, and OnMasterClientSwitched when it was the master).</summary>
+        public static void Leave(Player player) => PhotonNetwork.RemoteLeave(player);
+
+        /// <summary>That client calls an RPC on its copy of a view: it runs on this client's view.</summary>
+        public static void Rpc(Player sender, PhotonView view, string methodName, params object[] parameters) =>
+            PhotonNetwork.RemoteRpc(sender, view, methodName, parameters);
+
+        /// <summary>The RPCs of this client that reached that client, in order.</summary>
+        public static IReadOnlyList<(string Method, object[] Args)> Received(Player player) => PhotonNetwork.Delivered(player);
+    }
+}
