@@ -1,7 +1,12 @@
+using System.Reflection;
 using MellaRix.Configuration;
 using MellaRix.Networking;
+using MellaRix.UI;
+using MellaRix.UI.HandMenu;
 using Photon.Pun;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace MellaRix.Tests.Coop
 {
@@ -68,6 +73,92 @@ namespace MellaRix.Tests.Coop
             ConfigManager.Instance.Coop.Network.Server = "";
             ConfigManager.Instance.Coop.Cloud.ProxyServer = "";
             base.Dispose();
+        }
+
+        /// <summary>
+        /// What the main scene's inspector wires for the hand menu (set before the scene wakes): its button container,
+        /// navigation parents and hand anchors, and the button prefabs ("&lt;type&gt;HandMenuButton") that its sub menus
+        /// load (as tests/ToolsMore/ToolScene.cs wires them).
+        /// </summary>
+        protected static void WireHandMenu()
+        {
+            Child<HandMenuPermission>(Object.FindObjectOfType<HandMenuManager>().transform);
+            HandMenuNavigation navigation = Object.FindObjectOfType<HandMenuNavigation>();
+            navigation.Visible = Object.FindObjectOfType<HandMenuPermission>().transform;
+            navigation.Hidden = new GameObject("Hidden").transform;
+            navigation.Hidden.SetParent(navigation.transform);
+            // The hand anchors (palm and pinch points) that the hand menu attaches to.
+            var anchors = Object.FindObjectOfType<MellaRix.VRInput.AnchorManager>();
+            foreach (string hand in new[] { "_left", "_right" })
+            {
+                var anchorHand = Child<MellaRix.VRInput.AnchorHand>(anchors.transform);
+                foreach (string point in new[] { "_palm", "_pinch" })
+                    SetSerialized(anchorHand, point, Child<MellaRix.VRInput.AnchorPoint>(anchorHand.transform));
+                SetSerialized(anchors, hand, anchorHand);
+            }
+            UnityEngine.StandIn.Player.ResourceFallback = (path, type) =>
+            {
+                const string suffix = "HandMenuButton";
+                if (!path.EndsWith(suffix) || !System.Enum.TryParse(path.Substring(0, path.Length - suffix.Length), out HandMenuButtonTypes buttonType)) return null;
+                var go = new GameObject(path);
+                go.SetActive(false);
+                // Its layout part with the background panel that the menu's rows are measured by.
+                var layout = new GameObject("Layout").AddComponent<HandMenuButtonComponentBase>();
+                layout.transform.SetParent(go.transform);
+                layout.BackgroundPanel = new GameObject("BackgroundPanel").AddComponent<SpriteRenderer>();
+                layout.BackgroundPanel.transform.SetParent(layout.transform);
+                SetSerialized<HandMenuButtonBase>(go.AddComponent<ButtonHandMenu>(), "_menuButtonType", buttonType);
+                go.SetActive(true);
+                return go;
+            };
+        }
+
+        /// <summary>
+        /// The VR and desktop main menus (bar and screen) as the main scene's inspector holds them (cf. tests/Start/StartHost.cs),
+        /// with the information dialog that the start of a session opens and the confirmation dialog (a work request).
+        /// </summary>
+        /// <param name="woke">Set after the scene woke: the menus are initialized here as MainMenuManager.Awake does.</param>
+        protected static void WireMainMenus(bool woke = true)
+        {
+            MainMenuManager manager = Object.FindObjectOfType<MainMenuManager>();
+            manager.MainMenuVR = new GameObject("MainMenuVR", typeof(RectTransform)).AddComponent<MainMenu>();
+            MainMenu pc = new GameObject("MainMenuPC", typeof(RectTransform)).AddComponent<MainMenu>();
+            typeof(MainMenu).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, MenuTypes.PC);
+            manager.MainMenuPC = pc;
+            Child<MenuBar>(pc.transform).MainMenuType = MainMenuType.Bar;
+            MenuScreen screen = Child<MenuScreen>(pc.transform);
+            screen.MainMenuType = MainMenuType.Screen;
+            Child<ScreenBackground>(screen.transform);
+            ProgressPage.AddTo(screen);
+            Child<MenuLeft>(pc.transform).MainMenuType = MainMenuType.Left;
+            MessagingInformation info = Child<MessagingInformation>(screen.transform);
+            info.PagesType = ScreenPages.MessagingInformation;
+            info.Headline = Child<TextMeshProUGUI>(info.transform);
+            info.Message = Child<TextMeshProUGUI>(info.transform);
+            // The dialog reads its button's caption before it shows itself; the button here is kept out of the (hidden) menu, so
+            // the caption is found while the page is still hidden.
+            info.ConfirmButton = new GameObject("ConfirmButton", typeof(RectTransform)).AddComponent<Button>();
+            Child<TextMeshProUGUI>(info.ConfirmButton.transform);
+            MessagingConfirmation dialog = Child<MessagingConfirmation>(screen.transform);
+            dialog.PagesType = ScreenPages.MessagingConfirmation;
+            dialog.Headline = Child<TextMeshProUGUI>(dialog.transform);
+            dialog.Message = Child<TextMeshProUGUI>(dialog.transform);
+            // Its buttons, like the information dialog's, are kept out of the hidden menu.
+            dialog.YesButton = new GameObject("YesButton", typeof(RectTransform)).AddComponent<Button>();
+            Child<TextMeshProUGUI>(dialog.YesButton.transform);
+            dialog.NoButton = new GameObject("NoButton", typeof(RectTransform)).AddComponent<Button>();
+            Child<TextMeshProUGUI>(dialog.NoButton.transform);
+            if (woke) pc.Initialize();
+        }
+
+        private static void SetSerialized<T>(T target, string field, object value)
+            => typeof(T).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+
+        private static T Child<T>(Transform parent) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            return go.AddComponent<T>();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace MellaRix.Tests.Coop
     /// <summary>Leaving a session: NetworkManager.Disconnect, which ApplicationManager.DisconnectCoop answers.</summary>
     public class LeaveTests : CoopHost
     {
-        public LeaveTests() : base(wireScene: WireMenus)
+        public LeaveTests() : base(wireScene: WireHandMenu)
         {
         }
 
@@ -58,67 +58,6 @@ namespace MellaRix.Tests.Coop
 
             Assert.True(Photon.Pun.PhotonNetwork.CurrentRoom.IsOffline);
             Assert.Equal(HandMenuTypes.Main, typeof(HandMenuManager).GetField("_currentMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HandMenuManager.Instance));
-        }
-
-        /// <summary>
-        /// What the main scene's inspector wires for the hand menu (set before the scene wakes): its button container,
-        /// navigation parents and hand anchors (as tests/ToolsMore/ToolScene.cs wires them).
-        /// </summary>
-        private static void WireMenus()
-        {
-            Child<HandMenuPermission>(Object.FindObjectOfType<HandMenuManager>().transform);
-            HandMenuNavigation navigation = Object.FindObjectOfType<HandMenuNavigation>();
-            navigation.Visible = Object.FindObjectOfType<HandMenuPermission>().transform;
-            navigation.Hidden = new GameObject("Hidden").transform;
-            navigation.Hidden.SetParent(navigation.transform);
-            // The hand anchors (palm and pinch points) that the hand menu attaches to.
-            var anchors = Object.FindObjectOfType<MellaRix.VRInput.AnchorManager>();
-            foreach (string hand in new[] { "_left", "_right" })
-            {
-                var anchorHand = Child<MellaRix.VRInput.AnchorHand>(anchors.transform);
-                foreach (string point in new[] { "_palm", "_pinch" })
-                    SetSerialized(anchorHand, point, Child<MellaRix.VRInput.AnchorPoint>(anchorHand.transform));
-                SetSerialized(anchors, hand, anchorHand);
-            }
-        }
-
-        /// <summary>
-        /// The VR and desktop main menus (bar and screen) as the main scene's inspector holds them (cf. tests/Start/StartHost.cs),
-        /// with the information dialog that the start of a session opens. Set after the scene woke, so the menus are
-        /// initialized here as MainMenuManager.Awake does.
-        /// </summary>
-        private static void WireMainMenus()
-        {
-            MainMenuManager manager = MainMenuManager.Instance;
-            manager.MainMenuVR = new GameObject("MainMenuVR", typeof(RectTransform)).AddComponent<MainMenu>();
-            MainMenu pc = new GameObject("MainMenuPC", typeof(RectTransform)).AddComponent<MainMenu>();
-            typeof(MainMenu).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, MenuTypes.PC);
-            manager.MainMenuPC = pc;
-            Child<MenuBar>(pc.transform).MainMenuType = MainMenuType.Bar;
-            MenuScreen screen = Child<MenuScreen>(pc.transform);
-            screen.MainMenuType = MainMenuType.Screen;
-            Child<ScreenBackground>(screen.transform);
-            ProgressPage.AddTo(screen);
-            Child<MenuLeft>(pc.transform).MainMenuType = MainMenuType.Left;
-            MessagingInformation info = Child<MessagingInformation>(screen.transform);
-            info.PagesType = ScreenPages.MessagingInformation;
-            info.Headline = Child<TextMeshProUGUI>(info.transform);
-            info.Message = Child<TextMeshProUGUI>(info.transform);
-            // The dialog reads its button's caption before it shows itself; the button here is kept out of the (hidden) menu, so
-            // the caption is found while the page is still hidden.
-            info.ConfirmButton = new GameObject("ConfirmButton", typeof(RectTransform)).AddComponent<Button>();
-            Child<TextMeshProUGUI>(info.ConfirmButton.transform);
-            pc.Initialize();
-        }
-
-        private static void SetSerialized<T>(T target, string field, object value)
-            => typeof(T).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-
-        private static T Child<T>(Transform parent) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
-            go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
         }
     }
 }

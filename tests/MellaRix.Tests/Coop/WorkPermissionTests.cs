@@ -91,7 +91,7 @@ namespace MellaRix.Tests.Coop
         }
 
         /// <summary>A user's entry in NetworkUserManager (its avatar parts are not used here).</summary>
-        private sealed class User : IUser
+        internal sealed class User : IUser
         {
             public User(int actorNumber, string name, Photon.Realtime.Player player) => (ActorNumber, Name, Player) = (actorNumber, name, player);
             public int ActorNumber { get; }
@@ -107,6 +107,57 @@ namespace MellaRix.Tests.Coop
             public HandModelManager HandModelManager => null;
             public GraspableMovement GraspableMovement => null;
             public void Synchronize(int actorNumber) { }
+        }
+    }
+
+    /// <summary>Work requests from a second user, in the main scene with the hand menu and main menus that its inspector wires.</summary>
+    public class WorkGrantTests : CoopHost
+    {
+        public WorkGrantTests() : base(wireScene: () =>
+        {
+            WireHandMenu();
+            WireMainMenus(woke: false);
+        })
+        {
+        }
+
+        /// <summary>
+        /// A second user's request under a work licence: the host is asked in its permission dialog, and its Yes hands
+        /// the work to that user (the grant RPC reaches every client). Begins behind the licence check: the licence module
+        /// manager's container is set by reflection (in this test only) and published as it publishes a verified Pro
+        /// licence with the co-op and desktop-work modules, once the host is not alone in its room.
+        /// </summary>
+        [Fact]
+        public void UnderAWorkLicenceTheHostGrantsASecondUsersRequestWithTheDialogsYes()
+        {
+            StartOffline();
+            Host("ABCDE");
+            var manager = WorkPermissionManager.Instance;
+            int host = PhotonNetwork.LocalPlayer.ActorNumber;
+            Photon.Realtime.Player bob = Server.Join();
+            Frames(1);
+            NetworkUserManager.Instance.RegisterNetworkUser(host, new WorkPermissionTests.User(host, "Host", PhotonNetwork.LocalPlayer));
+            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new WorkPermissionTests.User(bob.ActorNumber, "Bob", bob));
+            var licence = new LicenseContainer
+            {
+                Licens = LicenseType.Pro,
+                Moduls = new List<Module.ModuleID> { Module.ModuleID.COOP_2, Module.ModuleID.DesktopObjectMovement },
+                FileFormats = new List<FileFormat.FormatID> { FileFormat.FormatID.XVR },
+            };
+            typeof(LicenseModuleManager).GetField("_curentLicense", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LicenseModuleManager.Instance, licence);
+            LicenseModuleManager.Instance.OnLicenseContainer(licence);
+
+            Server.Rpc(bob, manager.GetComponent<PhotonView>(), "WorkReques", bob.ActorNumber, "Bob");
+            Frames(1);
+            Assert.True(manager.WaitingRequest);
+            Assert.Equal(ScreenPages.MessagingConfirmation, MainMenuManager.Instance.MainMenuPC.Screen.CurrentPage);
+            ((MessagingConfirmation)MainMenuManager.Instance.MainMenuPC.Screen.GetPage(ScreenPages.MessagingConfirmation)).YesButton.onClick.Invoke();
+            Frames(1);
+
+            Assert.Equal(bob.ActorNumber, manager.AdminID);
+            Assert.False(UserPermissions.IsAdmin);
+            var grant = Assert.Single(Server.Received(bob));
+            Assert.Equal(("GrantingWorkRequestToID", bob.ActorNumber), (grant.Method, (int)grant.Args[0]));
         }
     }
 }
