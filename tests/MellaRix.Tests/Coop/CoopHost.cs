@@ -121,15 +121,8 @@ namespace MellaRix.Tests.Coop
         protected static void WireMainMenus(bool woke = true)
         {
             MainMenuManager manager = Object.FindObjectOfType<MainMenuManager>();
-            manager.MainMenuVR = new GameObject("MainMenuVR", typeof(RectTransform)).AddComponent<MainMenu>();
-            MainMenu pc = new GameObject("MainMenuPC", typeof(RectTransform)).AddComponent<MainMenu>();
-            typeof(MainMenu).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, MenuTypes.PC);
-            manager.MainMenuPC = pc;
-            Child<MenuBar>(pc.transform).MainMenuType = MainMenuType.Bar;
-            MenuScreen screen = Child<MenuScreen>(pc.transform);
-            screen.MainMenuType = MainMenuType.Screen;
-            Child<ScreenBackground>(screen.transform);
-            ProgressPage.AddTo(screen);
+            MenuScreen screen = MainMenus.Wire(manager);
+            MainMenu pc = manager.MainMenuPC;
             Child<MenuLeft>(pc.transform).MainMenuType = MainMenuType.Left;
             MessagingInformation info = Child<MessagingInformation>(screen.transform);
             info.PagesType = ScreenPages.MessagingInformation;
@@ -154,11 +147,6 @@ namespace MellaRix.Tests.Coop
         private static void SetSerialized<T>(T target, string field, object value)
             => typeof(T).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 
-        private static T Child<T>(Transform parent) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
-            go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
+        private static T Child<T>(Transform parent) where T : Component => MainMenus.Child<T>(parent);
     }
 }

@@ -65,18 +65,11 @@ namespace MellaRix.Tests.Start
 
         /// <summary>
         /// What the main scene's inspector wires into <see cref="MainMenuManager"/>: a VR main menu, and a desktop main
-        /// menu with a bar and a screen that holds the welcome page (with its texts and buttons).
+        /// menu with a bar and a screen that holds the progress page and the welcome page (with its texts and buttons).
         /// </summary>
         private static void WireMainMenus(MainMenuManager manager)
         {
-            manager.MainMenuVR = new GameObject("MainMenuVR", typeof(RectTransform)).AddComponent<MainMenu>();
-            MainMenu pc = new GameObject("MainMenuPC", typeof(RectTransform)).AddComponent<MainMenu>();
-            typeof(MainMenu).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, MenuTypes.PC);
-            manager.MainMenuPC = pc;
-            Child<MenuBar>(pc.transform).MainMenuType = MainMenuType.Bar;
-            MenuScreen screen = Child<MenuScreen>(pc.transform);
-            screen.MainMenuType = MainMenuType.Screen;
-            Child<ScreenBackground>(screen.transform);
+            MenuScreen screen = MainMenus.Wire(manager);
             WelcomeGreeting welcome = Child<WelcomeGreeting>(screen.transform);
             welcome.PagesType = ScreenPages.WelcomeGreeting;
             welcome.Headline = Child<TextMeshProUGUI>(welcome.transform);
@@ -90,15 +83,8 @@ namespace MellaRix.Tests.Start
             welcome.NewSessionButton = Child<Button>(welcome.transform);
             welcome.LastSession = Child<TextMeshProUGUI>(welcome.transform);
             welcome.LastSessionButton = Child<Button>(welcome.transform);
-            ProgressPage.AddTo(screen);
         }
 
-
-        private static T Child<T>(Transform parent) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
-            go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
+        private static T Child<T>(Transform parent) where T : Component => MainMenus.Child<T>(parent);
     }
 }

@@ -6,13 +6,29 @@ using UnityEngine.UI;
 
 namespace MellaRix.Tests
 {
-    /// <summary>
-    /// The progress page that a main menu's screen holds in the main scene (a load opens it): its texts, bar and
-    /// buttons, as the inspector wires them. Made inactive and woken once wired.
-    /// </summary>
-    public static class ProgressPage
+    /// <summary>What the main scene's inspector wires into <see cref="MainMenuManager"/>: its main menus.</summary>
+    public static class MainMenus
     {
-        public static DataProgress AddTo(MenuScreen screen)
+        /// <summary>
+        /// A VR main menu, and a desktop main menu with a bar and a screen that holds the progress page (which a load
+        /// opens); the caller adds the screen's other pages.
+        /// </summary>
+        public static MenuScreen Wire(MainMenuManager manager)
+        {
+            manager.MainMenuVR = new GameObject("MainMenuVR", typeof(RectTransform)).AddComponent<MainMenu>();
+            MainMenu pc = new GameObject("MainMenuPC", typeof(RectTransform)).AddComponent<MainMenu>();
+            typeof(MainMenu).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, MenuTypes.PC);
+            manager.MainMenuPC = pc;
+            Child<MenuBar>(pc.transform).MainMenuType = MainMenuType.Bar;
+            MenuScreen screen = Child<MenuScreen>(pc.transform);
+            screen.MainMenuType = MainMenuType.Screen;
+            Child<ScreenBackground>(screen.transform);
+            AddProgressPage(screen);
+            return screen;
+        }
+
+        /// <summary>The progress page with its texts, bar and buttons: made inactive and woken once wired.</summary>
+        private static void AddProgressPage(MenuScreen screen)
         {
             var pageObject = new GameObject("DataProgress", typeof(RectTransform));
             pageObject.SetActive(false);
@@ -29,13 +45,13 @@ namespace MellaRix.Tests
             page.CancelButton = Child<Button>(page.transform);
             page.ButtonParent = page.ResetButton.gameObject;
             pageObject.SetActive(true);
-            return page;
         }
 
         private static void Set(DataProgress page, string field, object value) =>
             typeof(DataProgress).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, value);
 
-        private static T Child<T>(Transform parent) where T : Component
+        /// <summary>A child object holding one UI component.</summary>
+        public static T Child<T>(Transform parent) where T : Component
         {
             var go = new GameObject(typeof(T).Name, typeof(RectTransform));
             go.transform.SetParent(parent, false);
