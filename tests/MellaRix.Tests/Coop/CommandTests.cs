@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
-using Leap.Unity;
-using MellaRix.Graspable;
 using MellaRix.Networking;
-using MellaRix.Networking.Voice;
 using MellaRix.Tools;
-using MellaRix.Tools.PinchMovement;
 using MellaRix.UI;
 using Photon.Pun;
 using Photon.Realtime;
@@ -56,7 +52,7 @@ namespace MellaRix.Tests.Coop
             // The joiner as NetworkUserManager knows it; this process holds one client, so the joiner's player is
             // this client and the history comes back to this CommandManager, which applies it as a joiner does.
             int joiner = PhotonNetwork.LocalPlayer.ActorNumber;
-            NetworkUserManager.Instance.RegisterNetworkUser(joiner, new Joiner(PhotonNetwork.LocalPlayer));
+            NetworkUserManager.Instance.RegisterNetworkUser(joiner, new NetworkUser(joiner, "Joiner", PhotonNetwork.LocalPlayer));
             undone.SetActive(false); // state that only the history's undo sets right
 
             ICommandManager.Instance.Synchronize(joiner);
@@ -65,25 +61,6 @@ namespace MellaRix.Tests.Coop
             Assert.True(undone.activeSelf);
             var redo = Assert.IsType<ShowHideCommand>(Assert.Single(ICommandManager.Instance.RedoStack));
             Assert.Equal(new[] { 8 }, redo.Targets);
-        }
-
-        /// <summary>The joining user's entry (its avatar parts are not part of the history sync).</summary>
-        private sealed class Joiner : IUser
-        {
-            public Joiner(Photon.Realtime.Player player) => Player = player;
-            public int ActorNumber => Player.ActorNumber;
-            public string Name => "Joiner";
-            public Color Color => Color.white;
-            public bool IsLocal => true;
-            public bool IsMasterClient => false;
-            public Photon.Realtime.Player Player { get; }
-            public VoiceHandler VoiceCharacter => null;
-            public CameraRig CameraRig => null;
-            public UserStatus UserStatus => null;
-            public MovementState MovementState => null;
-            public HandModelManager HandModelManager => null;
-            public GraspableMovement GraspableMovement => null;
-            public void Synchronize(int actorNumber) { }
         }
     }
 }

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Leap.Unity;
-using MellaRix.Graspable;
 using MellaRix.Licensing;
 using MellaRix.Networking;
-using MellaRix.Networking.Voice;
 using MellaRix.Tools;
-using MellaRix.Tools.PinchMovement;
 using MellaRix.UI;
 using Photon.Pun;
 using Photon.Pun.StandIn;
@@ -29,7 +25,7 @@ namespace MellaRix.Tests.Coop
             // A second user joins (its user as NetworkUserManager registers it) and its SendWorkRequest reaches the host.
             Photon.Realtime.Player bob = Server.Join();
             Frames(1);
-            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new User(bob.ActorNumber, "Bob", bob));
+            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new NetworkUser(bob.ActorNumber, "Bob", bob));
             Server.Rpc(bob, manager.GetComponent<PhotonView>(), "WorkReques", bob.ActorNumber, "Bob");
             Frames(1);
 
@@ -74,8 +70,8 @@ namespace MellaRix.Tests.Coop
             var manager = WorkPermissionManager.Instance;
             int host = PhotonNetwork.LocalPlayer.ActorNumber;
             // The users as NetworkUserManager knows them: the host (its own user, as its spawned user registers) and joiner 2.
-            NetworkUserManager.Instance.RegisterNetworkUser(host, new User(host, "Host", PhotonNetwork.LocalPlayer));
-            NetworkUserManager.Instance.RegisterNetworkUser(2, new User(2, "Bob", null));
+            NetworkUserManager.Instance.RegisterNetworkUser(host, new NetworkUser(host, "Host", PhotonNetwork.LocalPlayer));
+            NetworkUserManager.Instance.RegisterNetworkUser(2, new NetworkUser(2, "Bob", null));
             manager.GetComponent<PhotonView>().RPC("GrantingWorkRequestToID", PhotonNetwork.LocalPlayer, 2, LicenseType.Pro);
             Frames(1);
             Assert.Equal(2, manager.AdminID);
@@ -88,25 +84,6 @@ namespace MellaRix.Tests.Coop
             // The grant's later steps (ResetPermission's hand-menu reset, then clearing the waiting request) stop at the
             // hand menu, which is not wired in this scene (HandMenuManager.Start stops at HandMenuNavigation.Initialize).
             Assert.Equal(LicenseType.Pro, manager.MasterLicense);
-        }
-
-        /// <summary>A user's entry in NetworkUserManager (its avatar parts are not used here).</summary>
-        internal sealed class User : IUser
-        {
-            public User(int actorNumber, string name, Photon.Realtime.Player player) => (ActorNumber, Name, Player) = (actorNumber, name, player);
-            public int ActorNumber { get; }
-            public string Name { get; }
-            public Color Color => Color.white;
-            public bool IsLocal => false;
-            public bool IsMasterClient => false;
-            public Photon.Realtime.Player Player { get; }
-            public VoiceHandler VoiceCharacter => null;
-            public CameraRig CameraRig => null;
-            public UserStatus UserStatus => null;
-            public MovementState MovementState => null;
-            public HandModelManager HandModelManager => null;
-            public GraspableMovement GraspableMovement => null;
-            public void Synchronize(int actorNumber) { }
         }
     }
 
@@ -136,8 +113,8 @@ namespace MellaRix.Tests.Coop
             int host = PhotonNetwork.LocalPlayer.ActorNumber;
             Photon.Realtime.Player bob = Server.Join();
             Frames(1);
-            NetworkUserManager.Instance.RegisterNetworkUser(host, new WorkPermissionTests.User(host, "Host", PhotonNetwork.LocalPlayer));
-            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new WorkPermissionTests.User(bob.ActorNumber, "Bob", bob));
+            NetworkUserManager.Instance.RegisterNetworkUser(host, new NetworkUser(host, "Host", PhotonNetwork.LocalPlayer));
+            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new NetworkUser(bob.ActorNumber, "Bob", bob));
             var licence = new LicenseContainer
             {
                 Licens = LicenseType.Pro,
