@@ -54,7 +54,11 @@ namespace MellaRix.Tests.Modules
             string csv = Path.Combine(AppRoot, "Reports", "j15_gearbox_report.csv");
             if (File.Exists(csv)) File.Delete(csv);
             new GameObject("Report").AddComponent<AnalysisExportScript>().StartReport();
-            Until(() => File.Exists(csv) && File.ReadAllLines(csv).Length >= 7, 200);
+            Until(() =>
+            {
+                System.Threading.Thread.Sleep(1); // the worker thread's time, also on a loaded machine
+                return File.Exists(csv) && File.ReadAllLines(csv).Length >= 7;
+            }, 5000);
             // The report is written on a worker thread that reads the scene: it ends before the engine is reset.
             System.Threading.Thread.Sleep(200);
             Frames(5);

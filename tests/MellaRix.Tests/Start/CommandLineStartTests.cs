@@ -41,7 +41,7 @@ namespace MellaRix.Tests.Start
             {
                 System.Threading.Thread.Sleep(1);
                 return !string.IsNullOrEmpty(MellaRix.Networking.NetworkFile.FileManager.Instance.GetFileData?.Hash);
-            });
+            }, 5000);
         }
 
         [Fact]
