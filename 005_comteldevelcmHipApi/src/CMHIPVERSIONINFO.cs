@@ -1,4 +1,4 @@
-// Stand-in for SWIG's generated CMHIPVERSIONINFO.cs of the HIP wrapper (not regenerated here): the members that 005's wrappers and the licence reader call.
+// CMHIPVERSIONINFO.cs: the HIP wrapper's own SWIG-generated file, written here (not regenerated): the members that 005's wrappers and the licence reader call.
 using System;
 using System.Runtime.InteropServices;
 

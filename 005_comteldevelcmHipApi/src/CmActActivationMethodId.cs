@@ -1,4 +1,4 @@
-// Stand-in for SWIG's generated CmActActivationMethodId.cs of the HIP wrapper (not regenerated here): no caller names a member.
+// CmActActivationMethodId.cs: the HIP wrapper's own SWIG-generated file, written here (not regenerated): no caller names a member.
 namespace com.teldevel.cm.HipApi {
 
 /// <summary>

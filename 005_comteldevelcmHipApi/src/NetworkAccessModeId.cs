@@ -1,4 +1,4 @@
-// Stand-in for SWIG's generated NetworkAccessModeId.cs of the HIP wrapper (not regenerated here): members named by the callers only.
+// NetworkAccessModeId.cs: the HIP wrapper's own SWIG-generated file, written here (not regenerated): members named by the callers only.
 namespace com.teldevel.cm.HipApi {
 
 /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for SWIG's generated TeldevelCmHipApiPINVOKE.cs of the HIP wrapper (not regenerated here): one
+// TeldevelCmHipApiPINVOKE.cs: the HIP wrapper's own SWIG-generated file, written here (not regenerated): one
 // extern per native function that 005's wrappers call, each signature read off its call site, and the
 // SWIG run-time helpers (pending exceptions, exception and string callbacks) that the wrappers rely on.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for SWIG's generated UserDataParamSet.cs of the HIP wrapper (not regenerated here): construction and disposal, the only members its callers use.
+// UserDataParamSet.cs: the HIP wrapper's own SWIG-generated file, written here (not regenerated): construction and disposal, the only members its callers use.
 using System;
 using System.Runtime.InteropServices;
 

@@ -16,17 +16,19 @@ namespace MellaRix.Tests.Coop
 {
     /// <summary>
     /// LAN peers through UDPNetwork. Its port is a constant of the code (3833, no setting): the tests use it. The
-    /// announce target is the config's Connections.AnnounceAddress, 127.0.0.1 in tests (AppHost).
+    /// announce target is the config's Connections.AnnounceAddress, 127.0.0.1 in tests (AppHost) unless a test sets it.
     /// </summary>
     public class LanPeerTests : CoopHost
     {
         [Fact]
         public void TheAnnounceGoesToTheConfiguredAddressWithThisPeer()
         {
+            // An address of its own on the loopback network: the app's socket holds 127.0.0.1 on this port.
+            var own = IPAddress.Parse("127.0.0.2");
             using var listener = new UdpClient();
-            listener.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            listener.Client.Bind(new IPEndPoint(IPAddress.Loopback, UDPNetwork.Instance.Port));
+            listener.Client.Bind(new IPEndPoint(own, UDPNetwork.Instance.Port));
             listener.Client.ReceiveTimeout = 5000;
+            ConfigManager.Instance.Connections.AnnounceAddress = own.ToString();
 
             UDPNetwork.Instance.LifeSignaling();
 
