@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.Random and LayerMask (the engine is not rebuilt here): a seedable random source, and
-// layer names (Unity's built-in ones; a name the project's tag manager would define gets the next free layer).
+// layer names as the project's layer settings (ProjectSettings/TagManager.asset beside the program) name them.
 using System;
-using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -23,10 +24,8 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        private static readonly Dictionary<string, int> _layers = new Dictionary<string, int>
-        {
-            { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
-        };
+        /// <summary>The name of each of the 32 layers ("" where none), read once from the project's layer settings.</summary>
+        private static readonly string[] _layers = ReadLayerSettings();
 
         private int m_Mask;
 
@@ -39,32 +38,14 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
-        /// <summary>Layer index of a name; names outside Unity's built-ins get layers from 8 up on first use.</summary>
+        /// <summary>Layer index of a name; -1 if the layer settings hold no layer of that name.</summary>
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName)) return -1;
-            lock (_layers)
-            {
-                if (_layers.TryGetValue(layerName, out int layer)) return layer;
-                for (int i = 8; i < 32; i++)
-                {
-                    if (_layers.ContainsValue(i)) continue;
-                    _layers[layerName] = i;
-                    return i;
-                }
-                return -1;
-            }
+            return Array.IndexOf(_layers, layerName);
         }
 
-        public static string LayerToName(int layer)
-        {
-            lock (_layers)
-            {
-                foreach (KeyValuePair<string, int> kv in _layers)
-                    if (kv.Value == layer) return kv.Key;
-            }
-            return string.Empty;
-        }
+        public static string LayerToName(int layer) => layer >= 0 && layer < _layers.Length ? _layers[layer] : string.Empty;
 
         public static int GetMask(params string[] layerNames)
         {
@@ -75,6 +56,14 @@ namespace UnityEngine
                 if (layer >= 0) mask |= 1 << layer;
             }
             return mask;
+        }
+
+        /// <summary>The 32 entries of the "layers:" list of the TagManager.asset beside the program.</summary>
+        private static string[] ReadLayerSettings()
+        {
+            string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.asset"));
+            return lines.SkipWhile(l => l.Trim() != "layers:").Skip(1).TakeWhile(l => l.TrimStart().StartsWith("-"))
+                        .Select(l => l.Trim().Substring(1).Trim()).ToArray();
         }
     }
 }
