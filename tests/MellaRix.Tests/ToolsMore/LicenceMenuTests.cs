@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using MellaRix.Licensing;
 using MellaRix.UI;
 using MellaRix.UI.HandMenu;
@@ -21,31 +20,6 @@ namespace MellaRix.Tests.ToolsMore
         private HandMenuButtonTypes[] Buttons(HandMenuTypes menu)
             => _menus.Menus[menu].GetComponentsInChildren<HandMenuButtonBase>(true).Select(b => b.MenuButtonType).ToArray();
 
-        /// <summary>
-        /// The desktop toolbar page as its prefab holds it (a headline and one toggle per tool), opened on the desktop
-        /// main menu's screen (the main menu manager's inspector field holds that menu). Returns the tools' buttons.
-        /// </summary>
-        private static UIWidgets.ButtonAdvanced[] OpenToolsBar(params ToolBarButton[] tools)
-        {
-            MainMenu menu = new UnityEngine.GameObject("MainMenu").AddComponent<MainMenu>();
-            MenuScreen screen = new UnityEngine.GameObject("Screen").AddComponent<MenuScreen>();
-            ToolsBar bar = new UnityEngine.GameObject("ToolsBar").AddComponent<ToolsBar>();
-            bar._headline = bar.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
-            var buttons = tools.Select(tool =>
-            {
-                var go = new UnityEngine.GameObject(tool.ToString());
-                go.transform.SetParent(bar.transform, false);
-                ToolBarSwitch toggle = go.AddComponent<ToolBarSwitch>();
-                (toggle.Type, toggle.ButtonType) = (tool, ToolBarButtonType.Toggle);
-                return toggle.ButtonSelect;
-            }).ToArray();
-            MainMenuManager.Instance.MainMenuPC = menu;
-            Frames(1);
-            bar.Initialize(menu, screen);
-            screen.OnPageChanged(ScreenPages.ToolsBar);
-            return buttons;
-        }
-
         [Fact]
         public void TheDesktopToolbarLeavesTheWorkToolsOutUnderTheViewerLicence()
         {
@@ -66,37 +40,11 @@ namespace MellaRix.Tests.ToolsMore
             Assert.Contains(HandMenuButtonTypes.Measure, Buttons(HandMenuTypes.GeneralTools));
         }
 
-        /// <summary>
-        /// Begins behind the licence check: the licence manager's private licence state is set by reflection (in this
-        /// test only) as its check leaves it after a valid Pro licence, and its success event is raised as it does.
-        /// </summary>
         [Fact]
         public void ALicenceThatGrantsTheWorkToolsAddsTheirMenus()
         {
             LoadMain();
-            var licenseManager = (LicenseManager)Singleton<ILicenseManager>.Instance;
-            var state = BindingFlags.NonPublic | BindingFlags.Instance;
-            typeof(LicenseManager).GetField("_isFreeVersion", state).SetValue(licenseManager, false);
-            typeof(LicenseManager).GetField("_licenseFile", state).SetValue(licenseManager, new LicenseFile
-            {
-                Version = 1,
-                License = new LicenseConfiguration_v1
-                {
-                    LicenseType = LicenseType.Pro,
-                    SupportedFileFormats = new[] { FileFormat.FormatID.XVR },
-                    ActiveModules = new[] { Module.ModuleID.COOP_2 },
-                },
-            });
-            try
-            {
-                licenseManager.OnSuccess.Invoke();
-            }
-            catch (System.NullReferenceException)
-            {
-                // The rebuilt hand menu opens and asks the desktop menu (not wired here) for its page; Unity logs that
-                // and goes on, after the module has changed.
-            }
-            Frames(1);
+            GrantPro();
             BuildMenus();
 
             Assert.Equal(LicenseType.Pro, LicenseModuleManager.Instance.GetActiveLicense());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using CAD2VR.CADImport;
 using CAD2VR.DataExport.XVR;
@@ -8,6 +9,7 @@ using CAD2VR.DataModel;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
 using MellaRix.Data.Import;
+using MellaRix.Licensing;
 using MellaRix.Measurement;
 using MellaRix.Tools;
 using MellaRix.Tools.ColorAnnotation;
@@ -19,6 +21,7 @@ using MellaRix.Tools.Info;
 using MellaRix.Tools.Isolated;
 using MellaRix.Tools.Reset;
 using MellaRix.Tools.VisibleTool;
+using MellaRix.UI;
 using UnityEngine;
 using Xunit;
 
@@ -183,6 +186,62 @@ namespace MellaRix.Tests.ToolsMore
                 return go;
             });
             return Resources.Load<GameObject>(name);
+        }
+
+        /// <summary>
+        /// The desktop toolbar page as its prefab holds it (a headline and one toggle per tool), opened on the desktop
+        /// main menu's screen (the main menu manager's inspector field holds that menu). Returns the tools' buttons.
+        /// </summary>
+        protected static UIWidgets.ButtonAdvanced[] OpenToolsBar(params ToolBarButton[] tools)
+        {
+            MainMenu menu = new UnityEngine.GameObject("MainMenu").AddComponent<MainMenu>();
+            MenuScreen screen = new UnityEngine.GameObject("Screen").AddComponent<MenuScreen>();
+            ToolsBar bar = new UnityEngine.GameObject("ToolsBar").AddComponent<ToolsBar>();
+            bar._headline = bar.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+            var buttons = tools.Select(tool =>
+            {
+                var go = new UnityEngine.GameObject(tool.ToString());
+                go.transform.SetParent(bar.transform, false);
+                ToolBarSwitch toggle = go.AddComponent<ToolBarSwitch>();
+                (toggle.Type, toggle.ButtonType) = (tool, ToolBarButtonType.Toggle);
+                return toggle.ButtonSelect;
+            }).ToArray();
+            MainMenuManager.Instance.MainMenuPC = menu;
+            Frames(1);
+            bar.Initialize(menu, screen);
+            screen.OnPageChanged(ScreenPages.ToolsBar);
+            return buttons;
+        }
+
+        /// <summary>
+        /// Begins behind the licence check: the licence manager's private licence state is set by reflection (in tests
+        /// only) as its check leaves it after a valid Pro licence, and its success event is raised as it does.
+        /// </summary>
+        protected static void GrantPro()
+        {
+            var licenseManager = (LicenseManager)Singleton<ILicenseManager>.Instance;
+            var state = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(LicenseManager).GetField("_isFreeVersion", state).SetValue(licenseManager, false);
+            typeof(LicenseManager).GetField("_licenseFile", state).SetValue(licenseManager, new LicenseFile
+            {
+                Version = 1,
+                License = new LicenseConfiguration_v1
+                {
+                    LicenseType = LicenseType.Pro,
+                    SupportedFileFormats = new[] { FileFormat.FormatID.XVR },
+                    ActiveModules = new[] { Module.ModuleID.COOP_2 },
+                },
+            });
+            try
+            {
+                licenseManager.OnSuccess.Invoke();
+            }
+            catch (NullReferenceException)
+            {
+                // The rebuilt hand menu opens and asks the desktop menu (not wired here) for its page; Unity logs that
+                // and goes on, after the module has changed.
+            }
+            Frames(1);
         }
 
         /// <summary>The main scene, as above, without a model.</summary>

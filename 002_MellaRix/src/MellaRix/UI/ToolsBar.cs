@@ -133,6 +133,8 @@ namespace MellaRix.UI
             // Show, hide, isolate, group, delete, duplicate, scale, reset, undo, redo and finish
             // run only when switched on. Motion, rotation and info bounds also receive the off
             // state.
+            if (!isOn && type != ToolBarButton.Motion && type != ToolBarButton.Rotation && type != ToolBarButton.InfoBounds)
+                return false;
             switch (type)
             {
                 case ToolBarButton.Motion:
