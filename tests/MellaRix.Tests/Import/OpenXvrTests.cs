@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using CAD2VR.CADImport;
 using CAD2VR.DataExport.XVR;
 using CAD2VR.DataModel;
@@ -9,6 +10,7 @@ using CAD2VR.DataModel.Header;
 using MellaRix.Data.Import;
 using ProtoBuf;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using V1 = CAD2VR.DataModel.v1.Data;
 
@@ -34,6 +36,40 @@ namespace MellaRix.Tests.Import
             Assert.Equal((4, 6), (mesh.vertexCount, mesh.triangles.Length));
             Assert.Contains(mesh.vertices, v => Mathf.Abs(v.y - 1f) < 1e-4f);
             Assert.Equal(Color.red, Assert.Single(Colours(SceneRoot)));
+        }
+
+        /// <summary>
+        /// The free version's limits with no licence (the free period has ended): an open scene can't be saved or
+        /// exported from the desktop data menu, whose buttons are what the scene's inspector holds.
+        /// </summary>
+        [Fact]
+        public void TheUnlicensedRunLeavesSaveAndExportOffWithASceneOpen()
+        {
+            var menu = new GameObject("DataSubMenu", typeof(RectTransform)).AddComponent<MellaRix.UI.DataSubMenu>();
+            var buttons = new Dictionary<string, Button>();
+            foreach (string name in new[] { "_import", "_save", "_export", "_extract" })
+            {
+                Button button = MainMenus.Child<Button>(menu.transform);
+                button.gameObject.AddComponent<Image>();
+                MainMenus.Child<Image>(button.transform);
+                MainMenus.Child<TMPro.TextMeshProUGUI>(button.transform);
+                typeof(MellaRix.UI.DataSubMenu).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, button);
+                buttons[name] = button;
+            }
+            typeof(MellaRix.UI.LeftSubMenu).GetField("_selectionPrefab", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(menu, new GameObject("Selection"));
+            menu.Initialize(null);
+            // The menu listens ahead of the tools whose prefab parts are not placed (they throw after it).
+            ModelImportBase importer = ModelImportBase.Instance;
+            Delegate own = importer.OnImportSucceed.GetInvocationList()[^1];
+            importer.OnImportSucceed = (Action<ISceneScript>)Delegate.Combine(own, Delegate.Remove(importer.OnImportSucceed, own));
+
+            Open(XvrFile.Write(Path.Combine(Dir, "frame.xvr")));
+
+            Assert.True(UserPermissions.IsFileInEnvironment);
+            Assert.True(buttons["_import"].interactable);
+            Assert.False(buttons["_save"].interactable);
+            Assert.False(buttons["_export"].interactable);
         }
 
         [Fact]

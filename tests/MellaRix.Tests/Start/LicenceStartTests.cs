@@ -18,6 +18,8 @@ namespace MellaRix.Tests.Start
             Frames(3);
 
             Assert.Equal(new[] { "No licence file found." }, errors);
+            // Past the free period's cutoff too, the run keeps the free version's limits.
+            Assert.True(licenseManager.IsFreeVersion);
             Assert.Equal(LicenseType.Viewer, licenseManager.GetActiveLicense(licenseManager.IsTeldevelLicense));
             Assert.Equal(new[] { FileFormat.FormatID.XVR }, licenseManager.GetSupportedFileFormats(licenseManager.IsTeldevelLicense));
         }

@@ -146,8 +146,9 @@ namespace MellaRix.Licensing
 
             var valid = result.VerificationSuccessful;
             // Results are stored before any event fires, so listeners that query this manager see
-            // the new state. A file that did not verify grants nothing.
-            _isFreeVersion = result.IsFreeVersion;
+            // the new state. A file that did not verify grants nothing, and a run that did not verify
+            // keeps the free version's limits.
+            _isFreeVersion = result.IsFreeVersion || !valid;
             _licenseFile = valid ? result.LicenseFile : null;
             var msg = result.Error;
             if (valid)
