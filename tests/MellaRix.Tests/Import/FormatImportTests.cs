@@ -74,6 +74,25 @@ namespace MellaRix.Tests.Import
             Assert.Equal(Color.blue, Assert.Single(Colours(root)));
         }
 
+        [Fact]
+        public void ImportsVrmlInTheUsualLayout()
+        {
+            // Braces on the statement's line, several nodes or fields on one line, DEF before the type, a lone USE.
+            string wrl = "#VRML V2.0 utf8\nTransform {\n  translation 0 2 0\n  children [\n" +
+                         "    DEF RedQuad Shape {\n      appearance Appearance { material Material { diffuseColor 1 0 0 } }\n" +
+                         "      geometry IndexedFaceSet {\n        coord Coordinate { point [ 0 0 0, 1 0 0, 1 1 0, 0 1 0 ] }\n" +
+                         "        coordIndex [ 0, 1, 2, -1, 0, 2, 3, -1 ]\n      }\n    }\n" +
+                         "    Shape { appearance Appearance { material Material { diffuseColor 0 0 1 transparency 0 } }\n" +
+                         "      geometry IndexedFaceSet { coord Coordinate { point [ 0 0 0, 1 0 0, 1 1 0 ] } coordIndex [ 0, 1, 2, -1 ] } }\n" +
+                         "    USE RedQuad\n  ]\n}\n";
+
+            Transform root = ImportOne(FileFormat.FormatID.VRML, Write("panels.wrl", wrl));
+
+            Assert.Equal(new[] { 6, 3, 6 }, Meshes(root).Select(m => m.vertexCount));
+            Assert.Equal(new[] { Color.red, Color.blue, Color.red }, Colours(root));
+            Assert.All(Meshes(root), m => Assert.Contains(m.vertices, v => Mathf.Abs(v.y - 3f) < 1e-4f));
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

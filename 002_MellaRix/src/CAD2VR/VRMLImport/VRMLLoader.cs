@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using CAD2VR.CADImport.Conversion;
 using CAD2VR.DataModel;
 using CAD2VR.FBXImport;
@@ -72,7 +73,7 @@ namespace CAD2VR.VRMLImport
                 DescriptionNode = new Dictionary<string, VRMLNode>();
                 ProgressStatus = "Reading file from disk...";
                 var root = new VRMLNode { Name = Path.GetFileNameWithoutExtension(path) };
-                using (var stream = File.OpenRead(path))
+                using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(ReaderLayout(File.ReadAllText(path, Encoding.UTF8)))))
                 using (var reader = new StreamReader(stream, Encoding.UTF8))
                 {
                     var buffer = new CharWordReader(reader, 1 << 16);
@@ -87,6 +88,61 @@ namespace CAD2VR.VRMLImport
             {
                 ExceptionThrown = e;
             }
+        }
+
+        /// <summary>
+        /// The file in the layout that <see cref="VRMLDataReader"/> reads, one statement a line: each brace, bracket
+        /// and comment on a line of its own, each field (a word in lower case) on a new line, and a node's DEF or USE
+        /// after its type ("DEF A Shape" as "Shape DEF A", a lone "USE A" as "Shape USE A"; a field's
+        /// "geometry DEF A IndexedFaceSet" stays). Quoted texts stay whole; a texture's fields stay on its line.
+        /// </summary>
+        private static string ReaderLayout(string text)
+        {
+            var tokens = Regex.Matches(text, "\"[^\"]*\"|#[^\r\n]*|[{}\\[\\]]|[^\\s{}\\[\\]\"#]+").Select(m => m.Value).ToList();
+            var types = new Dictionary<string, string>();
+            var layout = new StringBuilder();
+            var line = "";
+            var textureDepth = 0;
+            void Flush(string end)
+            {
+                layout.Append(line).Append(end);
+                line = "";
+            }
+            for (var i = 0; i < tokens.Count; i++)
+            {
+                var token = tokens[i];
+                // A texture's fields go on its own line, where the reader takes the url from, and its body stays empty.
+                if (textureDepth > 0 || token == "{" && line.StartsWith("texture "))
+                {
+                    textureDepth += token == "{" ? 1 : token == "}" ? -1 : 0;
+                    line += "{}[]".Contains(token[0]) ? "" : " " + token;
+                    if (textureDepth == 0)
+                        Flush("\n{\n}\n");
+                    continue;
+                }
+                // DEF or USE right after a field's name ("geometry DEF A IndexedFaceSet") stays as it is.
+                var field = line.Length > 0 && char.IsLower(line[0]) && !line.Contains(' ');
+                var use = token == "USE" && !field;
+                var statement = use || token == "DEF" && !field;
+                if (token == "DEF" && i + 2 < tokens.Count)
+                {
+                    types[tokens[i + 1]] = tokens[i + 2];
+                    token = field ? $"DEF {tokens[i + 1]} {tokens[i + 2]}" : $"{tokens[i + 2]} DEF {tokens[i + 1]}";
+                    i += 2;
+                }
+                else if (token == "USE" && i + 1 < tokens.Count)
+                {
+                    var name = tokens[++i];
+                    token = use && types.TryGetValue(name, out var type) ? $"{type} USE {name}" : "USE " + name;
+                }
+                var own = use || "{}[]#".Contains(token[0]);
+                if (line.Length > 0 && (own || statement || char.IsLower(token[0])))
+                    Flush("\n");
+                line = line.Length > 0 ? line + " " + token : token;
+                if (own)
+                    Flush("\n");
+            }
+            return layout.Append(line).ToString();
         }
 
         private void BuildScene(VRMLNode root)
