@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop (the engine is not rebuilt here): registries of live objects, the
-// MonoBehaviour messages found by reflection and called in Unity's order, coroutines, Invoke timers and Destroy.
+// MonoBehaviour messages found by reflection and called in Unity's order, coroutines, Invoke timers and Destroy; an
+// exception left unhandled on a worker thread is logged, as Unity logs it.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -39,6 +40,20 @@ namespace UnityEngine.StandIn
         internal static bool AssetMode;
         internal static bool QuitRequested;
         internal static int ExitCode;
+
+        /// <summary>
+        /// As in Unity, an exception that a worker thread of the scripts leaves unhandled is logged and ends that thread
+        /// only, not the program.
+        /// </summary>
+        static EngineLoop()
+        {
+            System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e =>
+            {
+                if (Environment.CurrentManagedThreadId == MainThreadId) return false;
+                Debug.LogException(e);
+                return true;
+            });
+        }
 
         private sealed class InvokeTimer
         {
