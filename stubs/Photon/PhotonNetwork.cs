@@ -2,7 +2,8 @@
 // in this process only. Nothing goes to a network: address, port and region are only held. Online, callbacks come
 // on later frames through PhotonHandler (a DontDestroyOnLoad MonoBehaviour made on demand), as PUN delivers them
 // when the server answers; offline mode answers at once, as PUN does. Rooms made by CreateRoom are kept in a
-// static registry, so this process can join them by name; any other room does not exist.
+// static registry, so this process can join them by name; any other room does not exist. The other clients'
+// instantiations are kept in their room and reach this client as PUN's instantiation events do.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -29,6 +30,18 @@ namespace Photon.Pun
             public int LastActorNumber;
             /// <summary>The other clients in the room (see StandIn.Server).</summary>
             public readonly List<Player> Others = new List<Player>();
+            /// <summary>The other clients' instantiations, kept for the clients that join later.</summary>
+            public readonly List<Instantiation> Instantiations = new List<Instantiation>();
+        }
+
+        private sealed class Instantiation
+        {
+            public Player Owner;
+            public string PrefabName;
+            public Vector3 Position;
+            public Quaternion Rotation;
+            public object[] Data;
+            public int Timestamp;
         }
 
         private static readonly Dictionary<Player, List<(string Method, object[] Args)>> _delivered =
@@ -305,6 +318,13 @@ namespace Photon.Pun
                 return null;
             }
 
+            GameObject prefab = NetworkPrefab(prefabName);
+            return prefab == null ? null : Spawn(prefab, LocalPlayer, position, rotation, group, (object[])PhotonPeer.RoundTrip(data), ServerTimestamp);
+        }
+
+        /// <summary>A prefab of Resources that holds a PhotonView, or null (logged).</summary>
+        private static GameObject NetworkPrefab(string prefabName)
+        {
             GameObject prefab = Resources.Load<GameObject>(prefabName);
             if (prefab == null)
             {
@@ -319,7 +339,16 @@ namespace Photon.Pun
                 return null;
             }
 
-            object[] instantiationData = (object[])PhotonPeer.RoundTrip(data);
+            return prefab;
+        }
+
+        /// <summary>
+        /// Instantiates a prefab with its PhotonViews owned by a player (ViewIDs, instantiation data and group set
+        /// before the object wakes), then calls OnPhotonInstantiate on its components with that player as sender.
+        /// </summary>
+        private static GameObject Spawn(GameObject prefab, Player owner, Vector3 position, Quaternion rotation, byte group,
+            object[] instantiationData, int timestamp)
+        {
             bool wasActive = prefab.activeSelf;
             if (wasActive)
                 prefab.SetActive(false);
@@ -336,12 +365,12 @@ namespace Photon.Pun
 
             PhotonView[] views = instance.GetComponentsInChildren<PhotonView>(true);
             foreach (PhotonView view in views)
-                view.SetUpInstantiated(LocalPlayer.ActorNumber, instantiationData, group);
+                view.SetUpInstantiated(owner.ActorNumber, instantiationData, group);
             _instantiated.Add(instance);
             if (wasActive)
                 instance.SetActive(true);
 
-            var info = new PhotonMessageInfo(LocalPlayer, ServerTimestamp, views[0]);
+            var info = new PhotonMessageInfo(owner, timestamp, views[0]);
             foreach (MonoBehaviour behaviour in instance.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 if (behaviour is IPunInstantiateMagicCallback callback)
@@ -474,24 +503,70 @@ namespace Photon.Pun
 
         /// <summary>
         /// Another client leaves its room (next frame): OnPlayerLeftRoom here, and OnMasterClientSwitched when it was
-        /// the master (the player in the room longest becomes master).
+        /// the master (the player in the room longest becomes master); its instantiated objects are destroyed (at the
+        /// frame's end) and the server forgets its instantiations.
         /// </summary>
         internal static void RemoteLeave(Player player)
         {
             foreach (RoomEntry entry in _rooms.Values)
+            {
                 entry.Others.Remove(player);
+                entry.Instantiations.RemoveAll(i => i.Owner == player);
+            }
+
             Room room = CurrentRoom;
             Later(() =>
             {
                 if (CurrentRoom != room || !room.Players.Remove(player.ActorNumber))
                     return;
                 Notify<IInRoomCallbacks>(c => c.OnPlayerLeftRoom(player));
+                foreach (GameObject instance in _instantiated.FindAll(i => i != null && i.GetComponent<PhotonView>().OwnerActorNr == player.ActorNumber))
+                {
+                    _instantiated.Remove(instance);
+                    UnityEngine.Object.Destroy(instance);
+                }
+
                 if (room.MasterClientId != player.ActorNumber)
                     return;
                 room.MasterClientId = int.MaxValue;
                 foreach (int actor in room.Players.Keys)
                     room.MasterClientId = Math.Min(room.MasterClientId, actor);
                 Notify<IInRoomCallbacks>(c => c.OnMasterClientSwitched(MasterClient));
+            });
+        }
+
+        /// <summary>
+        /// Another client instantiates a prefab in its room: the server keeps it for the clients that join later, and
+        /// it reaches this client (next frame) when this client is in that room.
+        /// </summary>
+        internal static void RemoteInstantiate(Player owner, string prefabName, Vector3 position, Quaternion rotation, object[] data)
+        {
+            var instantiation = new Instantiation
+            {
+                Owner = owner, PrefabName = prefabName, Position = position, Rotation = rotation,
+                Data = (object[])PhotonPeer.RoundTrip(data), Timestamp = ServerTimestamp
+            };
+            foreach (KeyValuePair<string, RoomEntry> entry in _rooms)
+            {
+                if (!entry.Value.Others.Contains(owner))
+                    continue;
+                entry.Value.Instantiations.Add(instantiation);
+                if (CurrentRoom != null && !CurrentRoom.IsOffline && CurrentRoom.Name == entry.Key)
+                    Receive(CurrentRoom, instantiation);
+            }
+        }
+
+        /// <summary>Another client's instantiation reaches this client on the next frame, if it is still in that room.</summary>
+        private static void Receive(Room room, Instantiation instantiation)
+        {
+            Later(() =>
+            {
+                if (CurrentRoom != room || !room.Players.ContainsKey(instantiation.Owner.ActorNumber))
+                    return;
+                GameObject prefab = NetworkPrefab(instantiation.PrefabName);
+                if (prefab != null)
+                    Spawn(prefab, instantiation.Owner, instantiation.Position, instantiation.Rotation, 0,
+                        (object[])PhotonPeer.RoundTrip(instantiation.Data), instantiation.Timestamp);
             });
         }
 
@@ -539,6 +614,8 @@ namespace Photon.Pun
                 if (!_rooms.TryGetValue(name, out RoomEntry entry))
                     entry = _rooms[name] = new RoomEntry();
                 EnterRoom(new Room(name, entry.MaxPlayers, false), ++entry.LastActorNumber, created, entry.Others);
+                foreach (Instantiation cached in entry.Instantiations)
+                    Receive(CurrentRoom, cached);
             });
         }
 

@@ -1,9 +1,10 @@
 // Stand-in for the other clients of a Photon session (Photon's cloud is not rebuilt; this process holds one client of
-// its own): the host's side, used by tests, lets another client hold a room, join or leave this client's room and send
-// RPCs to it, and tells which RPCs of this client reached that client. Each answer comes on a later frame, as PUN
-// delivers the server's events.
+// its own): the host's side, used by tests, lets another client hold a room, join or leave this client's room,
+// instantiate a prefab as its app does, and send RPCs to it, and tells which RPCs of this client reached that client.
+// Each answer comes on a later frame, as PUN delivers the server's events.
 using System.Collections.Generic;
 using Photon.Realtime;
+using UnityEngine;
 
 namespace Photon.Pun.StandIn
 {
@@ -18,6 +19,14 @@ namespace Photon.Pun.StandIn
 
         /// <summary>That client leaves its room (OnPlayerLeftRoom, and OnMasterClientSwitched when it was the master).</summary>
         public static void Leave(Player player) => PhotonNetwork.RemoteLeave(player);
+
+        /// <summary>
+        /// That client calls PhotonNetwork.Instantiate (at the origin, unrotated) in its room: the object is made here
+        /// from Resources, owned by that client, when this client is in that room or joins it later; it is destroyed
+        /// when that client leaves.
+        /// </summary>
+        public static void Instantiate(Player player, string prefabName, object[] data) =>
+            PhotonNetwork.RemoteInstantiate(player, prefabName, Vector3.zero, Quaternion.identity, data);
 
         /// <summary>That client calls an RPC on its copy of a view: it runs on this client's view.</summary>
         public static void Rpc(Player sender, PhotonView view, string methodName, params object[] parameters) =>
