@@ -1,11 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
 using CAD2VR.UnityExport;
 using CAD2VR.UnityExport.ObjectScripts;
+using MellaRix.Data.Import;
 using MellaRix.Networking;
+using MellaRix.Networking.NetworkFile;
 using MellaRix.Tools;
 using MellaRix.UI;
 using Photon.Pun;
-using Photon.Realtime;
+using Photon.Pun.StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +16,15 @@ namespace MellaRix.Tests.Coop
 {
     public class CommandTests : CoopHost
     {
+        /// <summary>The main scene with the PhotonViews that the synchronization's objects hold beside their managers.</summary>
+        public CommandTests() : base(wireScene: () =>
+        {
+            Object.FindObjectOfType<NetworkSynchronization>().gameObject.AddComponent<PhotonView>();
+            Object.FindObjectOfType<SceneTransformSynchronization>().gameObject.AddComponent<PhotonView>();
+        })
+        {
+        }
+
         /// <summary>A part of a loaded model as the import leaves it: a component registered under its assembly id.</summary>
         private static GameObject Part(int assemblyId)
         {
@@ -39,28 +51,47 @@ namespace MellaRix.Tests.Coop
             Assert.Single(ICommandManager.Instance.RedoStack);
         }
 
+        /// <summary>
+        /// A late joiner asks the master for the scene (NetworkSynchronization.RequestSynchronization, as its app does
+        /// once its model is loaded). The host has a model loaded (an .xvr opened, its assembly tree built), with a
+        /// command history that holds an undone command. Its answer reaches the joiner: the scene's placement and the
+        /// history with its undone command.
+        /// </summary>
         [Fact]
-        public void TheLateJoinSyncHandsOnTheHistoryWithItsUndoneCommands()
+        public void ALateJoinersRequestIsAnsweredWithTheSceneAndTheHistoryWithItsUndoneCommands()
         {
-            GameObject kept = Part(7), undone = Part(8);
             StartOffline();
             Host("ABCDE");
-            ICommandManager.Instance.ExecuteCommand(new ShowHideCommand(new List<int> { 7 }, false));
-            ICommandManager.Instance.ExecuteCommand(new ShowHideCommand(new List<int> { 8 }, false));
+            string path = XvrFile.Write(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "coop-" + System.Guid.NewGuid().ToString("N") + ".xvr"));
+            bool imported = false;
+            ModelImportBase.Instance.OnImportSucceed = (System.Action<ISceneScript>)(_ => imported = true) + ModelImportBase.Instance.OnImportSucceed;
+            FileManager.Instance.StartLoadProcess(new List<string> { path });
+            UntilThreads(() => imported);
+            System.IO.File.Delete(path);
+            // AssemblyTreeActivation builds the tree on import (its Awake needs the tree panel, scene content not written),
+            // into the tree view that the scene wires.
+            AssemblyTreeDesktop.Instance.treeView = new GameObject("TreeView").AddComponent<CCAssemblyTreeView>();
+            AssemblyTreeDesktop.Instance.StartCoroutine(AssemblyTreeDesktop.Instance.CreateAssemblyTree(UnityObjectManager.Instance.SceneRoot.Assemblies.ToArray()));
+            Until(() => AssemblyTreeDesktop.Instance.IsReady);
+            int frame = IdOf("Frame"), plate = IdOf("Plate");
+            ICommandManager.Instance.ExecuteCommand(new ShowHideCommand(new List<int> { frame }, false));
+            ICommandManager.Instance.ExecuteCommand(new ShowHideCommand(new List<int> { plate }, false));
             ICommandManager.Instance.Undo();
             Frames(2);
-            // The joiner as NetworkUserManager knows it; this process holds one client, so the joiner's player is
-            // this client and the history comes back to this CommandManager, which applies it as a joiner does.
-            int joiner = PhotonNetwork.LocalPlayer.ActorNumber;
-            NetworkUserManager.Instance.RegisterNetworkUser(joiner, new NetworkUser(joiner, "Joiner", PhotonNetwork.LocalPlayer));
-            undone.SetActive(false); // state that only the history's undo sets right
+            Photon.Realtime.Player joiner = Join("Joiner");
 
-            ICommandManager.Instance.Synchronize(joiner);
+            Server.Rpc(joiner, NetworkSynchronization.Instance.GetComponent<PhotonView>(), "RequestSynchronization", joiner.ActorNumber);
+            Frames(2);
 
-            Assert.False(kept.activeSelf);
-            Assert.True(undone.activeSelf);
-            var redo = Assert.IsType<ShowHideCommand>(Assert.Single(ICommandManager.Instance.RedoStack));
-            Assert.Equal(new[] { 8 }, redo.Targets);
+            var received = Server.Received(joiner);
+            Assert.NotEmpty((byte[])Assert.Single(received, r => r.Method == "LocalSceneSynchronization").Args[0]);
+            var history = Assert.Single(received, r => r.Method == "LocalCommandManagerSynchronization");
+            Command[] commands = NetworkUtility.Deserialize<Command[]>((byte[])history.Args[0]);
+            Assert.Equal(new[] { new[] { frame }, new[] { plate } }, commands.Select(c => ((ShowHideCommand)c).Targets.ToArray()));
+            Assert.Equal(1, (int)history.Args[1]); // the undone command is handed on as one to undo
         }
+
+        private static int IdOf(string name) =>
+            UnityObjectManager.Instance.SceneRoot.GetComponentsInChildren<ComponentScript>(true).First(c => c.name == name).AssemblyID;
     }
 }

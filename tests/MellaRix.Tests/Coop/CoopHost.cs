@@ -3,7 +3,6 @@ using MellaRix.Configuration;
 using MellaRix.Networking;
 using MellaRix.UI;
 using MellaRix.UI.HandMenu;
-using Photon.Pun;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,14 +21,8 @@ namespace MellaRix.Tests.Coop
             // The company-server setting (Coop.Network.Server) names the in-process Photon server of the stand-in;
             // empty means Photon's cloud, which goes through the proxy detection first.
             ConfigManager.Instance.Coop.Network.Server = companyServer ? "127.0.0.1" : "";
-            // As the NetworkManager's inspector holds it: the user prefab that PhotonNetwork.Instantiate spawns in a
-            // room (its PhotonView only; the avatar parts of the real prefab are models not written here).
-            UnityEngine.StandIn.Player.RegisterPrefab("User", () =>
-            {
-                var user = new GameObject("User");
-                user.AddComponent<PhotonView>();
-                return user;
-            });
+            // The user prefab that PhotonNetwork.Instantiate spawns in a room, for this client and the server's others.
+            UserPrefab.Register();
             if (wireScene != null)
             {
                 UnityEngine.StandIn.Player.RegisterScene(MellaRix.Player.Scenes.Main, () =>
@@ -39,7 +32,7 @@ namespace MellaRix.Tests.Coop
                 });
             }
             Load(MellaRix.Player.Scenes.Main);
-            NetworkManager.Instance.UserPrefabs = Resources.Load<GameObject>("User");
+            UserPrefab.Wire();
         }
 
         /// <summary>The user starts a new session (the welcome page): the offline room.</summary>
@@ -56,6 +49,30 @@ namespace MellaRix.Tests.Coop
             MellaRix.UI.CoopUIManager.SessionID = code;
             MellaRix.UI.CoopUIManager.Instance.GoInSession();
             Until(() => UserPermissions.IsInOnlineRoom);
+        }
+
+        /// <summary>
+        /// Another user hosts a session of this code: its app instantiates its user in its room, which the server keeps
+        /// for this client to receive when it joins.
+        /// </summary>
+        protected static Photon.Realtime.Player HostedByAnother(string code, string name)
+        {
+            Photon.Realtime.Player host = Photon.Pun.StandIn.Server.HostRoom(code);
+            Photon.Pun.StandIn.Server.Instantiate(host, "User", UserDataFactory.CreateUserData(name));
+            return host;
+        }
+
+        /// <summary>
+        /// Another user joins this client's room and its app instantiates its user (as NetworkManager.OnJoinedRoom does),
+        /// which reaches this client through the server: the project's User registers it.
+        /// </summary>
+        protected static Photon.Realtime.Player Join(string name)
+        {
+            Photon.Realtime.Player player = Photon.Pun.StandIn.Server.Join();
+            Photon.Pun.StandIn.Server.Instantiate(player, "User", UserDataFactory.CreateUserData(name));
+            Frames(1);
+            Xunit.Assert.IsType<Networking.User>(NetworkUserManager.Instance.GetNetworkUser(player.ActorNumber));
+            return player;
         }
 
         /// <summary>Steps frames until a condition that another thread (a socket, a hash) makes true holds, giving it time.</summary>

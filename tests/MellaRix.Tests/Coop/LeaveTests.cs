@@ -46,7 +46,7 @@ namespace MellaRix.Tests.Coop
         {
             WireMainMenus();
             StartOffline();
-            Photon.Realtime.Player host = Server.HostRoom("QUITS");
+            Photon.Realtime.Player host = HostedByAnother("QUITS", "Host");
             CoopUIManager.IsJoiner = true;
             CoopUIManager.SessionID = "QUITS";
             CoopUIManager.Instance.GoInSession();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using MellaRix.Networking;
 using MellaRix.UI;
 using Photon.Pun;
-using Photon.Pun.StandIn;
 using Photon.Realtime;
 using Xunit;
 
@@ -28,7 +27,7 @@ namespace MellaRix.Tests.Coop
         public void JoiningTheCodeOfAnotherUsersSessionMakesTheUserAJoinerOfItsHost()
         {
             StartOffline();
-            Photon.Realtime.Player host = Server.HostRoom("HOSTS");
+            Photon.Realtime.Player host = HostedByAnother("HOSTS", "Host");
             CoopUIManager.IsJoiner = true;
             CoopUIManager.SessionID = "HOSTS";
 
@@ -39,6 +38,10 @@ namespace MellaRix.Tests.Coop
             Assert.Equal("HOSTS", PhotonNetwork.CurrentRoom.Name);
             Assert.False(UserPermissions.IsMaster);
             Assert.Equal(host.ActorNumber, UserPermissions.MasterUserID);
+            // The host's user, kept in the room, reached the joiner after its own.
+            IUser hostUser = NetworkUserManager.Instance.GetMasterNetworkUser();
+            Assert.Equal(("Host", false), (hostUser.Name, hostUser.IsLocal));
+            Assert.True(hostUser.IsMasterClient);
         }
 
         [Fact]

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Reflection;
 using MellaRix.Licensing;
-using MellaRix.Networking;
 using MellaRix.Tools;
 using MellaRix.UI;
 using Photon.Pun;
 using Photon.Pun.StandIn;
-using UnityEngine;
 using Xunit;
 
 namespace MellaRix.Tests.Coop
@@ -22,10 +20,8 @@ namespace MellaRix.Tests.Coop
             int admin = manager.AdminID;
             Assert.Equal(PhotonNetwork.LocalPlayer.ActorNumber, admin); // the host holds the work permission
 
-            // A second user joins (its user as NetworkUserManager registers it) and its SendWorkRequest reaches the host.
-            Photon.Realtime.Player bob = Server.Join();
-            Frames(1);
-            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new NetworkUser(bob.ActorNumber, "Bob", bob));
+            // A second user joins (its app instantiates its user) and its SendWorkRequest reaches the host.
+            Photon.Realtime.Player bob = Join("Bob");
             Server.Rpc(bob, manager.GetComponent<PhotonView>(), "WorkReques", bob.ActorNumber, "Bob");
             Frames(1);
 
@@ -52,7 +48,7 @@ namespace MellaRix.Tests.Coop
     
         /// <summary>
         /// Begins behind the licence check: the licence manager's private licence state is set by reflection (in this
-        /// test only): the licence module manager's container is set as it builds it from a valid Pro licence. The host had handed the work to joiner 2 (its
+        /// test only): the licence module manager's container is set as it builds it from a valid Pro licence. The host had handed the work to a joiner (its
         /// grant RPC, as every client applies it); the host's own request is then granted by the host at once.
         /// </summary>
         [Fact]
@@ -69,12 +65,10 @@ namespace MellaRix.Tests.Coop
             Assert.Equal(LicenseType.Pro, LicenseModuleManager.Instance.GetActiveLicense());
             var manager = WorkPermissionManager.Instance;
             int host = PhotonNetwork.LocalPlayer.ActorNumber;
-            // The users as NetworkUserManager knows them: the host (its own user, as its spawned user registers) and joiner 2.
-            NetworkUserManager.Instance.RegisterNetworkUser(host, new NetworkUser(host, "Host", PhotonNetwork.LocalPlayer));
-            NetworkUserManager.Instance.RegisterNetworkUser(2, new NetworkUser(2, "Bob", null));
-            manager.GetComponent<PhotonView>().RPC("GrantingWorkRequestToID", PhotonNetwork.LocalPlayer, 2, LicenseType.Pro);
+            Photon.Realtime.Player bob = Join("Bob");
+            manager.GetComponent<PhotonView>().RPC("GrantingWorkRequestToID", PhotonNetwork.LocalPlayer, bob.ActorNumber, LicenseType.Pro);
             Frames(1);
-            Assert.Equal(2, manager.AdminID);
+            Assert.Equal(bob.ActorNumber, manager.AdminID);
 
             manager.SendWorkRequest();
             Frames(3);
@@ -110,11 +104,7 @@ namespace MellaRix.Tests.Coop
             StartOffline();
             Host("ABCDE");
             var manager = WorkPermissionManager.Instance;
-            int host = PhotonNetwork.LocalPlayer.ActorNumber;
-            Photon.Realtime.Player bob = Server.Join();
-            Frames(1);
-            NetworkUserManager.Instance.RegisterNetworkUser(host, new NetworkUser(host, "Host", PhotonNetwork.LocalPlayer));
-            NetworkUserManager.Instance.RegisterNetworkUser(bob.ActorNumber, new NetworkUser(bob.ActorNumber, "Bob", bob));
+            Photon.Realtime.Player bob = Join("Bob");
             var licence = new LicenseContainer
             {
                 Licens = LicenseType.Pro,

@@ -25,17 +25,12 @@ namespace MellaRix.Tests.Import
             // The company-server setting (Coop.Network.Server) names the Photon stand-in's in-process server; the
             // app reads it once, when ServerSettingsManager starts with the main scene, so it is set before the load.
             ConfigManager.Instance.Coop.Network.Server = "127.0.0.1";
-            // The user prefab that PhotonNetwork.Instantiate spawns in an online room (its PhotonView only).
-            UnityEngine.StandIn.Player.RegisterPrefab("User", () =>
-            {
-                var user = new UnityEngine.GameObject("User");
-                user.AddComponent<PhotonView>();
-                return user;
-            });
+            // The user prefab that PhotonNetwork.Instantiate spawns in a room.
+            UserPrefab.Register();
         })
         {
             // The user prefab that the main scene's NetworkManager holds (inspector-wired), instantiated on joining a room.
-            MellaRix.Networking.NetworkManager.Instance.UserPrefabs = UnityEngine.Resources.Load<UnityEngine.GameObject>("User");
+            UserPrefab.Wire();
         }
 
         private static void SetCommandLine(params string[] args) =>

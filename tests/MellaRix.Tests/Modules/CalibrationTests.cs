@@ -29,7 +29,7 @@ namespace MellaRix.Tests.Modules
         /// The main scene with what the scene holds: the headset camera under the XR rig's camera offset (floor offset
         /// 0.1 m, head 1.62 m above it), the ergonomics manager's state machine and its three tasks in its serialized
         /// fields, and the VR main menu (a screen with its background and a bar) in MainMenuManager.MainMenuVR,
-        /// initialized as MainMenuManager's Awake does it.
+        /// initialized as MainMenuManager's Awake does it; then the offline room is entered.
         /// </summary>
         private ErgonomicsSystemManager StartScene()
         {
@@ -43,11 +43,6 @@ namespace MellaRix.Tests.Modules
             head.SetParent(offset.transform);
             head.localPosition = new Vector3(0.2f, 1.62f, 0.3f);
             head.rotation = Quaternion.Euler(0f, 100f, 0f);
-
-            // The local user as the user prefab's User registers it, its camera rig following the headset.
-            var rigOfUser = new GameObject("CameraRig").AddComponent<CameraRig>();
-            rigOfUser.MainCamera = head;
-            NetworkUserManager.Instance.RegisterNetworkUser(UserPermissions.AdminActorNumber, new LocalUser(rigOfUser));
 
             var manager = (ErgonomicsSystemManager)ErgonomicsSystem.Instance;
             Set(manager, "_configurationTask", Child<ErgonomicsConfigTask>(manager.transform, "config"));
@@ -104,25 +99,12 @@ namespace MellaRix.Tests.Modules
             MainMenuManager.Instance.MainMenuVR = menu;
             menu.Initialize();
             Frames(3);
+            // The user starts a new session (the offline room): its user, spawned from the user prefab, is the admin.
+            UserPrefab.Register();
+            UserPrefab.Wire();
+            NetworkManager.Instance.EnterOfflineRoom();
+            Frames(1);
             return manager;
-        }
-
-        private sealed class LocalUser : IUser
-        {
-            public LocalUser(CameraRig rig) => CameraRig = rig;
-            public int ActorNumber => PhotonNetwork.LocalPlayer.ActorNumber;
-            public string Name => "User";
-            public Color Color => Color.white;
-            public bool IsLocal => true;
-            public bool IsMasterClient => true;
-            public Photon.Realtime.Player Player => PhotonNetwork.LocalPlayer;
-            public MellaRix.Networking.Voice.VoiceHandler VoiceCharacter => null;
-            public CameraRig CameraRig { get; }
-            public UserStatus UserStatus => null;
-            public MellaRix.Tools.PinchMovement.MovementState MovementState => null;
-            public Leap.Unity.HandModelManager HandModelManager => null;
-            public MellaRix.Graspable.GraspableMovement GraspableMovement => null;
-            public void Synchronize(int actorNumber) { }
         }
 
         /// <summary>
@@ -135,6 +117,7 @@ namespace MellaRix.Tests.Modules
         {
             ErgonomicsSystemManager manager = StartScene();
             Assert.True(UserPermissions.IsAdmin);
+            Assert.IsType<Networking.User>(NetworkUserManager.Instance.GetAdminNetworkUser());
             ErgoCalibrationTool tool = ErgoCalibrationTool.Instance;
 
             tool.StartCalibration();

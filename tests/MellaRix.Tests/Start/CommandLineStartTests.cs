@@ -59,19 +59,14 @@ namespace MellaRix.Tests.Start
         /// <summary>
         /// The program started with a model path: the main scene is loaded (its objects wake), the import's report is
         /// listened to, then the frames run (Start, the import). The user prefab that NetworkManager's inspector holds
-        /// (its PhotonView only) is placed for the room that the import enters.
+        /// is placed for the room that the import enters.
         /// </summary>
         private static (ISceneScript Scene, Exception Error) StartMain(string modelPath)
         {
             SetCommandLine("MellaRix", modelPath);
-            UnityEngine.StandIn.Player.RegisterPrefab("User", () =>
-            {
-                var user = new GameObject("User");
-                user.AddComponent<Photon.Pun.PhotonView>();
-                return user;
-            });
+            UserPrefab.Register();
             Load(Scenes.Main, 0);
-            MellaRix.Networking.NetworkManager.Instance.UserPrefabs = Resources.Load<GameObject>("User");
+            UserPrefab.Wire();
             ISceneScript scene = null;
             Exception error = null;
             ModelImportBase importer = ModelImportBase.Instance;

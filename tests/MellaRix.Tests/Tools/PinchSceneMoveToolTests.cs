@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Reflection;
 using CAD2VR.UnityExport;
-using Leap.Unity;
 using MellaRix.Commands;
-using MellaRix.Graspable;
 using MellaRix.Networking;
-using MellaRix.Networking.Voice;
 using MellaRix.Tools.PinchMovement;
 using MellaRix.Tools.SceneMovement;
 using MellaRix.Transformations;
@@ -28,45 +25,22 @@ namespace MellaRix.Tests.Tools
         private PinchDetectorNetwork _right;
 
         /// <summary>
-        /// The local user's movement state, as the user's avatar prefab holds it (spawned in OnJoinedRoom; prefabs are
-        /// not written): MovementState with its CustomPinchDetector and ground snapping, and one PinchDetectorNetwork
-        /// per hand below it. The user is registered with NetworkUserManager as User.OnPhotonInstantiate does.
+        /// The session that the tools' networked objects live in (the app's offline room, as CoopHost enters it): the
+        /// user prefab's User is spawned and registered as the local user; its movement state is the one the tools use.
         /// </summary>
         private MovementState EnterRoomAsLocalUser()
         {
-            // The session that the tools' networked objects live in (the app's offline room, as CoopHost enters it).
-            // The user's avatar prefab is not written: its spawn fails (logged) and the test registers the user itself.
-            NetworkManager.Instance.UserPrefabs = new GameObject("User");
+            UserPrefab.Register();
+            UserPrefab.Wire();
             NetworkManager.Instance.EnterOfflineRoom();
             Frames(1);
-
-            var avatar = new GameObject("MovementState");
-            avatar.SetActive(false);
-            var detector = avatar.AddComponent<CustomPinchDetector>();
-            var snapping = avatar.AddComponent<MovementStateGroundSnapping>();
-            snapping.SnapView = new GameObject("SnapView").AddComponent<SnapToGroundView>();
-            snapping.SnapView.GroundPlaneTransform = new GameObject("GroundPlane").transform;
-            var state = avatar.AddComponent<MovementState>();
-            detector.LeftPinchDetector = Hand(avatar, Leap.Unity.Chirality.Left);
-            detector.RightPinchDetector = _right = Hand(avatar, Leap.Unity.Chirality.Right);
-            avatar.SetActive(true);
-            Frames(1);
+            MovementState state = NetworkUserManager.Instance.LocalUser.MovementState;
+            CustomPinchDetector detector = state.GetComponent<CustomPinchDetector>();
+            _right = detector.RightPinchDetector;
             // The hands' own Update follows the tracked hand (none here); the test moves the transform instead.
             detector.LeftPinchDetector.enabled = false;
             detector.RightPinchDetector.enabled = false;
-            NetworkUserManager.Instance.RegisterNetworkUser(PhotonNetwork.LocalPlayer.ActorNumber, new LocalUser(state));
             return state;
-        }
-
-        private static PinchDetectorNetwork Hand(GameObject avatar, Leap.Unity.Chirality chirality)
-        {
-            var hand = new GameObject(chirality + "Pinch", typeof(PhotonView));
-            hand.transform.SetParent(avatar.transform, false);
-            var network = hand.AddComponent<PinchDetectorNetwork>();
-            network.Chirality = chirality;
-            network.OnPinchStart = new AvatarPinchEvent();
-            network.OnPinchEnd = new AvatarPinchEvent();
-            return network;
         }
 
         /// <summary>The pinch's start or end as the owner's pinch detector sends it (RPC to all, applied locally).</summary>
@@ -217,25 +191,6 @@ namespace MellaRix.Tests.Tools
             var gizmo = new GameObject(typeof(T).Name);
             gizmo.transform.SetParent(tool.transform, false);
             return gizmo.AddComponent<T>();
-        }
-
-        /// <summary>The local user as NetworkUserManager knows it, holding the avatar's movement state.</summary>
-        private sealed class LocalUser : IUser
-        {
-            public LocalUser(MovementState state) => MovementState = state;
-            public int ActorNumber => PhotonNetwork.LocalPlayer.ActorNumber;
-            public string Name => "Local";
-            public Color Color => Color.white;
-            public bool IsLocal => true;
-            public bool IsMasterClient => true;
-            public Photon.Realtime.Player Player => PhotonNetwork.LocalPlayer;
-            public VoiceHandler VoiceCharacter => null;
-            public CameraRig CameraRig => null;
-            public UserStatus UserStatus => null;
-            public MovementState MovementState { get; }
-            public HandModelManager HandModelManager => null;
-            public GraspableMovement GraspableMovement => null;
-            public void Synchronize(int actorNumber) { }
         }
     }
 }
