@@ -91,6 +91,29 @@ namespace MellaRix.Tests.Coop
             Assert.Equal(1, (int)history.Args[1]); // the undone command is handed on as one to undo
         }
 
+        /// <summary>
+        /// The joiner's side of the late join: the history that the host hands on is applied as the host left it, its
+        /// undone command undone again and kept for redo.
+        /// </summary>
+        [Fact]
+        public void AJoinerAppliesTheHistoryThatTheHostHandsOn()
+        {
+            GameObject kept = Part(7), undone = Part(8);
+            StartOffline();
+            Photon.Realtime.Player host = JoinSessionOf("HOSTS", "Host");
+            byte[] history = NetworkUtility.Serialize(new List<Command>
+            {
+                new ShowHideCommand(new List<int> { 7 }, false), new ShowHideCommand(new List<int> { 8 }, false),
+            });
+
+            Server.Rpc(host, ICommandManager.Instance.GetComponent<PhotonView>(), "LocalCommandManagerSynchronization", history, 1);
+            Frames(2);
+
+            Assert.False(kept.activeSelf);
+            Assert.True(undone.activeSelf);
+            Assert.Equal(new[] { 8 }, Assert.IsType<ShowHideCommand>(Assert.Single(ICommandManager.Instance.RedoStack)).Targets);
+        }
+
         private static int IdOf(string name) =>
             UnityObjectManager.Instance.SceneRoot.GetComponentsInChildren<ComponentScript>(true).First(c => c.name == name).AssemblyID;
     }

@@ -43,23 +43,26 @@ namespace MellaRix.Tests.Coop
         }
 
         /// <summary>Hosts a session with the given code as CoopSessionStart's Go button does, and waits for the room.</summary>
-        protected static void Host(string code)
+        protected static void Host(string code) => GoInSession(code, joiner: false);
+
+        /// <summary>
+        /// Another user hosts a session of this code (its app instantiates its user in its room, which the server keeps
+        /// for this client to receive), and this user joins it as CoopSessionStart's Go button does. Returns that host.
+        /// </summary>
+        protected static Photon.Realtime.Player JoinSessionOf(string code, string hostName)
         {
-            MellaRix.UI.CoopUIManager.IsJoiner = false;
+            Photon.Realtime.Player host = Photon.Pun.StandIn.Server.HostRoom(code);
+            Photon.Pun.StandIn.Server.Instantiate(host, "User", UserDataFactory.CreateUserData(hostName));
+            GoInSession(code, joiner: true);
+            return host;
+        }
+
+        private static void GoInSession(string code, bool joiner)
+        {
+            MellaRix.UI.CoopUIManager.IsJoiner = joiner;
             MellaRix.UI.CoopUIManager.SessionID = code;
             MellaRix.UI.CoopUIManager.Instance.GoInSession();
             Until(() => UserPermissions.IsInOnlineRoom);
-        }
-
-        /// <summary>
-        /// Another user hosts a session of this code: its app instantiates its user in its room, which the server keeps
-        /// for this client to receive when it joins.
-        /// </summary>
-        protected static Photon.Realtime.Player HostedByAnother(string code, string name)
-        {
-            Photon.Realtime.Player host = Photon.Pun.StandIn.Server.HostRoom(code);
-            Photon.Pun.StandIn.Server.Instantiate(host, "User", UserDataFactory.CreateUserData(name));
-            return host;
         }
 
         /// <summary>

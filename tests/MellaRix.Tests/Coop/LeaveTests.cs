@@ -46,11 +46,7 @@ namespace MellaRix.Tests.Coop
         {
             WireMainMenus();
             StartOffline();
-            Photon.Realtime.Player host = HostedByAnother("QUITS", "Host");
-            CoopUIManager.IsJoiner = true;
-            CoopUIManager.SessionID = "QUITS";
-            CoopUIManager.Instance.GoInSession();
-            Until(() => UserPermissions.IsInOnlineRoom);
+            Photon.Realtime.Player host = JoinSessionOf("QUITS", "Host");
             HandMenuManager.Instance.OnOpenMenu(HandMenuTypes.Teleport);
 
             Server.Leave(host);

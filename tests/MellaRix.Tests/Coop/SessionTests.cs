@@ -27,12 +27,8 @@ namespace MellaRix.Tests.Coop
         public void JoiningTheCodeOfAnotherUsersSessionMakesTheUserAJoinerOfItsHost()
         {
             StartOffline();
-            Photon.Realtime.Player host = HostedByAnother("HOSTS", "Host");
-            CoopUIManager.IsJoiner = true;
-            CoopUIManager.SessionID = "HOSTS";
 
-            CoopUIManager.Instance.GoInSession();
-            Until(() => UserPermissions.IsInOnlineRoom);
+            Photon.Realtime.Player host = JoinSessionOf("HOSTS", "Host");
             Frames(2);
 
             Assert.Equal("HOSTS", PhotonNetwork.CurrentRoom.Name);
