@@ -59,15 +59,18 @@ namespace MellaRix.Tests.Start
         [Fact]
         public void TheOfflineRoomIsEnteredOnThisMachine()
         {
+            UserPrefab.Register();
             Load(Scenes.Main);
-            // The user prefab that the inspector wires (no such prefab is in Resources here: PUN logs it, no user).
-            MellaRix.Networking.NetworkManager.Instance.UserPrefabs = new GameObject("User");
+            UserPrefab.Wire();
 
             MellaRix.Networking.CoopManager.Instance.EnterOfflineRoom();
             Frames(2);
 
             Assert.True(UserPermissions.IsInOfflineRoom);
             Assert.False(UserPermissions.IsInOnlineRoom);
+            // The project's user, spawned for this client in the room, is the local user.
+            var user = Assert.IsType<MellaRix.Networking.User>(MellaRix.Networking.NetworkUserManager.Instance.GetNetworkUser(Photon.Pun.PhotonNetwork.LocalPlayer.ActorNumber));
+            Assert.True(user.IsLocal);
         }
     }
 }
