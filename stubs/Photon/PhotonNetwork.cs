@@ -38,8 +38,6 @@ namespace Photon.Pun
         {
             public Player Owner;
             public string PrefabName;
-            public Vector3 Position;
-            public Quaternion Rotation;
             public object[] Data;
             public int Timestamp;
         }
@@ -536,15 +534,14 @@ namespace Photon.Pun
         }
 
         /// <summary>
-        /// Another client instantiates a prefab in its room: the server keeps it for the clients that join later, and
-        /// it reaches this client (next frame) when this client is in that room.
+        /// Another client instantiates a prefab in its room (at the origin, unrotated): the server keeps it for the
+        /// clients that join later, and it reaches this client (next frame) when this client is in that room.
         /// </summary>
-        internal static void RemoteInstantiate(Player owner, string prefabName, Vector3 position, Quaternion rotation, object[] data)
+        internal static void RemoteInstantiate(Player owner, string prefabName, object[] data)
         {
             var instantiation = new Instantiation
             {
-                Owner = owner, PrefabName = prefabName, Position = position, Rotation = rotation,
-                Data = (object[])PhotonPeer.RoundTrip(data), Timestamp = ServerTimestamp
+                Owner = owner, PrefabName = prefabName, Data = (object[])PhotonPeer.RoundTrip(data), Timestamp = ServerTimestamp
             };
             foreach (KeyValuePair<string, RoomEntry> entry in _rooms)
             {
@@ -565,7 +562,7 @@ namespace Photon.Pun
                     return;
                 GameObject prefab = NetworkPrefab(instantiation.PrefabName);
                 if (prefab != null)
-                    Spawn(prefab, instantiation.Owner, instantiation.Position, instantiation.Rotation, 0,
+                    Spawn(prefab, instantiation.Owner, Vector3.zero, Quaternion.identity, 0,
                         (object[])PhotonPeer.RoundTrip(instantiation.Data), instantiation.Timestamp);
             });
         }

@@ -4,7 +4,6 @@
 // Each answer comes on a later frame, as PUN delivers the server's events.
 using System.Collections.Generic;
 using Photon.Realtime;
-using UnityEngine;
 
 namespace Photon.Pun.StandIn
 {
@@ -26,7 +25,7 @@ namespace Photon.Pun.StandIn
         /// when that client leaves.
         /// </summary>
         public static void Instantiate(Player player, string prefabName, object[] data) =>
-            PhotonNetwork.RemoteInstantiate(player, prefabName, Vector3.zero, Quaternion.identity, data);
+            PhotonNetwork.RemoteInstantiate(player, prefabName, data);
 
         /// <summary>That client calls an RPC on its copy of a view: it runs on this client's view.</summary>
         public static void Rpc(Player sender, PhotonView view, string methodName, params object[] parameters) =>
