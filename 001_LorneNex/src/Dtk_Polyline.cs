@@ -16,6 +16,7 @@ namespace LorneNex
 		private static extern void Dtk_Polyline_DESTROY (System.IntPtr ptr);
 
 		[DllImport ("DtkApiWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
+		[return: MarshalAs (UnmanagedType.I1)]
 		private static extern bool Dtk_Polyline_IsNull (System.IntPtr ptr);
 
 		[DllImport ("DtkApiWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
