@@ -17,6 +17,7 @@ namespace LorneNex
         [DllImport("DtkApiWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
         static extern void Dtk_RenderInfos_DESTROY(IntPtr renderInfos);
         [DllImport("DtkApiWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.I1)]
         static extern bool Dtk_RenderInfos_IsNull(IntPtr renderInfos);
         [DllImport("DtkApiWrapper.dll", CallingConvention = CallingConvention.Cdecl)]
         static extern IntPtr Dtk_RenderInfos_GetName(IntPtr renderInfos);
