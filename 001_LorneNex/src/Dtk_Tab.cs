@@ -168,8 +168,8 @@ namespace LorneNex
         private object GetElementType( int index)
         {
             CheckClass();
-            // Only the upper bound is checked here. With an empty array, every index is rejected.
-            CheckIntParam(index < GetSizeType());
+            // Both bounds are checked here. With an empty array, every index is rejected.
+            CheckIntParam(index >= 0 && index < GetSizeType());
             switch (GetTemplateClassName())
             {
                 case nameof(IDtk_Mesh):
