@@ -33,6 +33,7 @@ namespace CAD2VR.CADImport.Conversion
         private List<VirtualMesh> _vMeshes;
         private Dictionary<string, VirtualMesh> _colorVertexListMap;
         private Dictionary<int, int> _vertexMap;
+        private Dictionary<string, Dictionary<int, int>> _meshVertexMaps;
         private string _currentColorCode;
 
         private VirtualTexture _texture;
@@ -40,8 +41,8 @@ namespace CAD2VR.CADImport.Conversion
 
         /// <summary>
         /// Splits one Datakit mesh into one VirtualMesh per distinct colour or per textured face. A
-        /// Datakit vertex index seen before is reused, so a vertex shared across faces lands in
-        /// whichever VirtualMesh first added it.
+        /// Datakit vertex index seen before is reused only within the same VirtualMesh, so a vertex
+        /// shared by faces of different VirtualMeshes is added to each of them.
         /// </summary>
         public VirtualMesh[] ConvertFromDatakit(IDtk_Mesh mesh, bool isSolid = false)
         {
@@ -72,9 +73,10 @@ namespace CAD2VR.CADImport.Conversion
 
             _vMeshes = new List<VirtualMesh>(64);
             _colorVertexListMap = new Dictionary<string, VirtualMesh>(64);
-            // The map is per mesh, not per colour, so a vertex index added under one colour is
-            // returned as-is even when a later triangle belongs to another colour.
+            // One vertex map is kept per colour key, so a vertex index is only reused within the
+            // VirtualMesh that added it.
             _vertexMap = new Dictionary<int, int>(nbVertex);
+            _meshVertexMaps = new Dictionary<string, Dictionary<int, int>>(64);
 
             for (int i = 0; i < nbFaces; i++)
             {
@@ -114,7 +116,7 @@ namespace CAD2VR.CADImport.Conversion
         /// <summary>
         /// Picks the target VirtualMesh for the face in priority order: the face's own texture, the
         /// mesh-level texture, the face colour, then the mesh colour. With vertex colours the
-        /// choice is refined per vertex in AddTriangleVertex.
+        /// choice is refined per triangle in AddTriangle.
         /// </summary>
         private void AddMeshFace(IDtk_mesh_face meshFace)
         {
@@ -154,7 +156,7 @@ namespace CAD2VR.CADImport.Conversion
             }
             else
             {
-                // Set only as a starting key; each new vertex replaces it with the vertex's own
+                // Set only as a starting key; each triangle replaces it with its first vertex's
                 // colour code.
                 _currentColorCode = AddVirtualMesh(_meshColor, numberOfTriangles);
             }
@@ -209,6 +211,15 @@ namespace CAD2VR.CADImport.Conversion
         private void AddTriangle(IDtk_mesh_face meshFace, int j)
         {
             int[] vertices = new int[3];
+            if (_hasVertexColors)
+            {
+                _currentColorCode = AddVirtualMesh(FetchVertexColor(meshFace.get_triangle_indices_vertex(j, 0)));
+            }
+            if (!_meshVertexMaps.TryGetValue(_currentColorCode, out _vertexMap))
+            {
+                _vertexMap = new Dictionary<int, int>();
+                _meshVertexMaps.Add(_currentColorCode, _vertexMap);
+            }
             for (int k = 0; k < 3; k++)
             {
                 int triIndex = meshFace.get_triangle_indices_vertex(j, k);
@@ -216,7 +227,7 @@ namespace CAD2VR.CADImport.Conversion
                 vertices[k] = vIndex;
             }
 
-            // With vertex colours, _currentColorCode holds the colour of the last newly added
+            // With vertex colours, _currentColorCode holds the colour of the triangle's first
             // vertex, so the triangle goes into that vertex's mesh.
             _colorVertexListMap[_currentColorCode].AddTriangle(vertices);
         }
@@ -226,10 +237,6 @@ namespace CAD2VR.CADImport.Conversion
             if (!_vertexMap.ContainsKey(triIndex))
             {
                 VertexInfo vertex = FetchVertexInfo(triIndex);
-
-                // Only new vertices switch the colour key, so a triangle made only of already-seen
-                // vertices stays in the previous key's mesh.
-                if (_hasVertexColors) { _currentColorCode = AddVirtualMesh(vertex.Color); }
 
                 var vIndex = _colorVertexListMap[_currentColorCode].AddVertex(vertex.Position, vertex.Normal, vertex.UV);
 
