@@ -51,14 +51,20 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler
                     ImportTimer.Instance.Watch("Tesselation", () =>
                     {
                         InitTesselation(lodSettings[lod]);
-                        State = "Tesselating body";
-                        lodMeshes[lod] = TesselateBody(item.DtkBody);
-                        State = "Getting Polylines";
-                        lodPolylines[lod] = ExtractPolylines(item.DtkBody, lodSettings[lod]);
-                        // Ends the session opened by InitTesselation. It must run before the lock
-                        // is released, or the next thread's Init would meet a session that is
-                        // still open.
-                        lock (ModelImportBase.Instance.GlobalLock) Dtk_TesselationKernel.EndTesselation();
+                        try
+                        {
+                            State = "Tesselating body";
+                            lodMeshes[lod] = TesselateBody(item.DtkBody);
+                            State = "Getting Polylines";
+                            lodPolylines[lod] = ExtractPolylines(item.DtkBody, lodSettings[lod]);
+                        }
+                        finally
+                        {
+                            // Ends the session opened by InitTesselation. It must run before the lock
+                            // is released, or the next thread's Init would meet a session that is
+                            // still open.
+                            lock (ModelImportBase.Instance.GlobalLock) Dtk_TesselationKernel.EndTesselation();
+                        }
                     });
                 }
             }
