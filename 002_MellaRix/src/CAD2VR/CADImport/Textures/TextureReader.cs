@@ -18,8 +18,8 @@ namespace CAD2VR.CADImport.Textures
             lock (_lock)
             {
                 IDtk_Material dtkMaterial = mesh.GetMaterial();
-                // A material on the mesh wins over any texture in the render infos.
-                if (!dtkMaterial.IsNull()) return ProcessImage(dtkMaterial.Picture);
+                // A material picture on the mesh wins over any texture in the render infos.
+                if (!dtkMaterial.IsNull() && !dtkMaterial.Picture.IsNull()) return ProcessImage(dtkMaterial.Picture);
 
                 // The using declarations dispose each info handle when the lock block is left,
                 // including on return.
