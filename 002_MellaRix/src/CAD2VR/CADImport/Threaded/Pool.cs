@@ -123,6 +123,12 @@ namespace CAD2VR.CADImport.Threaded
                 if (!success)
                     _waitHandle.WaitOne();
             }
+            // Pass the signal on while free items remain, so other waiters are not left blocked.
+            lock (_queueLock)
+            {
+                if (_itemQueue.Count > 0)
+                    _waitHandle.Set();
+            }
             return item;
         }
 
