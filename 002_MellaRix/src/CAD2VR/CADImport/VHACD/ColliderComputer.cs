@@ -117,6 +117,7 @@ namespace CAD2VR.CADImport.VHACD
         public virtual void Dispose()
         {
             _isDisposing = true;
+            _isAborting = false;
             // Abort runs only while the thread is alive, so _isAborting is true only when
             // OnFinished is left to release the computer.
             if (_thread != null && _thread.IsAlive)
