@@ -66,6 +66,28 @@ namespace MellaRix.Tests.SaveExport
         }
 
         [Fact]
+        public void ExportPointsEachFaceAtItsOwnPartsTextureCoordinatesAndNormals()
+        {
+            File.WriteAllText(Path.Combine(Dir, "a.obj"), "v 0 0 0\nv 1 0 0\nv 1 1 0\nf 1 2 3\n");
+            File.WriteAllText(Path.Combine(Dir, "b.obj"), "v 0 0 0\nv 1 0 0\nv 1 1 0\nvt 0 0\nvt 1 0\nvt 1 1\nf 1/1 2/2 3/3\n");
+            Grant(ID.XVR, ID.OBJ, ID.FBXExport, ID.OBJExport);
+            Import(Path.Combine(Dir, "a.obj"), Path.Combine(Dir, "b.obj"));
+            Wait(() => !UserMenuSuppress.IsMenuSuppress);
+            DataExport page = ExportPage(out _, out TMP_Dropdown formats);
+            formats.value = 1;
+
+            page.ExportButton.onClick.Invoke();
+            Wait(() => page.Message.text == LocalizationManager.Instance.Messages.EXPORT_SUCCEEDED.Msg);
+
+            string obj = File.ReadAllText(Exported("obj"));
+            int uvs = Lines(obj, "vt "), normals = Lines(obj, "vn ");
+            string[] corners = obj.Split('\n').Where(l => l.StartsWith("f ")).SelectMany(l => l.Trim().Split(' ').Skip(1)).ToArray();
+            Assert.Equal(6, corners.Length);
+            Assert.All(corners, c => Assert.InRange(int.Parse(c.Split('/')[2]), 1, normals));
+            Assert.All(corners.Where(c => c.Split('/')[1] != ""), c => Assert.InRange(int.Parse(c.Split('/')[1]), 1, uvs));
+        }
+
+        [Fact]
         public void ExportOfTheSelectionWritesOnlyTheSelectedPart()
         {
             SceneScript scene = ImportPair();

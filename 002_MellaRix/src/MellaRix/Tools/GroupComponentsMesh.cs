@@ -363,9 +363,9 @@ namespace MellaRix.Tools
             {
                 Vector3 normal = n;
 
-                // Normals are scaled only by the normalized scale direction, not by its inverse,
-                // before rotating.
-                normal = MultiplyVec3s(normal, transformChildren.lossyScale.normalized);
+                // Normals are scaled by the inverse of the scale and normalised before rotating.
+                Vector3 childScale = transformChildren.lossyScale;
+                normal = MultiplyVec3s(normal, new Vector3(1f / childScale.x, 1f / childScale.y, 1f / childScale.z)).normalized;
                 normal = RotateAroundPoint(normal, Vector3.zero, transformChildren.rotation);
                 normal = RotateAroundPoint(normal, Vector3.zero, inverseRotation);
 

@@ -137,6 +137,8 @@ namespace CAD2VR.DataExport.OBJ
             // turns per-mesh triangle indices into file-global OBJ indices.
             int currentObjectCount = 0;
             int lastIndex = 0;
+            int lastUVIndex = 0;
+            int lastNormalIndex = 0;
 
             //Go thought all Items of the model
             foreach (ElementContainer element in _objects)
@@ -167,10 +169,9 @@ namespace CAD2VR.DataExport.OBJ
                     }
                 }
 
-                // The product of the X and Z scale signs shows whether the transform mirrors the
-                // mesh; it is clamped to [-1, 1] and truncated, so small positive products such as
-                // 0.5 become 0 and take the same path as 1.
-                int faceOrder = (int)(Mathf.Clamp(element.MeshFilter.gameObject.transform.lossyScale.x * element.MeshFilter.gameObject.transform.lossyScale.z, -1, 1));
+                // The sign of the product of the X, Y and Z scales shows whether the transform
+                // mirrors the mesh; a negative product means an odd number of mirrored axes.
+                int faceOrder = (int)Mathf.Sign(element.MeshFilter.gameObject.transform.lossyScale.x * element.MeshFilter.gameObject.transform.lossyScale.y * element.MeshFilter.gameObject.transform.lossyScale.z);
 
                 //Take MeshFilter
                 Mesh msh = element.MeshFilter.sharedMesh;
@@ -258,10 +259,11 @@ namespace CAD2VR.DataExport.OBJ
                     normalCounter++;
 
                     Vector3 normal = vx;
-                    // Normals use only the normalised scale direction, so their length is not
-                    // affected by the object's size, and they ignore translation and unit
-                    // conversion.
-                    normal = MultiplyVec3s(normal, element.MeshFilter.gameObject.transform.lossyScale.normalized);
+                    // Normals are scaled by the inverse of the object's scale and normalised, so
+                    // their length is not affected by the object's size, and they ignore
+                    // translation and unit conversion.
+                    Vector3 partScale = element.MeshFilter.gameObject.transform.lossyScale;
+                    normal = MultiplyVec3s(normal, new Vector3(1f / partScale.x, 1f / partScale.y, 1f / partScale.z)).normalized;
                     normal = RotateAroundPoint(normal, Vector3.zero, element.MeshFilter.gameObject.transform.rotation);
                     // The length of the normal is multiplied by 10 before writing; nothing in this
                     // loop normalises it again.
@@ -291,6 +293,8 @@ namespace CAD2VR.DataExport.OBJ
 
                     //Write all Triangles to StringBuilder
                     int[] Triangles = msh.GetTriangles(j);
+                    int uvShift = lastUVIndex - lastIndex;
+                    int normalShift = lastNormalIndex - lastIndex;
                     // Counts triangles in this submesh; the value is not read anywhere.
                     int counter = 0;
                     _sbObjects.AppendLine("s 1");
@@ -305,31 +309,33 @@ namespace CAD2VR.DataExport.OBJ
 
                         counter++;
 
-                        // Each face uses the same number for vertex, UV and normal, which assumes
-                        // the mesh has one UV and one normal per vertex.
+                        // Each face uses the same per-mesh number for vertex, UV and normal, which
+                        // assumes the mesh has one UV and one normal per vertex.
                         if (UVsIndex.Count > 0)
                         {
                             // Normally the winding is reversed (3, 2, 1) to cancel the X mirror; a
                             // mirroring transform already flips it, so the original order is kept.
                             if (faceOrder < 0)
-                                _sbObjects.AppendLine("f " + ConstructOBJString(index1) + " " + ConstructOBJString(index2) + " " + ConstructOBJString(index3));
+                                _sbObjects.AppendLine("f " + ConstructOBJString(index1, uvShift, normalShift) + " " + ConstructOBJString(index2, uvShift, normalShift) + " " + ConstructOBJString(index3, uvShift, normalShift));
                             else
-                                _sbObjects.AppendLine("f " + ConstructOBJString(index3) + " " + ConstructOBJString(index2) + " " + ConstructOBJString(index1));
+                                _sbObjects.AppendLine("f " + ConstructOBJString(index3, uvShift, normalShift) + " " + ConstructOBJString(index2, uvShift, normalShift) + " " + ConstructOBJString(index1, uvShift, normalShift));
 
                         }
                         else
                         {
                            
                             if (faceOrder < 0)
-                                _sbObjects.AppendLine("f " + ConstructOBJStringOneUV(index1) + " " + ConstructOBJStringOneUV(index2) + " " + ConstructOBJStringOneUV(index3));
+                                _sbObjects.AppendLine("f " + ConstructOBJStringOneUV(index1, normalShift) + " " + ConstructOBJStringOneUV(index2, normalShift) + " " + ConstructOBJStringOneUV(index3, normalShift));
                             else
-                                _sbObjects.AppendLine("f " + ConstructOBJStringOneUV(index3) + " " + ConstructOBJStringOneUV(index2) + " " + ConstructOBJStringOneUV(index1));
+                                _sbObjects.AppendLine("f " + ConstructOBJStringOneUV(index3, normalShift) + " " + ConstructOBJStringOneUV(index2, normalShift) + " " + ConstructOBJStringOneUV(index1, normalShift));
                         }
                     }
                 }
                 // Advanced only after all submeshes, because every submesh indexes into the same
                 // vertex block of this mesh.
                 lastIndex += msh.vertices.Length;
+                lastUVIndex += msh.uv.Length;
+                lastNormalIndex += msh.normals.Length;
             }
 
             //Save File
@@ -340,10 +346,11 @@ namespace CAD2VR.DataExport.OBJ
                 File.WriteAllText(_pathOBJ, _sbObjects.ToString().Replace(',', '.'));
                 File.WriteAllText(_pathMTL, _sbMaterials.ToString().Replace(',', '.'));
             }
-            catch
+            catch (Exception e)
             {
-                // If writing fails, the export folder is removed; _failure is not set on this
-                // path.
+                // If writing fails, the export folder is removed and the error is kept in
+                // _failure.
+                _failure = e;
                 Directory.Delete(_path, true);
             }
 
@@ -821,7 +828,7 @@ namespace CAD2VR.DataExport.OBJ
                 }
                 else
                 {
-                    path = _path + "/" + name + ".png";
+                    path = _path + "/" + name + (propertyName == "_MainTex" ? "" : propertyName) + ".png";
                     // The dictionary compares byte arrays by reference, so duplicates are found
                     // only through CompareByteArray.
                     _textureContainer.Add(buffer, path);
@@ -1015,6 +1022,22 @@ namespace CAD2VR.DataExport.OBJ
         {
             string index_string = index.ToString();
             return index_string + "//" + index_string;
+        }
+
+        /// <summary>
+        /// Produces "v/vt/vn", shifting the texture coordinate and normal index by their own offsets.
+        /// </summary>
+        private string ConstructOBJString(int index, int uvShift, int normalShift)
+        {
+            return index + "/" + (index + uvShift) + "/" + (index + normalShift);
+        }
+
+        /// <summary>
+        /// Produces "v//vn", shifting the normal index by its own offset.
+        /// </summary>
+        private string ConstructOBJStringOneUV(int index, int normalShift)
+        {
+            return index + "//" + (index + normalShift);
         }
     }
 }
