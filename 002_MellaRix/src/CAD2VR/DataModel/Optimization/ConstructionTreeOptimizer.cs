@@ -238,6 +238,7 @@ namespace CAD2VR.DataModel.Optimization
                         target.Vertices = newVertices;
                         target.Triangles = newTriangles;
                         target.Normals = newNormals;
+                        target.UVs = newUVs;
                     }
                 }
 
