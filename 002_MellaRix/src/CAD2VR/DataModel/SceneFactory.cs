@@ -111,6 +111,10 @@ namespace CAD2VR.DataModel
                 {
                     node.LODGroups[i].Meshes[j].AssemblyID = NextAssemblyId();
                 }
+                for (int j = 0; j < node.LODGroups[i].Polylines.Count; j++)
+                {
+                    node.LODGroups[i].Polylines[j].AssemblyID = NextAssemblyId();
+                }
             }
             // The node takes its id last, after its LOD groups and meshes.
             node.AssemblyID = NextAssemblyId();
@@ -145,14 +149,21 @@ namespace CAD2VR.DataModel
             // change part id
             if (component.PartID != -1)
             {
-                int newPartID = NextPartId();
                 // The part is looked up in the imported library by its old id and added to the
                 // scene library under the new one; an old id missing from that library throws.
                 InternalNode part = partsLibrary[component.PartID];
-                FindAllChildrenInternalNode(part);
-                part.PartID = newPartID;
-                component.PartID = newPartID;
-                Scene.PartsLibrary.Add(part.PartID, part);
+                if (Scene.PartsLibrary.ContainsKey(part.PartID) && ReferenceEquals(Scene.PartsLibrary[part.PartID], part))
+                {
+                    component.PartID = part.PartID;
+                }
+                else
+                {
+                    int newPartID = NextPartId();
+                    FindAllChildrenInternalNode(part);
+                    part.PartID = newPartID;
+                    component.PartID = newPartID;
+                    Scene.PartsLibrary.Add(part.PartID, part);
+                }
                 
             }
         }
@@ -773,9 +784,6 @@ namespace CAD2VR.DataModel
             if (script == null)
             {
                 Debug.LogError("Element is not Component Script. = " + transform.name);
-                UnityExport.UnityObjectManager.Instance.AddSuppressComponent(script.AssemblyID);
-                // The counter is stepped back by one.
-                _assemblyIdCounter--;
                 return;
             }
                 
