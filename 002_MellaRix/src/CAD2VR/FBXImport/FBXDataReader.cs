@@ -135,7 +135,7 @@ namespace CAD2VR.FBXImport
             _data = null;
             // FileMode.Open throws when the file is missing. Load catches that and reports it
             // through ExceptionThrown.
-            FileStream stream = new FileStream(_path, FileMode.Open);
+            FileStream stream = new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             FbxBinaryReader reader = new FbxBinaryReader(stream, ErrorLevel.Checked);
             if (reader != null)
             {
@@ -153,7 +153,7 @@ namespace CAD2VR.FBXImport
         {
             CCLogger.LogInfo(" Start reading FBX file with an ASCII reader. ");
             _data = null;
-            FileStream stream = new FileStream(_path, FileMode.Open);
+            FileStream stream = new FileStream(_path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             FBXReaderASCII reader = new FBXReaderASCII(stream, ErrorLevel.Checked);
             if (reader != null)
             {
