@@ -189,6 +189,10 @@ namespace CAD2VR.ModelImport
             yield return InitializeStatus();
             yield return UpdateProgressWhileWorking(stepPerSecond);
 
+            // An aborted import ends here and reports neither success nor failure.
+            if (_exceptionThrown != null)
+                yield break;
+
             // Checked only after the thread is done, so a failure ends the routine before progress
             // reaches 100.
             if (_fileImportThread.ExceptionThrown != null)
@@ -198,6 +202,8 @@ namespace CAD2VR.ModelImport
             }
 
             yield return FinishProgress(stepPerSecond);
+            if (_exceptionThrown != null)
+                yield break;
 
             // The factory is passed as the scene reader.
             ImportSuccessful((this as I3DImporter), Singleton<DataManager>.Instance.GetFactory());
