@@ -78,7 +78,10 @@ namespace CAD2VR.UnityExport.Factories
                         var mesh = CreateMesh(node, overrideData, i);
                         if (mesh != null)
                             renderers.Add(mesh);
-                        renderers.AddRange(CreatePolylines(node, i, overrideData));
+                        if (_isPolyLine)
+                            renderers.AddRange(CreatePolylines(node, i, overrideData));
+                        else
+                            CreatePolylMesh(node, i, overrideData);
 
                         transitionHeight /= 2.0f;
                         lods[i] = new LOD(transitionHeight, renderers.ToArray());
