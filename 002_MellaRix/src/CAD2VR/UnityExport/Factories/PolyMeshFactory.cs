@@ -90,12 +90,11 @@ namespace CAD2VR.UnityExport.Factories
                 }
 
 
-                // A polyline with fewer than two points ends the whole method, so later polylines
-                // are skipped, the open batch is not flushed and the container transform is not
-                // converted.
+                // A polyline with fewer than two points has no segments and is skipped; the
+                // remaining polylines are still processed.
                 if (_polyline[i].Points.Length < 2) {
 
-                    return;
+                    continue;
 
                 }
 
