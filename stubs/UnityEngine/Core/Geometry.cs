@@ -12,9 +12,9 @@ namespace UnityEngine
         private Vector3 m_Center;
         private Vector3 m_Extents;
 
-        public Bounds(Vector3 position, Vector3 size)
+        public Bounds(Vector3 center, Vector3 size)
         {
-            m_Center = position;
+            m_Center = center;
             m_Extents = size * 0.5f;
         }
 

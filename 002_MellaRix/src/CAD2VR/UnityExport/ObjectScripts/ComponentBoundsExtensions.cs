@@ -25,9 +25,9 @@ namespace CAD2VR.UnityExport.ObjectScripts
             var resultBounds = new Bounds();
             for (var i = 0; i < _meshFilters.Count; i++)
             {
-                if (_meshFilters[i].mesh == null)
+                if (_meshFilters[i].sharedMesh == null)
                     continue;
-                var tmpBounds = TransformBounds(_meshFilters[i].transform, target.transform, _meshFilters[i].mesh.bounds);
+                var tmpBounds = TransformBounds(_meshFilters[i].transform, target.transform, _meshFilters[i].sharedMesh.bounds);
                 // Only index 0 seeds the result. If the first filter has no mesh, the later meshes
                 // are merged into an empty box at the origin.
                 if (i == 0)
@@ -64,7 +64,7 @@ namespace CAD2VR.UnityExport.ObjectScripts
             localExtents.z = Mathf.Abs(localRight.z) + Mathf.Abs(localUp.z) + Mathf.Abs(localForward.z);
 
             return new Bounds(
-                position: localCenter,
+                center: localCenter,
                 size: localExtents * 2f
             );
         }
