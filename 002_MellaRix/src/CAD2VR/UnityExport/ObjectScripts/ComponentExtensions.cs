@@ -37,7 +37,7 @@ namespace CAD2VR.UnityExport.ObjectScripts
         {
             var component = GetCachedComponent(gameObject);
 
-            if (component.gameObject != gameObject)
+            if (component == null || component.gameObject != gameObject)
                 return null;
             return component;
         }
@@ -189,7 +189,7 @@ namespace CAD2VR.UnityExport.ObjectScripts
         public static Vector3 GetBoundsCenterOrigin(this ComponentScript component)
         {
             if (component == null)
-                return component.transform.position;
+                return Vector3.zero;
 
             var originalTransform = component.GetOriginalTransformation();
             var origPos = originalTransform.GetPosition();
