@@ -48,6 +48,15 @@ namespace MellaRix.Tests.SaveExport
             MeshCollider hull = mesh.GetComponentInChildren<MeshCollider>(true);
             Assert.True(hull.convex);
             Assert.Equal(8, hull.sharedMesh.vertexCount);
+            // Each face of the hull faces outwards, as the render mesh's faces do.
+            Vector3[] corners = hull.sharedMesh.vertices;
+            Vector3 centre = corners.Aggregate(Vector3.zero, (sum, c) => sum + c) / corners.Length;
+            int[] triangles = hull.sharedMesh.triangles;
+            for (int i = 0; i < triangles.Length; i += 3)
+            {
+                Vector3 a = corners[triangles[i]], b = corners[triangles[i + 1]], c = corners[triangles[i + 2]];
+                Assert.True(Vector3.Dot(Vector3.Cross(b - a, c - a), a - centre) > 0);
+            }
             Assert.False(mesh.GetComponentInChildren<BoxCollider>(true).enabled);
             InternalMesh data = DataManager.Instance.GetReader().GetById<InternalMesh>(mesh.AssemblyIDs[0]);
             Assert.Single(data.Colliders);

@@ -203,12 +203,12 @@ namespace CAD2VR.UnityExport
                 {
                     // Copies a whole triangle at its first index. The index count is assumed to be
                     // a multiple of 3; otherwise i + 1 or i + 2 goes out of range. The winding is
-                    // not flipped, unlike ConvertMesh.
+                    // flipped, as in ConvertMesh.
                     if (i % 3 == 0)
                     {
                         resultingTriangles[i] = meshCollider.Triangles[i];
-                        resultingTriangles[i + 1] = meshCollider.Triangles[i + 1];
-                        resultingTriangles[i + 2] = meshCollider.Triangles[i + 2];
+                        resultingTriangles[i + 1] = meshCollider.Triangles[i + 2];
+                        resultingTriangles[i + 2] = meshCollider.Triangles[i + 1];
                     }
                 }
             }
@@ -227,7 +227,7 @@ namespace CAD2VR.UnityExport
             var subMeshUvs = new Vector2[meshes.Length][];
 
             var triangles = 0;
-            // 16-bit indices are kept unless some sub mesh has more than 65535 vertices.
+            // 16-bit indices are kept unless the merged mesh has more than 65535 vertices.
             IndexFormat indexFormat = IndexFormat.UInt16;
 
             for (int i = 0; i < meshes.Length; i++)
@@ -238,8 +238,8 @@ namespace CAD2VR.UnityExport
 
                 triangles += meshes[i].triangles.Length;
 
-                // Only each sub mesh's own count is checked, not the merged total, because
-                // triangles are offset by a base vertex later.
+                // Each sub mesh's own count is checked here; the merged total is checked after
+                // merging.
                 if (subMeshVertices[i].Length > 65535)
                 {
                     indexFormat = IndexFormat.UInt32;
@@ -247,6 +247,10 @@ namespace CAD2VR.UnityExport
             }
 
             Vector3[] vertices = MergeArrays(subMeshVertices);
+            if (vertices.Length > 65535)
+            {
+                indexFormat = IndexFormat.UInt32;
+            }
             Vector3[] normals = MergeArrays(subMeshNormals);
 
             if (normals.Length == 0)
