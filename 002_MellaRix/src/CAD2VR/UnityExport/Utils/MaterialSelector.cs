@@ -121,7 +121,10 @@ namespace CAD2VR.UnityExport.Utils
                     {
                         var unityColors = new Color[texture.Colors.Length];
                         for (var i = 0; i < texture.Colors.Length; i++)
-                            unityColors[i] = UnityConverter.ConvertColor(texture.Colors[i].RGBA, out isTransparent);
+                        {
+                            unityColors[i] = UnityConverter.ConvertColor(texture.Colors[i].RGBA, out var pixelTransparent);
+                            isTransparent |= pixelTransparent;
+                        }
                         tex.SetPixels(unityColors);
                     }
                 }
@@ -137,8 +140,10 @@ namespace CAD2VR.UnityExport.Utils
             }
             else
             {
-                // A cached texture skips decoding, so DDS does not force cutout on a cache hit.
+                // A cached texture skips decoding; DDS still forces cutout on a cache hit.
                 tex = _textureMap[texture];
+                if (texture.FileType == InternalTextureType.DDS && texture.FileData != null && texture.FileData.Length > 0)
+                    isCutout = true;
             }
 
             _colorTransparentFade = 1f;
@@ -290,7 +295,10 @@ namespace CAD2VR.UnityExport.Utils
                     {
                         var unityColors = new Color[texture.Colors.Length];
                         for (var i = 0; i < texture.Colors.Length; i++)
-                            unityColors[i] = UnityConverter.ConvertColor(texture.Colors[i].RGBA, out isTransparent);
+                        {
+                            unityColors[i] = UnityConverter.ConvertColor(texture.Colors[i].RGBA, out var pixelTransparent);
+                            isTransparent |= pixelTransparent;
+                        }
                         tex.SetPixels(unityColors);
                     }
                 }
@@ -306,6 +314,8 @@ namespace CAD2VR.UnityExport.Utils
             else
             {
                 tex = _textureMap[texture];
+                if (texture.FileType == InternalTextureType.DDS && texture.FileData != null && texture.FileData.Length > 0)
+                    isCutout = true;
             }
 
             var template = SelectMaterialTemplate(isSolid, isTransparent, isFade, isCutout);
