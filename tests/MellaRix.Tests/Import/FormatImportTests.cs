@@ -93,6 +93,18 @@ namespace MellaRix.Tests.Import
             Assert.All(Meshes(root), m => Assert.Contains(m.vertices, v => Mathf.Abs(v.y - 3f) < 1e-4f));
         }
 
+        [Fact]
+        public void ImportsVrmlThatDefinesANameTwice()
+        {
+            string shape = "DEF Quad Shape { appearance Appearance { material Material { diffuseColor 1 0 0 } }\n" +
+                           "  geometry IndexedFaceSet { coord Coordinate { point [ 0 0 0, 1 0 0, 1 1 0, 0 1 0 ] } coordIndex [ 0, 1, 2, -1, 0, 2, 3, -1 ] } }\n";
+            string wrl = "#VRML V2.0 utf8\nGroup {\n  children [\n" + shape + shape + "  ]\n}\n";
+
+            Transform root = ImportOne(FileFormat.FormatID.VRML, Write("twice.wrl", wrl));
+
+            Assert.Equal(new[] { 6, 6 }, Meshes(root).Select(m => m.vertexCount));
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

@@ -214,6 +214,15 @@ namespace CAD2VR.VRMLImport
                 {
                     bList = true;
                     field = ReadNewLine(_buffer);
+                    bList = !field.Contains("]");
+                }
+            }
+            else if (field.Contains("[") && !field.Contains("]"))
+            {
+                bList = true;
+                if (field.Replace("[", "").Replace(",", "") == "")
+                {
+                    field = "";
                 }
             }
             if (field != "")
@@ -408,13 +417,13 @@ namespace CAD2VR.VRMLImport
                         {
                             node.UseType = VRMLUseType.DEF;
 
-                            // A repeated DEF name is logged, but Dictionary.Add then throws on the
-                            // duplicate key.
+                            // A repeated DEF name is logged, and the later node replaces the
+                            // earlier one.
                             if (_loader.DescriptionNode.ContainsKey(node.Description))
                             {
                                 Debug.LogError(" node.UseType ! = DEF");
                             }
-                            _loader.DescriptionNode.Add(node.Description, node);
+                            _loader.DescriptionNode[node.Description] = node;
                         }
                         else
                         {
@@ -532,7 +541,7 @@ namespace CAD2VR.VRMLImport
 
         /// <summary>
         /// Parses "name:value" from a comment. Commas become spaces and points become commas before
-        /// parsing, so float.TryParse here depends on the current culture's decimal separator.
+        /// parsing, so a single value is read with the comma as its decimal separator.
         /// </summary>
         void ParseMatName(VRMLNode node, string line)
         {
@@ -556,7 +565,7 @@ namespace CAD2VR.VRMLImport
                 else
                 {
                     // Versuch, propValue als float oder float-Array zu interpretieren
-                    if (float.TryParse(propValue, out float propFloat))
+                    if (float.TryParse(propValue.Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out float propFloat))
                     {
                         prop.PropData.Add(new float[] { propFloat });
                     }
@@ -626,6 +635,7 @@ namespace CAD2VR.VRMLImport
                         string value = s.Replace(")", "");
                         add += value;
                         stringList.Add(add);
+                        add = "";
                     }
                     else
                     {
