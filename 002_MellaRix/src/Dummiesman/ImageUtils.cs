@@ -20,7 +20,7 @@ namespace Dummiesman {
                 // Red moves into alpha and green stays, the two channels Unity reads packed
                 // normals from.
                 col.a = pix[i].r;
-                col.r = 0f;
+                col.r = 1f;
                 col.g = pix[i].g;
                 col.b = 0f;
                 pix[i] = col;
