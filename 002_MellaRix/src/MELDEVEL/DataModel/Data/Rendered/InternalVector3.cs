@@ -50,7 +50,11 @@ namespace CAD2VR.DataModel.Data.Rendered
         /// 9.9999994E-11 is kEpsilon squared (0.00001² = 1e-10), so vectors less than 0.00001 apart
         /// compare equal.
         /// </summary>
-        public static bool operator==(InternalVector3 a, InternalVector3 b) { return a.Values.Length == b.Values.Length && SqrMagnitude(a - b) < 9.9999994E-11f; }
+        public static bool operator==(InternalVector3 a, InternalVector3 b) {
+            if (a.Values == null || a.Values.Length == 0) { a.Values = new float[3]; }
+            if (b.Values == null || b.Values.Length == 0) { b.Values = new float[3]; }
+            return a.Values.Length == b.Values.Length && SqrMagnitude(a - b) < 9.9999994E-11f;
+        }
 
         public static bool operator!=(InternalVector3 a, InternalVector3 b) { return !(a == b); }
 
