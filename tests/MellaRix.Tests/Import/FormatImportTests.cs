@@ -129,6 +129,18 @@ namespace MellaRix.Tests.Import
         }
 
         [Fact]
+        public void ImportsGlbWithANonAsciiNodeName()
+        {
+            // The JSON chunk's length counts bytes; "ä" takes two. A .bin of the same name selects the deferred import.
+            Write("quad.bin", GltfBuffer());
+            string path = Write("quad.glb", Glb(GltfJson(null).Replace("\"Quad\"", "\"Quäd\""), GltfBuffer()));
+
+            Transform root = ImportOne(FileFormat.FormatID.glTF, path);
+
+            AssertQuad(root, "Quäd", Color.green);
+        }
+
+        [Fact]
         public void ImportsACadFileThroughLorneNex()
         {
             string stl = "solid bracket\n" + Facet("0 0 0", "1 0 0", "1 1 0") + Facet("0 0 0", "1 1 0", "0 1 0") + "endsolid bracket\n";

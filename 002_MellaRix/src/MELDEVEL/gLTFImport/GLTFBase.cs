@@ -104,12 +104,10 @@ namespace CAD2VR.gLTFImport
             stream.Read(bytes, 0, 8);
             uint jsonChunkLength = BitConverter.ToUInt32(bytes, 0);
 
-            // The reader counts characters, so the length read matches the chunk's byte length
-            // only when every character is one byte.
-            StreamReader streamReader = new StreamReader(stream);
-            char[] chunkData = new char[jsonChunkLength];
-            streamReader.Read(chunkData, 0, (int)jsonChunkLength);
-            string streamJson = new string(chunkData);
+            // The chunk length is in bytes, so the chunk is read as bytes and decoded as UTF-8.
+            byte[] chunkData = new byte[jsonChunkLength];
+            stream.Read(chunkData, 0, (int)jsonChunkLength);
+            string streamJson = Encoding.UTF8.GetString(chunkData);
             // Offset of the chunk after the JSON. For a 1000-byte JSON chunk this is 1000 + 12 + 8
             // = 1020.
             binChunkStart = jsonChunkLength + 12 + 8;
