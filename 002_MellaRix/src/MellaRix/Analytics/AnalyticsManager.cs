@@ -105,6 +105,8 @@ namespace MellaRix.Analytics
         private System.Collections.Generic.Dictionary<string, object> _toolData;
 
         private int _grabObject = 0;
+
+        private static GrabbedObjectsAnalytics _current;
         
         
         #endregion
@@ -113,6 +115,7 @@ namespace MellaRix.Analytics
 
         public GrabbedObjectsAnalytics()
         {
+            _current = this;
             MellaRix.UI.AssemblyTreeDesktop.Instance.OnFinishedAssemblyTree += FinishedAssemblyTree;
         }
 
@@ -148,6 +151,7 @@ namespace MellaRix.Analytics
         private void SendToolsAnalytics()
         {
             // The dictionary is reused, so each event holds the current cumulative grab count.
+            if (_current != this) return;
             Analytics.CustomEvent("GrabbedObjects", CollectingInformation());
         }
         
@@ -225,8 +229,11 @@ namespace MellaRix.Analytics
     {
         #region Unity Functions
 
+        private static ImportAnalytics _current;
+
         public ImportAnalytics()
         {
+            _current = this;
             Data.Import.ModelImportBase.Instance.OnImportSucceed += OnImport;
         }
 
@@ -236,6 +243,7 @@ namespace MellaRix.Analytics
 
         private void OnImport(ISceneScript scene)
         {
+            if (_current != this) return;
             System.Collections.Generic.Dictionary<string, object> data = new System.Collections.Generic.Dictionary<string, object>
             {
                 { "Meshes", GetNumMeshes(scene) },
@@ -453,12 +461,15 @@ namespace MellaRix.Analytics
 
         private System.Collections.Generic.Dictionary<string, object> _ergoModulData = new System.Collections.Generic.Dictionary<string, object>();
 
+        private static ToolsAnalytics _current;
+
         #endregion
 
         #region Unity Functions
 
         public ToolsAnalytics()
         {
+            _current = this;
             ResetParameters();
             RegisterEvents();
         }
@@ -499,6 +510,7 @@ namespace MellaRix.Analytics
         /// </summary>
         private void SendToolsAnalytics()
         {
+            if (_current != this) return;
             // Empty categories are skipped so no empty events are sent.
             if (_primaryToolbarToolsData.Count != 0)
                 Analytics.CustomEvent("Toolbar1", _primaryToolbarToolsData);
