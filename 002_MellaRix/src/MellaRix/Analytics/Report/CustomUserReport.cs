@@ -127,10 +127,10 @@ namespace MellaRix.Analytics.Report
 
             // Up to five dimensions are added here: Category plus the four conditional ones. Each
             // one is also copied into Fields by CreateDimensions.
-            if (platform.Value != "") { CreateDimensions(report, "Platform", platform.Value.ToString()); }
-            if (version.Value != "") { CreateDimensions(report, "Version", ("MellaRix v" + version.Value.ToString())); }
-            if (osv.Value != "") { CreateDimensions(report, "Operating System", osv.Value.ToString()); }
-            if (osv.Value != "" && version.Value != "") { CreateDimensions(report, "Operating System / Version", (osv.Value.ToString() + " / MellaRix v" + version.Value.ToString())); }
+            if (!string.IsNullOrEmpty(platform.Value)) { CreateDimensions(report, "Platform", platform.Value.ToString()); }
+            if (!string.IsNullOrEmpty(version.Value)) { CreateDimensions(report, "Version", ("MellaRix v" + version.Value.ToString())); }
+            if (!string.IsNullOrEmpty(osv.Value)) { CreateDimensions(report, "Operating System", osv.Value.ToString()); }
+            if (!string.IsNullOrEmpty(osv.Value) && !string.IsNullOrEmpty(version.Value)) { CreateDimensions(report, "Operating System / Version", (osv.Value.ToString() + " / MellaRix v" + version.Value.ToString())); }
         }
 
         /// <summary>
