@@ -13,7 +13,7 @@ namespace MellaRix
         /// <summary>
         /// Represents the log level this message or exception will be written with
         /// </summary>
-        protected enum LogLevel
+        private enum LogLevel
         {
             Info,
             Warning,
