@@ -366,7 +366,7 @@ namespace MellaRix.ColliderGeneration
             InternalMeshCollider[] iMeshColliders = _worker.outColliders;
 
             List<InternalMeshCollider> cleaned = new List<InternalMeshCollider>();
-            for (int i = 0; i < iMeshColliders.Length; i++)
+            for (int i = 0; iMeshColliders != null && i < iMeshColliders.Length; i++)
             {
                 // Hulls with four or fewer vertices are dropped because they are flat or
                 // degenerate.
@@ -377,7 +377,7 @@ namespace MellaRix.ColliderGeneration
                 cleaned.Add(iMeshColliders[i]);
             }
             
-            iMeshColliders = cleaned.ToArray();
+            iMeshColliders = iMeshColliders == null ? null : cleaned.ToArray();
 
             if (_worker.ExceptionThrown != null)
             {
@@ -395,7 +395,7 @@ namespace MellaRix.ColliderGeneration
             {
                 // New hulls are stored on the InternalMesh, so later passes for this mesh take the
                 // ContainsColliders path and skip V-HACD.
-                if(iMesh!=null)
+                if(iMesh!=null && iMesh.Colliders!=null)
                     iMesh.Colliders.AddRange(iMeshColliders);
     
                 yield return StartCoroutine(CreateMeshColliders(mesh, bc, iMeshColliders, notifyNode));
@@ -764,6 +764,10 @@ namespace MellaRix.ColliderGeneration
             Singleton<LayerManager>.Instance.AddObject(c.gameObject);
             if (UserPermissions.IsAndroid)
             {
+                if (component.Colliders == null)
+                {
+                    component.Colliders = new HashSet<Collider>();
+                }
                 if (c is BoxCollider)
                 {
                     // On Android a component's set holds at most its first enabled box. A new mesh
