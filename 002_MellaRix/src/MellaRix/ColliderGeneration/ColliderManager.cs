@@ -230,11 +230,13 @@ namespace MellaRix.ColliderGeneration
                         {
                             rigidbodyActions[actionIndex].StopCoroutine();
                             newTeardownActions[removeIndex].AddAction(rigidbodyActions[actionIndex]);
-                            // Restarted inside the loop, so if several descendants are absorbed
-                            // the coroutine is started again for each one.
+                            // Started once for the first running descendant absorbed; the loop
+                            // stops there.
                             newTeardownActions[removeIndex].StartCoroutine();
                             rigidbodyActions.Remove(rigidbodyActions[actionIndex]);
                             rigidbodyActions.Add(newTeardownActions[removeIndex]);
+
+                            break;
 
                         }
 
@@ -243,7 +245,13 @@ namespace MellaRix.ColliderGeneration
                             rigidbodyActions[actionIndex].StopCoroutine();
                             // Same component: the new request replaces the running one but keeps
                             // the sub-actions it had already collected.
-                            newTeardownActions[removeIndex].AdditionalActions = rigidbodyActions[actionIndex].AdditionalActions;
+                            foreach (var pair in rigidbodyActions[actionIndex].AdditionalActions)
+                            {
+                                if (!newTeardownActions[removeIndex].AdditionalActions.ContainsKey(pair.Key))
+                                {
+                                    newTeardownActions[removeIndex].AdditionalActions.Add(pair.Key, pair.Value);
+                                }
+                            }
                             newTeardownActions[removeIndex].StartCoroutine();
                             rigidbodyActions.Remove(rigidbodyActions[actionIndex]);
                             rigidbodyActions.Add(newTeardownActions[removeIndex]);
@@ -291,7 +299,13 @@ namespace MellaRix.ColliderGeneration
                             // Need to stop coroutine and restart it, since the add action may have been already sent upwards
                             rigidbodyActions[actionIndex].StopCoroutine();
 
-                            newSetupActions[addIndex].AdditionalActions = rigidbodyActions[actionIndex].AdditionalActions;
+                            foreach (var pair in rigidbodyActions[actionIndex].AdditionalActions)
+                            {
+                                if (!newSetupActions[addIndex].AdditionalActions.ContainsKey(pair.Key))
+                                {
+                                    newSetupActions[addIndex].AdditionalActions.Add(pair.Key, pair.Value);
+                                }
+                            }
                             newSetupActions[addIndex].StartCoroutine();
                             rigidbodyActions.Remove(rigidbodyActions[actionIndex]);
                             rigidbodyActions.Add(newSetupActions[addIndex]);
