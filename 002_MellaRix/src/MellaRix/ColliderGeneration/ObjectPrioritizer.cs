@@ -47,6 +47,10 @@ namespace MellaRix.ColliderGeneration
         {
             StopAllCoroutines();
 
+            PrioritizationInProgress = false;
+            _coroutineTimer.Reset();
+            _priorityTimer.Start();
+
             _outQueue = new Queue<MeshScript>();
 
             _prioritizedMeshes = new HashSet<MeshScript>();
