@@ -95,7 +95,10 @@ namespace MellaRix
         /// </summary>
         public override void Undo()
         {
-            _photonView.RPC("UndoLocal", RpcTarget.AllViaServer);
+            if (UserPermissions.IsInOnlineRoom)
+                _photonView.RPC("UndoLocal", RpcTarget.AllViaServer);
+            else
+                UndoLocal();
             SelectionManager.Instance.Synchronize();
         }
         [PunRPC]
@@ -119,7 +122,10 @@ namespace MellaRix
         /// </summary>
         public override void Redo()
         {
-            _photonView.RPC("RedoLocal", RpcTarget.AllViaServer);
+            if (UserPermissions.IsInOnlineRoom)
+                _photonView.RPC("RedoLocal", RpcTarget.AllViaServer);
+            else
+                RedoLocal();
             SelectionManager.Instance.Synchronize();
         }
         [PunRPC]
