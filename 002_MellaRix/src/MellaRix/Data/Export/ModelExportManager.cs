@@ -55,12 +55,12 @@ namespace MellaRix.Data.Export
                 return;
             }
             UpdateProgress(100f, LocalizationManager.Instance.Messages.PROGRESS_GENERAL_ABORT.Msg);
+            I3DExporter exporter = _currentExporter;
             (new System.Threading.Thread(() =>
             {
-                if (_currentExporter != null)
+                if (exporter != null)
                 {
-                    _currentExporter.Abort();
-                    _currentExporter = null;
+                    exporter.Abort();
                 }
             })).Start();
             _currentExporter = null;
