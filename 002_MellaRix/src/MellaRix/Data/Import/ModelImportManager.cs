@@ -89,6 +89,7 @@ namespace MellaRix.Data.Import
 			_filePaths = filePaths;
 			OnImportStarted();
 			_isAborting = false;
+			_exceptionThrown = null;
 			_componentsFinished = 0;
 			if (!UserPermissions.IsAddLoadМultipleFilesActive)
 			{
@@ -323,12 +324,12 @@ namespace MellaRix.Data.Import
 				return;
 			}
 			UpdateProgress(100f, LocalizationManager.Instance.Messages.PROGRESS_GENERAL_ABORT.Msg);
+			I3DImporter importer = _currentImporter;
 			(new System.Threading.Thread(() =>
 			{
-				if (_currentImporter != null)
+				if (importer != null)
 				{
-					_currentImporter.Abort();
-					_currentImporter = null;
+					importer.Abort();
 				}
 			})).Start();
 			_currentImporter = null;
