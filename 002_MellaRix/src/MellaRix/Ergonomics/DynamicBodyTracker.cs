@@ -43,9 +43,9 @@ namespace MellaRix.Ergonomics
 
             //Determine the position of the neck and head for ergonomic risk rating
             _neck.localPosition = Vector3.up * -_neckLength;
-            // Half the head size (0.11 m) opposite the user's facing at activation; this is not
-            // recalculated in Update.
-            _head.localPosition = -userTransform.forward * (_headSize / 2);
+            // Half the head size (0.11 m) behind the user in the body's local frame, which
+            // follows the headset rotation in Update.
+            _head.localPosition = Vector3.back * (_headSize / 2);
         }
 
         /// <summary>
