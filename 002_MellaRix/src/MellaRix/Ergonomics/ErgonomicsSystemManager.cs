@@ -505,6 +505,9 @@ namespace MellaRix.Ergonomics
             _configuredPosition = configuredPosition;
             _configuredRotation = configuredRotation;
             _avatarID = avatarID;
+            IsErgonomyActive = true;
+            ShowPositionOnFloor();
+            SetActiveState();
 
             ActivateErgoCheck();
             // These strings must equal the state names the admin sends.
