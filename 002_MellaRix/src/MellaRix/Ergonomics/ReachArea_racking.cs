@@ -219,9 +219,9 @@ namespace MellaRix.Ergonomics
                 if (distance > min && distance < max)
                 {
                     float currentOffset = offsets / 100;
-                    // This equals (distance - min) * offsets * 10000. With offsets 0.1, c runs
-                    // from 0 to 200 across the band.
-                    int currentDistance = (int)((distance - min) * currentOffset * 1000000);
+                    // This equals (distance - min) * 100 / offsets, so c runs from 0 to 200
+                    // across the band.
+                    int currentDistance = (int)((distance - min) / currentOffset);
                     SetEffectInnerLeft(reachArea, currentDistance);
                 }
                 else
@@ -234,7 +234,7 @@ namespace MellaRix.Ergonomics
             if (distance > min && distance < max)
             {
                 float currentOffset = offsets / 100;
-                int currentDistance = (int)((distance - min) * currentOffset * 1000000);
+                int currentDistance = (int)((distance - min) / currentOffset);
                 SetEffectInnerLeft(_effect[reachArea], currentDistance);
             }
         }
