@@ -140,11 +140,11 @@ namespace MellaRix.Ergonomics
             // plus offset gives a negative height.
             _bodyCollision.height = _neck.position.y - (_floorOffset + bodyOffset);
 
-            // The centre sits at half the height plus the offset, so the capsule bottom stays at
-            // bodyOffset above world zero, whatever the floor offset is. Only yaw is copied so the
+            // The centre sits at half the height plus the floor offset and bodyOffset, so the
+            // capsule bottom stays at bodyOffset above the floor. Only yaw is copied so the
             // capsule stays upright when the head tilts.
             _bodyCollision.transform.SetPositionAndRotation(
-                new Vector3(_neck.position.x, _bodyCollision.height / 2f + bodyOffset, _neck.position.z),
+                new Vector3(_neck.position.x, _bodyCollision.height / 2f + _floorOffset + bodyOffset, _neck.position.z),
                 Quaternion.Euler(0f, _neck.rotation.eulerAngles.y, 0f));
         }
 
@@ -285,6 +285,8 @@ namespace MellaRix.Ergonomics
 
             _isEffectHandActive = false;
             _isEffectBodyActive = false;
+            _isColliderTrigger = false;
+            _collisionCount = 0;
 
             gameObject.SetActive(false);
         }
