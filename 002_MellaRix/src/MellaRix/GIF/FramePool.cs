@@ -42,12 +42,17 @@ namespace MellaRix.GIF
         /// </summary>
         public static void Recycle(NativeArray<Color32> frameBuffer)
         {
+            if (_pool == null)
+            {
+                _pool = new Stack<NativeArray<Color32>>();
+            }
+
             _pool.Push(frameBuffer);
         }
 
         public static void DisposeAll()
         {
-            while (_pool.Count > 0)
+            while (_pool != null && _pool.Count > 0)
             {
                 _pool.Pop().Dispose();
             }
