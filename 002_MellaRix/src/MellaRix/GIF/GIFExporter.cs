@@ -85,7 +85,8 @@ namespace MellaRix.GIF
                     export.FramesToEncode.Clear();
                     Pool<List<Frame>>.Recycle(export.FramesToEncode);
 
-                    CCLogger.LogInfo("GIF written to " + export.FilePath);
+                    if (export.FilePath != null)
+                        CCLogger.LogInfo("GIF written to " + export.FilePath);
                     OnExportFinished(export);
                 }
             }
@@ -116,8 +117,12 @@ namespace MellaRix.GIF
             catch (Exception e)
             {
                 Debug.LogError("GifExporter: " + e.GetType().Name + ". Aborting export. Some files may be missing.\n" + e.StackTrace);
-                // On failure nothing is queued, so the callback never fires and the frame list is
-                // not recycled.
+                // On failure the export is queued without a path, so the frame list is recycled
+                // and the callback receives null.
+                lock (_exportQueueHandle)
+                {
+                    _exportQueue.Enqueue(new FileExport(null, exportFinishedEvent, frames));
+                }
                 return;
             }
             finally
@@ -128,7 +133,7 @@ namespace MellaRix.GIF
 
             lock (_exportQueueHandle)
             {
-                // Only successful exports are handed to the main thread through this queue.
+                // Successful exports are handed to the main thread through this queue with their path.
                 _exportQueue.Enqueue(new FileExport(path, exportFinishedEvent, frames));
             }
         }
