@@ -145,8 +145,9 @@ namespace MellaRix.Gizmos
                     obj.transform.localScale = original.Bounds.size*1.001f;
                 }
             }
-            // Both branches add a Preview; a prefab instance already holding one ends up with two.
-            Preview preview = obj.AddComponent<Preview>();
+            // A prefab instance already holds a Preview; a mesh copy gets one added.
+            Preview preview = obj.GetComponent<Preview>();
+            if (preview == null) preview = obj.AddComponent<Preview>();
             if (original != null && original.IsLeaf())
             {
                 preview.Renderers = renderers;
