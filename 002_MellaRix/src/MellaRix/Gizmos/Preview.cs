@@ -107,6 +107,7 @@ namespace MellaRix.Gizmos
             {
                 for (int j = 0; j < Renderers[i].sharedMaterials.Length; j++)
                 {
+                    if (Renderers[i].sharedMaterials[j] == null) continue;
                     Color col = Renderers[i].sharedMaterials[j].color;
                     col.a = alpha;
                     this._propertyBlock.SetColor("_Color", col);
@@ -142,6 +143,7 @@ namespace MellaRix.Gizmos
 			{
 				foreach (var material in meshRenderer.sharedMaterials)
 				{
+					if (material == null) continue;
 					StandardShaderUtility.ChangeRenderingMode(material, StandardShaderUtility.RenderingMode.Fade);
 				}
 			}
@@ -155,6 +157,7 @@ namespace MellaRix.Gizmos
 			{
 				foreach (var material in meshRenderer.sharedMaterials)
 				{
+					if (material == null) continue;
 					StandardShaderUtility.ChangeRenderingMode(material, StandardShaderUtility.RenderingMode.Opaque);
 				}
 			}
@@ -173,6 +176,7 @@ namespace MellaRix.Gizmos
                 if (Renderers[i] == null) continue;
                 for (int j = 0; j < Renderers[i].sharedMaterials.Length; j++)
                 {
+                    if (Renderers[i].sharedMaterials[j] == null) continue;
                     Color col = Renderers[i].sharedMaterials[j].color;
                     // Moves alpha a fraction toward 1 from the material's own alpha; lerpFactor
                     // 0.5 on alpha 0.2 gives 0.6.
@@ -195,6 +199,7 @@ namespace MellaRix.Gizmos
 				if (Renderers[i] == null) continue;
 				for (int j = 0; j < Renderers[i].sharedMaterials.Length; j++)
 				{
+					if (Renderers[i].sharedMaterials[j] == null) continue;
 					Color col = Renderers[i].sharedMaterials[j].color;
 					col.a = alpha;
 					this._propertyBlock.SetColor("_Color", col);
