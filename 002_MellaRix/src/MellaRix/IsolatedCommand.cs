@@ -207,17 +207,13 @@ namespace MellaRix
             foreach (var component in components)
             {
                 if (component == null) continue;
-                for (int i = 0; i < component.MeshRenderers.Count; i++)
+                if (!Enabled)
                 {
-                    if (component == null) continue;
-                    if (!Enabled)
-                    {
-                        IsolatedComponent(component);
-                    }
-                    else
-                    {
-                        DeisolatedComponent(component);
-                    }
+                    IsolatedComponent(component);
+                }
+                else
+                {
+                    DeisolatedComponent(component);
                 }
             }
 
