@@ -29,9 +29,9 @@ namespace MellaRix.Isolation
     {
         // Sende RPC-Nachricht an alle anderen Clients nachdem ich die Komponente lokal veriert habe
         IsolationComponentLocal(component.AssemblyID, isEnable);
-        // Only the owner of this PhotonView broadcasts, and only when online; the local change has
+        // Broadcast only when online; the local change has
         // already been applied either way.
-        if (UserPermissions.IsOnline && _photonView.IsMine)
+        if (UserPermissions.IsOnline)
             _photonView.RPC(nameof(IsolationComponent), RpcTarget.Others, component.AssemblyID, isEnable);
     }
 
