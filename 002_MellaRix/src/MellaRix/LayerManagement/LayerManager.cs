@@ -80,9 +80,11 @@ namespace MellaRix.LayerManagement
             if (_sceneDictionary.ContainsKey(g))
                 return;
 
-            // Every tracked object keeps CAD (priority 0) in its set. A layer with no name gives a
-            // null entry here.
-            HashSet<UnityLayer> layerSet = new HashSet<UnityLayer>() { _layers[g.layer] };//assume g has already been assigned to a layer
+            // Every tracked object keeps CAD (priority 0) in its set. A layer with no name is left
+            // out of the set.
+            HashSet<UnityLayer> layerSet = new HashSet<UnityLayer>();//assume g has already been assigned to a layer
+            if (_layers[g.layer] != null)
+                layerSet.Add(_layers[g.layer]);
 
             if (g.layer != LayerMask.NameToLayer("CAD"))
                 layerSet.Add(_layers[LayerMask.NameToLayer("CAD")]);
