@@ -88,7 +88,7 @@ namespace MellaRix.LineMesh
 
                 if (LinePoint[i].Length < 2)
                 {
-                    return;
+                    continue;
                 }
 
                 // Points j and j+1 form one segment, so the loop stops one point before the end.
