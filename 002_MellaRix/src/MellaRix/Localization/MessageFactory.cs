@@ -9,7 +9,7 @@ namespace MellaRix.Localization
     /// </summary>
     public class MessageFactory<T>
     {
-        private readonly string resourcesXMLs = @"MellaRix\Localization\Localization_";
+        private readonly string resourcesXMLs = @"MellaRix/Localization/Localization_";
 
         public T InitializeMessages(Languages language)
         {
