@@ -210,6 +210,8 @@ namespace MellaRix.Managers.Object
             if (targetParent == null)
                 throw new System.NullReferenceException("Parent component is missing.");
 
+            _sceneFactory = DataManager.Instance.GetFactory();
+
             RemoveInternalChild(_sceneFactory.GetById(component.AssemblyID),
                 _sceneFactory.GetById(targetParent.AssemblyID));
 
