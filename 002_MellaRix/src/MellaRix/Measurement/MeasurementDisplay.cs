@@ -139,8 +139,8 @@ namespace MellaRix.Measurement
             float oldSmoothRotation = SmoothCounterRotation;
             float oldSmoothGrasping = SmoothCounterGrasping;
 
-            //Set to maximum to have immediate position
-            float newSmooth = 2f / Time.deltaTime;
+            //Set to maximum to have immediate position; a zero-length frame leaves it unmoved
+            float newSmooth = Time.deltaTime > 0f ? 2f / Time.deltaTime : 0f;
             SmoothCounterIdle = newSmooth;
             SmoothCounterRotation = newSmooth;
             SmoothCounterGrasping = newSmooth;
