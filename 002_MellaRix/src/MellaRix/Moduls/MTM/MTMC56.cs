@@ -79,9 +79,9 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Ranges are closed and checked in order. Fractional values between the ranges match none
-        /// of them: -0.5 gives "", and so do 20.5 and 90.5. Values below -90 or above 269 also give
-        /// "".
+        /// Ranges are checked in order; each one starts just above the upper bound of the one
+        /// before, so fractional values between them, such as -0.5, 20.5 and 90.5, fall into the
+        /// higher range. Values below -90 or above 269 give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -89,15 +89,15 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C56Posture.MinusNinetyToMinusOne);
             }
-            else if (value >= 0f && value <= 20f)
+            else if (value > -1f && value <= 20f)
             {
                 SetPosture(C56Posture.ZeroToTwenty);
             }
-            else if (value >= 21f && value <= 90f)
+            else if (value > 20f && value <= 90f)
             {
                 SetPosture(C56Posture.TwentyOneToNinety);
             }
-            else if (value >= 91f && value <= 269f)
+            else if (value > 90f && value <= 269f)
             {
                 SetPosture(C56Posture.NinetyOneToTwoSixtyNine);
             }

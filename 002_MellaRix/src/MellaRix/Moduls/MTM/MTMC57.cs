@@ -75,8 +75,9 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Ranges are closed and checked in order. Values in the gaps between them match none of
-        /// them: -45.5 gives "", and so do 45.5 and 90.5. Values outside -90 to 269 also give "".
+        /// Ranges are checked in order; each one starts just above the upper bound of the one
+        /// before, so -45.5, 45.5 and 90.5 fall into the higher range. Values outside -90 to 269
+        /// give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -84,15 +85,15 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C57Posture.MinusNinetyToMinusFortySix);
             }
-            else if (value >= -45f && value <= 45f)
+            else if (value > -46f && value <= 45f)
             {
                 SetPosture(C57Posture.MinusFortyFiveToFortyFive);
             }
-            else if (value >= 46f && value <= 90f)
+            else if (value > 45f && value <= 90f)
             {
                 SetPosture(C57Posture.FortySixToNinety);
             }
-            else if (value >= 91f && value <= 269f)
+            else if (value > 90f && value <= 269f)
             {
                 SetPosture(C57Posture.NinetyOneToTwoSixtyNine);
             }

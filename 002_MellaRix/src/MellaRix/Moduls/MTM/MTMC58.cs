@@ -75,8 +75,9 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Ranges are closed and checked in order. Values in the gaps between them match none of
-        /// them: -10.5 gives "", and so do 10.5 and 90.5. Values outside -90 to 269 also give "".
+        /// Ranges are checked in order; each one starts just above the upper bound of the one
+        /// before, so -10.5, 10.5 and 90.5 fall into the higher range. Values outside -90 to 269
+        /// give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -84,15 +85,15 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C58Posture.MinusNinetyToMinusEleven);
             }
-            else if (value >= -10f && value <= 10f)
+            else if (value > -11f && value <= 10f)
             {
                 SetPosture(C58Posture.MinusTenToTen);
             }
-            else if (value >= 11f && value <= 90f)
+            else if (value > 10f && value <= 90f)
             {
                 SetPosture(C58Posture.ElevenToNinety);
             }
-            else if (value >= 91f && value <= 269f)
+            else if (value > 90f && value <= 269f)
             {
                 SetPosture(C58Posture.NinetyOneToTwoSixtyNine);
             }

@@ -83,8 +83,8 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Closed ranges checked in order. 20.5 and 60.5 fall between them and give "", as do
-        /// negative values and values above 359.
+        /// Ranges checked in order, each starting just above the one before: 20.5 and 60.5 fall
+        /// into the higher range. Negative values and values above 359 give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -92,11 +92,11 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C61Posture.ZeroToTwenty);
             }
-            else if (value >= 21f && value <= 60f)
+            else if (value > 20f && value <= 60f)
             {
                 SetPosture(C61Posture.TwentyOneToSixty);
             }
-            else if (value >= 61f && value <= 359f)
+            else if (value > 60f && value <= 359f)
             {
                 SetPosture(C61Posture.SixtyOneToThreeFiftyNine);
             }

@@ -83,8 +83,8 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Closed ranges checked in order. 75.5 and 105.5 fall between them and give "", as do
-        /// values below -10 or above 349.
+        /// Ranges checked in order, each starting just above the one before: 75.5 and 105.5 fall
+        /// into the higher range. Values below -10 or above 349 give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -92,11 +92,11 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C64Posture.MinusTenToSeventyFive);
             }
-            else if (value >= 76f && value <= 105f)
+            else if (value > 75f && value <= 105f)
             {
                 SetPosture(C64Posture.SeventySixToOneHundredFive);
             }
-            else if (value >= 106f && value <= 349f)
+            else if (value > 105f && value <= 349f)
             {
                 SetPosture(C64Posture.OneHundredSixToThreeFortyNine);
             }

@@ -90,8 +90,8 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Closed ranges checked in order. -45.5, 45.5 and 90.5 fall between them and give "".
-        /// Values outside -90 to 269 also give "".
+        /// Ranges checked in order, each starting just above the one before: -45.5, 45.5 and 90.5
+        /// fall into the higher range. Values outside -90 to 269 give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -99,15 +99,15 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C65Posture.MinusNinetyToMinusFortySix);
             }
-            else if (value >= -45f && value <= 45f)
+            else if (value > -46f && value <= 45f)
             {
                 SetPosture(C65Posture.MinusFortyFiveToFortyFive);
             }
-            else if (value >= 46f && value <= 90f)
+            else if (value > 45f && value <= 90f)
             {
                 SetPosture(C65Posture.FortySixToNinety);
             }
-            else if (value >= 91f && value <= 269f)
+            else if (value > 90f && value <= 269f)
             {
                 SetPosture(C65Posture.NinetyOneToTwoSixtyNine);
             }

@@ -89,9 +89,9 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Checked in order, so the first match wins. -60 and -59 satisfy the first test and give
-        /// "-120to-59". 60.5 and 120.5 match no range and give "", as do values outside -120 to
-        /// 239.
+        /// Checked in order, each range starting just above the one before. -60 and -59 satisfy
+        /// the first test and give "-120to-59". 60.5 and 120.5 fall into the higher range; values
+        /// outside -120 to 239 give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -99,15 +99,15 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C66Posture.MinusOneTwentyToMinusFiftyNine);
             }
-            else if (value >= -60f && value <= 60f)
+            else if (value > -59f && value <= 60f)
             {
                 SetPosture(C66Posture.MinusSixtyToSixty);
             }
-            else if (value >= 61f && value <= 120f)
+            else if (value > 60f && value <= 120f)
             {
                 SetPosture(C66Posture.SixtyOneToOneTwenty);
             }
-            else if (value >= 121f && value <= 239f)
+            else if (value > 120f && value <= 239f)
             {
                 SetPosture(C66Posture.OneTwentyOneToTwoThirtyNine);
             }

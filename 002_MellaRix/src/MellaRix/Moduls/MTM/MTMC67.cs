@@ -89,8 +89,8 @@ namespace MellaRix.Moduls.MTM
         }
 
         /// <summary>
-        /// Closed ranges checked in order. -15.5, 20.5 and 90.5 fall between them and give "".
-        /// Values outside -90 to 269 also give "".
+        /// Ranges checked in order, each starting just above the one before: -15.5, 20.5 and 90.5
+        /// fall into the higher range. Values outside -90 to 269 give "".
         /// </summary>
         public void SetPosture(float value)
         {
@@ -98,15 +98,15 @@ namespace MellaRix.Moduls.MTM
             {
                 SetPosture(C67Posture.MinusNinetyToMinusSixteen);
             }
-            else if (value >= -15f && value <= 20f)
+            else if (value > -16f && value <= 20f)
             {
                 SetPosture(C67Posture.MinusFifteenToTwenty);
             }
-            else if (value >= 21f && value <= 90f)
+            else if (value > 20f && value <= 90f)
             {
                 SetPosture(C67Posture.TwentyOneToNinety);
             }
-            else if (value >= 91f && value <= 269f)
+            else if (value > 90f && value <= 269f)
             {
                 SetPosture(C67Posture.NinetyOneToTwoSixtyNine);
             }

@@ -775,25 +775,25 @@ namespace MellaRix.Moduls.MTM {
         }
 
         /// <summary>
-        /// Sorts an angle into a class using inclusive bounds, then lets the enum overload write
-        /// the label, so the labels are defined in one place. Angles in no class get an empty
-        /// string. For example, 45.5 falls between "-10to45" and "46to90", and 350 or -11 lie
+        /// Sorts an angle into a class, each starting just above the one before, then lets the
+        /// enum overload write the label, so the labels are defined in one place. Angles in no
+        /// class get an empty string. For example, 45.5 falls into "46to90", and 350 or -11 lie
         /// outside every class.
         /// </summary>
         public void SetPosture(float value) {
             if (value >= -10 && value <= 45) {
                 SetPosture(C52Posture.MinusTenToFortyFive);
             }
-            else if (value >= 46 && value <= 90) {
+            else if (value > 45 && value <= 90) {
                 SetPosture(C52Posture.FortySixToNinety);
             }
-            else if (value >= 91 && value <= 135) {
+            else if (value > 90 && value <= 135) {
                 SetPosture(C52Posture.NinetyOneToOneThirtyFive);
             }
-            else if (value >= 136 && value <= 180) {
+            else if (value > 135 && value <= 180) {
                 SetPosture(C52Posture.OneThirtySixToOneEighty);
             }
-            else if (value >= 181 && value <= 349) {
+            else if (value > 180 && value <= 349) {
                 SetPosture(C52Posture.OneEightyOneToThreeFortyNine);
             }
             else {
@@ -853,26 +853,27 @@ namespace MellaRix.Moduls.MTM {
         }
 
         /// <summary>
-        /// Inclusive bounds with the labels taken from the enum overload. 20.5, -1 and 359.5 match
-        /// no class and give an empty string.
+        /// Each class starts just above the one before, with the labels taken from the enum
+        /// overload: 20.5 falls into the higher class. -1 and 359.5 match no class and give an
+        /// empty string.
         /// </summary>
         public void SetPosture(float value) {
             if (value >= 00 && value <= 20) {
                 SetPosture(C53Posture.ZeroToTwenty);
             }
-            else if (value >= 21 && value <= 45) {
+            else if (value > 20 && value <= 45) {
                 SetPosture(C53Posture.TwentyOneToFortyFive);
             }
-            else if (value >= 46 && value <= 60) {
+            else if (value > 45 && value <= 60) {
                 SetPosture(C53Posture.FortySixToSixty);
             }
-            else if (value >= 61 && value <= 120) {
+            else if (value > 60 && value <= 120) {
                 SetPosture(C53Posture.SixtyOneToOneTwenty);
             }
-            else if (value >= 121 && value <= 330) {
+            else if (value > 120 && value <= 330) {
                 SetPosture(C53Posture.OneTwentyOneToThreeThirty);
             }
-            else if (value >= 331 && value <= 359) {
+            else if (value > 330 && value <= 359) {
                 SetPosture(C53Posture.ThreeThirtyOneToThreeFiftyNine);
             }
             else {
@@ -938,33 +939,33 @@ namespace MellaRix.Moduls.MTM {
         }
 
         /// <summary>
-        /// The order of checks does not matter here because the inclusive ranges do not overlap. A
-        /// value such as -45.5 or 15.5 lies between two classes and gives an empty string, as does
-        /// anything below -90 or above 269.
+        /// Each class starts just above the upper bound of the one before, so a value such as
+        /// -45.5 or 15.5 falls into the higher class. Anything below -90 or above 269 gives an
+        /// empty string.
         /// </summary>
         public void SetPosture(float value) {
             if (value >= -90 && value <= -46) {
                 SetPosture(C54Posture.MinusNinetyToMinusFortySix);
             }
-            else if (value >= -45 && value <= -31) {
+            else if (value > -46 && value <= -31) {
                 SetPosture(C54Posture.MinusFortyFiveToMinusThirtyOne);
             }
-            else if (value >= -30 && value <= -16) {
+            else if (value > -31 && value <= -16) {
                 SetPosture(C54Posture.MinusThirtyToMinusSixteen);
             }
-            else if (value >= -15 && value <= 15) {
+            else if (value > -16 && value <= 15) {
                 SetPosture(C54Posture.MinusFifteenToFifteen);
             }
-            else if (value >= 16 && value <= 30) {
+            else if (value > 15 && value <= 30) {
                 SetPosture(C54Posture.SixteenToThirty);
             }
-            else if (value >= 31 && value <= 45) {
+            else if (value > 30 && value <= 45) {
                 SetPosture(C54Posture.ThirtyOneToFortyFive);
             }
-            else if (value >= 46 && value <= 90) {
+            else if (value > 45 && value <= 90) {
                 SetPosture(C54Posture.FortySixToNinety);
             }
-            else if (value >= 91 && value <= 269) {
+            else if (value > 90 && value <= 269) {
                 SetPosture(C54Posture.NinetyOneToTwoSixtyNine);
             }
             else {
@@ -1025,27 +1026,27 @@ namespace MellaRix.Moduls.MTM {
         }
 
         /// <summary>
-        /// Inclusive bounds with the labels taken from the enum overload. 30.5 and -30.5 fall
-        /// between classes, and values outside -90 to 269 match no class. All of these give an
-        /// empty string.
+        /// Each class starts just above the one before, with the labels taken from the enum
+        /// overload: 30.5 and -30.5 fall into the higher class. Values outside -90 to 269 match no
+        /// class and give an empty string.
         /// </summary>
         public void SetPosture(float value) {
             if (value >= -90 && value <= -31) {
                 SetPosture(C55Posture.MinusNinetyToMinusThirtyOne);
             }
-            else if (value >= -30 && value <= -16) {
+            else if (value > -31 && value <= -16) {
                 SetPosture(C55Posture.MinusThirtyToMinusSixteen);
             }
-            else if (value >= -15 && value <= 15) {
+            else if (value > -16 && value <= 15) {
                 SetPosture(C55Posture.MinusFifteenToFifteen);
             }
-            else if (value >= 16 && value <= 30) {
+            else if (value > 15 && value <= 30) {
                 SetPosture(C55Posture.SixteenToThirty);
             }
-            else if (value >= 31 && value <= 90) {
+            else if (value > 30 && value <= 90) {
                 SetPosture(C55Posture.ThirtyOneToNinety);
             }
-            else if (value >= 91 && value <= 269) {
+            else if (value > 90 && value <= 269) {
                 SetPosture(C55Posture.NinetyOneToTwoSixtyNine);
             }
             else {
