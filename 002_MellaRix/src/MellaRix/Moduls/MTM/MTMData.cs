@@ -729,7 +729,7 @@ namespace MellaRix.Moduls.MTM {
         /// Unlike the other posture records, this field is private and carries SerializeField. It
         /// can only be set through SetPosture or the constructors.
         /// </summary>
-        [SerializeField] private string posture;
+        [SerializeField, JsonProperty] private string posture;
         public float timestampStart;
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
