@@ -61,6 +61,8 @@ namespace MellaRix.Tests.Modules
             Assert.Equal(2f, (float)walk["distance"], 3);
             Assert.Equal(2, (int)walk["steps"]);
             Assert.Equal("Bracket", (string)Assert.Single(json["obj"])["objectName"]);
+            // A grasped part carries no risk flag of its own.
+            Assert.False((bool)json["obj"][0]["vibrating"]);
             Assert.Equal("right", (string)Assert.Single(json["c2"]["c21"])["side"]);
             Assert.False(manager.МТМHumanTracking.IsHumanTrackingEnable);
         }

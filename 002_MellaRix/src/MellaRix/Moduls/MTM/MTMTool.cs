@@ -157,7 +157,7 @@ namespace MellaRix.Moduls.MTM
                 injuryRisk = false,
                 oily = false,
                 flexible = false,
-                vibrating = true,
+                vibrating = false,
 
                 referenceId = contactData.component.AssemblyID
             };
