@@ -64,6 +64,15 @@ namespace MellaRix.Moduls.MTM
             _manager.OnDataClean += CleanTrackingData;
         }
 
+        private void OnDestroy()
+        {
+            if (_manager == null)
+                return;
+
+            _manager.OnEnableMTMReport -= EnableMTMReport;
+            _manager.OnDataClean -= CleanTrackingData;
+        }
+
 
         #region Report Status
 
