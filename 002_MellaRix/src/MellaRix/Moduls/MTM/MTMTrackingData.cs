@@ -68,7 +68,7 @@ namespace MellaRix.Moduls.MTM
         {
             if (CheckGraspedHand(handType))
             {
-                ClearHold();
+                IsHolding = false;
                 ClearPointPosition();
             }
             else
