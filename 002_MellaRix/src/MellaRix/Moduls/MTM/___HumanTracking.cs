@@ -67,7 +67,6 @@ namespace MellaRix.Moduls.MTM
                 // turn is logged only when it is more than 45 degrees from the last logged
                 // heading. Example: from 350 to 40 is +50.
                 int rotationY = (int)Mathf.DeltaAngle(_xrRigRotation.y, _xrRigTransform.rotation.eulerAngles.y);
-                _startTime = Time.realtimeSinceStartup;
                 if (Rotation(rotationY))
                 {
                     _xrRigRotation = _xrRigTransform.rotation.eulerAngles;
