@@ -75,5 +75,17 @@ namespace MellaRix.Tests.Coop
             Assert.False(UserPermissions.IsOnline);
             Assert.Equal("", NetworkManager.Instance.RoomCode);
         }
+
+        [Fact]
+        public void ChangingTheRoomWhileHostingLeavesForTheOfflineRoomAndHostsTheNewCode()
+        {
+            StartOffline();
+            Host("ABCDE");
+
+            CoopManager.Instance.CoopRoomChange("FGHIJ", true);
+            Until(() => UserPermissions.IsInOnlineRoom && PhotonNetwork.CurrentRoom.Name == "FGHIJ");
+
+            Assert.True(UserPermissions.IsOnlineMaster);
+        }
     }
 }

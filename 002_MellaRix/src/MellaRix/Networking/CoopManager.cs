@@ -178,12 +178,12 @@ namespace MellaRix.Networking
 
                 // Waits for both the disconnect and the offline room to be reached before
                 // reconnecting, so Connect is not called during teardown.
-                while (Singleton<NetworkManager>.Instance.IsDisconnected)
+                while (!Singleton<NetworkManager>.Instance.IsDisconnected && !Photon.Pun.PhotonNetwork.OfflineMode)
                 {
                     yield return null;
                 }
 
-                while (!Photon.Pun.PhotonNetwork.CurrentRoom.IsOffline)
+                while (Photon.Pun.PhotonNetwork.CurrentRoom == null || !Photon.Pun.PhotonNetwork.CurrentRoom.IsOffline)
                 {
                     yield return null;
                 }
