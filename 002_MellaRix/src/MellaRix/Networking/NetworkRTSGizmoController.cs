@@ -33,8 +33,8 @@ namespace MellaRix.Networking
 
         public void SetTargets(ComponentScript[] components)
         {
-            // Gizmos are created once and reused for later target sets; each is left disabled
-            // until shown.
+            // Gizmos are created once and rebuilt when a different target set is passed; each is
+            // left disabled until shown.
             CreateGizmos(components);
             _targets = components;
         }
@@ -146,6 +146,14 @@ namespace MellaRix.Networking
 
         private void CreateGizmos(ComponentScript[] components)
         {
+            if (_preview != null && _targets != components)
+            {
+                DestroyGizmo();
+                _preview = null;
+                _boundingBox = null;
+                _rotationGizmo = null;
+            }
+
             if (_preview == null)
             {
                 _preview = GizmoManager.Instance.CreateMultiTargetPreview(components);
