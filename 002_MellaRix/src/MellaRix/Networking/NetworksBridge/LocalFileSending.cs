@@ -89,7 +89,7 @@ namespace MellaRix.Networking.NetworksBridge
                 using (MemoryStream compressedStream = new MemoryStream())
                 {
                     bool isFileCompressed = false;
-                    new Thread(() => {
+                    Thread compressThread = new Thread(() => {
                         using (DeflateStream compressor = new DeflateStream(compressedStream, CompressionMode.Compress, true))
                         {
                             originalFileStream.CopyTo(compressor);
@@ -97,12 +97,17 @@ namespace MellaRix.Networking.NetworksBridge
                         SendHeader(_fileInfo, connection, compressedStream.Length);
                         compressedStream.Seek(0, SeekOrigin.Begin);
                         isFileCompressed = true;
-                    }).Start();
+                    });
+                    compressThread.Start();
                     while (!isFileCompressed)
                     {
                         if (!_isSendingFile)
                         {
                             // Finish Thread
+                            while (compressThread.IsAlive)
+                            {
+                                yield return null;
+                            }
                             isFileCompressed = true;
                             yield break;
                         }
