@@ -139,7 +139,8 @@ namespace MellaRix.Networking.NetworksBridge
             if (!_isJoiningProcess) return;
             MenuSwitcher.Instance.MenuJoinCOOPFailed(() =>
             {
-               JoinSuccessful();
+               _isJoiningProcess = false;
+               MenuSwitcher.Instance.CloseAllPanel();
             });
         }
 
