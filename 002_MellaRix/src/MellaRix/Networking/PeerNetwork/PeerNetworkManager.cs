@@ -157,7 +157,7 @@ namespace MellaRix.Networking.PeerNetwork
         /// </summary>
         private void PeerJoined(Peer peer)
         {
-            RemovePeerFromData(peer);
+            RemovePeerConnections(peer);
             AddNegotiations(peer);
         }
 
