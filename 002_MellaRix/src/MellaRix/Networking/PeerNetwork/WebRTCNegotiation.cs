@@ -106,6 +106,8 @@ public class WebRTCNegotiation : IDisposable
             OnRTCError(setAnswerOp.Error);
             return;
         }
+
+        AddIceCandidates();
     }
 
 	/// <summary>
@@ -131,6 +133,10 @@ public class WebRTCNegotiation : IDisposable
 		if (setOfferOp.IsError)
 		{
 			OnRTCError(setOfferOp.Error);
+		}
+		else
+		{
+			AddIceCandidates();
 		}
 
 		var answerCreation = peerConnection.CreateAnswer();
@@ -197,9 +203,8 @@ public class WebRTCNegotiation : IDisposable
 		rpcDataChannel.OnOpen = OnRPCDataChannelOpened;
 
 		_webRTCConnection = new WebRTCConnection(_peer, peerConnection, fileDataChannel, rpcDataChannel);
-		// Candidates that arrived before any connection existed are queued and only applied here,
-		// once a connection is available.
-		AddIceCandidates();
+		// Candidates that arrived before any connection existed stay queued and are applied once
+		// the remote description is set.
 
 		return peerConnection;
 	}
@@ -291,6 +296,7 @@ public class WebRTCNegotiation : IDisposable
 		{
 			_webRTCConnection.PeerConnection.AddIceCandidate(candidate);
 		}
+		_iceCandidates.Clear();
 	}
 
 	#region Callback methods
