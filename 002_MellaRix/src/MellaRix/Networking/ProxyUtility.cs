@@ -60,8 +60,8 @@ namespace MellaRix.Networking
         }
 
         /// <summary>
-        /// Returns true only when PAC resolution reports 0. The resolved proxyServer is not written
-        /// back to the settings here.
+        /// Returns true only when PAC resolution reports 0. On success the resolved proxyServer is
+        /// written back to the settings here.
         /// </summary>
         private static bool proxyConfig(string proxyAddress)
         {
@@ -93,6 +93,10 @@ namespace MellaRix.Networking
             if (fileProxyResult != 0)
             {
                 CCLogger.LogInfo("WebSocket Proxy: Unable to resolve proxy config. Falling back to 'No Proxy'.");
+            }
+            else
+            {
+                PhotonNetwork.PhotonServerSettings.AppSettings.ProxyServer = string.IsNullOrEmpty(proxyServer) ? null : new UriBuilder(proxyServer).Uri.Authority;
             }
 
             return fileProxyResult == 0;
