@@ -17,12 +17,12 @@ namespace MellaRix.Networking.Voice
 
         public void EnableSpeakerUI(float colorAlfa)
         {
-            Speak.sharedMaterials[0].color = new Color(_colorSpeak.r, _colorSpeak.g, _colorSpeak.b, colorAlfa);
+            Speak.materials[0].color = new Color(_colorSpeak.r, _colorSpeak.g, _colorSpeak.b, colorAlfa);
         }
 
         public void EnableListenerUI(float colorAlfa)
         {
-            Hear.sharedMaterials[0].color = new Color(_colorHear.r, _colorHear.g, _colorHear.b, colorAlfa);
+            Hear.materials[0].color = new Color(_colorHear.r, _colorHear.g, _colorHear.b, colorAlfa);
         }
     }
 }
