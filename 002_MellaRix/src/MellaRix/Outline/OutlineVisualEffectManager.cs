@@ -151,8 +151,15 @@ namespace MellaRix.Outline
         /// </summary>
         private void UpdateOutlineEffect()
         {
-            // Exactly one configuration is activated per platform. Nothing here deactivates it, so
-            // Enabled=false does not turn outlines off.
+            // Exactly one configuration is activated per platform. Both are deactivated while
+            // outlines are disabled or nothing is selected.
+            if (!_enabled || !_anyObjectSelected)
+            {
+                MellaRix.Rendering.CameraManager.Instance.DeactivateConfiguration<SelectionOutlineSinglePass>();
+                MellaRix.Rendering.CameraManager.Instance.DeactivateConfiguration<SelectionOutlineMultiPass>();
+                return;
+            }
+
             if (_selectionEffectSP != null && UserPermissions.IsAndroid)
                 MellaRix.Rendering.CameraManager.Instance.ActivateConfiguration<SelectionOutlineSinglePass>();
 
