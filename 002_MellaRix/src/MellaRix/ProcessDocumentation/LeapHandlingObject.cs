@@ -177,7 +177,7 @@ namespace MellaRix.ProcessDocumentation
         /// </summary>
         private void UpdateMoveDistance(List<InteractionController> controllers)
         {
-            var graspingController = GetGraspingController(_interactionControllers);
+            var graspingController = GetGraspingController(controllers);
             Vector3 lastPosition = _smoothingFilter.FilteredPosition;
 
             if (!graspingController.isTracked || SwitchedGraspingController())
