@@ -78,5 +78,26 @@ namespace MellaRix.Tests.Modules
             Assert.True(image.LoadImage(png));
             Assert.Equal((640, 360), (image.width, image.height));
         }
+
+        /// <summary>A PNG exported in a second that already has an image is written beside it, not over it.</summary>
+        [Fact]
+        public void PngRecorderKeepsAnEarlierImageOfTheSameSecond()
+        {
+            foreach (string old in Directory.GetFiles(AppRoot, "eventRecording_*.png")) File.Delete(old);
+            StartSession();
+            var recorder = new GameObject("PngRecorder", typeof(Camera), typeof(PNGRecorder)).GetComponent<PNGRecorder>();
+            Frames(1);
+            // The earlier images: one for this second and for each of the next two, which the export may reach.
+            string[] earlier = Enumerable.Range(0, 3).Select(s => Path.Combine(AppRoot,
+                "eventRecording_" + System.DateTime.Now.AddSeconds(s).ToString("yyyy-M-dd--HH-mm-ss") + ".png")).ToArray();
+            foreach (string image in earlier) File.WriteAllBytes(image, new byte[] { 1 });
+            string written = null;
+            recorder.ExportPNG(path => written = path);
+            Until(() => written != null, 10);
+
+            Assert.DoesNotContain(written, earlier);
+            Assert.All(earlier, image => Assert.Single(File.ReadAllBytes(image)));
+            foreach (string image in earlier.Append(written)) File.Delete(image);
+        }
     }
 }

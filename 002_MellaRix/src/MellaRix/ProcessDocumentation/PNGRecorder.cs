@@ -85,9 +85,14 @@ namespace MellaRix.ProcessDocumentation
                 {
                     var buffer = request.Request.GetData<Color32>();
 
-                    // The file name has one-second resolution, so two images in the same second
-                    // use the same path. Files go to the folder above the data folder.
-                    string path = Path.Combine(Directory.GetParent(Application.dataPath).FullName, "eventRecording_" + DateTime.Now.ToString("yyyy-M-dd--HH-mm-ss") + ".png");
+                    // The file name has one-second resolution, so a numbered suffix is added when a
+                    // file with that name already exists. Files go to the folder above the data folder.
+                    string basePath = Path.Combine(Directory.GetParent(Application.dataPath).FullName, "eventRecording_" + DateTime.Now.ToString("yyyy-M-dd--HH-mm-ss"));
+                    string path = basePath + ".png";
+                    for (int i = 1; File.Exists(path); i++)
+                    {
+                        path = basePath + "_" + i + ".png";
+                    }
                     SavePNG(buffer, WIDTH, HEIGHT, path);
                     // The callback gets the path only after the file has been written.
                     request.ExportCallback(path);
