@@ -59,6 +59,25 @@ namespace MellaRix.Tests.Modules
             Assert.Contains("Housing", File.ReadAllText(xml));
         }
 
+        /// <summary>A new analysis started while the last report still waits for its clips leaves that report whole.</summary>
+        [Fact]
+        public void ReportStillExportingKeepsItsTasksWhenANewAnalysisStarts()
+        {
+            LeapHandlingObject part = StartSession();
+            var handled = new HandlingObject { Id = 7, Name = "Housing" };
+            Frames(30);
+            part.Reached(handled, SideType.Left, 0.45f, 0.3f);
+
+            ProcessManager.Instance.StopAnalysis();
+            ProcessManager.Instance.StartAnalysis();
+            Until(() => !ProcessManager.Instance.IsExporting);
+
+            string html = Assert.Single(Directory.GetFiles(ReportsDir, "analysis_*.html", SearchOption.AllDirectories));
+            Assert.Contains("Left hand reached towards Housing.", File.ReadAllText(html));
+            string xml = Assert.Single(Directory.GetFiles(ReportsDir, "analysis_*.xml"));
+            Assert.Contains("Housing", File.ReadAllText(xml));
+        }
+
         /// <summary>A PNGRecorder (with its Camera) writes the active camera's view as a PNG beside the data folder.</summary>
         [Fact]
         public void PngRecorderWritesTheViewAsPng()

@@ -196,6 +196,7 @@ namespace MellaRix.ProcessDocumentation
 
             var startTime = Time.time;
             var hmlFilePath = Path.Combine(_analysisPath, _analysisName + ".html");
+            var analysisBuilder = _analysisBuilder;
 
             // Polls once per frame until all clip work is done, but gives up after 45 seconds of
             // game time so the report is still written.
@@ -214,8 +215,8 @@ namespace MellaRix.ProcessDocumentation
             // rethrown.
             try
             {
-                HtmlAnalysisExporter.Export(hmlFilePath, _analysisBuilder);
-                TiconAnalysisExporter.Export(_analysisBuilder);
+                HtmlAnalysisExporter.Export(hmlFilePath, analysisBuilder);
+                TiconAnalysisExporter.Export(analysisBuilder);
             }
             catch(Exception e)
             {
