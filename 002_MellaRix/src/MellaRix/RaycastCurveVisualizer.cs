@@ -183,7 +183,7 @@ namespace MellaRix
             Vector3 endPoint = GetCurrentEndPosition();
             for (int i = 0; i < NUM_CURVE_POINTS; i++)
             {
-                float t = (float)i / NUM_CURVE_POINTS;
+                float t = (float)i / (NUM_CURVE_POINTS - 1);
                 positions[i] = Vector3.Lerp(startPoint, endPoint, t);
             }
         }
