@@ -17,10 +17,13 @@ namespace MellaRix.Rendering
 
             SwitchShadows();
 
-            // Subscribed on Start and never unsubscribed, so the handler stays registered after
-            // this object is destroyed.
             ConfigManager.OnSettingsChanged += SwitchShadows;
 
+        }
+
+        void OnDestroy()
+        {
+            ConfigManager.OnSettingsChanged -= SwitchShadows;
         }
 
         /// <summary>

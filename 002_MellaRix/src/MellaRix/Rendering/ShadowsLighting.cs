@@ -21,6 +21,11 @@ namespace MellaRix.Rendering
 
         }
 
+        void OnDestroy()
+        {
+            ConfigManager.OnSettingsChanged -= SwitchShadows;
+        }
+
         /// <summary>
         /// Dynamically alters the light color and shadows depending on the settings of the config manager.
         /// </summary>
