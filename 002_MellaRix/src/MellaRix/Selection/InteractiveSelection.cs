@@ -125,7 +125,9 @@ namespace MellaRix.Selection
         {  
             // Restores the last requested state when suspension lifts and forces off while
             // suspended, without overwriting _active through the early-out paths.
-            SetActive = _active && enable;
+            bool requested = _active;
+            SetActive = requested && enable;
+            _active = requested;
         }
 
         #endregion
