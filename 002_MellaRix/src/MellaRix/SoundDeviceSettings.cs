@@ -99,6 +99,7 @@ namespace MellaRix
 
         private bool IsChangeRecordingDevices()
         {
+            _microphoneEnumerator?.Dispose();
             _microphoneEnumerator =
                 Platform.CreateAudioInEnumerator(_photonPunVoiceClient.Logger);
             // A rebuild is triggered when the count differs from the stored one or from Unity's
@@ -139,7 +140,7 @@ namespace MellaRix
                     // The configured name is matched as a substring of the label. _initialized
                     // limits this to the first match, so later list rebuilds don't override the
                     // user's choice.
-                    ChangeMicrophoneValue(deviceId);
+                    ChangeMicrophoneValue(i);
                     _initialized = true;
                 }
             }
@@ -172,7 +173,7 @@ namespace MellaRix
                 }
 
                 _photonPunVoiceClient.PrimaryRecorder.MicrophoneDevice =
-                    SoundSettings.GetMicrophone(dropdownValue);
+                    SoundSettings.MicrophoneList()[dropdownValue];
 
                 if (isEnabled)
                 {
