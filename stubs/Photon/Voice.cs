@@ -26,7 +26,7 @@ namespace Photon.Voice
     }
 
     /// <summary>A list of devices that can be refreshed.</summary>
-    public interface IDeviceEnumerator : IEnumerable<DeviceInfo>
+    public interface IDeviceEnumerator : IEnumerable<DeviceInfo>, System.IDisposable
     {
         void Refresh();
     }
@@ -43,6 +43,10 @@ namespace Photon.Voice
         private sealed class NoDevices : IDeviceEnumerator
         {
             public void Refresh()
+            {
+            }
+
+            public void Dispose()
             {
             }
 

@@ -17,7 +17,10 @@ namespace MellaRix
         public static List<DeviceInfo> MicrophoneList()
         {
             // Requires PunVoiceClient.Instance to exist. Devices are enumerated anew on each call.
-            return Photon.Voice.Platform.CreateAudioInEnumerator(PunVoiceClient.Instance.Logger).ToList();
+            using (var enumerator = Photon.Voice.Platform.CreateAudioInEnumerator(PunVoiceClient.Instance.Logger))
+            {
+                return enumerator.ToList();
+            }
         }
 
         public static DeviceInfo GetMicrophone(int id)
