@@ -124,7 +124,7 @@ namespace MellaRix.Tools
         {
             // Without an interaction manager there are no controllers to release, so the behaviour
             // itself is left in place.
-            if (InteractionBehaviour.manager == null)
+            if (InteractionBehaviour == null || InteractionBehaviour.manager == null)
             {
                 return;
             }
@@ -178,16 +178,20 @@ namespace MellaRix.Tools
                 return;
             }
 
-            if (_component.gameObject.GetComponent<InteractionBehaviourCollision>() == null)
+            InteractionBehaviourCollision = _component.gameObject.GetComponent<InteractionBehaviourCollision>();
+            if (InteractionBehaviourCollision == null)
             {
                 InteractionBehaviourCollision = _component.gameObject.AddComponent<InteractionBehaviourCollision>();
             }
 
-            // Each call adds these handlers again, so wiring the same behaviour twice makes every
-            // grasp event fire twice.
-            InteractionBehaviour.OnGraspBegin += () => { OnGraspBegin(_component); };
-            InteractionBehaviour.OnGraspEnd += () => { OnGraspEnd(_component); };
-            InteractionBehaviour.OnGraspStay += () => { OnGraspStay(_component); };
+            // The handlers are removed before being added, so wiring the same behaviour twice
+            // keeps one handler per grasp event.
+            InteractionBehaviour.OnGraspBegin -= HandleGraspBegin;
+            InteractionBehaviour.OnGraspBegin += HandleGraspBegin;
+            InteractionBehaviour.OnGraspEnd -= HandleGraspEnd;
+            InteractionBehaviour.OnGraspEnd += HandleGraspEnd;
+            InteractionBehaviour.OnGraspStay -= HandleGraspStay;
+            InteractionBehaviour.OnGraspStay += HandleGraspStay;
             // Kinematic and without gravity, the part moves only by hand or by code and stays
             // where it is let go.
             InteractionBehaviour.rigidbody.isKinematic = true;
@@ -206,6 +210,21 @@ namespace MellaRix.Tools
             }
         }
 
+        private void HandleGraspBegin()
+        {
+            OnGraspBegin(_component);
+        }
+
+        private void HandleGraspEnd()
+        {
+            OnGraspEnd(_component);
+        }
+
+        private void HandleGraspStay()
+        {
+            OnGraspStay(_component);
+        }
+
         private void AddLayer()
         {
             foreach (var c in _component.Colliders)
@@ -216,7 +235,8 @@ namespace MellaRix.Tools
 
         private void AddBehavior(IgnoreHoverMode mode, int layer)
         {
-            if (_component.gameObject.GetComponent<InteractionBehaviour>() == null)
+            InteractionBehaviour = _component.gameObject.GetComponent<InteractionBehaviour>();
+            if (InteractionBehaviour == null)
             {
                 InteractionBehaviour = _component.gameObject.AddComponent<InteractionBehaviour>();
             }
