@@ -250,9 +250,9 @@ namespace MellaRix.Tools
         {
             foreach (var grandChild in child.Children)
             {
-                // Arguments are passed as (child, grandChild), so the dispatch treats the child as
-                // the child of its own child.
-                DeleteComponent(child, grandChild);
+                // Each grandchild's subtree is deleted once, under the child as its parent. The
+                // child keeps its children, so restoring the tree brings them back.
+                DeleteInternalComponentRecursive(grandChild, child);
             }
 
             // The whole tree leaves the scene together with its root.
@@ -269,13 +269,17 @@ namespace MellaRix.Tools
 
         private void DeleteAttribute(InternalAssemblyTree child, InternalScene parent)
         {
-            if (child.Root != null)
+            var root = child.Root;
+            if (root != null)
             {
-                DeleteComponent(child.Root, child);
+                DeleteComponent(root, child);
             }
 
             RemoveAssemblyTree(child, parent);
             RemoveAssemblyTree(child);
+
+            // The root stays on the tree so that restoring the tree brings it back.
+            child.Root = root;
         }
 
         private void RemoveAssemblyTree(InternalAssemblyTree child, InternalScene parent)
