@@ -148,8 +148,13 @@ namespace MellaRix.Tools {
                         }
                     }
 
-                    // When nothing is selected, a root target reaches this point with a null
-                    // parent, and reading its AssemblyID fails.
+                    // A root target is also skipped when nothing is selected, since it has no
+                    // parent.
+                    if (targetScript.ParentComponent == null)
+                    {
+                        continue;
+                    }
+
                     var targetParent = targetScript.ParentComponent;
                     var component = factory.GetById<IData>(target);
                     var componentParent = factory.GetById<IData>(targetParent.AssemblyID);
