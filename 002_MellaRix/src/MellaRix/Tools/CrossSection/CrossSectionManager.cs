@@ -60,7 +60,7 @@ namespace MellaRix.Tools.CrossSection
         /// </summary>
         public void ActiveCrossSection()
         {
-            if (IsActive)
+            if (IsActive || _crossSectionTool == null)
             {
                 return;
             }
