@@ -128,9 +128,9 @@ namespace MellaRix.Tools.CrossSection
         {
             var user = NetworkUserManager.Instance.GetNetworkUser(actorNumber);
             
-            // This sends CurrentRotation, while the broadcast version sends transform.rotation. A
-            // receiver writes either one straight into transform.rotation.
-            _photonView.RPC("SyncTransform", user.Player, _snapJoystick.transform.position, _snapJoystick.CurrentRotation);
+            // Like the broadcast version, this sends transform.rotation. A receiver writes it
+            // straight into transform.rotation.
+            _photonView.RPC("SyncTransform", user.Player, _snapJoystick.transform.position, _snapJoystick.transform.rotation);
             
         }
 
