@@ -171,6 +171,7 @@ namespace MellaRix.Tools.DesktopMovement
             if (_recalculateBounds)
             {
                 Bounds newBounds = default;
+                bool seeded = false;
 
                 // encapsulate all bounds from selection
                 foreach (ComponentScript component in SelectionManager.Instance.SelectedObjects)
@@ -179,11 +180,12 @@ namespace MellaRix.Tools.DesktopMovement
                     {
                         component.RecalculateBounds();
 
-                        // The first selected object seeds the bounds; an encapsulation from
+                        // The first enabled selected object seeds the bounds; an encapsulation from
                         // default bounds would otherwise include the origin.
-                        if (component == SelectionManager.Instance.First())
+                        if (!seeded)
                         {
                             newBounds = component.Bounds;
+                            seeded = true;
                         }
                         else
                         {
