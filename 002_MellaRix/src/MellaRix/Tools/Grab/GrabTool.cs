@@ -154,6 +154,7 @@ namespace MellaRix.Tools.Grab
             // session never leak into this one.
             _originalParents = new Dictionary<Transform, Transform>();
             _originTransformations = new Dictionary<int, TransformContainer>();
+            _objectSnappingReference = new Dictionary<int, ObjectSnappingBehaviour>();
             _selectedObjects.Clear();
             _pendingComponents.Clear();
             // Anything already selected when the tool starts is made grabbable right away, not
@@ -237,9 +238,11 @@ namespace MellaRix.Tools.Grab
 
         private void ProcessPendingComponents()
         {
-            // Rebuilt per batch, so snapping references only come from components added after this
-            // point.
-            _objectSnappingReference = new Dictionary<int, ObjectSnappingBehaviour>();
+            // Kept across batches, so snapping references of earlier batches stay available.
+            if (_objectSnappingReference == null)
+            {
+                _objectSnappingReference = new Dictionary<int, ObjectSnappingBehaviour>();
+            }
             for (int i = 0; i < _pendingComponents.Count; i++)
             {
                 if (_pendingComponents[i] == null)
@@ -350,9 +353,8 @@ namespace MellaRix.Tools.Grab
             assistant.OnGraspBegin += OnGraspBegin;
             assistant.OnGraspStay += OnGraspStay;
             assistant.OnGraspEnd += ObjectReleased;
-            // Add throws if another component with the same AssemblyID is already registered in
-            // this batch.
-            _objectSnappingReference.Add(component.AssemblyID, assistant.ObjectSnappingBehaviour);
+            // An existing entry for the same AssemblyID is replaced.
+            _objectSnappingReference[component.AssemblyID] = assistant.ObjectSnappingBehaviour;
 
             _toolManager.RegisterInteractionBehaviour(assistant.InteractionBehaviour);
         }
@@ -775,9 +777,9 @@ namespace MellaRix.Tools.Grab
         {
             if (_firstGrasped != null || _secondGrasped != null)
             {
-                // Uses _graspedObject, which is the most recently grasped component and not
-                // necessarily the first one.
-                if (!_graspedObject.GetComponent<InteractionBehaviour>().graspingController.isTracked)
+                // Uses a component that is still grasped.
+                ComponentScript held = _firstGrasped != null ? _firstGrasped : _secondGrasped;
+                if (!held.GetComponent<InteractionBehaviour>().graspingController.isTracked)
                 {
                     return false;
                 }
