@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using MellaRix.Licensing;
+using MellaRix.Networking;
 using MellaRix.Tools;
 using MellaRix.Tools.Graspable;
 using Photon.Pun;
@@ -18,6 +20,18 @@ namespace MellaRix.Tests.ToolsMore
             Assert.True(A.GetGraspable());
             Assert.False(B.GetGraspable());
             Assert.True(GraspableManager.Instance.IsGraspableID(A.AssemblyID));
+        }
+
+        [Fact]
+        public void TheMastersGraspablesArriveAlsoPastAnIdUnknownHere()
+        {
+            LoadModel();
+            // The master's list as its synchronization RPC brings it: a part that this client does not hold, then A.
+            byte[] data = NetworkUtility.Serialize(new List<int> { 987654, A.AssemblyID });
+            GraspableManager.Instance.GetComponent<PhotonView>().RPC("LocalSelectionSynchronization", RpcTarget.All, data);
+
+            Assert.Equal(new[] { A }, GraspableManager.Instance.GraspableObjects);
+            Assert.True(A.GetGraspable());
         }
 
         [Fact]

@@ -232,7 +232,7 @@ namespace MellaRix.Tools.Graspable
         [PunRPC]
         private void LocalSelectionSynchronization(byte[] data)
         {
-            ClearAllGraspable();
+            foreach (ComponentScript graspable in new List<ComponentScript>(GraspableObjects)) { DeselectGraspableObjectLocal(graspable); }
 
             if (data.Length == 0) return;
 
@@ -240,7 +240,7 @@ namespace MellaRix.Tools.Graspable
             foreach (int id in ids)
             {
                 //Parsing the assemblyID of the object
-                if (!UnityObjectManager.Instance.TryGetByID(id, out ComponentScript component)) { return; }
+                if (!UnityObjectManager.Instance.TryGetByID(id, out ComponentScript component)) { continue; }
                 SelectGraspableObjectLocal(component);
             }
 
