@@ -113,7 +113,7 @@ namespace MellaRix.Tools
 
             // check if a component was destroyed and cant find
             // its gameobject anymore
-            if (_graspablePreview.Previews.Count > 2)
+            if (_graspablePreview.Previews.Count > 0)
             {
                 CheckComponents();
             }
