@@ -31,6 +31,7 @@ namespace MellaRix.Tools
 		{
 			if (targets.Count <= 0)
 			{
+				Targets = targets;
 				return;
 			}
 
@@ -40,7 +41,7 @@ namespace MellaRix.Tools
 
 		public override bool Execute()
 		{
-			// This catches an empty list but not the null Targets left by the constructor's early
+			// This catches an empty target list, including the one kept by the constructor's early
 			// return.
 			if (Targets.Count == 0)
 			{
