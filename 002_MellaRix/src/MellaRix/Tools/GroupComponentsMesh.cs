@@ -237,9 +237,9 @@ namespace MellaRix.Tools
                     // mesh returned by meshFilter.mesh.
                     int subMeshCount = meshFilter.sharedMesh.subMeshCount;
 
-                    // With more than two submeshes and exactly one more submesh than materials,
-                    // the extra submesh is dropped so materials[j] stays in range.
-                    if (subMeshCount > 2 && materials.Length + 1 == subMeshCount)
+                    // Submeshes beyond the material count are dropped so materials[j] stays in
+                    // range.
+                    if (materials.Length < subMeshCount)
                     {
                         subMeshCount = materials.Length;
                     }
@@ -354,7 +354,7 @@ namespace MellaRix.Tools
             List<Vector3> _normals = new List<Vector3>();
             List<Vector3> meshNormal = new List<Vector3>();
 
-            Transform transformChildren = meshFilter.GetComponentInParent<ComponentScript>().transform;
+            Transform transformChildren = meshFilter.GetComponentInParent<ComponentScript>(true).transform;
             Transform transformParent = parent.transform;
             Quaternion inverseRotation = Quaternion.identity * Quaternion.Inverse(transformParent.rotation);
 
