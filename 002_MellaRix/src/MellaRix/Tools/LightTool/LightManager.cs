@@ -56,6 +56,7 @@ namespace MellaRix.Tools.LightTool
             {
                 DestroyImmediate(lightObj);
             }
+            LihgtObjects.Clear();
         }
 
         /// <summary>
