@@ -35,9 +35,9 @@ namespace MellaRix.Tools
             // available.
             Singleton<ToolsMaterialsManager>.Instance.InitializeLocal();
 
-            BaseMovementX.sharedMaterial = ToolsMaterialsManager.Instance.HoverZ;
+            BaseMovementX.sharedMaterial = ToolsMaterialsManager.Instance.HoverX;
             BaseMovementY.sharedMaterial = ToolsMaterialsManager.Instance.HoverY;
-            BaseMovementZ.sharedMaterial = ToolsMaterialsManager.Instance.HoverX;
+            BaseMovementZ.sharedMaterial = ToolsMaterialsManager.Instance.HoverZ;
             BaseRotation.sharedMaterial = ToolsMaterialsManager.Instance.RotationHover;
         }
 
