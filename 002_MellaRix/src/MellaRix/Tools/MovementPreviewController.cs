@@ -44,6 +44,7 @@ namespace MellaRix.Tools {
             InitializeLineRenderer();
             Singleton<ICommandManager>.Instance.OnCommandExecuted += UpdatePreview;
             Singleton<ICommandManager>.Instance.OnCommandUndo += UpdatePreview;
+            Singleton<SelectionManager>.Instance.OnDeselect += UpdatePreview;
             Singleton<ModelImportBase>.Instance.OnImportSucceed += delegate (ISceneScript scene) {
                 ((SceneScript)scene).GetComponent<SceneScaling>().OnScaleChanged.AddListener(ScaleChanged);
             };
