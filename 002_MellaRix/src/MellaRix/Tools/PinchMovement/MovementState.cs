@@ -746,6 +746,10 @@ namespace MellaRix.Tools.PinchMovement
                 if (!_isSuspended)
                 {
                     RemovePinchEvents();
+                    if (_stateMachine.CurrentState == "Rotate")
+                    {
+                        EnablePhysicsUpdate();
+                    }
                     ChangeState("None");
                     _stateMachine.enabled = false;
                 }
