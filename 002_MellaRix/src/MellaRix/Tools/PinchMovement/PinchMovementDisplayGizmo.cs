@@ -95,6 +95,7 @@ namespace MellaRix.Tools.PinchMovement
             }
             else
             {
+                _display.SuppressDisplay = false;
                 _display.Activate();
             }
             UpdateLineRenderers(_tool.CenterBounds);
@@ -169,7 +170,7 @@ namespace MellaRix.Tools.PinchMovement
                 {
                     _display.gameObject.SetActive(true);
                 }
-                _display.WriteXYZText(pos, diff);
+                _display.WriteXYZText(pos, -diff);
             }
         }
 
