@@ -214,9 +214,17 @@ namespace MellaRix.Tools.PinchMovement
 
             var components = FindComponents(componentIDs);
 
-            // Pairs transforms with components by index, so an ID that FindComponents skipped
-            // shifts the pairing or indexes past the end of the list.
-            ApplyTransforms(components, transforms);
+            // Pairs transforms with components by index; transforms of IDs that FindComponents
+            // skipped are dropped so the pairing stays aligned.
+            var knownTransforms = new List<TransformContainer>(transforms.Length);
+            for (int i = 0; i < componentIDs.Length && i < transforms.Length; i++)
+            {
+                if (UnityObjectManager.Instance.GetByID(componentIDs[i]) != null)
+                {
+                    knownTransforms.Add(transforms[i]);
+                }
+            }
+            ApplyTransforms(components, knownTransforms.ToArray());
 
             var count = components.Count;
             _selectedObjects = new List<ComponentScript>(count);
