@@ -81,9 +81,15 @@ namespace MellaRix.Tools.PinchMovement
 
         private void UpdateActiveState(int snapDimension)
         {
-            // Once snapped, the state stays set even if the dimension returns to -1. It is cleared
-            // only by Activate or Deactivate, and Activate does not hide the line.
-            if (snapDimension == -1 || _isSnapped)
+            // Once snapped, the state stays set until the dimension returns to -1, which clears it
+            // and hides the line. Activate also clears it but does not hide the line.
+            if (snapDimension == -1)
+            {
+                _isSnapped = false;
+                _lineRenderer.gameObject.SetActive(false);
+                return;
+            }
+            if (_isSnapped)
                 return;
 
             _isSnapped = true;
