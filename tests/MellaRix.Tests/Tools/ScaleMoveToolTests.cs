@@ -162,6 +162,27 @@ namespace MellaRix.Tests.Tools
         }
     
         [Fact]
+        public void ASelectionMadeWhileScalingMovesTheToolToThatPart()
+        {
+            RegisterScalingPrefabs();
+            LoadModel();
+            AssemblyTreeDesktop.Instance.Select(A);
+            ScalingManager.Instance.ScalingToolActive();
+            ScalingTool tool = ScalingManager.Instance.GetScalingTool();
+            Vector3 before = B.transform.localScale;
+
+            // B is selected in place of A while the tool is on: the panel's size goes to B.
+            AssemblyTreeDesktop.Instance.Select(B);
+            tool.AddDirection(Direction.UP);
+            tool.OnValueChanged(tool.GetScalingValue(true, false, false) * 2, false, true, false, false);
+            ScalingManager.Instance.ScalingToolDeactive();
+
+            var command = Assert.IsType<ScalingCommand>(Commands.UndoStack.Peek());
+            Assert.Equal(B.AssemblyID, command.MovedObjects);
+            Assert.Equal(before.y * 2, B.transform.localScale.y, 3);
+        }
+
+        [Fact]
         public void WithNothingSelectedNeitherScalingNorTheGizmoStarts()
         {
             RegisterScalingPrefabs();

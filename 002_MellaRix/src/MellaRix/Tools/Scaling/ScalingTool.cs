@@ -210,7 +210,10 @@ namespace MellaRix.Tools.Scaling
 
         private void Select(ComponentScript component)
         {
-            if (!IsInUse) return;
+            if (!IsActive) return;
+
+            CleanObservableComponent();
+            _selectedComponent = component;
 
             CreatingTool();
         }
