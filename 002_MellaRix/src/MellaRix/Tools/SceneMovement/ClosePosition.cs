@@ -161,8 +161,9 @@ namespace MellaRix.Tools.SceneMovement
             _center = bounds.center;
             FindClosestPointToFloor(_center, size);
 
-            // _distance is only written here; with XZ movement off it stays at its last value,
-            // which is 0 unless it was set before.
+            // _distance is only written here; with XZ movement off it stays at 0, so the radius
+            // test below never moves the target.
+            _distance = 0f;
             if (_useXZMovement)
             {
                 FindClosestPointToCamera(_center, size);
