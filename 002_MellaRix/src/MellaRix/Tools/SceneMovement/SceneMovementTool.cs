@@ -360,11 +360,11 @@ namespace MellaRix.Tools.SceneMovement
         [PunRPC]
         public void LocalSceneMovementSynchronization(bool isActive)
         {
-            // Calling Activate on the joining client sends another activation RPC to all clients,
-            // including ones already active.
+            // Activates only on the joining client, so clients already active are not activated
+            // again.
             if (isActive)
             {
-                Activate();
+                ActivateLocal();
             }
         }
     }
