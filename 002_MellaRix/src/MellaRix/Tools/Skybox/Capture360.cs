@@ -9,6 +9,7 @@ namespace MellaRix.Tools.Skybox
         public Camera captureCamera;
         public int cubemapSize = 1024;
         public bool autoCapture = true;
+        private GameObject photoSphere;
 
         public void StartCapture360()
         {
@@ -25,6 +26,13 @@ namespace MellaRix.Tools.Skybox
         /// </summary>
         public IEnumerator CaptureCubemap()
         {
+            if (photoSphere != null)
+            {
+                photoSphere.SetActive(false);
+                Destroy(photoSphere);
+                photoSphere = null;
+            }
+
             // RenderToCubemap needs a render texture whose dimension is Cube.
             RenderTexture cubemap = new RenderTexture(cubemapSize, cubemapSize, 24)
             {
@@ -36,6 +44,8 @@ namespace MellaRix.Tools.Skybox
 
             Texture2D equirectangularTexture = new Texture2D(cubemapSize * 2, cubemapSize, TextureFormat.RGB24, false);
             yield return StartCoroutine(ConvertCubemapToEquirectangular(cubemap, equirectangularTexture));
+            cubemap.Release();
+            Destroy(cubemap);
 
             byte[] bytes = equirectangularTexture.EncodeToPNG();
             File.WriteAllBytes(Application.dataPath + "/360Photo.png", bytes);
@@ -74,6 +84,7 @@ namespace MellaRix.Tools.Skybox
         void SetTextureAsSphereBackground(Texture2D texture)
         {
             GameObject sphere = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+            photoSphere = sphere;
             sphere.transform.localScale = new Vector3(50, 50, 50);
 
             var meshFilter = sphere.GetComponent<MeshFilter>();
