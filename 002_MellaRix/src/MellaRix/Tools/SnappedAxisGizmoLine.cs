@@ -215,12 +215,17 @@ namespace MellaRix.Tools
         /// <param name="snapDimension"></param>
         private void UpdateActiveState(int snapDimension)
         {
-            // Only the off-to-on change is handled here. Turning the line off happens only in
-            // MoveEnd.
+            // The line is switched on when an axis snaps and off when the snap is released.
+            // MoveEnd also turns it off.
             if (snapDimension != -1 && !_isSnapped)
             {
                 _isSnapped = true;
                 _lineRenderer.transform.gameObject.SetActive(true);
+            }
+            else if (snapDimension == -1 && _isSnapped)
+            {
+                _isSnapped = false;
+                _lineRenderer.transform.gameObject.SetActive(false);
             }
 
         }
