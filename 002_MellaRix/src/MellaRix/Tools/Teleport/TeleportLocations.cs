@@ -349,10 +349,10 @@ namespace MellaRix.Tools.Teleport
                     string[] splitName = teleportPoint.Value.Name.Split(' ');
                     if(splitName != null || splitName.Length != 0)
                     {
-                        // int.Parse throws when the last space-separated part is not a number, for
-                        // example after a user renames a point to "TP - A".
-                        int idx = int.Parse(splitName[splitName.Length - 1]);
-                        if (_nameCount <= idx)
+                        // Names whose last space-separated part is not a number, for example after
+                        // a user renames a point to "TP - A", are skipped.
+                        int idx;
+                        if (int.TryParse(splitName[splitName.Length - 1], out idx) && _nameCount <= idx)
                             _nameCount = idx + 1;
                     }
                 }
@@ -543,11 +543,12 @@ namespace MellaRix.Tools.Teleport
         /// </summary>
         private void UpdateInternalAssemblyTree()
         {
-            if (_internalAssemblyTree != null)
+            if (_internalAssemblyTree == null)
             {
-                _internalAssemblyTree.TeleportPoints.Clear();
-                _internalAssemblyTree.TeleportPoints = new List<InternalTeleportPoint>();
+                return;
             }
+            _internalAssemblyTree.TeleportPoints.Clear();
+            _internalAssemblyTree.TeleportPoints = new List<InternalTeleportPoint>();
 
             foreach (KeyValuePair<Guid, InternalTeleportPoint> internalTeleportPoint in _internalTeleportPoints)
             {
