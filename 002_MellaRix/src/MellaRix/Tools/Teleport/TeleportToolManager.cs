@@ -181,13 +181,13 @@ namespace MellaRix.Tools.Teleport
                 HandMenuButtonTypes.Free))
                 return;
 
-            _freeTeleportInitialize = true;
-
             // The button is fetched only once sub-menus exist; otherwise the previously cached
             // reference is kept.
             if (Singleton<HandMenuManager>.Instance.IsSubMenusInitialize)
                 _freeTeleportHandButton = Singleton<HandMenuManager>.Instance.GetButtonBase(HandMenuTypes.Teleport,
                     HandMenuButtonTypes.Free, out var type);
+
+            _freeTeleportInitialize = _freeTeleportHandButton != null;
         }
 
         private void InitializeElement()
