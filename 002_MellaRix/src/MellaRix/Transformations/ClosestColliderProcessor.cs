@@ -71,6 +71,7 @@ namespace MellaRix.Transformations
 
             for (int i = 0; i < collidersInRange.Length; i++)
             {
+                if (System.Array.IndexOf(_childColliders, collidersInRange[i]) >= 0) continue;
                 // Fifteen alternating projections per candidate; more iterations move the point
                 // pair closer to the true closest pair at a higher cost per frame.
                 DykstrasProjection(out closestColliders, collidersInRange[i], 15);
