@@ -109,7 +109,14 @@ namespace MellaRix.Transformations
                 
                 var obj = Singleton<UnityObjectManager>.Instance.GetByID(transformedObjects[i]);
 
-                if (obj == null) continue;
+                // A missing object keeps its recorded transform so the lists stay aligned with
+                // transformedObjects.
+                if (obj == null)
+                {
+                    oldTransforms.Add(beforeMovementTransformations[transformedObjects[i]]);
+                    newTransforms.Add(beforeMovementTransformations[transformedObjects[i]]);
+                    continue;
+                }
                 
                 var component = obj.GetComponentScript();
 

@@ -63,9 +63,13 @@ namespace MellaRix.Transformations
                 // Get the new Transformation of the transformed Object at an index to know what to move the object to.
                 Transform obj = Singleton<UnityObjectManager>.Instance.GetByID(transformedObjects[i]);
 
-                // The old transform was added before this skip, so for a missing object the old
-                // and new lists differ in length.
-                if (obj == null) continue;
+                // A missing object keeps its recorded transform so the old and new lists stay
+                // aligned.
+                if (obj == null)
+                {
+                    newTransforms.Add(beforeMovementTransformations[transformedObjects[i]]);
+                    continue;
+                }
                 
                 var component = obj.GetComponentScript();
                 // The new transform is stored in local space, matching the transforms recorded
