@@ -123,7 +123,7 @@ namespace MellaRix.UI.AssemblyTree
 			Deactive();
 			WorkPermissionManager.Instance.OnAdminChanged += AdminChanged;
 			// At start, the panel is shown only on Android or with desktop object movement.
-			// AdminChanged later always shows it.
+			// AdminChanged later applies the same check.
 			ATreeMovement.gameObject.SetActive(IsAssemblyActive());
 		}
 
@@ -160,7 +160,7 @@ namespace MellaRix.UI.AssemblyTree
 		/// </summary>
 		public void AdminChanged()
 		{
-			ATreeMovement.gameObject.SetActive(true);
+			ATreeMovement.gameObject.SetActive(IsAssemblyActive());
 		}
 
 		private void EditTeleportPoint(bool suppress)
