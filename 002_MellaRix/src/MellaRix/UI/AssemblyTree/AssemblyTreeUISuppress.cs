@@ -19,6 +19,14 @@ namespace MellaRix.UI.AssemblyTree
 			gameObject.SetActive(isSuppress);
 		}
 
+		private void OnDestroy()
+		{
+			if (Singleton<AssemblyTreeSuppress>.Exists())
+			{
+				Singleton<AssemblyTreeSuppress>.Instance.OnSuppress -= Suppress;
+			}
+		}
+
 		private void Update()
 		{
 			var transform = _rect;
