@@ -134,9 +134,8 @@ namespace MellaRix.UI
                                 continue;
                             }
 
-                            // Child nodes are created with isIsolated true, while the root above
-                            // is created with false.
-                            TreeNode<CCTreeViewItem> node = CreateNode(currentComponentScript, false, true);
+                            // Child nodes are created with isIsolated false, like the root above.
+                            TreeNode<CCTreeViewItem> node = CreateNode(currentComponentScript, false, false);
                             tempList.Add(node);
 
                             NodeHierarchy.Push(node);
@@ -337,9 +336,10 @@ namespace MellaRix.UI
             }
             var dupeNode = CreateNode(component, isSelected, false);
 
-            // Uses originalNode.Parent, so the original must have a parent node. Index+1 puts the
+            // Uses originalNode.Parent, or the tree's root list for a root node. Index+1 puts the
             // copy directly after it among its siblings.
-            int index = originalNode.Parent.Nodes.IndexOf(originalNode) + 1;
+            var siblings = originalNode.Parent != null ? originalNode.Parent.Nodes : treeView.Nodes;
+            int index = siblings.IndexOf(originalNode) + 1;
 
             if (component.ParentComponent == null)
             {
@@ -348,13 +348,16 @@ namespace MellaRix.UI
 
             if (original.ParentComponent == component.ParentComponent)
             {
-                originalNode.Parent.Nodes.Insert(index, dupeNode);
+                siblings.Insert(index, dupeNode);
             }
             else
             {
-                // This branch reads component.ParentComponent.AssemblyID even when the warning
-                // above reported a null parent.
-                _nodeDictionary.TryGetValue(component.ParentComponent.AssemblyID, out TreeNode<CCTreeViewItem> parentNode);
+                // A null parent, reported by the warning above, leaves parentNode null.
+                TreeNode<CCTreeViewItem> parentNode = null;
+                if (component.ParentComponent != null)
+                {
+                    _nodeDictionary.TryGetValue(component.ParentComponent.AssemblyID, out parentNode);
+                }
                 if (parentNode != null)
                 {
                     if (parentNode.Nodes == null)
@@ -503,8 +506,15 @@ namespace MellaRix.UI
             if (_nodeDictionary.ContainsKey(element.AssemblyID))
             {
                 var tmp = _nodeDictionary[element.AssemblyID];
-                // Assumes the old node has a parent node.
-                _nodeDictionary[element.AssemblyID].Parent.Nodes.Remove(tmp);
+                // A root node is removed from the tree's root list.
+                if (tmp.Parent != null)
+                {
+                    tmp.Parent.Nodes.Remove(tmp);
+                }
+                else
+                {
+                    treeView.Nodes.Remove(tmp);
+                }
                 _nodeDictionary.Remove(element.AssemblyID);
             }
 
@@ -573,6 +583,10 @@ namespace MellaRix.UI
                         if (node == null)
                         {
                             node = CreateNode(currentComponentScript, false, false);
+                        }
+                        else if (node.Nodes != null)
+                        {
+                            node.Nodes.Clear();
                         }
                         currentNode.Nodes.Add(node);
 
