@@ -38,13 +38,13 @@ namespace MellaRix.UI
         /// </summary>
         void Awake()
         {
-            NetworkManager.Instance.OnJoinSuccessful += () => SetCloudStatus();
-            NetworkManager.Instance.OnDisconnect += (DisconnectCause x) => SetCloudStatus();
-            NetworkManager.Instance.OnRoomLeft += () => SetCloudStatus();
-            NetworkManager.Instance.OnJoinFailed += (short x, string y) => SetCloudStatus();
-            NetworkManager.Instance.OnConnect += () => SetCloudStatus();
-            NetworkManager.Instance.OnRoomCreationFailed += (x, y) => SetCloudStatus();
-            NetworkManager.Instance.OnRoomCreationSuccessful += () => SetCloudStatus();
+            NetworkManager.Instance.OnJoinSuccessful += OnNetworkEvent;
+            NetworkManager.Instance.OnDisconnect += OnNetworkEvent;
+            NetworkManager.Instance.OnRoomLeft += OnNetworkEvent;
+            NetworkManager.Instance.OnJoinFailed += OnNetworkEvent;
+            NetworkManager.Instance.OnConnect += OnNetworkEvent;
+            NetworkManager.Instance.OnRoomCreationFailed += OnNetworkEvent;
+            NetworkManager.Instance.OnRoomCreationSuccessful += OnNetworkEvent;
 
             // Requires a MainMenu in the parents. Its type decides whether the button may be
             // clicked.
@@ -57,6 +57,34 @@ namespace MellaRix.UI
             SetCloudStatus();
 
             StartCoroutine(RefreshStatus());
+        }
+
+        void OnDestroy()
+        {
+            // The manager may already be gone during shutdown.
+            if (!NetworkManager.Exists()) return;
+            NetworkManager.Instance.OnJoinSuccessful -= OnNetworkEvent;
+            NetworkManager.Instance.OnDisconnect -= OnNetworkEvent;
+            NetworkManager.Instance.OnRoomLeft -= OnNetworkEvent;
+            NetworkManager.Instance.OnJoinFailed -= OnNetworkEvent;
+            NetworkManager.Instance.OnConnect -= OnNetworkEvent;
+            NetworkManager.Instance.OnRoomCreationFailed -= OnNetworkEvent;
+            NetworkManager.Instance.OnRoomCreationSuccessful -= OnNetworkEvent;
+        }
+
+        private void OnNetworkEvent()
+        {
+            SetCloudStatus();
+        }
+
+        private void OnNetworkEvent<T>(T x)
+        {
+            SetCloudStatus();
+        }
+
+        private void OnNetworkEvent<T1, T2>(T1 x, T2 y)
+        {
+            SetCloudStatus();
         }
 
         /// <summary>
