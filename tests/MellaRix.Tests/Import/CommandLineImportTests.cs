@@ -110,6 +110,14 @@ namespace MellaRix.Tests.Import
             Assert.False(CommandLineManager.Instance.CheckForCommandLineImport());
         }
 
+        [Fact]
+        public void IgnoresAZipThatCannotBeUnpacked()
+        {
+            SetCommandLine("MellaRix", Write("bundle.zip", "not a zip"));
+
+            Assert.False(CommandLineManager.Instance.CheckForCommandLineImport());
+        }
+
         public override void Dispose()
         {
             SetCommandLine(_realArgs);

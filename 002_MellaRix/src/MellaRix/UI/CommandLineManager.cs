@@ -86,8 +86,9 @@ namespace MellaRix.UI
 
                 return resultingFolderPath;
             }
-            catch
+            catch (System.Exception e)
             {
+                Debug.LogException(e);
                 return "";
             }
         }
@@ -159,6 +160,10 @@ namespace MellaRix.UI
             if ( _fileType == LoadFileType.Archiv && resultingpaths.Count == 1)
             {
                 _createdFolder=ExtractZipFile(resultingpaths[0].ToString());
+                if (string.IsNullOrEmpty(_createdFolder))
+                {
+                    return new List<string>();
+                }
                 return PathOfExtractedFiles(_createdFolder);
             }
 
