@@ -43,6 +43,7 @@ namespace MellaRix.UI
         /// next selection waits again.
         /// </summary>
         private bool _hasHashCalculated;
+        private int _hashRequest;
         private string _calculatedHash;
         private string _requiredHash;
         private string _selectedFile;
@@ -118,7 +119,10 @@ namespace MellaRix.UI
         /// </summary>
         private IEnumerator CheckFileInput(string singleFile)
         {
-            Singleton<FileManager>.Instance.GetHash(singleFile, ReceiveHash);
+            // Only the latest request may deliver its hash; results of stopped checks are ignored.
+            _hasHashCalculated = false;
+            int request = ++_hashRequest;
+            Singleton<FileManager>.Instance.GetHash(singleFile, hash => { if (request == _hashRequest) ReceiveHash(hash); });
             while (!_hasHashCalculated)
             {
                 yield return null;
