@@ -32,6 +32,7 @@ namespace MellaRix.UI
         public TMP_Dropdown SessionIDDropdown;
         public Button SessionIDButton;
         private bool _sessinIDValid = false;
+        private string _notFoundSessionID;
         public Image InvalidSessionIDImage;
         public TMP_Text InvalidSessionIDMessage;
 
@@ -120,6 +121,8 @@ namespace MellaRix.UI
 
             // Input goes through CapitalLetterInputConverter before it reaches the field.
             SessionIDInputfield.onValidateInput += SessionIDImputValue();
+            // An edited code may be tried again.
+            SessionIDInputfield.onValueChanged.AddListener(x => _notFoundSessionID = null);
 
             UsernameInputfieled.onValueChanged.AddListener(PlayerPrefsManager.Instance.SetUserName);
 
@@ -149,11 +152,11 @@ namespace MellaRix.UI
             // Checks the error text as well, in case the code differs.
             if (errorCode == Photon.Realtime.ErrorCode.GameDoesNotExist || message == "Game does not exist")
             {
+                _notFoundSessionID = SessionIDInputfield.text;
                 InvalidSessionIDImage.gameObject.SetActive(true);
                 InvalidSessionIDMessage.gameObject.SetActive(true);
                 GoButton.interactable = false;
-                // The invalid marks set here stay only until the next Update, which runs the code
-                // checks again.
+                // The invalid marks set here stay until the code is edited or the panel reopens.
                 MyMainMenu.Bar.SwitchAllowed = true;
             }
         }
@@ -212,6 +215,7 @@ namespace MellaRix.UI
                 return;
             }
             _sessinIDValid = false;
+            _notFoundSessionID = null;
             InvalidSessionIDMessage.gameObject.SetActive(false);
             InvalidSessionIDImage.gameObject.SetActive(false);
 
@@ -351,14 +355,20 @@ namespace MellaRix.UI
 
         private bool IsSessionIDValid()
         {
-            // A valid code has exactly 5 characters, contains no digit, and is not the current
-            // room's code. For example "ABCDE" passes, while "ABC1E" and "ABCD" fail.
+            // A valid code has exactly 5 characters, contains no digit, and is neither the current
+            // room's code nor a code just not found and not edited since. For example "ABCDE"
+            // passes, while "ABC1E" and "ABCD" fail.
             if (SessionIDInputfield.text.Length != 5)
             {
                 return UpdateValidationSessionID(false);
             }
 
             if (NetworkManager.Instance.RoomCode == SessionIDInputfield.text)
+            {
+                return UpdateValidationSessionID(false);
+            }
+
+            if (_notFoundSessionID == SessionIDInputfield.text)
             {
                 return UpdateValidationSessionID(false);
             }
