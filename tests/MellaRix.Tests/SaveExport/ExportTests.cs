@@ -88,6 +88,17 @@ namespace MellaRix.Tests.SaveExport
         }
 
         [Fact]
+        public void ExportPageWithObjAsTheOnlyFormatCanExportAtOnce()
+        {
+            ImportPair();
+            Grant(ID.XVR, ID.OBJ, ID.OBJExport);
+            DataExport page = ExportPage(out _, out TMP_Dropdown formats);
+
+            Assert.Equal(new[] { "OBJExport" }, formats.options.Select(o => o.text));
+            Assert.True(page.ExportButton.interactable);
+        }
+
+        [Fact]
         public void ExportOfTheSelectionWritesOnlyTheSelectedPart()
         {
             SceneScript scene = ImportPair();

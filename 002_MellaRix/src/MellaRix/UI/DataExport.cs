@@ -42,7 +42,7 @@ namespace MellaRix.UI
         {
             base.InitializeLocal();
             LoadSettings();
-            // The button stays disabled until the user picks OBJExport in the dropdown, and it is
+            // The button stays disabled until OBJExport is selected in the dropdown, and it is
             // disabled again while an export runs.
             ExportButton.interactable = false;
             _suportFormat = new List<FileFormat.FormatID>();
@@ -128,9 +128,9 @@ namespace MellaRix.UI
                         {
                             DropdownCADFormatsExport dropdownCADFormatsExport = panel as DropdownCADFormatsExport;
                             dropdownCADFormatsExport.CADFileList.AddOptions(retSupportedFileTypes);
-                            // Records the dropdown's current index. The export button stays off
-                            // until a change event sets it.
-                            _curentFile = dropdownCADFormatsExport.CADFileList.value;
+                            // Applies the dropdown's current index, so the export button is
+                            // enabled when OBJExport is already selected.
+                            CADFileChanged(dropdownCADFormatsExport.CADFileList.value);
                             dropdownCADFormatsExport.CADFileList.onValueChanged.AddListener(CADFileChanged);
                         }
                     }
