@@ -9,10 +9,10 @@ namespace MellaRix.UI {
     public class DropdownCAD : MonoBehaviour {
         [Header("Colors")]
         [SerializeField]
-        private Color LabelEnabledColor = new Color(65, 60, 56, 255);
+        private Color LabelEnabledColor = new Color32(65, 60, 56, 255);
 
         [SerializeField]
-        private Color LabelDisabledColor = new Color(154, 154, 154, 255);
+        private Color LabelDisabledColor = new Color32(154, 154, 154, 255);
 
         [Header("Dropdown Elements")]
         [SerializeField]
