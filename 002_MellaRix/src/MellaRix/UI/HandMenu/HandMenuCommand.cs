@@ -105,7 +105,7 @@ namespace MellaRix.UI.HandMenu
 
                 // View and reach area tasks are stopped only by the master client, as the
                 // ergonomics task is matched by its exact name string.
-                if (UserPermissions.IsMaster)
+                if (UserPermissions.IsMaster && _systemErgo != null)
                 {
                     // These names must match the task names set by the ergonomics manager exactly,
                     // or the task will stay active after a reset.
