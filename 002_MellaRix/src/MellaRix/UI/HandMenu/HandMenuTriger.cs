@@ -17,6 +17,7 @@ namespace MellaRix.UI.HandMenu
 
 		private void Awake()
 		{
+			_boxCollider = GetComponent<BoxCollider>();
 			SetColliderActive(false);
 		}
 
