@@ -14,6 +14,7 @@ namespace MellaRix.UI
         private HandMenuManager _handMenuManager;
         private float _timeSuppress;
         private bool _isSuppress;
+        private bool _isClearingMTM;
 
         public void Initialize(HandMenuManager handMenuManager)
         {
@@ -79,7 +80,10 @@ namespace MellaRix.UI
         /// </summary>
         private void MTMMenu(HandMenuButtonTypes buttonType, HandMenuTypes parentMenuType, Dictionary<HandMenuButtonTypes, HandMenuButtonBase> buttonsBase, bool isToggle)
         {
-
+            if (_isClearingMTM) return;
+            _isClearingMTM = true;
+            try
+            {
             foreach (KeyValuePair<HandMenuButtonTypes, HandMenuButtonBase> button in buttonsBase)
             {
                 if (buttonType != button.Key)
@@ -95,6 +99,11 @@ namespace MellaRix.UI
 
                     }
                 }
+            }
+            }
+            finally
+            {
+                _isClearingMTM = false;
             }
         }
 
