@@ -170,11 +170,11 @@ namespace MellaRix.UI
 
         public void ActivateSettings(MainMenu myMainMenu)
         {
-            myMainMenu.Left.SettingsSubMenu.SetBarButtonActive(MenuBarType.Coop, true);
+            myMainMenu.Left.SettingsSubMenu.SetBarButtonActive(MenuBarType.Settings, true);
         }
         public void DeactivateSettings(MainMenu myMainMenu)
         {
-            myMainMenu.Left.SettingsSubMenu.SetBarButtonActive(MenuBarType.Coop, false);
+            myMainMenu.Left.SettingsSubMenu.SetBarButtonActive(MenuBarType.Settings, false);
         }
         #endregion
 
