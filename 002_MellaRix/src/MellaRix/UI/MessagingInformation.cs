@@ -32,6 +32,7 @@ namespace MellaRix.UI
 			base.CustomButtonsName(b1, b2);
 			
             // When both names are given, b2 wins because it is assigned last.
+			_buttonName = null;
             if (b1 != null)
             {
 				_buttonName = b1;
@@ -40,11 +41,14 @@ namespace MellaRix.UI
 			{
 				_buttonName = b2;
             }
-			// The custom name persists for later dialogs, because it is only ever overwritten and
-			// never cleared.
+			// The custom name applies only to this dialog; without one the default confirm text is shown.
 			if (_buttonName != null)
             {
 				ConfirmButton.GetComponentInChildren<TMPro.TMP_Text>().text = _buttonName.Msg;
+			}
+			else
+			{
+				ConfirmButton.GetComponentInChildren<TMPro.TMP_Text>().text = LocalizationManager.Instance.Messages.B_CONFIRM.Msg;
 			}
         }
 

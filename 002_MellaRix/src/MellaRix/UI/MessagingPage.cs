@@ -49,10 +49,9 @@ namespace MellaRix.UI
             // does not enable them.
             var buttons = _confirmFunctionality != null;
 
-            if (nameB1 != null || nameB2 != null)
-			{
-				CustomButtonsName(nameB1, nameB2);
-			}
+            // Called also without names, so a page reused without them drops an earlier custom
+            // caption.
+            CustomButtonsName(nameB1, nameB2);
             EnableButtons(buttons);
             
 			// With buttons shown, the message text is moved up by 150 to leave room for them.
