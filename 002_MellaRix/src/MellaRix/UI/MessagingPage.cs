@@ -100,6 +100,7 @@ namespace MellaRix.UI
             ClosingFunctionType closingType)
         {
             Headline.text = title;
+            _closeAfterTime = false;
             _closingType = closingType;
             _confirmFunctionality = confirmFunctionality;
             _declineFunctionality = declineFunctionality;
