@@ -51,8 +51,12 @@ namespace MellaRix.UI
             }
             else
             {
-                if (_selectibleCount != _selectable.Count)
+                if (_selectibleCount != this.gameObject.GetComponentsInChildren<Selectable>().Length)
+                {
                     UpdateSelectable();
+                    if (_counter >= _selectibleCount)
+                        _counter = 0;
+                }
 
                 if (_selectibleCount != 0)
                     SelectItem();
