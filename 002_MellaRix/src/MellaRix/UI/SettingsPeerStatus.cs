@@ -46,6 +46,15 @@ namespace MellaRix.UI
             }
         }
 
+        private void OnDestroy()
+        {
+            if (_itemPeer != null)
+            {
+                PeerNetworkManager.Instance.OnPeerStatusChange -= PeerStatusChange;
+                PeerManager.Instance.OnPeerJoined -= PeerJoined;
+            }
+        }
+
         /// <summary>
         /// Removing first stops a peer that rejoins from ending up with two rows or throwing on the
         /// dictionary Add.
