@@ -40,12 +40,23 @@ namespace MellaRix.UI
             Singleton<LocalizationManager>.Instance.OnLocalizationChanged += UpdateLocalization;
             // Button visibility is recalculated whenever a module changes, as well as once in
             // Start.
-            Singleton<ModulManager>.Instance.OnModuleChanged += (ModuleElement _) => UpdateModulConfiguration();
+            Singleton<ModulManager>.Instance.OnModuleChanged += HandleModuleChanged;
         }
 
         private void Start()
         {
             UpdateModulConfiguration();
+        }
+
+        private void HandleModuleChanged(ModuleElement _)
+        {
+            UpdateModulConfiguration();
+        }
+
+        private void OnDestroy()
+        {
+            Singleton<LocalizationManager>.Instance.OnLocalizationChanged -= UpdateLocalization;
+            Singleton<ModulManager>.Instance.OnModuleChanged -= HandleModuleChanged;
         }
 
         protected override void UpdateLocalization()
