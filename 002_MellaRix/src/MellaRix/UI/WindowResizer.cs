@@ -39,10 +39,12 @@ namespace MellaRix.UI
 
         /// <summary>
         /// Converts mm to inches to pixels. At 96 dpi: 182.4 × 0.03937008 × 96 ≈ 689, and 114 ×
-        /// 0.03937008 × 96 ≈ 431. If Screen.dpi reports 0, both sizes become 0.
+        /// 0.03937008 × 96 ≈ 431. If Screen.dpi reports 0, the current window size is kept.
         /// </summary>
         private Resolution GetTargetResolution()
         {
+            if (Screen.dpi <= 0)
+                return new Resolution() { width = Screen.width, height = Screen.height };
             return new Resolution()
             {
                 width = Mathf.RoundToInt(182.40f * 0.03937008f * Screen.dpi),
