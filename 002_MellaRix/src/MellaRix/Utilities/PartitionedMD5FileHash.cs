@@ -32,8 +32,10 @@ namespace MellaRix.Utilities
                     // Allocates the full 100 MB up front, so each call on a large file holds that
                     // much memory until it finishes.
                     var buffer = new byte[MAX_FILESIZE];
-                    stream.Read(buffer, 0, MAX_FILESIZE);
-                    hash = md5.ComputeHash(buffer);
+                    int total = 0, read;
+                    while (total < MAX_FILESIZE && (read = stream.Read(buffer, total, MAX_FILESIZE - total)) > 0)
+                        total += read;
+                    hash = md5.ComputeHash(buffer, 0, total);
                 }
                 else
                 {
