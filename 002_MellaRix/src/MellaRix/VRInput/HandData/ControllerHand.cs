@@ -122,6 +122,15 @@ namespace MellaRix.VRInput.HandData
         }
 
         /// <summary>
+        /// Removes this class from events.
+        /// </summary>
+        private void OnDestroy()
+        {
+            ConfigManager.OnSettingsChanged -= SettingsChanged;
+            VRDevicesManager.Instance.VRDevicesChanged -= VRDevicesChanged;
+        }
+
+        /// <summary>
         /// Syncronizing of the VR input device.
         /// </summary>
         /// <param name="type"> Not used.</param>
