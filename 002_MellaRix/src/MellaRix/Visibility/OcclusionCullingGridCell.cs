@@ -78,6 +78,7 @@ namespace MellaRix.Visibility
             GridCell down = GridCell.Zero;
 
 
+            GetGridPosition(_mainCamera.transform.position + Vector3.forward * GridSize, ref forward);
             GetGridPosition(_mainCamera.transform.position + Vector3.back * GridSize, ref back);
             GetGridPosition(_mainCamera.transform.position + Vector3.left * GridSize, ref left);
             GetGridPosition(_mainCamera.transform.position + Vector3.right * GridSize, ref right);
