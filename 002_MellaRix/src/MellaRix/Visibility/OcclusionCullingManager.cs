@@ -43,6 +43,7 @@ namespace MellaRix.Visibility
         private float _pauseRefresh;
         private SceneScaling _sceneScaling;
         private bool _isMovingChangesStarted;
+        private bool _isSceneMovementStarted;
         private bool _isOcclusionCullingActive;
         private OcclusionCullingSystem _cullingSystem;
         private OcclusionCullingVisibility _cullingVisibility;
@@ -185,16 +186,18 @@ namespace MellaRix.Visibility
         /// </summary>
         private void SceneMovement(object obj, bool active)
         {
-            if (!_isOcclusionCullingActive)
+            if (active ? !_isOcclusionCullingActive : !_isSceneMovementStarted)
             {
                 return;
             }
             if (active)
             {
+                _isSceneMovementStarted = true;
                 BeginSuspension(obj);
             }
             else
             {
+                _isSceneMovementStarted = false;
                 EndSuspension(obj);
                 CullingSystem.ResetVisibilitySystem();
             }
@@ -209,7 +212,7 @@ namespace MellaRix.Visibility
         /// </summary>
         private void MovingChanges(object request)
         {
-            if (!_isOcclusionCullingActive)
+            if (!_isOcclusionCullingActive && !_isMovingChangesStarted)
             {
                 return;
             }
