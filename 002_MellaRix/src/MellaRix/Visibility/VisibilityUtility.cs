@@ -56,9 +56,9 @@ namespace MellaRix.Visibility
         public static Vector4 IDToVector4(uint id)
         {
             return new Vector4(
-                (float)(id & 255U),
-                (float)((id >> 8) & 255U),
-                (float)((id >> 16) & 255U),
+                (float)(id & 255U) / 255F,
+                (float)((id >> 8) & 255U) / 255F,
+                (float)((id >> 16) & 255U) / 255F,
                 1.0f);
         }
 
