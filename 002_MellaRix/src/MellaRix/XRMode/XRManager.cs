@@ -111,15 +111,14 @@ namespace MellaRix.XRMode
 
     private void TryInitialize()
     {
-      // Tries every loader and does not stop at the first success. The flag ends up matching the
-      // last loader, so a later failure clears it while CurrentLoader still holds an earlier
-      // success.
+      // Tries the loaders in order and stops at the first success, which becomes CurrentLoader.
       foreach (XRLoader loader in XRLoaders)
       {
         if (loader.Initialize())
         {
           CurrentLoader = loader;
           _isCurrentLoaderInitialized = true;
+          break;
         }
         else
         {
