@@ -89,6 +89,7 @@ namespace MellaRix
         {
             // If an exporter has no registered callbacks, its result is dropped, but the handlers
             // are still removed.
+            lock (_queueLock)
             if (_callbacks.ContainsKey(exporter))
             {
                 foreach (CallbackContainer actionContainer in _callbacks[exporter])
@@ -108,6 +109,7 @@ namespace MellaRix
 
         private void OnFailed(I3DExporter exporter, Exception exception)
         {
+            lock (_queueLock)
             if (_callbacks.ContainsKey(exporter))
             {
                 foreach (CallbackContainer actionContainer in _callbacks[exporter])
@@ -126,6 +128,7 @@ namespace MellaRix
         private void RegisterCallback(I3DExporter exporter, Action<object> callback1, Action<Exception> callback2)
         {
             CallbackContainer callbackContainer = new CallbackContainer(callback1, callback2);
+            lock (_queueLock)
             if (_callbacks.ContainsKey(exporter))
             {
                 _callbacks[exporter].Add(callbackContainer);
