@@ -14,7 +14,13 @@ public abstract class ModeDependantBase : MonoBehaviour
         // Both switch events call the same handler, so subclasses check the current mode
         // themselves.
         Singleton<XRManager>.Instance.OnSwitchToXRMode += OnModeChange;
-        // Nothing unsubscribes here, so the singleton keeps destroyed instances referenced.
+        // OnDestroy unsubscribes, so the singleton does not keep destroyed instances referenced.
         Singleton<XRManager>.Instance.OnSwitchToDesktopMode += OnModeChange;
+    }
+
+    protected virtual void OnDestroy()
+    {
+        Singleton<XRManager>.Instance.OnSwitchToXRMode -= OnModeChange;
+        Singleton<XRManager>.Instance.OnSwitchToDesktopMode -= OnModeChange;
     }
 }
