@@ -559,7 +559,7 @@ public class SnappingSystem : MonoBehaviour
                     }
                     else
                     {
-                        s = Mathf.Clamp(-e / c, 0, 1);
+                        s = Mathf.Clamp(-d / a, 0, 1);
                         t = 0;
                     }
                 }
