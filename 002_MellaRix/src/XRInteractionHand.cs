@@ -34,6 +34,15 @@ public class XRInteractionHand : InteractionHand
         }
     }
 
+    private void OnDestroy()
+    {
+        if (_initializeXRInteraction)
+        {
+            CurrentTrackedDataProvider.OnChangeProvider -= ChangeProvider;
+            _initializeXRInteraction = false;
+        }
+    }
+
     /// <summary>
     /// Two tunings are used: hand tracking and controllers, the controller one ending with the true
     /// flag.
