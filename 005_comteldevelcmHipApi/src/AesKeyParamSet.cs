@@ -38,11 +38,11 @@ public class AesKeyParamSet : IDisposable {
   }
 
   /// <summary>
-  /// The clone is wrapped as non-owning, so disposing it never frees the native copy.
+  /// The clone is wrapped as owning, so disposing it frees the native copy.
   /// </summary>
   public AesKeyParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.AesKeyParamSet_Clone(swigCPtr);
-    AesKeyParamSet ret = (cPtr == IntPtr.Zero) ? null : new AesKeyParamSet(cPtr, false);
+    AesKeyParamSet ret = (cPtr == IntPtr.Zero) ? null : new AesKeyParamSet(cPtr, true);
     return ret;
   }
 
