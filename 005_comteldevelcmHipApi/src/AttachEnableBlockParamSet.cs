@@ -38,11 +38,11 @@ public class AttachEnableBlockParamSet : IDisposable {
   }
 
   /// <summary>
-  /// The clone is returned as a non-owning wrapper, so disposing it does not free the copy.
+  /// The clone is returned as an owning wrapper, so disposing it frees the copy.
   /// </summary>
   public AttachEnableBlockParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.AttachEnableBlockParamSet_Clone(swigCPtr);
-    AttachEnableBlockParamSet ret = (cPtr == IntPtr.Zero) ? null : new AttachEnableBlockParamSet(cPtr, false);
+    AttachEnableBlockParamSet ret = (cPtr == IntPtr.Zero) ? null : new AttachEnableBlockParamSet(cPtr, true);
     return ret;
   }
 
