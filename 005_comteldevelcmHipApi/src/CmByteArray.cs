@@ -42,11 +42,11 @@ public class CmByteArray : IDisposable {
   }
 
   /// <summary>
-  /// The clone is wrapped as not owned, so disposing it does not free the native copy.
+  /// The clone is wrapped as owned, so disposing it frees the native copy.
   /// </summary>
   public CmByteArray Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.CmByteArray_Clone(swigCPtr);
-    CmByteArray ret = (cPtr == IntPtr.Zero) ? null : new CmByteArray(cPtr, false);
+    CmByteArray ret = (cPtr == IntPtr.Zero) ? null : new CmByteArray(cPtr, true);
     return ret;
   }
 
