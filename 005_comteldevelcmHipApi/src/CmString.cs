@@ -4,8 +4,7 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// Owns its native string only when made through a public constructor; instances from Clone do not
-/// own theirs.
+/// Owns its native string when made through a public constructor or returned from Clone.
 /// </summary>
 public class CmString : IDisposable {
   private HandleRef swigCPtr;
@@ -41,11 +40,11 @@ public class CmString : IDisposable {
   }
 
   /// <summary>
-  /// The clone is wrapped with ownership false, so disposing it never frees the native copy.
+  /// The clone is wrapped with ownership true, so disposing it frees the native copy.
   /// </summary>
   public CmString Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.CmString_Clone(swigCPtr);
-    CmString ret = (cPtr == IntPtr.Zero) ? null : new CmString(cPtr, false);
+    CmString ret = (cPtr == IntPtr.Zero) ? null : new CmString(cPtr, true);
     return ret;
   }
 
