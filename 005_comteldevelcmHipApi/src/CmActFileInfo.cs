@@ -51,12 +51,12 @@ public class CmActFileInfo : IDisposable {
   }
 
   /// <summary>
-  /// The result is wrapped as non-owning, so disposing it does not free the native clone. A null
+  /// The result is wrapped as owning, so disposing it frees the native clone. A null
   /// native pointer yields null rather than a wrapper.
   /// </summary>
   public CmActFileInfo Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.CmActFileInfo_Clone(swigCPtr);
-    CmActFileInfo ret = (cPtr == IntPtr.Zero) ? null : new CmActFileInfo(cPtr, false);
+    CmActFileInfo ret = (cPtr == IntPtr.Zero) ? null : new CmActFileInfo(cPtr, true);
     return ret;
   }
 

@@ -51,9 +51,9 @@ public class CmActParamSet : System.IDisposable {
 
   public CmActParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.CmActParamSet_Clone(swigCPtr);
-    // The clone is wrapped as not owned, so disposing it never frees the native copy; a zero
+    // The clone is wrapped as owned, so disposing it frees the native copy; a zero
     // pointer from the native side becomes null.
-    CmActParamSet ret = (cPtr == IntPtr.Zero) ? null : new CmActParamSet(cPtr, false);
+    CmActParamSet ret = (cPtr == IntPtr.Zero) ? null : new CmActParamSet(cPtr, true);
     return ret;
   }
 

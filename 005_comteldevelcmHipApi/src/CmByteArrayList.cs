@@ -37,12 +37,11 @@ public class CmByteArrayList : IDisposable {
   }
 
   /// <summary>
-  /// As with CmByteArray.Clone, the result is wrapped as not owned, so disposing it does not free
-  /// the list.
+  /// As with CmByteArray.Clone, the result is wrapped as owned, so disposing it frees the list.
   /// </summary>
   public CmByteArrayList Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.CmByteArrayList_Clone(swigCPtr);
-    CmByteArrayList ret = (cPtr == IntPtr.Zero) ? null : new CmByteArrayList(cPtr, false);
+    CmByteArrayList ret = (cPtr == IntPtr.Zero) ? null : new CmByteArrayList(cPtr, true);
     return ret;
   }
 

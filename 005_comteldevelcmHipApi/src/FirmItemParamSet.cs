@@ -51,12 +51,12 @@ namespace com.teldevel.cm.HipApi
   }
 
   /// <summary>
-  /// The clone is wrapped without ownership, so disposing it never frees the native copy; returns
+  /// The clone is wrapped with ownership, so disposing it frees the native copy; returns
   /// null when native returns a zero pointer.
   /// </summary>
   public FirmItemParamSet Clone() {
     global::System.IntPtr cPtr = TeldevelCmHipApiPINVOKE.FirmItemParamSet_Clone(swigCPtr);
-    FirmItemParamSet ret = (cPtr == global::System.IntPtr.Zero) ? null : new FirmItemParamSet(cPtr, false);
+    FirmItemParamSet ret = (cPtr == global::System.IntPtr.Zero) ? null : new FirmItemParamSet(cPtr, true);
     return ret;
   }
 

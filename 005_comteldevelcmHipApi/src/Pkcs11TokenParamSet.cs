@@ -56,10 +56,10 @@ namespace com.teldevel.cm.HipApi {
 
     public Pkcs11TokenParamSet Clone() {
       IntPtr cPtr = TeldevelCmHipApiPINVOKE.Pkcs11TokenParamSet_Clone(swigCPtr);
-      // The clone is wrapped with cMemoryOwn false, so disposing the returned wrapper never
-      // deletes the native copy. A zero pointer from the native side yields null rather than a
+      // The clone is wrapped with cMemoryOwn true, so disposing the returned wrapper deletes
+      // the native copy. A zero pointer from the native side yields null rather than a
       // wrapper around nothing.
-      Pkcs11TokenParamSet ret = (cPtr == IntPtr.Zero) ? null : new Pkcs11TokenParamSet(cPtr, false);
+      Pkcs11TokenParamSet ret = (cPtr == IntPtr.Zero) ? null : new Pkcs11TokenParamSet(cPtr, true);
       return ret;
     }
 

@@ -70,7 +70,7 @@ public class ProductItemParamSetBase : System.IDisposable {
 
   public ProductItemParamSetBase Clone() {
     global::System.IntPtr cPtr = TeldevelCmHipApiPINVOKE.ProductItemParamSetBase_Clone(swigCPtr);
-    ProductItemParamSetBase ret = (cPtr == global::System.IntPtr.Zero) ? null : new ProductItemParamSetBase(cPtr, false);
+    ProductItemParamSetBase ret = (cPtr == global::System.IntPtr.Zero) ? null : new ProductItemParamSetBase(cPtr, true);
     return ret;
   }
 

@@ -44,10 +44,10 @@ public class RsaKeyParamSet : IDisposable {
   }
 
   public RsaKeyParamSet Clone() {
-    // The clone is wrapped with ownership false, so disposing it never frees the native copy; a
+    // The clone is wrapped with ownership true, so disposing it frees the native copy; a
     // zero pointer yields null.
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.RsaKeyParamSet_Clone(swigCPtr);
-    RsaKeyParamSet ret = (cPtr == IntPtr.Zero) ? null : new RsaKeyParamSet(cPtr, false);
+    RsaKeyParamSet ret = (cPtr == IntPtr.Zero) ? null : new RsaKeyParamSet(cPtr, true);
     return ret;
   }
 

@@ -41,11 +41,11 @@ public class SimplePinParamSet : IDisposable {
   }
 
   /// <summary>
-  /// The clone wrapper does not own its pointer, so its native copy is never freed by this wrapper.
+  /// The clone wrapper owns its pointer, so disposing it frees the native copy.
   /// </summary>
   public SimplePinParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.SimplePinParamSet_Clone(swigCPtr);
-    SimplePinParamSet ret = (cPtr == IntPtr.Zero) ? null : new SimplePinParamSet(cPtr, false);
+    SimplePinParamSet ret = (cPtr == IntPtr.Zero) ? null : new SimplePinParamSet(cPtr, true);
     return ret;
   }
 

@@ -63,12 +63,12 @@ public class TimePinParamSet : IDisposable {
   }
 
   /// <summary>
-  /// The result is wrapped with ownership false, so disposing it never frees the native copy; a
+  /// The result is wrapped with ownership true, so disposing it frees the native copy; a
   /// zero pointer gives null.
   /// </summary>
   public TimePinParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.TimePinParamSet_Clone(swigCPtr);
-    TimePinParamSet ret = (cPtr == IntPtr.Zero) ? null : new TimePinParamSet(cPtr, false);
+    TimePinParamSet ret = (cPtr == IntPtr.Zero) ? null : new TimePinParamSet(cPtr, true);
     return ret;
   }
 

@@ -50,11 +50,11 @@ public class TransferOptionParamSet : IDisposable {
   }
 
   /// <summary>
-  /// The clone is wrapped without ownership, so it is never freed through this wrapper.
+  /// The clone is wrapped with ownership, so disposing it frees the native copy.
   /// </summary>
   public TransferOptionParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.TransferOptionParamSet_Clone(swigCPtr);
-    TransferOptionParamSet ret = (cPtr == IntPtr.Zero) ? null : new TransferOptionParamSet(cPtr, false);
+    TransferOptionParamSet ret = (cPtr == IntPtr.Zero) ? null : new TransferOptionParamSet(cPtr, true);
     return ret;
   }
 

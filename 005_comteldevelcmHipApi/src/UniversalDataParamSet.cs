@@ -53,11 +53,11 @@ public class UniversalDataParamSet : IDisposable {
   }
 
   /// <summary>
-  /// This returns null when the native clone fails. The wrapper does not take ownership.
+  /// This returns null when the native clone fails. The wrapper takes ownership.
   /// </summary>
   public UniversalDataParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.UniversalDataParamSet_Clone(swigCPtr);
-    UniversalDataParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataParamSet(cPtr, false);
+    UniversalDataParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataParamSet(cPtr, true);
     return ret;
   }
 

@@ -37,11 +37,11 @@ public class UniversalDataPasswordParamSet : IDisposable {
   }
 
   /// <summary>
-  /// This returns null on failure. The wrapper does not take ownership of the clone.
+  /// This returns null on failure. The wrapper takes ownership of the clone.
   /// </summary>
   public UniversalDataPasswordParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.UniversalDataPasswordParamSet_Clone(swigCPtr);
-    UniversalDataPasswordParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataPasswordParamSet(cPtr, false);
+    UniversalDataPasswordParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataPasswordParamSet(cPtr, true);
     return ret;
   }
 

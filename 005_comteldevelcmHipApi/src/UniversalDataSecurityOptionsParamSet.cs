@@ -26,7 +26,7 @@ public class UniversalDataSecurityOptionsParamSet : IDisposable {
   public virtual void Dispose() {
     lock(this) {
       if(swigCPtr.Handle != IntPtr.Zero) {
-        // Objects made by the public constructors own their memory; those from Clone or other
+        // Objects made by the public constructors or by Clone own their memory; those from other
         // getters do not.
         if(swigCMemOwn) {
           swigCMemOwn = false;
@@ -40,11 +40,11 @@ public class UniversalDataSecurityOptionsParamSet : IDisposable {
   }
 
   /// <summary>
-  /// The clone wrapper is created without ownership, so disposing it never deletes the native copy.
+  /// The clone wrapper is created with ownership, so disposing it deletes the native copy.
   /// </summary>
   public UniversalDataSecurityOptionsParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.UniversalDataSecurityOptionsParamSet_Clone(swigCPtr);
-    UniversalDataSecurityOptionsParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataSecurityOptionsParamSet(cPtr, false);
+    UniversalDataSecurityOptionsParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataSecurityOptionsParamSet(cPtr, true);
     return ret;
   }
 

@@ -54,9 +54,9 @@ public class UserEntryParamSet : IDisposable {
 
   public UserEntryParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.UserEntryParamSet_Clone(swigCPtr);
-    // The clone is wrapped without ownership, so its Dispose never deletes the native copy. A zero
+    // The clone is wrapped with ownership, so its Dispose deletes the native copy. A zero
     // pointer from the native side gives null.
-    UserEntryParamSet ret = (cPtr == IntPtr.Zero) ? null : new UserEntryParamSet(cPtr, false);
+    UserEntryParamSet ret = (cPtr == IntPtr.Zero) ? null : new UserEntryParamSet(cPtr, true);
     return ret;
   }
 
