@@ -46,12 +46,12 @@ public class UniversalDataCustomDataParamSet : IDisposable {
   }
 
   /// <summary>
-  /// This returns null when the native clone fails. The wrapper is created with ownership false, so
-  /// disposing it does not delete the clone.
+  /// This returns null when the native clone fails. The wrapper is created with ownership true, so
+  /// disposing it deletes the clone.
   /// </summary>
   public UniversalDataCustomDataParamSet Clone() {
     IntPtr cPtr = TeldevelCmHipApiPINVOKE.UniversalDataCustomDataParamSet_Clone(swigCPtr);
-    UniversalDataCustomDataParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataCustomDataParamSet(cPtr, false);
+    UniversalDataCustomDataParamSet ret = (cPtr == IntPtr.Zero) ? null : new UniversalDataCustomDataParamSet(cPtr, true);
     return ret;
   }
 
