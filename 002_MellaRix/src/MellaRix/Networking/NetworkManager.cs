@@ -135,7 +135,7 @@ namespace MellaRix.Networking
             SerializationUtility.InitializeRuntimeModel(); //Do this first
             PhotonNetwork.AddCallbackTarget(this); //Add this script to Unity callbacks
 
-            ProxyUDebugtility.DebugConnection(); //log proxy and websocket info that PUN can't log properly
+            ProxyDebugUtility.DebugConnection(); //log proxy and websocket info that PUN can't log properly
         }
 
         public void Start()

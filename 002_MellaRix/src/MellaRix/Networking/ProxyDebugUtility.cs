@@ -15,7 +15,7 @@ namespace MellaRix.Networking
     /// <summary>
     /// Diagnostic probe only: it opens its own sockets, logs errors, and changes no PUN state.
     /// </summary>
-    public static class ProxyUDebugtility
+    public static class ProxyDebugUtility
     {
         public static void DebugConnection()
         {
