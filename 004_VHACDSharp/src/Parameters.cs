@@ -42,19 +42,19 @@ namespace VHACD_Sharp
         extern static double Parameters_GetBeta(IntPtr ptr);
 
         [DllImport("VHACD.dll", CallingConvention = CallingConvention.Cdecl)]
-        extern static void Parameters_SetMinVolumePerCH(IntPtr ptr, double beta);
+        extern static void Parameters_SetMinVolumePerCH(IntPtr ptr, double minVolumePerCH);
 
         [DllImport("VHACD.dll", CallingConvention = CallingConvention.Cdecl)]
         extern static double Parameters_GetMinVolumePerCH(IntPtr ptr);
 
         [DllImport("VHACD.dll", CallingConvention = CallingConvention.Cdecl)]
-        extern static void Parameters_SetResolution(IntPtr ptr, uint beta);
+        extern static void Parameters_SetResolution(IntPtr ptr, uint resolution);
 
         [DllImport("VHACD.dll", CallingConvention = CallingConvention.Cdecl)]
         extern static uint Parameters_GetResolution(IntPtr ptr);
 
         [DllImport("VHACD.dll", CallingConvention = CallingConvention.Cdecl)]
-        extern static void Parameters_SetMaxNumVerticesPerCH(IntPtr ptr, uint beta);
+        extern static void Parameters_SetMaxNumVerticesPerCH(IntPtr ptr, uint maxNumVerticesPerCH);
 
         [DllImport("VHACD.dll", CallingConvention = CallingConvention.Cdecl)]
         extern static uint Parameters_GetMaxNumVerticesPerCH(IntPtr ptr);

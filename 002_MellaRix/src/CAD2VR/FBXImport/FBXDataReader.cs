@@ -1030,11 +1030,11 @@ namespace CAD2VR.FBXImport
                     noMaterialsAtAll = false;
                 }
 
-                List<int> MaterialsMeshID2 = geometry.MaterialsMeshID;
-                bool isAmatmatmatmatch = false;
-                if (MaterialsMeshID2 != null && _triList.Count == MaterialsMeshID2.Count)
+                List<int> materialsMeshID = geometry.MaterialsMeshID;
+                bool isMaterialIndexPerPolygon = false;
+                if (materialsMeshID != null && _triList.Count == materialsMeshID.Count)
                 {
-                    isAmatmatmatmatch = true;
+                    isMaterialIndexPerPolygon = true;
                 }
 
                 // Material per polygon: the default material when the geometry has none. Otherwise
@@ -1043,7 +1043,7 @@ namespace CAD2VR.FBXImport
                 // indices 0, 1, 1 with IDs 10, 20 give 10, 20, 20.
                 for (int cT = 0; cT < _triList.Count; cT++)
                 {
-                    List<int> tritri = _triList[cT];
+                    List<int> polygon = _triList[cT];
                     long matID = 0;
                     if (noMaterialsAtAll)
                     {
@@ -1051,11 +1051,11 @@ namespace CAD2VR.FBXImport
                     }
                     else
                     {
-                        if (isAmatmatmatmatch)
+                        if (isMaterialIndexPerPolygon)
                         {
-                            if (MaterialsMeshID2[cT] < IDMatsOfGeometry.Count)
+                            if (materialsMeshID[cT] < IDMatsOfGeometry.Count)
                             {
-                                matID = IDMatsOfGeometry[MaterialsMeshID2[cT]];
+                                matID = IDMatsOfGeometry[materialsMeshID[cT]];
                             }
                             else
                             {
@@ -1078,7 +1078,7 @@ namespace CAD2VR.FBXImport
                     List<int> _matMeshIDSplit = new List<int>();
                     List<int> _uvIndexSplit = new List<int>();
 
-                    foreach (var item in tritri)
+                    foreach (var item in polygon)
                     {
                         // uvEdgeCounter walks the flat corner lists in the same order the polygons
                         // were collected.
