@@ -207,9 +207,9 @@ namespace MellaRix.UI
         {
             // Iterates a copy because removing a row triggers its OnDelete, which removes it from
             // rowObject.
-            foreach (MenuRowObject mfo in new List<MenuRowObject>(rowObject))
+            foreach (MenuRowObject mro in new List<MenuRowObject>(rowObject))
             {
-                mfo.RemoveRowElement();
+                mro.RemoveRowElement();
             }
             UpdateButtons();
         }

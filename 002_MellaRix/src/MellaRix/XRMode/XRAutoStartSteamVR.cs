@@ -60,16 +60,16 @@ namespace MellaRix.XRMode
             try
             {
                 // Only the key's first value is read.
-                string valu = reg.GetValue(reg.GetValueNames()[0]).ToString();
+                string registryValue = reg.GetValue(reg.GetValueNames()[0]).ToString();
                 // Keeps from one character before the first colon, the drive letter;
                 // "\"C:\Steam\steam.exe\" \"%1\"" becomes "C:\Steam\steam.exe\" \"%1\"".
-                valu = valu.Remove(0, valu.IndexOf(":") - 1);
+                registryValue = registryValue.Remove(0, registryValue.IndexOf(":") - 1);
                 // Cuts after ".exe", leaving C:\Steam\steam.exe.
-                valu = valu.Remove(valu.IndexOf(".exe") + 4);
+                registryValue = registryValue.Remove(registryValue.IndexOf(".exe") + 4);
                 // Set before the existence check, so on a false return the out value can still
                 // hold the parsed path.
-                steamPath = valu;
-                if (!File.Exists(valu))
+                steamPath = registryValue;
+                if (!File.Exists(registryValue))
                 {
                     return false;
                 }

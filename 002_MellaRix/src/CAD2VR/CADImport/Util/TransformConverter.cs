@@ -83,15 +83,15 @@ namespace CAD2VR.CADImport.Util
                 invA[2][2] = (A[0][0] * A[1][1] - A[1][0] * A[0][1]) * invdet;
                 // Axis vectors times the inverse rotation leave a matrix whose rows carry the
                 // scale of each axis, including any mirroring.
-                double[][] hTai = new double[3][];
+                double[][] axisScale = new double[3][];
                 for (int row = 0; row < 3; row++)
                 {
-                    hTai[row] = new double[3];
+                    axisScale[row] = new double[3];
                     for (int col = 0; col < 3; col++)
                     {
                         for (int k = 0; k < 3; k++)
                         {
-                            hTai[row][col] += scale[row][k] * invA[k][col];
+                            axisScale[row][col] += scale[row][k] * invA[k][col];
                         }
                     }
                 }
@@ -100,7 +100,7 @@ namespace CAD2VR.CADImport.Util
                     double col_tmp = 0;
                     for (int j = 0; j < 3; j++)
                     {
-                        col_tmp += hTai[i][j];
+                        col_tmp += axisScale[i][j];
                     }
                     // Sums near zero keep the positive length, which avoids sign flips caused by
                     // rounding noise.

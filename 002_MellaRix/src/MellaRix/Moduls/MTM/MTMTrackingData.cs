@@ -415,16 +415,16 @@ namespace MellaRix.Moduls.MTM
 
         protected void Controller(MTMGrabHand grabHand)
         {
-            var _iBehaviou = grabHand.IBehaviour;
+            var interactionBehaviour = grabHand.IBehaviour;
             // The number of grasping controllers gives the hand type: none, one hand (its side),
             // or both hands for two or more.
-            if (_iBehaviou.graspingControllers.Count == 0)
+            if (interactionBehaviour.graspingControllers.Count == 0)
             {
                 OnTypeChanged(grabHand, SideType.None);
             }
-            else if (_iBehaviou.graspingControllers.Count == 1)
+            else if (interactionBehaviour.graspingControllers.Count == 1)
             {
-                var side = GetHandedness(_iBehaviou);
+                var side = GetHandedness(interactionBehaviour);
                 OnTypeChanged(grabHand, side == Side.left ? SideType.Left : SideType.Right);
             }
             else
