@@ -23,11 +23,11 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalCrawler
         /// <summary>
         /// Datakit error codes handled by Process; any other code is rethrown.
         /// </summary>
-        private const int ErrorComponentAlreadyLoaded = -35;
-        private const int ErrorCannotCompute = -1002;
-        private const int ErrorEmptyFile = -34;
-        private const int ErrorFileNotExist = -28;
-        private const int Sw3dReadErrorMissingConfiguration = 10001;
+        private const int ErrorComponentAlreadyLoaded = (int)DtkErrorStatus.dtkErrorComponentAlreadyLoaded;
+        private const int ErrorCannotCompute = (int)DtkErrorStatus.dtkErrorCannotCompute;
+        private const int ErrorEmptyFile = (int)DtkErrorStatus.dtkErrorEmptyFile;
+        private const int ErrorFileNotExist = (int)DtkErrorStatus.dtkErrorFileNotExist;
+        private const int Sw3dReadErrorMissingConfiguration = (int)DtkErrorStatus.dtkSw3dReadErrorMissingConfiguration;
         private const int ErrorProductDataReadWarningComponentVoid = -1003;
 
         #region crawler specific variables
