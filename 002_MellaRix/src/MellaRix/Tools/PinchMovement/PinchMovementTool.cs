@@ -411,7 +411,7 @@ namespace MellaRix.Tools.PinchMovement
             {
                 List<ComponentScript> all = _selectedObjects;
 
-                // #142: Only implicitely select the topmost parent node, all others do not need changes to be done within the network,
+                // Only implicitely select the topmost parent node, all others do not need changes to be done within the network,
                 // as all of their transformations are applied transitively via their parents.
                 for (int i = 0; i < all.Count; i++)
                 {
