@@ -206,7 +206,7 @@ namespace CAD2VR.ModelImport
                 yield break;
 
             // The factory is passed as the scene reader.
-            ImportSuccessful((this as I3DImporter), Singleton<DataManager>.Instance.GetFactory());
+            ImportSuccessful(this, Singleton<DataManager>.Instance.GetFactory());
         }
 
         private IEnumerator InitializeStatus()
@@ -308,7 +308,7 @@ namespace CAD2VR.ModelImport
         {
             // The exception is stored before the delegate runs, so handlers can read it.
             _exceptionThrown = ex;
-            ImportFailed((this as I3DImporter), ex);
+            ImportFailed(this, ex);
         }
     }
 

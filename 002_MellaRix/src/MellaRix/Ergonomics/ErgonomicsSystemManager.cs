@@ -333,8 +333,8 @@ namespace MellaRix.Ergonomics
         {
             switch (index)
             {
-                case (byte)0: ActivateReachAreaTask(); break;
-                case (byte)1: ActivateViewAreaTask(); break;
+                case 0: ActivateReachAreaTask(); break;
+                case 1: ActivateViewAreaTask(); break;
             }
         }
 
@@ -343,8 +343,8 @@ namespace MellaRix.Ergonomics
         {
             switch (index)
             {
-                case (byte)0: DeactivateReachAreaTask(); break;
-                case (byte)1: DeactivateViewAreaTask(); break;
+                case 0: DeactivateReachAreaTask(); break;
+                case 1: DeactivateViewAreaTask(); break;
             }
         }
 

@@ -297,7 +297,7 @@ namespace MellaRix.Networking
             {
                 CCLogger.LogError("Create room: " + roomName + " failed.");
                 // Return code 0 marks a local failure, as opposed to a server error code.
-                OnRoomCreationFailed((short)0, "Create room failed locally.");
+                OnRoomCreationFailed(0, "Create room failed locally.");
             }
         }
 
@@ -313,7 +313,7 @@ namespace MellaRix.Networking
             {
                 CCLogger.LogError("Join room: " + sessionID + " failed locally.");
                 // Return code 0 marks a local failure, as opposed to a server error code.
-                OnJoinFailed((short)0, "Join room failed locally.");
+                OnJoinFailed(0, "Join room failed locally.");
             }
         }
 

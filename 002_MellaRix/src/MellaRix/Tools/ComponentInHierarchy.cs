@@ -117,8 +117,8 @@ namespace MellaRix.Tools
             if (child is InternalAssemblyTree treeChild && parent is InternalScene sceneParent)
             {
                 RestoreDeleteAttribute(
-                    treeChild as InternalAssemblyTree,
-                    sceneParent as InternalScene
+                    treeChild,
+                    sceneParent
                 );
 
                 return;
@@ -127,8 +127,8 @@ namespace MellaRix.Tools
             if (child is InternalComponent componentChild && parent is InternalAssemblyTree treeParent)
             {
                 RestoreDeleteAttribute(
-                    componentChild as InternalComponent,
-                    treeParent as InternalAssemblyTree
+                    componentChild,
+                    treeParent
                 );
                 return;
             }
@@ -136,8 +136,8 @@ namespace MellaRix.Tools
             if (child is InternalComponent childComponent && parent is InternalComponent parentComponent)
             {
                 RestoreDeleteAttribute(
-                    childComponent as InternalComponent,
-                    parentComponent as InternalComponent
+                    childComponent,
+                    parentComponent
                 );
             }
         }
@@ -230,19 +230,19 @@ namespace MellaRix.Tools
         {
             if (child is InternalAssemblyTree treeChild && parent is InternalScene sceneParent)
             {
-                DeleteAttribute(treeChild as InternalAssemblyTree, sceneParent as InternalScene);
+                DeleteAttribute(treeChild, sceneParent);
                 return;
             }
 
             if (child is InternalComponent componentChild && parent is InternalAssemblyTree treeParent)
             {
-                DeleteAttribute(componentChild as InternalComponent, treeParent as InternalAssemblyTree);
+                DeleteAttribute(componentChild, treeParent);
                 return;
             }
 
             if (child is InternalComponent childComponent && parent is InternalComponent parentComponent)
             {
-                DeleteAttribute(childComponent as InternalComponent, parentComponent as InternalComponent);
+                DeleteAttribute(childComponent, parentComponent);
             }
         }
 
