@@ -739,7 +739,7 @@ namespace CAD2VR.DataModel
             for(int i = component.Children.Count - 1; i >= 0; i--)
             {
                 InternalComponent sub = component.Children[i];
-                if(sub.ComponentType == (int)ComponentType.CATALOG && sub.Children.Count == 0)
+                if(sub.ComponentType == ComponentType.CATALOG && sub.Children.Count == 0)
                 {
                     component.Children.RemoveAt(i);
                 }

@@ -88,7 +88,7 @@ namespace CAD2VR.CADImport.Conversion
 
         private void AddLayerComponent(LayerInfo layer)
         {
-            int assemblyID = _sceneFactory.AddComponent(layer.Name, (int) ComponentType.CATALOG, true, _rootID);
+            int assemblyID = _sceneFactory.AddComponent(layer.Name, ComponentType.CATALOG, true, _rootID);
             // A duplicate layer ID makes Add throw.
             _layerIDToAssemblyID.Add(layer.DtkID, assemblyID);
         }
