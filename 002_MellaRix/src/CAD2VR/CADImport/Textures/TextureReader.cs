@@ -129,7 +129,7 @@ namespace CAD2VR.CADImport.Textures
         /// </summary>
         protected virtual void Dispose(bool bDisposing)
         {
-            if (!_image.IsNull()) ((IDisposable) _image).Dispose();
+            if (!_image.IsNull()) _image.Dispose();
 
             // The finalizer is suppressed only on explicit disposal.
             if (bDisposing)

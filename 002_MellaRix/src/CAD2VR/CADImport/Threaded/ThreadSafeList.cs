@@ -125,7 +125,7 @@ namespace CAD2VR.CADImport.Threaded
             IEnumerator<T> res;
             lock (_listLocker)
             {
-                res = (IEnumerator<T>)_list.GetEnumerator();
+                res = _list.GetEnumerator();
             }
             return res;
         }

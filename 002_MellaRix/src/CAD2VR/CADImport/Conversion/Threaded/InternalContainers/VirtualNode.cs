@@ -64,8 +64,8 @@ namespace CAD2VR.CADImport.Conversion.Threaded.InternalContainers
         {
             if (disposing)
             {
-                if (DtkBody != null) ((IDisposable)DtkBody).Dispose();
-                if (DtkNode != null) ((IDisposable)DtkNode).Dispose();
+                if (DtkBody != null) DtkBody.Dispose();
+                if (DtkNode != null) DtkNode.Dispose();
                 Parent = null;
                 Meshes = null;
             }
