@@ -50,7 +50,7 @@ namespace MellaRix.DesktopMode
             List<RaycastHit> hits = Physics.RaycastAll(camera.ScreenPointToRay(Input.mousePosition), MaxRayDistance)
                 .OrderBy(hit => hit.distance)
                 .ToList();
-            UpdateHover(hits.Count > 0 ? hits[0] : (RaycastHit?)null);
+            UpdateHover(hits.Count > 0 ? hits[0] : null);
             if (Input.GetMouseButtonDown(0) && hits.Count > 0)
             {
                 OnObjectSelect(hits);

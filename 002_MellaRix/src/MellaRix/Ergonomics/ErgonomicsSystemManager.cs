@@ -460,7 +460,7 @@ namespace MellaRix.Ergonomics
         private byte[] GetErgonomicsData()
         {
             return NetworkUtility.Serialize(
-                new ErgonomicsModulData(ActorNr, (string)_statemachine.CurrentState, _configuredPosition,
+                new ErgonomicsModulData(ActorNr, _statemachine.CurrentState, _configuredPosition,
                     _configuredRotation, CurrentHumanModel != null ? CurrentHumanModel.EyeHeight : 0));
         }
 

@@ -102,7 +102,7 @@ namespace MellaRix.InternalTree
             {
                 internalAssemblyTrees[i] = parent.AssemblyTrees[i];
             }
-            internalAssemblyTrees[parent.AssemblyTrees.Length] = child as InternalAssemblyTree;
+            internalAssemblyTrees[parent.AssemblyTrees.Length] = child;
 
             parent.AssemblyTrees = internalAssemblyTrees;
         }

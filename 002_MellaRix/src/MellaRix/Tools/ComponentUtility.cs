@@ -67,7 +67,7 @@ namespace MellaRix.Tools {
         {
             // The scene is only known after an import succeeds; until then the delete, restore and
             // query methods return early.
-            ModelImportBase.Instance.OnImportSucceed += (Action<ISceneScript>) ImportSucceed;
+            ModelImportBase.Instance.OnImportSucceed += ImportSucceed;
             _deleteComponentInHierarchy = GetComponent<DeleteComponentInHierarchy>();
             _findSharedParent = GetComponent<FindSharedParent>();
             _groupComponentsMesh = GetComponent<GroupComponentsMesh>();

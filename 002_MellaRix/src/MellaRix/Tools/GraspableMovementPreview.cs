@@ -43,7 +43,7 @@ namespace MellaRix.Tools
 
         public IMovementTool MovementTool {
             get {
-                return _graspableTool as IMovementTool;
+                return _graspableTool;
             }
         }
 
