@@ -42,7 +42,7 @@ namespace MellaRix.Geometry
             {
                 // t runs from 0 up to (n-1)/n and never reaches 1. For example, 4 curve points
                 // give t = 0, 0.25, 0.5 and 0.75, so the last control point itself is not sampled.
-                float t = (float)i / (float)_curvePoints;
+                float t = (float)i / _curvePoints;
                 Vector3 newPoint = DeCasteljau(controlPoints, t);
                 _bezierCurve[i] = newPoint;
             }

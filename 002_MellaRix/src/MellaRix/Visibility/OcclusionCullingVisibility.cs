@@ -140,14 +140,14 @@ namespace MellaRix.Visibility
                 _defaultResolution = new Vector2Int(512, 512);
                 // A resolution enum value of 0 keeps the platform default, 512 on Android and 1024
                 // on PC.
-                if ((int)ResolutionAndroid != 0)
+                if (ResolutionAndroid != 0)
                     _defaultResolution = new Vector2Int((int)ResolutionAndroid, (int)ResolutionAndroid);
             }
             else
             {
                 // set default resolution for PC
                 _defaultResolution = new Vector2Int(1024, 1024);
-                if ((int)ResolutionPC != 0)
+                if (ResolutionPC != 0)
                     _defaultResolution = new Vector2Int((int)ResolutionPC, (int)ResolutionPC);
             }
 

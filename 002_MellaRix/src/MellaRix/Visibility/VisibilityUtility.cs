@@ -23,15 +23,15 @@ namespace MellaRix.Visibility
             (byte)(id & 255U),
             (byte)((id >> 8) & 255U),
             (byte)((id >> 16) & 255U),
-            (byte)255);               //alpha
+            255);               //alpha
         }
 
         //Convert the given id to a Color, so it shows up correctly on the screen.
         public static Color VIDToColor(uint id)
         {
-            float r = (float)(id & 255) / 255F;
-            float g = (float)((id >> 8) & 255) / 255F;
-            float b = (float)((id >> 16) & 255) / 255F;
+            float r = (id & 255) / 255F;
+            float g = ((id >> 8) & 255) / 255F;
+            float b = ((id >> 16) & 255) / 255F;
             Color col = new Color(r, g, b, 1f);
             // Converted to gamma so that ColorToVID's .linear step returns the original bytes.
             return col.gamma;
@@ -49,16 +49,16 @@ namespace MellaRix.Visibility
         }
         public static uint Color32ToVID(Color32 c)
         {
-            return (uint)c.r | (uint)c.g << 8 | (uint)c.b << 16 | 0 << 24; // 4th byte is zero due to alpha encoding
+            return c.r | (uint)c.g << 8 | (uint)c.b << 16 | 0 << 24; // 4th byte is zero due to alpha encoding
         }
 
         //Convert the given id to a Vector4, so it shows up correctly on the screen.
         public static Vector4 IDToVector4(uint id)
         {
             return new Vector4(
-                (float)(id & 255U) / 255F,
-                (float)((id >> 8) & 255U) / 255F,
-                (float)((id >> 16) & 255U) / 255F,
+                (id & 255U) / 255F,
+                ((id >> 8) & 255U) / 255F,
+                ((id >> 16) & 255U) / 255F,
                 1.0f);
         }
 
