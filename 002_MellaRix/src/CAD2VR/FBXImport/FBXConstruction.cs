@@ -155,11 +155,11 @@ namespace CAD2VR.FBXImport
         }
         void ReadingUnsupportedElementsNotIDs(Node element)
         {
-            UnsupportedProperties _newUnsupported = null;
+            UnsupportedProperties _newUnsupported;
             if (element.Properties.Count > 0)
             {
                 string _name = "";
-                long _iD = -1;
+                long _iD;
                 string _type = "";
 
                 // In name-linked files property 0 is the object's name, which is also its link
@@ -199,7 +199,7 @@ namespace CAD2VR.FBXImport
             if (element.Properties.Count > 0)
             {
                 string _name = "";
-                long _iD = -1;
+                long _iD;
                 string _type = "";
 
                 // Name-linked texture node: name then type. A third property throws.
@@ -317,7 +317,7 @@ namespace CAD2VR.FBXImport
             if (element.Properties.Count > 0)
             {
                 string _name = "";
-                long _iD = -1;
+                long _iD;
                 string _type = "";
 
                 // Name-linked material node: name then type. A third property throws.
@@ -438,7 +438,7 @@ namespace CAD2VR.FBXImport
             if (element.Properties.Count > 0)
             {
                 string _name = "";
-                long _iD = -1;
+                long _iD;
                 string _type = "";
 
                 // Name-linked model node: name then type. A third property throws.

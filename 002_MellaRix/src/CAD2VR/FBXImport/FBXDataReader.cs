@@ -391,7 +391,7 @@ namespace CAD2VR.FBXImport
         private void BuildProcess()
         {
             // This local shadows the _progress field. Only the mesh loop below advances it.
-            float _progress = 0;
+            float _progress;
             int counter = _construction.Models.Count;
             // The share per model. For example, 4 models give 12.5 each, and progress reads 12,
             // 25, 37, 50. With zero models this is float infinity, but no model is then visited.
@@ -547,7 +547,7 @@ namespace CAD2VR.FBXImport
                 {
                     return name;
                 }
-                string n = "";
+                string n;
                 if (i < names.Length)
                 {
                     n = names[i];
@@ -604,14 +604,14 @@ namespace CAD2VR.FBXImport
 
                     var model = _construction.Models[hierarchy.ID];
 
-                    Quaternion modelRotation = Quaternion.identity;
+                    Quaternion modelRotation;
                     // Rotation uses the order detected for the originating software.
                     modelRotation = GetRotationOrder(model, OriginatingSoftware.GetDefaultRotationOrder());
 
 
-                    var trans = new Vector3();
-                    var rot = new Quaternion();
-                    var scaling = new Vector3();
+                    Vector3 trans;
+                    Quaternion rot;
+                    Vector3 scaling;
 
                     trans = new Vector3
                         (
@@ -1009,7 +1009,7 @@ namespace CAD2VR.FBXImport
             {
                 if (geometry.UVIndex != null && geometry.UVIndex.Count > 0)
                 {
-                    int _UVi = int.MinValue;
+                    int _UVi;
                     for (int i = 0; i < geometry.UVIndex.Count; i++)
                     {
                         _UVi = (int)(float)geometry.UVIndex[i];
@@ -1044,7 +1044,7 @@ namespace CAD2VR.FBXImport
                 for (int cT = 0; cT < _triList.Count; cT++)
                 {
                     List<int> polygon = _triList[cT];
-                    long matID = 0;
+                    long matID;
                     if (noMaterialsAtAll)
                     {
                         matID = Materials[DefaultMaterial.MaterialID].MaterialID;

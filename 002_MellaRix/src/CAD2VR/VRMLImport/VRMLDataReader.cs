@@ -212,7 +212,6 @@ namespace CAD2VR.VRMLImport
             {
                 if (_nextLine == "[" || _nextLine.Contains("["))
                 {
-                    bList = true;
                     field = ReadNewLine(_buffer);
                     bList = !field.Contains("]");
                 }
