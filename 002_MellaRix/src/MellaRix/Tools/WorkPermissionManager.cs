@@ -253,7 +253,7 @@ namespace MellaRix.Tools {
         private void StopHandRequestButton() {
             MellaRix.UI.HandMenu.HandMenuButtonBase button = null;
             if (HandMenuManager.Instance.IsSubMenusInitialize) {
-                var temp = HandMenuManager.Instance.GetButtonBase(MellaRix.UI.HandMenu.HandMenuTypes.Main, MellaRix.UI.HandMenu.HandMenuButtonTypes.WorkVR, out MellaRix.UI.HandMenu.ButtonType type);
+                var temp = HandMenuManager.Instance.GetButtonBase(MellaRix.UI.HandMenu.HandMenuTypes.Main, MellaRix.UI.HandMenu.HandMenuButtonTypes.WorkVR, out _);
                 button = temp;
             }
             if (button == null) {

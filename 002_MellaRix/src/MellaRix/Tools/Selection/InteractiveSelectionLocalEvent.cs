@@ -113,7 +113,7 @@ namespace MellaRix.Tools.Selection
             // With the MTM module active, hand selection stays available only while the MTM grab
             // button is toggled.
             if (MTMManager.Instance.IsModulActive
-                && !HandMenuManager.Instance.GetButtonBase(HandMenuTypes.MTM, HandMenuButtonTypes.MTMGrab, out var btn).IsToggled)
+                && !HandMenuManager.Instance.GetButtonBase(HandMenuTypes.MTM, HandMenuButtonTypes.MTMGrab, out _).IsToggled)
                 return false; // Check if MTM Modul is active and MTM grab is not toggled
 
             return true;

@@ -80,7 +80,7 @@ namespace MellaRix.Tools.SelectionTool
                 if (Singleton<HandMenuManager>.Instance.IsCurrentMenu(HandMenuTypes.MTM))
                 {
                     var buttonMtm = Singleton<HandMenuManager>.Instance.GetButtonBase(HandMenuTypes.MTM,
-                        HandMenuButtonTypes.MTMGrab, out var type);
+                        HandMenuButtonTypes.MTMGrab, out _);
 
                     return buttonMtm.IsToggled;
                 }

@@ -185,7 +185,7 @@ namespace MellaRix.Tools.Teleport
             // reference is kept.
             if (Singleton<HandMenuManager>.Instance.IsSubMenusInitialize)
                 _freeTeleportHandButton = Singleton<HandMenuManager>.Instance.GetButtonBase(HandMenuTypes.Teleport,
-                    HandMenuButtonTypes.Free, out var type);
+                    HandMenuButtonTypes.Free, out _);
 
             _freeTeleportInitialize = _freeTeleportHandButton != null;
         }

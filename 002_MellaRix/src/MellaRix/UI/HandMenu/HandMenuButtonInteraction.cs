@@ -36,7 +36,7 @@ namespace MellaRix.UI.HandMenu
                 if (bone != null)
                 {
                     _fingersTip = bone.BoneTransform;
-                    if (_fingersTip.gameObject.TryGetComponent(out HandMenuHoverBone component) == false) 
+                    if (_fingersTip.gameObject.TryGetComponent(out HandMenuHoverBone _) == false) 
                     {
                         _fingersTip.gameObject.AddComponent<HandMenuHoverBone>();
                     }
