@@ -54,9 +54,8 @@ namespace MellaRix.PostImport
             if (!component.HasColorAnnotation())
                 return;
 
-            bool b;
             // The out flag from ConvertColor is ignored; the colour is applied either way.
-            Color c = UnityConverter.ConvertColor(component.GetColorAnnotation(), out b);
+            Color c = UnityConverter.ConvertColor(component.GetColorAnnotation(), out _);
 
             new ColorAnnotationCommand(new List<int>() { component.AssemblyID }, c, true).Execute();
         }

@@ -105,8 +105,7 @@ namespace MellaRix.Tools
         
         private Color ConvertColor(int[] rgb)
         {
-            bool colorBool;
-            return UnityConverter.ConvertColor(rgb, out colorBool);
+            return UnityConverter.ConvertColor(rgb, out _);
         }
         
         private void AddComponentChange(ComponentScript componentScript, ComponentChanges changes)

@@ -722,7 +722,7 @@ namespace MellaRix.UI
 
         public bool IsContainsNode(int assemblyID)
         {
-            return _nodeDictionary.TryGetValue(assemblyID, out TreeNode<CCTreeViewItem> node);
+            return _nodeDictionary.TryGetValue(assemblyID, out _);
         }
 
         /// <summary>

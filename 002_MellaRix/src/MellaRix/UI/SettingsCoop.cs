@@ -56,7 +56,7 @@ namespace MellaRix.UI
 			Settings.Coop.Network.Server = ServerInputfield.text;
 			// Non-numeric or empty port text stores 0, for example "80a" becomes 0 while "8080"
 			// becomes 8080.
-			Settings.Coop.Network.Port = int.TryParse(PortInputfield.text, out int value) ? int.Parse(PortInputfield.text) : 0;
+			Settings.Coop.Network.Port = int.TryParse(PortInputfield.text, out _) ? int.Parse(PortInputfield.text) : 0;
 		}
 
         /// <summary>
