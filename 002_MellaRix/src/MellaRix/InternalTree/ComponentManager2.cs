@@ -135,7 +135,7 @@ namespace MellaRix.InternalTree
                 DataManager.Instance.GetFactory().Scene.PartsLibrary.Remove(child.PartID);
                 return;
             }
-            else if (GetInternalNode(child) is InternalNode childNode)
+            else if (GetInternalNode(child) is InternalNode)
             {
                 DataManager.Instance.GetFactory().Scene.PartsLibrary.Remove(child.PartID);
             }

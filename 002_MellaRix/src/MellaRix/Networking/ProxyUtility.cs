@@ -87,8 +87,7 @@ namespace MellaRix.Networking
             }
 
             // Resolve PAC file
-            string error = "";
-            int fileProxyResult = ProxyAutoConfig.GetProxyForUrlUsingPac(MasterServerAddress, pacAddress, out proxyServer, out error);
+            int fileProxyResult = ProxyAutoConfig.GetProxyForUrlUsingPac(MasterServerAddress, pacAddress, out proxyServer, out _);
 
             if (fileProxyResult != 0)
             {
@@ -109,10 +108,9 @@ namespace MellaRix.Networking
         private static void AutoDetectProxy()
         {
             string proxyServer;
-            string error;
 
             // Try to resolve proxy server using system settings (SharpWebProxy)
-            int proxyResult = ProxyAutoConfig.GetProxyForUrlUsingPac(MasterServerAddress, "", out proxyServer, out error);
+            ProxyAutoConfig.GetProxyForUrlUsingPac(MasterServerAddress, "", out proxyServer, out _);
 
             // Try to resolve proxy server using system settings (Win32ProxySettings)
             string systemProxy;
