@@ -412,7 +412,7 @@ public class SnappingSystem : MonoBehaviour
         {
             var smallestDistance = Vector3.one * float.MaxValue;
 
-            var direction = Vector3.zero;
+            Vector3 direction;
 
             var closestTriangle = new Triangle();
             var triangle = new Vector3[3];

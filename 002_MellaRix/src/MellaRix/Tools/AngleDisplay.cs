@@ -352,7 +352,7 @@ namespace MellaRix.Tools {
             Vector3 extents = _manager.SelectionBounds.extents;
             // This returns the largest of the three extents; ties go to y or x, and all values are
             // the same anyway.
-            float result = 0;
+            float result;
             if (extents.x > extents.y) {
                 if (extents.z > extents.x) {
                     result = extents.z;

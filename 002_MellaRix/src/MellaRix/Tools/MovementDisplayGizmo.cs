@@ -344,7 +344,7 @@ namespace MellaRix.Tools
             // This returns the largest of the three extents, and half-size values on ties. For
             // extents (1,3,2) it returns 3.
             Vector3 extents = _manager.SelectionBounds.extents;
-            float length = 0;
+            float length;
             if (extents.x > extents.y)
             {
                 if (extents.z > extents.x)

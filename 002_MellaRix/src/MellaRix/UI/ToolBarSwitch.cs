@@ -173,7 +173,7 @@ namespace MellaRix.UI
         /// </summary>
         private string GetLocalizationMessages()
         {
-            string var = "";
+            string var;
             switch (Type)
             {
                 case ToolBarButton.Motion:

@@ -120,7 +120,7 @@ namespace MellaRix.Tools.Scaling
         {
             // Priority is up, then left, then forward. When no flag is set, the axis selection on
             // the handle is cleared.
-            Direction direction = Direction.UP;
+            Direction direction;
 
             if (UpDirectionScaling) { direction = Direction.UP; }
             else if (LeftDirectionScaling) { direction = Direction.LEFT; }
