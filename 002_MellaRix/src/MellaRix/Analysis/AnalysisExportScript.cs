@@ -180,9 +180,9 @@ namespace MellaRix.Analysis
             Vector3 itemScale = new Vector3();
             Quaternion itemRotation = new Quaternion();
 
-            bool colorChanges = false;
+            bool colorChanges;
             Color itemColor = Color.white;
-            bool showHide = false;
+            bool showHide;
             bool transformacion = false;
 
             if (component.UserChanges != null)

@@ -186,7 +186,7 @@ namespace MellaRix.Gizmos
 			
 			var meshRenderer = t.GetComponent<MeshRenderer>();
 			var meshFilter = t.GetComponent<MeshFilter>();
-			GameObject copy = null;
+			GameObject copy;
 
 			// If we have a mesh renderer and a mesh filter copy both
 			// both are required anyway

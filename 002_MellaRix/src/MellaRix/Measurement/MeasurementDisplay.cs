@@ -273,8 +273,7 @@ namespace MellaRix.Measurement
 
         void UpdateDisplayText()
         {
-            string text = "";
-            text = GetMeasurement(DisplayValue(_measurementTool.CurrentDistance));
+            string text = GetMeasurement(DisplayValue(_measurementTool.CurrentDistance));
             DistanceDisplay1.text = text;
             DistanceDisplay2.text = text;
         }

@@ -207,9 +207,9 @@ namespace MellaRix.Networking
 
         private static Uri DetectProxy()
         {
-            Uri _proxyUri = null;
+            Uri _proxyUri;
 
-            string defaultProxyUrl = null;
+            string defaultProxyUrl;
             GetDefaultWebProxy("https://ns.photonindustries.io", out defaultProxyUrl); // UWP compatible
             System.Uri webProxyUrl;
             GetWebRequestProxy("https://ns.photonindustries.io", out webProxyUrl); // NOT compatible with UWP

@@ -106,7 +106,7 @@ namespace MellaRix.Outline
             // calling twice adds no second component.
             if (component == null) return;
             
-            QuickOutline.OutlineEffect outline = null;
+            QuickOutline.OutlineEffect outline;
             switch (style)
             {
                 case OutlineStyles.SelectionPC:
@@ -172,7 +172,7 @@ namespace MellaRix.Outline
 
         public void DeleteEffect(ComponentScript component, OutlineStyles style)
         {
-            QuickOutline.OutlineEffect outline = null;
+            QuickOutline.OutlineEffect outline;
             switch (style)
             {
                 case OutlineStyles.SelectionPC:
