@@ -178,7 +178,6 @@ namespace MellaRix.ProcessDocumentation
         private void UpdateMoveDistance(List<InteractionController> controllers)
         {
             var graspingController = GetGraspingController(controllers);
-            Vector3 lastPosition = _smoothingFilter.FilteredPosition;
 
             if (!graspingController.isTracked || SwitchedGraspingController())
             {

@@ -440,7 +440,6 @@ public class SelectionTapEffect : MonoBehaviour
             yield return null;
         }
 
-        currentTime = 0f;
         FingerTapCircle.enabled = false;
     }
 
@@ -520,7 +519,6 @@ public class SelectionTapEffect : MonoBehaviour
             }
             yield return null;
         }
-        currentTime = 0f;
     }
 
 

@@ -352,7 +352,6 @@ namespace MellaRix.Moduls.MTM
             Side controllerType = contactData.ControllerType;
             float timeStart = contactData.TimeStart;
             float timeEnd = contactData.TimeEnd;
-            int componentId = contactData.component.PartID;
             float distance = contactData.GetDistance();
             int referenceId = contactData.component.AssemblyID;
 
@@ -380,7 +379,6 @@ namespace MellaRix.Moduls.MTM
             Side controllerType = contactData.ControllerType;
             float timeStart = contactData.TimeStart;
             float timeEnd = contactData.TimeEnd;
-            int componentId = contactData.component.PartID;
             float distance = contactData.GetDistance();
             int referenceId = contactData.component.AssemblyID;
 
