@@ -50,42 +50,36 @@ namespace CAD2VR.FBXExport
         
         private Node CreatingCreatorData()
         {
-            Node node = AddNode("Creator", _creator);
-            return node;
+            return AddNode("Creator", _creator);
         }
         
         private Node CreatingCreationTimeData() {
             // Every export writes the same fixed CreationTime, and only CreationTimeStamp in the
             // header holds the real time.
-            Node node = AddNode("CreationTime", "1970-01-01 10:00:00:000");
-            return node;
+            return AddNode("CreationTime", "1970-01-01 10:00:00:000");
         }
         
         private Node CreatingFileIdData() {
             // The FileId is the same fixed 16 bytes in every export.
             var fileId = new [] {40, 179, 42, 235, 182, 36, 204, 194, 191, 200, 176, 42, 169, 43, 252, 241};
-            Node node = AddNode("FileId", fileId);
-            return node;
+            return AddNode("FileId", fileId);
         }
         
         private Node CreatingTakesData()
         {
-            Node node = AddNode("Takes", CreatingTakesChildNode());
-            return node;
+            return AddNode("Takes", CreatingTakesChildNode());
         }
         
         private List<Node> CreatingTakesChildNode()
         {
             // Takes holds a single Current entry with an empty name, because no animation takes
             // are exported.
-            var nodes = new List<Node> {AddNode("Current", "")};
-            return nodes;
+            return new List<Node> {AddNode("Current", "")};
         }
         
         private Node CreatingConnectionsData()
         {
-            Node node = AddNode("Connections", CreatingConnectionsChildNode());
-            return node;
+            return AddNode("Connections", CreatingConnectionsChildNode());
         }
         
         /// <summary>
@@ -119,8 +113,7 @@ namespace CAD2VR.FBXExport
         #region Object Data
         private Node CreatingObjectsData()
         {
-            Node node = AddNode("Objects", CreatingObjectsChildNode());
-            return node;
+            return AddNode("Objects", CreatingObjectsChildNode());
         }
         
         /// <summary>
@@ -391,8 +384,7 @@ namespace CAD2VR.FBXExport
         #region Definitions
         private Node CreatingDefinitionsData()
         {
-            Node node = AddNode("Definitions", CreatingDefinitionsChildNode());
-            return node;
+            return AddNode("Definitions", CreatingDefinitionsChildNode());
         }
         
         /// <summary>
@@ -685,14 +677,12 @@ namespace CAD2VR.FBXExport
         private Node CreatingReferencesData()
         {
             // References is written with no properties or children.
-            Node node = AddNode("References");
-            return node;
+            return AddNode("References");
         }
         
         private Node CreatingDocumentsData()
         {
-            Node node = AddNode("Documents", CreatingDocumentsChildNode());
-            return node;
+            return AddNode("Documents", CreatingDocumentsChildNode());
         }
 
         private List<Node> CreatingDocumentsChildNode()
@@ -727,8 +717,7 @@ namespace CAD2VR.FBXExport
         #region Global Settings
         private Node CreatingGlobalSettingsData()
         {
-            Node node = AddNode("GlobalSettings", CreatingGlobalSettingsChildNode());
-            return node;
+            return AddNode("GlobalSettings", CreatingGlobalSettingsChildNode());
         }
         
         private List<Node> CreatingGlobalSettingsChildNode()

@@ -698,8 +698,7 @@ namespace CAD2VR.FBXImport
             // and differ on every run, so they must not be stored or compared across imports. A
             // result of 0 is possible, and AddConnections silently drops any link whose child ID
             // is 0.
-            uint _id = BitConverter.ToUInt32(Guid.NewGuid().ToByteArray(), 0);
-            return _id;
+            return BitConverter.ToUInt32(Guid.NewGuid().ToByteArray(), 0);
         }
         void ReadingHeader(Node node)
         {
