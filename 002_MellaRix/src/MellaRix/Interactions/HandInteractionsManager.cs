@@ -522,8 +522,7 @@ namespace MellaRix.Interactions
                 return null;
             }
 
-            Transform bone = GetBone(finger, boneType);
-            return bone;
+            return GetBone(finger, boneType);
         }
 
         /// <summary>

@@ -60,8 +60,7 @@ namespace MellaRix.Networking.NetworksBridge
             long numMessages = reader.ReadInt64();
             string fileName = reader.ReadString();
             string ext = reader.ReadString();
-            HeaderData metadata = new HeaderData (fileSize, compressedByteSize, numMessages, fileName, ext);
-            return metadata;
+            return new HeaderData (fileSize, compressedByteSize, numMessages, fileName, ext);
         }
 
         private void AddComponent()

@@ -52,8 +52,7 @@ namespace MellaRix.Tools.Graspable
 
         public bool IsGraspable(ComponentScript component)
         {
-            var isGraspable = _graspableObjects.Contains(component);
-            return isGraspable;
+            return _graspableObjects.Contains(component);
         }
 
         public bool AnythingGraspable => _graspableObjects.Count != 0;

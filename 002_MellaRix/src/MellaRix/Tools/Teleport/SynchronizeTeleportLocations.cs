@@ -69,26 +69,22 @@ namespace MellaRix.Tools.Teleport
 
         private byte[] SerializeData(PointTeleport tp)
         {
-            var packet = NetworkUtility.Serialize(tp);
-            return packet;
+            return NetworkUtility.Serialize(tp);
         }
 
         private byte[] SerializeData(List<PointTeleport> tps)
         {
-            var packet = NetworkUtility.Serialize(tps);
-            return packet;
+            return NetworkUtility.Serialize(tps);
         }
 
         private PointTeleport DeserializeSingle(byte[] data)
         {
-            var deserialized = NetworkUtility.Deserialize<PointTeleport>(data);
-            return deserialized;
+            return NetworkUtility.Deserialize<PointTeleport>(data);
         }
 
         private List<PointTeleport> DeserializeMulti(byte[] data)
         {
-            var deserialized = NetworkUtility.Deserialize<List<PointTeleport>>(data);
-            return deserialized;
+            return NetworkUtility.Deserialize<List<PointTeleport>>(data);
         }
 
         public void Synchronize(Player player)
