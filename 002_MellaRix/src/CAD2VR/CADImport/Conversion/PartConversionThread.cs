@@ -58,6 +58,9 @@ namespace CAD2VR.CADImport.Conversion
 
         private void EnqueueInput()
         {
+            // Set before enqueuing, so ComponentFinished calls that arrive while the loop still runs
+            // count towards it. Zero inputs leave the wait open until Abort.
+            _totalNumberComponents = InputVComponents.Count;
             foreach (var vComp in InputVComponents)
             {
                 if (vComp.dtkComponent.ComponentType() == (int) LorneNex.Dtk_EnumComponentType.DTK_PARTCOMPONENT)
@@ -71,21 +74,17 @@ namespace CAD2VR.CADImport.Conversion
                     vComp.EnqueueInTreeConversionCrawler();
                 }
             }
-            // Set after enqueuing, so ComponentFinished calls that arrive first compare against 0
-            // and cannot signal. Zero inputs leave the wait open until Abort.
-            _totalNumberComponents = InputVComponents.Count;
         }
 
         protected override void OnFinished()
         {
             base.OnFinished();
-            // Closed before the crawlers stop; a late ComponentFinished reaching Set would then
-            // hit a closed handle.
+            // The crawlers stop first, so no late ComponentFinished can reach Set on a closed handle.
+            StopCrawlers();
             _waitHandle.Close();
             // An Abort after the end (a failed import aborts the importer) then finds no handle to signal.
             _waitHandle = null;
 
-            StopCrawlers();
             _facade.PartConversionFinished();
         }
 
