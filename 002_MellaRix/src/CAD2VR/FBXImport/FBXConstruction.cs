@@ -295,12 +295,12 @@ namespace CAD2VR.FBXImport
                                         throw new System.ArgumentNullException();
                                     }
                                 }
-                            }
-                            if (_nodeName == "UseMaterial")
-                            {
-                                // Only a value of exactly 1 turns UseMaterial on. Any other
-                                // number, or a missing value, leaves it false.
-                                _newTexture.UseMaterial = _value == 1;
+                                if (_nodeName == "UseMaterial")
+                                {
+                                    // Only a value of exactly 1 turns UseMaterial on. Any other
+                                    // number, or a missing value, leaves it false.
+                                    _newTexture.UseMaterial = _value == 1;
+                                }
                             }
                         }
                     }
@@ -952,11 +952,11 @@ namespace CAD2VR.FBXImport
                                         throw new System.ArgumentNullException();
                                     }
                                 }
-                            }
-                            if (_nodeName == "UseMaterial")
-                            {
-                                // Only a value of exactly 1 turns UseMaterial on.
-                                _newTexture.UseMaterial = _value == 1;
+                                if (_nodeName == "UseMaterial")
+                                {
+                                    // Only a value of exactly 1 turns UseMaterial on.
+                                    _newTexture.UseMaterial = _value == 1;
+                                }
                             }
                         }
                     }
@@ -1159,7 +1159,7 @@ namespace CAD2VR.FBXImport
             }
             else if (PropertiesName == "ReflectionFactor")
             {
-                material.AmbientFactor = valueA;
+                material.ReflectionFactor = valueA;
             }
             else if (PropertiesName == "Emissive")
             {
@@ -1175,7 +1175,7 @@ namespace CAD2VR.FBXImport
             }
             else if (PropertiesName == "Opacity")
             {
-                material.AmbientFactor = valueA;
+                material.Opacity = valueA;
             }
             else if (PropertiesName == "TransparencyFactor")
             {
