@@ -50,13 +50,13 @@ public class ScreenBackground : MonoBehaviour
     /// </summary>
     private void SetBackgroundSize(RectTransform rectPage)
     {
-        // Position is copied in world space while anchors and pivot follow the page, so both rects
-        // share one layout frame.
-        _rect.position = rectPage.position;
+        // Anchors and pivot follow the page before the position is copied in world space, so both
+        // rects share one layout frame and a later anchor or pivot change cannot move the rect.
         _rect.sizeDelta = rectPage.sizeDelta + new Vector2(50, 50);
         _rect.anchorMax = rectPage.anchorMax;
         _rect.anchorMin = rectPage.anchorMin;
         _rect.pivot = rectPage.pivot;
+        _rect.position = rectPage.position;
     }
 
     /// <summary>
