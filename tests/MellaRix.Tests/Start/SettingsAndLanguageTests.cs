@@ -9,6 +9,7 @@ using MellaRix.UI;
 using Newtonsoft.Json.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Scenes = MellaRix.Player.Scenes;
 
@@ -44,6 +45,26 @@ namespace MellaRix.Tests.Start
 
             Assert.Equal("DEU", ConfigManager.Instance.General.Units.Language);
             Assert.Equal(Languages.DEU, LocalizationManager.Instance.Language);
+        }
+
+        [Fact]
+        public void TheImportPagesOriginOffsetIsWrittenWhenThePageClosesAndShownWhenItOpensAgain()
+        {
+            Load(Scenes.Main);
+            var go = new GameObject("SettingsImport", typeof(RectTransform));
+            go.SetActive(false);
+            var page = go.AddComponent<SettingsImport>();
+            var toggle = go.AddComponent<Toggle>();
+            typeof(SettingsImport).GetField("_originOffsetToggle", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, toggle);
+
+            go.SetActive(true);
+            toggle.isOn = true;
+            go.SetActive(false);
+
+            Assert.True((bool)JObject.Parse(File.ReadAllText(ConfigFile))["General"]["OffsetImport"]["OriginOffset"]);
+            ConfigManager.Instance.General.OffsetImport.OriginOffset = false;
+            go.SetActive(true);
+            Assert.False(toggle.isOn);
         }
 
         /// <summary>The switch reloads every message (one per field of Messages) from the other language's XML.</summary>

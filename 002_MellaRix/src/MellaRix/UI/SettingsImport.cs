@@ -83,8 +83,8 @@ namespace MellaRix.UI
                 _allCADs.Add((FormatID)formatIdInt, dropdown);
             }
 
-            // Toggle changes pass a null caller; the override below only reads the dropdowns, so
-            // the caller does not matter here.
+            // Toggle changes pass a null caller; the override below reads the dropdowns and the
+            // origin offset toggle, so the caller does not matter here.
             _preserveObjectsToggle.onValueChanged.AddListener((bool _) => { SettingsChanged(null); });
             _originOffsetToggle.onValueChanged.AddListener((bool _) => { SettingsChanged(null); });
         }
@@ -132,7 +132,8 @@ namespace MellaRix.UI
         #region Settigns
         /// <summary>
         /// Copies every dropdown index into its format's up-axis; this relies on the dropdown
-        /// option order matching the FormatConfig.Axis values.
+        /// option order matching the FormatConfig.Axis values. The origin offset toggle goes to the
+        /// import offset settings.
         /// </summary>
         public override void SettingsChanged(Object caller = null)
         {
@@ -141,6 +142,7 @@ namespace MellaRix.UI
             {
                 Settings.Import.Format(formatId).UpAxis = (FormatConfig.Axis)_allCADs[formatId].List.value;
             }
+            Settings.General.OffsetImport.OriginOffset = _originOffsetToggle.isOn;
         }
         protected override void LoadSettings()
         {
@@ -154,6 +156,7 @@ namespace MellaRix.UI
                     _allCADs[formatId].List.value = (int)formatConfig.UpAxis;
                 }
             }
+            _originOffsetToggle.isOn = Settings.General.OffsetImport.OriginOffset;
         }
         #endregion
     }
