@@ -3,6 +3,9 @@ using MellaRix.Networking;
 using MellaRix.UI;
 using Photon.Pun;
 using Photon.Realtime;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace MellaRix.Tests.Coop
@@ -38,6 +41,38 @@ namespace MellaRix.Tests.Coop
             IUser hostUser = NetworkUserManager.Instance.GetMasterNetworkUser();
             Assert.Equal(("Host", false), (hostUser.Name, hostUser.IsLocal));
             Assert.True(hostUser.IsMasterClient);
+        }
+
+        [Fact]
+        public void TheSessionScreenKeepsTheChosenModeWhenItIsClosedAndOpenedAgain()
+        {
+            StartOffline();
+            var go = new GameObject("CoopSessionStart", typeof(RectTransform));
+            go.SetActive(false);
+            var page = go.AddComponent<CoopSessionStart>();
+            Button NewButton(string name)
+            {
+                var button = new GameObject(name).AddComponent<Button>();
+                button.image = button.gameObject.AddComponent<Image>();
+                return button;
+            }
+            (page.Host, page.Join, page.SessionIDButton, page.OfflineButton) = (NewButton("Host"), NewButton("Join"), NewButton("New"), NewButton("Offline"));
+            Sprite hostSprite = new Sprite(), joinSprite = new Sprite();
+            (page.Host.image.sprite, page.Join.image.sprite) = (hostSprite, joinSprite);
+            page.InputDropDown = (RectTransform)go.transform;
+            page.SessionIDInputfield = go.AddComponent<TMP_InputField>();
+            page.SessionIDDropdown = new GameObject("Codes").AddComponent<TMP_Dropdown>();
+            CoopUIManager.IsJoiner = false;
+
+            for (int opening = 0; opening < 2; opening++)
+            {
+                go.SetActive(true);
+
+                Assert.False(CoopUIManager.IsJoiner);
+                Assert.Same(hostSprite, page.Host.image.sprite);
+                Assert.False(page.SessionIDInputfield.interactable);
+                go.SetActive(false);
+            }
         }
 
         [Fact]

@@ -260,6 +260,9 @@ namespace MellaRix.UI
 
         private void OnEnable()
         {
+            // Switched away and back, so the screen shows the chosen mode again and the mode and
+            // the button sprites stay as they were.
+            SwitchButton(CoopUIManager.IsJoiner);
             SwitchButton(CoopUIManager.IsJoiner);
         }
 
