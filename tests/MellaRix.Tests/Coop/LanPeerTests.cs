@@ -73,6 +73,23 @@ namespace MellaRix.Tests.Coop
         }
 
         [Fact]
+        public void ANetworkResetClosesTheOldSocketAndAnnouncesStillAddPeers()
+        {
+            var joined = new List<string>();
+            PeerManager.Instance.OnPeerJoined = ((Peer p) => joined.Add(p.PeerMacAddress)) + PeerManager.Instance.OnPeerJoined;
+            UdpClient old = AppSocket();
+
+            PeerNetworkManager.Instance.ResetP2P.Invoke(); // as the reset button of Settings > Network does
+
+            Assert.Null(old.Client); // closed: it no longer holds the port nor receives
+            using var sender = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            byte[] bytes = new Message(Message.MessageType.Signaling, Guid.NewGuid(), Guid.Empty, "Peer EE-05", 0, "PC", "EE-05",
+                false, false, PeerStatus.None).ToBytes();
+            sender.Send(bytes, bytes.Length, (IPEndPoint)AppSocket().Client.LocalEndPoint);
+            UntilThreads(() => joined.Contains("EE-05"));
+        }
+
+        [Fact]
         public void AnInvitationFromAnAutoConnectPeerJoinsItsSession()
         {
             StartOffline();

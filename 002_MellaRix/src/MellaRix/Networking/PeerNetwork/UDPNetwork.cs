@@ -60,7 +60,10 @@ namespace MellaRix.Networking.PeerNetwork
 
         private void NewUDPClient()
         {
+            // Replaced before closing, as in OnDestroy: the old client's pending receive must not receive again.
+            UdpClient oldClient = _udpClient;
             _udpClient = new UdpClient();
+            oldClient.Close();
 
             if (UserPermissions.IsAndroid)
             {
@@ -76,7 +79,7 @@ namespace MellaRix.Networking.PeerNetwork
 
             try
             {
-                _udpClient.BeginReceive(new AsyncCallback(OnReceivedDatagram), null);
+                _udpClient.BeginReceive(new AsyncCallback(OnReceivedDatagram), _udpClient);
             }
             catch (Exception ex)
             {
@@ -172,15 +175,15 @@ namespace MellaRix.Networking.PeerNetwork
         /// <param name="res"></param>
         private void OnReceivedDatagram(IAsyncResult res)
         {
-            
+            UdpClient client = (UdpClient)res.AsyncState;
             try
             {
-                if (_udpClient != null && _mainIPAddress != null)
+                if (client == _udpClient && _mainIPAddress != null)
                 {
                     IPEndPoint source = new IPEndPoint(_mainIPAddress, PORT);
 
                     // EndReceive ends the asynchronous request and provides the received message.
-                    byte[] data = _udpClient.EndReceive(res, ref source);
+                    byte[] data = client.EndReceive(res, ref source);
                     string message = Encoding.UTF8.GetString(data);
 
                     ParseMessage(message, source);
@@ -196,13 +199,12 @@ namespace MellaRix.Networking.PeerNetwork
             {
                 // Start waiting for another datagram (udp broadcast). 
                 // Because this callback is always executed in a separate thread 
-                // it wont block anything. OnDestroy may close the client meanwhile: then receiving ends.
-                UdpClient client = _udpClient;
-                if (client != null)
+                // it wont block anything. OnDestroy or a reset may close the client meanwhile: then its receiving ends.
+                if (client == _udpClient)
                 {
                     try
                     {
-                        client.BeginReceive(new AsyncCallback(OnReceivedDatagram), null);
+                        client.BeginReceive(new AsyncCallback(OnReceivedDatagram), client);
                     }
                     catch (ObjectDisposedException)
                     {
