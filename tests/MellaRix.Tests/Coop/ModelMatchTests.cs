@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Reflection;
 using MellaRix.Networking.NetworkFile;
 using MellaRix.Networking.NetworksBridge;
+using MellaRix.Networking.PeerNetwork;
+using Unity.WebRTC;
+using UnityEngine;
 using Xunit;
 
 namespace MellaRix.Tests.Coop
@@ -38,6 +42,35 @@ namespace MellaRix.Tests.Coop
             bool? received = null;
 
             NetworkBridge.Instance.RequestFile(new FileData("/models/part.xvr", "0123456789abcdef0123456789abcdef"), ok => received = ok);
+
+            Assert.False(received);
+        }
+
+        [Fact]
+        public void ARequestedFileWhoseHostPeerLeavesDuringTheTransferFails()
+        {
+            JoinSessionOf("ABCDE", "Host");
+            // The scene's file receiver, as the main scene's inspector places it.
+            new GameObject("LocalFileReceiving").AddComponent<LocalFileReceiving>();
+            // The host peer (as its LAN announce adds it), connected (as its negotiation stores the connection), and
+            // its session invitation as ManagerRPCs receives it (protobuf bytes naming the sending peer).
+            Guid hostId = Guid.NewGuid();
+            Peer host = PeerManager.Instance.AddPeer(new Message(Message.MessageType.Signaling, hostId, Guid.Empty, "Host", 0, "PC",
+                "AA-01", true, false, PeerStatus.None));
+            var configuration = new RTCConfiguration();
+            var connection = new RTCPeerConnection(ref configuration);
+            PeerNetworkManager.Instance.RtcPeerConnections.Add(host,
+                new WebRTCConnection(host, connection, connection.CreateDataChannel("file"), connection.CreateDataChannel("rpc")));
+            var invitation = new CoopSession { SessionID = "ABCDE", HostName = "Host", PeerMacAddress = "AA-01" };
+            typeof(RPC).GetField("_peerID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(invitation, hostId);
+            using var stream = new MemoryStream();
+            ProtoBuf.Serializer.Serialize<RPC>(stream, invitation);
+            NetworkBridge.Instance.COOPInvitation((CoopSession)RPC.Deserialize(stream.ToArray()));
+            bool? received = null;
+            NetworkBridge.Instance.RequestFile(new FileData("/models/part.xvr", "0123456789abcdef0123456789abcdef"), ok => received = ok);
+            Assert.Null(received); // waiting for the host's file
+
+            PeerManager.Instance.RemovePeer(host);
 
             Assert.False(received);
         }

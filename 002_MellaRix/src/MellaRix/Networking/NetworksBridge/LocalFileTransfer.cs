@@ -44,6 +44,7 @@ namespace MellaRix.Networking.NetworksBridge
         private void TransmissionFailed(System.Exception exception)
         {
             LocalFileDataClear();
+            NetworkBridge.Instance.OnFileFailed();
         }
 
         private void OnFileRequestReceived(RequestFileRPC fileRequest)

@@ -72,6 +72,11 @@ namespace MellaRix.Networking.NetworksBridge
             _callback(true);
         }
 
+        public void OnFileFailed()
+        {
+            if (_callback != null) _callback(false);
+        }
+
         private bool CancelFileRequest(FileData data)
         {
             if (data.Path == "" || data.Hash == "") return true;
