@@ -82,5 +82,21 @@ namespace MellaRix.Tests.Modules
             manager.DeactivateViewAreaTask();
             Assert.False(view.gameObject.activeInHierarchy);
         }
+
+        [Fact]
+        public void ReachZoneWithoutHumanModelSitsAtTheHead()
+        {
+            ErgonomicsSystemManager manager = StartScene();
+            Set(manager, "_configuredPosition", new Vector3(1f, 1.7f, 2f));
+            Set(manager, "_configuredRotation", Quaternion.Euler(0, 90, 0));
+
+            // No configuration has finished, so there is no human model yet.
+            manager.ActivateReachAreaTask();
+            ReachAreaEffect reach = manager.GetComponentInChildren<ReachAreaEffect>();
+            Assert.True(reach.gameObject.activeInHierarchy);
+            Assert.Equal(1.7f, reach.transform.position.y, 3);
+            Assert.Equal(1f, reach.transform.position.x, 3);
+            Assert.Equal(90f, reach.transform.rotation.eulerAngles.y, 2);
+        }
     }
 }

@@ -151,7 +151,8 @@ namespace MellaRix.Ergonomics
         }
 
         /// <summary>
-        /// The model's sizes are read below without a null check, so calibration needs a model.
+        /// Without a model the origin is placed at the head with its yaw only; radii and zones keep
+        /// their current values.
         /// </summary>
         public void SetCalibration(Vector3 headPosition, Quaternion headRotation, HumanModel model)
         {
@@ -165,6 +166,13 @@ namespace MellaRix.Ergonomics
 
             // Create a rotation based only on the tracked y-rotation, we do not want to follow head tilts here
             Quaternion shoulderRotation = Quaternion.Euler(0, headRotation.eulerAngles.y, 0);
+
+            // Without a model there are no body sizes to offset or scale by
+            if (model == null)
+            {
+                transform.SetPositionAndRotation(headPosition, shoulderRotation);
+                return;
+            }
 
             // Offset the origin node to align with the bellybutton position, 5 cm below the shoulders, lengths are in meters
             float yOffset = model.ShoulderHeight - 0.05f - model.EyeHeight;
