@@ -71,20 +71,21 @@ namespace MellaRix.CADExport
             
             UpdateProgress(100, LocalizationManager.Instance.Messages.PROGRESS_GENERAL_ABORT.Msg);
 
-            // Stopping the exporter runs off the main thread so the caller does not block.
+            // Stopping the exporter runs off the main thread so the caller does not block. The
+            // thread stops only this export's exporter and leaves the fields alone, so an export
+            // started from the failure handler below is not touched.
+            I3DExporter exporter = _exporter;
             ThreadStart ts = delegate ()
             {
-                if (_exporter != null)
+                if (exporter != null)
                 {
-                    _exporter.Abort();
-                    _exporter = null;
+                    exporter.Abort();
                 }
-
-                _isInProgress = false;
             };
             new Thread(ts).Start();
 
-            // Reports failure at once, without waiting for the thread to finish.
+            // Reports failure at once, without waiting for the thread to finish; this clears the
+            // exporter and the in-progress flag of the aborted export.
             ExportFailed(new Exception("CAD Import aborted by the user"));
         }
 
