@@ -183,6 +183,46 @@ namespace MellaRix.Tests.Tools
         }
 
         [Fact]
+        public void HoveringTheUpHandleOfATurnedAndStretchedPartPutsTheSidePlaneOnItsUpFace()
+        {
+            RegisterScalingPrefabs();
+            // The handle prefab with its up handle as the prefab holds it: the hover with its head, cylinder,
+            // collider and side plane.
+            UnityEngine.StandIn.Player.RegisterPrefab("ScaleHandle", () =>
+            {
+                var handles = new GameObject("ScaleHandle", typeof(ScaleHandle));
+                var up = new GameObject("UpHandle", typeof(ScaleAxisHandle), typeof(Leap.Unity.Interaction.InteractionBehaviour), typeof(AxisHandleHover));
+                up.transform.SetParent(handles.transform, false);
+                up.GetComponent<ScaleAxisHandle>().Direction = Direction.UP;
+                var hover = up.GetComponent<AxisHandleHover>();
+                hover.MeshRenderer = Part<MeshRenderer>(hover, "Head");
+                hover.MeshRenderer.sharedMaterial = new Material(Shader.Find("Standard"));
+                hover.Cylinder = Part<MeshRenderer>(hover, "Cylinder");
+                hover.Collider = Part<BoxCollider>(hover, "Collider");
+                hover.SidePlane = Part<MeshRenderer>(hover, "SidePlane").gameObject;
+                return handles;
+            });
+            LoadModel();
+            A.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
+            A.transform.localScale = new Vector3(2f, 3f, 1f);
+            AssemblyTreeDesktop.Instance.Select(A);
+            ScalingManager.Instance.ScalingToolActive();
+            var hover = ScalingManager.Instance.GetScalingTool().ScaleHandle.GetComponentInChildren<AxisHandleHover>();
+            // The up face as the part stands when the handle places its plane (the frame's end sets the part back to
+            // the pose of its network dummy).
+            Bounds bounds = hover.ScaleAxisHandle.OrientedBounds.Bounds;
+            Vector3 face = A.transform.TransformPoint(bounds.center + new Vector3(0f, bounds.extents.y, 0f));
+
+            DesktopInputManager.Instance.OnObjectEnter(new RaycastHit { collider = hover.Collider });
+            Frames(1);
+
+            Assert.True(hover.SidePlane.activeSelf);
+            Assert.Equal(face.x, hover.SidePlane.transform.position.x, 4);
+            Assert.Equal(face.y, hover.SidePlane.transform.position.y, 4);
+            Assert.Equal(face.z, hover.SidePlane.transform.position.z, 4);
+        }
+
+        [Fact]
         public void WithNothingSelectedNeitherScalingNorTheGizmoStarts()
         {
             RegisterScalingPrefabs();

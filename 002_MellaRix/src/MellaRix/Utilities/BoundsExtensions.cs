@@ -8,8 +8,8 @@ namespace MellaRix.Utilities
     {
         /// <summary>
         /// The result is the centre of a box face: the centre offset by the half extent along one
-        /// axis. In World space only the centre is transformed; the offset stays unrotated and
-        /// unscaled.
+        /// axis. In World space the centre and the offset are both transformed, so the face turns
+        /// and scales with the component.
         /// </summary>
         public static Vector3 GetFacePosition(this OrientedBoundingBox obb, Direction direction, Space space = Space.World)
         {
@@ -27,7 +27,7 @@ namespace MellaRix.Utilities
                 Direction.BACK => new Vector3(0f, 0f, -extents.z),
                 _ => Vector3.zero
             };
-            return worldCenter + relativeOffset;
+            return worldCenter + (space == Space.World ? obb.Component.transform.TransformVector(relativeOffset) : relativeOffset);
         }
 
         public static Vector3 GetPoint(this OrientedBoundingBox obb, BoundsPoints point)
